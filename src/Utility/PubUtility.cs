@@ -1,0 +1,78 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using OMCS.Passport;
+using System.Windows.Forms;
+using LanriLor.Entity;
+
+namespace LanriLor.Utility
+{
+    /// <summary>
+    /// 用户登录成功后，公用的一些资料数据
+    /// </summary>
+    public static class PubUtility
+    {
+        public const string uploadvideoMD5url = "http://203.0.113.10:8081/http/MD5.aspx?";
+        public const string uploadvideoFileurl = "http://203.0.113.10:8081/http/UploadFile.aspx?";
+        public const string downloadVideoURL = "http://203.0.113.10:8081/http/DownloadFile.aspx";
+        public const string RegisterPassword = "REGISTER_PASSWORD";
+        public static UserInfo USER;//当前用户
+        /// <summary>
+        /// False means the user is a student, true means a teacher.
+        /// </summary>
+        public static bool IS_TEACHER = false;//身份，False为学生，True为教师
+        public static bool IS_TRAININGINSTITUTE = false;//当“协会”
+
+        public static string website = "http://203.0.113.10:8081/";
+
+        public static bool JUST_STUDENT = false;//只上学生端
+        public static bool JUST_QIN_XUE_BAO_STUDENT = false;//只上亲学宝学生端
+        public static Image headImage = null;
+        public static string OldVersionPrompt = "您使用的是旧版程序，请与软件提供方联系获取新版程序！";
+        //二测视频照片参数
+        public static string CAMERA_NAME = "USB 2.0 Camera";
+        public static bool OPEN_FLAG = true;
+        /// <summary>
+        /// Desk and head placement flags for students and teachers. The values are read elsewhere
+        /// as 0 or 1.
+        /// </summary>
+        public static int STUDENT_DESK = 1;//学生放置桌面
+        public static int STUDENT_HEAD = 0;//学生放置挂件
+        public static int TEACHER_DESK = 0;//教师放置桌面
+        public static int TEACHER_HEAD = 1;//教师放置挂件
+
+
+
+        public static LanriLor.WebReference.VideoQuality videoQuality;//视频质量
+        /// <summary>
+        /// Native message box that closes after time milliseconds. The A (ANSI) entry point
+        /// marshals strings as ANSI.
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
+
+
+        /// <summary>
+        /// Role a user takes in a room. The values start at 0 with Administrator.
+        /// </summary>
+        public enum OnRoomType
+        {
+            Administrator = 0,//房间管理员
+            Student,//学生
+            Visitor//访客
+        }
+    }
+
+    public class RoomUtility
+    {
+        /// <summary>
+        /// Data passed when entering a room: the room id, an id and the role taken in the room.
+        /// </summary>
+        public struct EnterRoomData
+        {
+            public int RoomId;
+            public int Id;
+            public PubUtility.OnRoomType OnRoomType;
+        }
+    }
+}
