@@ -22,7 +22,7 @@ namespace LanriLor
             if (Show)
             {
 
-                PubUtility.MessageBoxTimeoutA((IntPtr)0, log, "提示", (uint)0, 0, 3000);
+                PubUtility.MessageBoxTimeoutA((IntPtr)0, log, "提示", 0, 0, 3000);
             }
         }
     }

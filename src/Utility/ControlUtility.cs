@@ -40,7 +40,7 @@ namespace LanriLor.Utility
         /// Enforces MaxLength in bytes of the default ANSI code page rather than in characters. A
         /// double-byte character then counts as 2 against the limit.
         /// </summary>
-        public static void SetLengthLimit(TextBox[] textBoxList)
+        public static void SetLengthLimit(params TextBox[] textBoxList)
         {
             foreach (TextBox textBox in textBoxList)
             {
@@ -494,7 +494,7 @@ namespace LanriLor.Utility
         /// The current text is kept as the prompt. Enter clears it and Leave puts it back when the
         /// box is left blank.
         /// </summary>
-        public static void InitTextBox(TextBox[] textBoxList)
+        public static void InitTextBox(params TextBox[] textBoxList)
         {
             foreach (TextBox textBox in textBoxList)
             {

@@ -1,6 +1,8 @@
 using System;
 using System.Text;
 using System.Runtime.InteropServices;
+using System.Collections.Generic;
+using System.IO;
 
 namespace LanriLor.Utility
 {
@@ -17,15 +19,104 @@ namespace LanriLor.Utility
             fileName = filename;
         }
 
-        [DllImport("kernel32")]
-        private static extern int GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName);
+        // Managed reading and writing of the INI file, with the signatures and results of the
+        // kernel32 profile calls (there is no kernel32 off Windows).
+        private static int GetPrivateProfileInt(string lpAppName, string lpKeyName, int nDefault, string lpFileName)
+        {
+            string value = ReadValue(lpAppName, lpKeyName, lpFileName);
+            if (value == null)
+                return nDefault;
+            int end = 0;
+            while (end < value.Length && (char.IsDigit(value[end]) || (end == 0 && value[end] == '-')))
+                end++;
+            int result;
+            return int.TryParse(value.Substring(0, end), out result) ? result : 0;
+        }
 
+        private static int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName)
+        {
+            string value = ReadValue(lpAppName, lpKeyName, lpFileName) ?? lpDefault ?? string.Empty;
+            if (value.Length > nSize - 1)
+                value = value.Substring(0, nSize - 1);
+            lpReturnedString.Length = 0;
+            lpReturnedString.Append(value);
+            return value.Length;
+        }
 
-        [DllImport("kernel32")]
-        private static extern int GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault, StringBuilder lpReturnedString, int nSize, string lpFileName);
+        private static bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName)
+        {
+            List<string> lines = File.Exists(lpFileName) ? new List<string>(File.ReadAllLines(lpFileName)) : new List<string>();
+            int start = -1, end = lines.Count;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string line = lines[i].Trim();
+                if (!line.StartsWith("[") || !line.EndsWith("]"))
+                    continue;
+                if (start >= 0)
+                {
+                    end = i;
+                    break;
+                }
+                if (string.Equals(line.Substring(1, line.Length - 2).Trim(), lpAppName, StringComparison.OrdinalIgnoreCase))
+                    start = i;
+            }
+            if (lpKeyName == null)
+            {
+                if (start >= 0)
+                    lines.RemoveRange(start, end - start);
+            }
+            else
+            {
+                if (start < 0)
+                {
+                    if (lpString == null)
+                        return true;
+                    lines.Add("[" + lpAppName + "]");
+                    start = lines.Count - 1;
+                    end = lines.Count;
+                }
+                int keyLine = FindKey(lines, start, end, lpKeyName);
+                if (lpString == null)
+                {
+                    if (keyLine >= 0)
+                        lines.RemoveAt(keyLine);
+                }
+                else if (keyLine >= 0)
+                    lines[keyLine] = lpKeyName + "=" + lpString;
+                else
+                    lines.Insert(end, lpKeyName + "=" + lpString);
+            }
+            File.WriteAllLines(lpFileName, lines.ToArray());
+            return true;
+        }
 
-        [DllImport("kernel32")]
-        private static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
+        private static string ReadValue(string section, string key, string fileName)
+        {
+            if (!File.Exists(fileName))
+                return null;
+            List<string> lines = new List<string>(File.ReadAllLines(fileName));
+            bool inSection = false;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string line = lines[i].Trim();
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                    inSection = string.Equals(line.Substring(1, line.Length - 2).Trim(), section, StringComparison.OrdinalIgnoreCase);
+                else if (inSection && FindKey(lines, i - 1, i + 1, key) == i)
+                    return line.Substring(line.IndexOf('=') + 1).Trim();
+            }
+            return null;
+        }
+
+        private static int FindKey(List<string> lines, int sectionLine, int end, string key)
+        {
+            for (int i = sectionLine + 1; i < end; i++)
+            {
+                int eq = lines[i].IndexOf('=');
+                if (eq > 0 && string.Equals(lines[i].Substring(0, eq).Trim(), key, StringComparison.OrdinalIgnoreCase))
+                    return i;
+            }
+            return -1;
+        }
 
         public void DelKey(string section, string key)
         {

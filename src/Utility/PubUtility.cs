@@ -45,11 +45,43 @@ namespace LanriLor.Utility
 
         public static LanriLor.WebReference.VideoQuality videoQuality;//视频质量
         /// <summary>
-        /// Native message box that closes after time milliseconds. The A (ANSI) entry point
-        /// marshals strings as ANSI.
+        /// Modal message box that closes itself after time milliseconds (managed: there is no
+        /// user32 off Windows). Returns 1 when the user confirms, 32000 when the time runs out.
         /// </summary>
-        [DllImport("user32.dll")]
-        public static extern int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time);
+        public static int MessageBoxTimeoutA(IntPtr hWnd, string msg, string Caps, int type, int Id, int time)
+        {
+            using (Form box = new Form())
+            using (Timer timer = new Timer())
+            {
+                Label label = new Label();
+                label.AutoSize = true;
+                label.MaximumSize = new Size(420, 0);
+                label.Location = new Point(20, 20);
+                label.Text = msg;
+                Button ok = new Button();
+                ok.Text = "确定";
+                ok.DialogResult = DialogResult.OK;
+                box.Controls.Add(label);
+                box.Controls.Add(ok);
+                box.Text = Caps;
+                box.FormBorderStyle = FormBorderStyle.FixedDialog;
+                box.StartPosition = FormStartPosition.CenterScreen;
+                box.MaximizeBox = false;
+                box.MinimizeBox = false;
+                box.ShowInTaskbar = false;
+                box.TopMost = true;
+                box.AcceptButton = ok;
+                box.ClientSize = new Size(Math.Max(label.PreferredSize.Width + 40, 220), label.PreferredSize.Height + 80);
+                ok.Location = new Point((box.ClientSize.Width - ok.Width) / 2, box.ClientSize.Height - ok.Height - 12);
+                if (time > 0)
+                {
+                    timer.Interval = time;
+                    timer.Tick += delegate { box.DialogResult = DialogResult.None; box.Close(); };
+                    timer.Start();
+                }
+                return box.ShowDialog() == DialogResult.OK ? 1 : 32000;
+            }
+        }
 
 
         /// <summary>

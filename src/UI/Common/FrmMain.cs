@@ -10,6 +10,8 @@ using LanriLor.WebReference;
 
 namespace LanriLor.UI.Common
 {
+    using User = LanriLor.WebReference.User;
+
     public class FrmMain : Form
     {
         #region  属性
