@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ANYCHATAPI;
 using LanriLor.Utility;
 using LanriLor.WebReference;
-using LanriLor.Utility.ConfigUtility;
+using static LanriLor.Utility.ConfigUtility;
 using LanriLor.Model;
 
 namespace LanriLor

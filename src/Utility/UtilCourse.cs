@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using LanriLor.Model;
 using LanriLor.WebReference;
+using TeacherCourse = LanriLor.Model.TeacherCourse;
  
 
 namespace LanriLor.Utility
@@ -224,7 +225,7 @@ namespace LanriLor.Utility
                 {
                     // Closes without saving so that the source file is never modified.
                     workbook.Close(false, m_objOpt, m_objOpt);
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(workbook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
                 }
                 workbook = null;
                 if (excelApp != null)
@@ -234,7 +235,7 @@ namespace LanriLor.Utility
                     // COM references must be released before Excel can leave the process. The
                     // collection that follows finalizes any runtime wrappers still held by
                     // temporary Range objects.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(excelApp);
+                    if (System.Runtime.InteropServices.Marshal.IsComObject(excelApp)) System.Runtime.InteropServices.Marshal.ReleaseComObject(excelApp);
                 }
                 excelApp = null;
                 GC.Collect();

@@ -2,13 +2,11 @@ using System;
 using System.Windows.Forms;
 using LanriLor.UI.Teacher;
 using System.Collections.Generic;
-using LanriLor.Helper;
 using LanriLor.Model;
 using System.Drawing;
 using LanriLor.WebReference;
 using LanriLor.UI.Student;
 using LanriLor.UI;
-using LanriLor.Manager;
 
 namespace LanriLor.Utility
 {

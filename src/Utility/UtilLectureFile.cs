@@ -676,7 +676,7 @@ namespace LanriLor.Utility
         /// </summary>
         /// <param name="coursewareResult"></param>
         /// <returns></returns>
-        public CoursewareImage GetLocalCourseware(LanriLor.Model.Courseware coursewareResult)
+        public CoursewareImage GetLocalCourseware(LanriLor.WebReference.Courseware coursewareResult)
         {
             CoursewareImage coursewareImage = new CoursewareImage();
             coursewareImage.CoursewareId = coursewareResult.CoursewareId;
@@ -830,7 +830,7 @@ namespace LanriLor.Utility
                 //遍历自己数据库返回的课件集合
                 foreach (LanriLor.WebReference.Courseware model in webCoursewareResultList)
                 {
-                    LanriLor.Model.Courseware courseware2 = new LanriLor.Model.Courseware();
+                    LanriLor.WebReference.Courseware courseware2 = new LanriLor.WebReference.Courseware();
                     courseware2.CoursewareId = model.CoursewareId;
                     courseware2.PageCount = model.PageCount;
                     courseware2.Name = model.Name;
@@ -997,7 +997,7 @@ namespace LanriLor.Utility
                     this.WriteXmlCoursewareList(xmlCoursewareList);
                 }
 
-                LanriLor.Model.Courseware courseware2 = new LanriLor.Model.Courseware();
+                LanriLor.WebReference.Courseware courseware2 = new LanriLor.WebReference.Courseware();
                 courseware2.CoursewareId = webCoursewareResult.CoursewareId;
                 courseware2.PageCount = webCoursewareResult.PageCount;
                 courseware2.Name = webCoursewareResult.Name;

@@ -10,7 +10,6 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 using LanriLor.AnyChat;
-using LanriLor.Business;
 using LanriLor.Model;
 using LanriLor.Properties;
 using LanriLor.UI.Student;
@@ -22,8 +21,6 @@ using Newtonsoft.Json;
 using OMCS.Passive;
 using ANYCHATAPI;
 using ESBasic;
-using Oraycn.MCapture;
-using Oraycn.MFile;
 using Image = System.Drawing.Image;
 using Point = System.Drawing.Point;
 
@@ -779,7 +776,7 @@ namespace LanriLor.UI.Common
                         // The length argument must match tranByte's 16 bytes. Each remote user
                         // gets the packet once per mouse move, so the traffic grows with both move
                         // rate and class size.
-                        AnyChatCoreSDK.TransBufferEx(item.AnyChatId, tranByte, (uint)16, 1, -1, 0, ref returnValue);
+                        AnyChatCoreSDK.TransBufferEx(item.AnyChatId, tranByte, 16, 1, -1, 0, ref returnValue);
                     }
 
                 }
@@ -833,7 +830,7 @@ namespace LanriLor.UI.Common
                 {
                     // An empty buffer with length 0 goes to every remote user each time sharing is
                     // toggled on or off.
-                    AnyChatCoreSDK.TransBufferEx(item.AnyChatId, null, (uint)0, -1, -1, 0, ref executeRes);
+                    AnyChatCoreSDK.TransBufferEx(item.AnyChatId, null, 0, -1, -1, 0, ref executeRes);
                 }
 
             }

@@ -2,18 +2,14 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using ANYCHATAPI;
-using LanriLor.Manager;
 using Newtonsoft.Json;
-using LanriLor.Service;
 using LanriLor.AnyChat;
 using LanriLor.Entity;
-using LanriLor.Entity.JsonDatagram;
 using LanriLor.Utility;
-using LanriLor.Utility.FileTransfer;
+using LanriLor.Model;
 using System.Threading;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using LanriLor.BLL;
 
 
 namespace LanriLor.UI.Common

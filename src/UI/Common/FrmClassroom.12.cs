@@ -2,30 +2,13 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LanriLor.ClassInfo.StuTea;
-using LanriLor.Common;
-using LanriLor.DESKeySetting;
-using LanriLor.JsonInfo.StuTea;
-using LanriLor.SystemInfo;
-using LanriLor.UpLoady;
 using LanriLor.WebReference;
 using MyPlayBar;
 using OMCS.Passive;
-using Oraycn.MFile;
 using System.Threading;
-using LanriLor.PPTinfo;
-using ESBasic.Threading;
 using ESBasic;
-using ESBasic.Network;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
-using Oraycn.MCapture;
-using Microsoft.DirectX.DirectSound;
-using Microsoft.Office.Interop.Excel;
 using System.Web.Services;
-using LanriLor.CourseMgr.VideoManage;
 
-using ESBasic.Security;
 
 namespace LanriLor.UI.Common
 {

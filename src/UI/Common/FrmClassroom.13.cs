@@ -277,16 +277,6 @@ namespace LanriLor.UI.Common
 
         private delegate void MyDelegateUI();
 
-        private struct RemoteControl
-        {
-            public Panel HeadVideo;
-            public Label NicknameDis;
-            public Label OpenVideo;
-            public Label OpenSpeak;
-            public Label Operator;
-            public Label RaiseHands;
-        }
-
         /// <summary>
         /// A struct, so edits to a copy are not seen by the original. InsertIndex and Count
         /// describe where to place User and how many slots are involved.

@@ -2,14 +2,11 @@ namespace LanriLor.UI.Common
 {
     using LanriLor;
     using LanriLor.AnyChat;
-    using LanriLor.BLL;
-    using LanriLor.Common;
     using LanriLor.Model;
     using LanriLor.Properties;
-    using LanriLor.SMP;
     using LanriLor.UI.Teacher;
     using LanriLor.Utility;
-    using LanriLor.Utility.ConfigUtility;
+    using static LanriLor.Utility.ConfigUtility;
     using LanriLor.WebReference;
     using MyPlayBar;
     using Newtonsoft.Json;
@@ -619,7 +616,7 @@ namespace LanriLor.UI.Common
         {
             // In these two quality modes only one student may be online. A second student is
             // rejected, and a notice shows for 0xbb8 = 3000 ms.
-            if ((this._configData.VideoQuality == VideoQuality.Normal) || (this._configData.VideoQuality == VideoQuality.HighFreeAdmission))
+            if ((this._configData.VideoQuality == VideoQuality.FreeAdmission) || (this._configData.VideoQuality == VideoQuality.HighFreeAdmission))
             {
                 if (this._displayRemoteUserList.Count > 0)
                 {

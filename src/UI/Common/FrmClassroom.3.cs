@@ -6,24 +6,9 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using OMCS.Passive;
 using LanriLor.AnyChat;
-using LanriLor.Businesses;
-using LanriLor.Configure;
-using LanriLor.Filemanager;
 using LanriLor.Model;
 using LanriLor.Properties;
-using LanriLor.Tools;
-using LanriLor.MyWhiteBoard.OnlineFile;
-using LanriLor.Model.Serialize;
-using LanriLor.MediaPlay;
-using LanriLor.Orayer;
-using LanriLor.Voting;
-using LanriLor.UI.Courseware;
 using System.Security.Cryptography;
-using LanriLor.UI.Search;
-using LanriLor.Summary;
-using LanriLor.ShareScreen;
-using LanriLor.UI.DataAnalysis;
-using LanriLor.IBLL;
 
 namespace LanriLor.UI.Common
 {

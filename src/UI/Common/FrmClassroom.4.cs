@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using LanriLor.Utility;
 using LanriLor.Model;
 using LanriLor.WebReference;
-using Microsoft.DirectX.Direct3D;
 
 namespace LanriLor.UI.Common
 {

@@ -6,17 +6,12 @@ using System.Collections.Generic;
 using LanriLor.Properties;
 using LanriLor.Utility;
 using LanriLor.Model;
-using Microsoft.DirectX.Direct3D;
 using LanriLor.WebReference;
 using System.Net.Sockets;
-using LanriLor.Model.PPT;
 using OMCS.Passive;
 using OMCS.Passive.WhiteBoard;
-using CustomToolbars;
 using Newtonsoft.Json;
-using LanriLor.UI.JCPlayBar;
 using ESBasic;
-using ESBasic.Network;
 
 
 namespace LanriLor.UI.Common

@@ -7,13 +7,9 @@ using System.Timers;
 using System.Windows.Forms;
 using ANYCHATAPI;
 using LanriLor.Model;
-using LanriLor.ReadWriteIni;
-using LanriLor.UI.Video;
 using LanriLor.Utility;
 using LanriLor.WebReference;
-using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json;
-using Oraycn.MCapture;
 using Application = System.Windows.Forms.Application;
 using Button = System.Windows.Forms.Button;
 using Control = System.Windows.Forms.Control;
@@ -508,7 +504,7 @@ namespace LanriLor.UI.Common
                 if (_userState.Administrative)      
                 {
                     //标清免费播放时间计数
-                    if (_configData.VideoQuality==VideoQuality.Free
+                    if (_configData.VideoQuality==VideoQuality.FreeAdmission
                         || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
                         _count.FreeMinutes++;
                     if (_count.FreeMinutes > 60)    //本次已经登录的时间大于1小时
@@ -567,7 +563,7 @@ namespace LanriLor.UI.Common
         /// <param name="userType">登录用户的类型</param>
         /// <param name="teacherCourse">授课信息</param>
         /// <param name="configData">队列参数配置信息</param>
-        public void Login(int userId, string nickname, UserType userType, TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
+        public void Login(int userId, string nickname, UserType userType, LanriLor.Model.TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
         {
             //初始化实例
             InitAttribute(userId, nickname, userType, teacherCourse, configData);

@@ -15,10 +15,8 @@ namespace LanriLor.UI.Common
     using LanriLor.WebReference;
     using LanriLor.Model;
     using OMCS.Passive.WhiteBoard;
-    using OMCS;
     using LanriLor.AnyChat;
     using ANYCHATAPI;
-    using LanriLor.DB.DA;
 
 
     /// <summary>
@@ -127,8 +125,6 @@ namespace LanriLor.UI.Common
     /// </summary>
     public partial class FrmClassroom
     {
-        const int STANDARDHEIGHT = 720;
-
         /// <summary>
         /// 获取远程用户的头像图片
         /// </summary>
@@ -139,19 +135,19 @@ namespace LanriLor.UI.Common
             {
                 MyWebService ws = new MyWebService();
                 UserResult userResult = ws.GetUserById(0, userId);
-                if (!WebUtility.Check(userResult.IsSuccess, userResult.IsCurrentVersion, userResult.ErrorPrompt))
+                if (!LanriLor.Utility.WebUtility.Check(userResult.IsSuccess, userResult.IsCurrentVersion, userResult.ErrorPrompt))
                     return false;
                 var user = userResult.User;
-                WebRequest webRequest;
+                System.Net.WebRequest webRequest;
                 // Both branches build the same address, so WebSiteId does not change the result
                 // here.
                 if (user.WebSiteId == 0)
                 {
-                    webRequest = WebRequest.Create(PubUtility.website + user.HeadImagePath);
+                    webRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 }
                 else
                 {
-                    webRequest = WebRequest.Create(PubUtility.website + user.HeadImagePath);
+                    webRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 }
 
                 using (var response = webRequest.GetResponse())

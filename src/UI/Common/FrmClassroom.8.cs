@@ -6,22 +6,12 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Timers;
-using StringUtil = LanriLor.Utility.StringUtil;
 
 using Microsoft.Win32;
-using Microsoft.Office.Interop;
 using Newtonsoft.Json;
-using Aspose.Words;
-using Aspose.Cells;
-using Oraycn.MFile;
-using Oraycn.MCapture;
 
-using LanriLor.Dao;
-using LanriLor.Dao.DAO;
 using LanriLor.Model;
 using LanriLor.Utility;
-using CODE = LanriLor.UI.Common.FrmClassroom.JSONPacketCode;
-using LogHelper = LanriLor.Utility.LogHelper;
 using LanriLor.Properties;
 using ESBasic;
 

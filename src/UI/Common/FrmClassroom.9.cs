@@ -8,6 +8,7 @@ using LanriLor.AnyChat;
 using System.IO;
 using System.Threading;
 using LanriLor.Utility;
+using LanriLor.Model;
 using System.Text;
 using Control = System.Windows.Forms.Control;
 using PictureBox = System.Windows.Forms.PictureBox;

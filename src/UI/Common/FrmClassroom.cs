@@ -11,14 +11,12 @@ using System.Windows.Forms;
 
 using ANYCHATAPI;
 
-using LanriLor.Common;
 using LanriLor.Model;
 using LanriLor.UI.Common;
 using LanriLor.UI.Student;
 using LanriLor.UI.Teacher;
 using LanriLor.Utility;
 using LanriLor.WhiteBoard;
-using LanriLor.WhiteBoard.Shapes;
 
 using GallaVex;
 
@@ -26,9 +24,7 @@ using LanriLor;
 
 using LanriLor.WebReference;
 
-using LanriLor.WhiteBoard.Common;
 
-using LanriLor.WhiteBoard.UI;
 using OMCS.Passive.WhiteBoard;
 
 using System.Net.NetworkInformation;
@@ -133,7 +129,7 @@ namespace LanriLor.UI.Common
         /// <summary>
         /// 教师课堂相关信息
         /// </summary>
-        private TeacherCourse _teacherCourse = new Model.TeacherCourse();
+        private Model.TeacherCourse _teacherCourse = new Model.TeacherCourse();
 
         /// <summary>
         /// 与Web相关操作对象

@@ -4,14 +4,12 @@ using System.Windows.Forms;
 using LanriLor.AnyChat;
 using LanriLor.Utility;
 using LanriLor.Model;
-using MPlayWnd;
 using System.Drawing;
 using System.Threading;
 using System.IO;
 using LanriLor.Properties;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using LanriLor.Recording.SqlServer;
 using System.Linq;
 
 namespace LanriLor.UI.Common

@@ -11,6 +11,7 @@ using LanriLor.WebReference;
 namespace LanriLor.UI.Common
 {
     using User = LanriLor.WebReference.User;
+    using Homework = LanriLor.WebReference.Homework;
 
     public class FrmMain : Form
     {

@@ -13,20 +13,12 @@ using LanriLor.Utility;
 using LanriLor.Model;
 using LanriLor.WebReference;
 using LanriLor.AnyChat;
-using Oraycn.MCapture;
-using Oraycn.MFile;
 
 namespace LanriLor.UI.Common
 {
     public partial class FrmMidClassroom : Form
     {
         #region  //获取教室背景图片文件
-
-        private int MINHEIGHT = 90;
-
-        private int MINWIDTH = 124;
-
-        private int INTERVAL = 145;
 
         private void GetBrowseImageList(string directoryName)
         {
@@ -205,11 +197,6 @@ namespace LanriLor.UI.Common
             }
 
             pb.Tag = !(bool)pb.Tag;
-        }
-        private enum ButtonLocation
-        {
-            Left,
-            Right
         }
 
 
@@ -544,7 +531,6 @@ namespace LanriLor.UI.Common
 
 
         }
-        private bool isClassOver = false;
         private void btnClassIsOver_Click(object sender, EventArgs e)
         {
             if (IsVisitorOperator())
@@ -1105,10 +1091,10 @@ namespace LanriLor.UI.Common
 
             
             //2018-10-15码流标清只能是一对一的情况
-            if (_webRequest.ChooseVideoQuality == VideoQuality.LowDefinition || _webRequest.ChooseVideoQuality == VideoQuality.HighFreeAdmission)
+            if (_webRequest.ChooseVideoQuality == VideoQuality.FreeAdmission || _webRequest.ChooseVideoQuality == VideoQuality.HighFreeAdmission)
             {
                 
-                // LowDefinition and HighFreeAdmission are refused when _displayRemoteUserList has
+                // FreeAdmission and HighFreeAdmission are refused when _displayRemoteUserList has
                 // any entries. No web request is made in that case.
                 if (_displayRemoteUserList.Count>0 )
                 {
@@ -1119,7 +1105,7 @@ namespace LanriLor.UI.Common
             }
 
             //尽在免费模式下显示免费时长
-            if (_webRequest.ChooseVideoQuality != VideoQuality.LowDefinition && _webRequest.ChooseVideoQuality != VideoQuality.HighFreeAdmission)
+            if (_webRequest.ChooseVideoQuality != VideoQuality.FreeAdmission && _webRequest.ChooseVideoQuality != VideoQuality.HighFreeAdmission)
             {
                 // Free minutes are kept only for the two qualities above; any other quality resets
                 // them to 0.

@@ -7,35 +7,20 @@ using System.Drawing;
 using LanriLor.UI;
 using System.Runtime.InteropServices;
 using LanriLor.Utility;
-using XmlConfig;
 using System.Threading;
-using LanriLor.Teacher;
 using LanriLor.Model;
-using LanriLor.PptOperating;
-using Aspose.Words.Drawing;
 using LanriLor.UI.Common;
 using LanriLor.UI.Teacher;
 using LanriLor.WebReference;
 using LanriLor.UI.Student;
 using LanriLor.AnyChat;
-using LanriLor.BackWork;
 using System.IO;
 using MyPlayBar;
 using Newtonsoft.Json;
-using Aspose.Pdf.Rendering;
-using Aspose.Pdf.Operators;
 using System.Runtime.InteropServices.ComTypes;
 using System.Drawing.Printing;
-using Workbook = Aspose.Cells.Workbook;
 using System.Security.Cryptography.X509Certificates;
-using Aspose.Cells;
-using ESBasic.Sockets;
-using OMCS.Packets;
-using Oraycn.MCapture.Recorder;
 using System.IO.Compression;
-using Aspose.Words;
-using Document = Aspose.Pdf.Document;
-using LanriLor.Player;
 using System.Xml.Linq;
 using System.Drawing.Imaging;
 
@@ -48,8 +33,8 @@ namespace LanriLor.UI.Common
             this._screencap.btnPause_Click(sender, e);
             // Pausing and resuming toggle both timers together, so they must start in the same
             // state.
-            this.timerScreencap4RedPoint.Enabled = !this.timerScreencap4RedPoint.Enabled;
-            this.timerScreencap4Time.Enabled = !this.timerScreencap4Time.Enabled;
+            timerScreencap4RedPoint.Enabled = !timerScreencap4RedPoint.Enabled;
+            timerScreencap4Time.Enabled = !timerScreencap4Time.Enabled;
             pbRedPoint.Visible = true;
             // The label text holds the pause state of the recording.
             if (this.lbScreencapPause.Text == "暂停录制")
@@ -65,8 +50,8 @@ namespace LanriLor.UI.Common
         private void lbScreencapStop_Click(object sender, EventArgs e)
         {
             this.plScreencap_bg.Visible = false;
-            this.timerScreencap4Time.Enabled = false;
-            this.timerScreencap4RedPoint.Enabled = false;
+            timerScreencap4Time.Enabled = false;
+            timerScreencap4RedPoint.Enabled = false;
             // Closing and disposing the recorder ends the recording. _screencap stays referenced
             // afterwards.
             if (_screencap != null)

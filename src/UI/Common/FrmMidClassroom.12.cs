@@ -1,10 +1,7 @@
-using Aspose.Pdf.Facades;
-using Aspose.Pdf.Text;
-using AVChatSDK;
-using Excel;
 using LanriLor.AnyChat;
 using LanriLor.Properties;
 using LanriLor.Utility;
+using LanriLor.Model;
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

@@ -1,8 +1,5 @@
-using LanriLor.Common;
 using LanriLor.Model;
-using LanriLor.UI.Common.InteractiveClass;
 using LanriLor.WebReference;
-using MessageCondition;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -5,16 +5,11 @@ using System.Threading;
 using System.Windows.Forms;
 using LanriLor.AnyChat;
 using LanriLor.Model;
-using LanriLor.BLL;
-using LanriLor.Facade;
 using LanriLor.Properties;
-using LanriLor.Pushlet;
 using LanriLor.Utility;
-using LanriLor.UI.Client;
 using Newtonsoft.Json;
 using LanriLor.WebReference;
 using OMCS.Passive.WhiteBoard;
-using LanriLor.FormHelper;
 using MyPlayBar;
 using Image = System.Drawing.Image;
 using Button = System.Windows.Forms.Button;
@@ -577,7 +572,7 @@ namespace LanriLor.UI.Common
 
         private void EnquireOperator(int fromAnyChatId, string nickname)
         {
-            if (_configData.VideoQuality == VideoQuality.Definition ||
+            if (_configData.VideoQuality == VideoQuality.FreeAdmission ||
                 _configData.VideoQuality == VideoQuality.HighFreeAdmission)
             {
                 if (_displayRemoteUserList.Count > 0)

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using LanriLor.Model;
-using LanriLor.BLL;
 using System.Threading;
-using LanriLor.Common;
-using Oraycn.MCapture;
 using LanriLor.AnyChat;
 using Newtonsoft.Json;
 using System.Windows;
-using LanriLor.DAL;
 using System.Resources;
 using LanriLor.Properties;
 

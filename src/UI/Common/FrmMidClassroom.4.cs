@@ -4,16 +4,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using ANYCHATAPI;
-using CoreAudioApi;
-using Microsoft.DirectX.DirectSound;
-using Oraycn.MFile;
 using Newtonsoft.Json;
-using VscrollbarControl;
 using LanriLor.WebReference;
 using LanriLor.Model;
-using LanriLor.DataProvider;
 using LanriLor.Utility;
-using LanriLor.BLL;
 
 namespace LanriLor.UI.Common
 {
@@ -23,57 +17,6 @@ namespace LanriLor.UI.Common
     public partial class FrmMidClassroom : Form
     {
        
-        #region 定义变量
-        private XmlDbConfig _configData;
-
-        private UserState _userState = new UserState();
-        private User _localUser;
-         
-        private ClassOverRemind _classOverRemind;
-       
-        /// <summary>
-        /// Holds AnyChat ids of extra sessions for a user who is already shown. UserLeaveRoom
-        /// removes each id once and ignores that leave, so the displayed session is left alone when
-        /// the extra one goes away.
-        /// </summary>
-        private List<int> _repeatList = new List<int>();
-
-        private List<UserHeadImage> _userHeadImageList = new List<UserHeadImage>();
-
-        private RemoteUser _activeStudentUser;
-        private List<RemoteUser> _notActiveRemoteUserList = new List<RemoteUser>();
-        private List<RemoteUser> _displayRemoteUserList = new List<RemoteUser>();
-
-        private TeacherAndStudentUser _teacherAndStudentUser;
-
-        private RecoveryControl _recovery;
-
-        private PersonalService _personalService = new PersonalService();
-
-        private XmlHelper xmlHelper;
-
-        #region 定义变量：载入课程资源
-
-        //加载课程文件的参数
-        private TeacherCourse _teacherCourse;
-
-        #endregion
-
-        //存储打开视频错误代码
-        private int _errorCode = 0;
-
-        //测试网速
-        private double _networkSpeed;
-        //发送包数
-        private int _sendCount = 0;
-
-        /////////显示远程用户状态///////
-        //进入远程用户数量
-        private CountControl _count = new CountControl();
-
-        private Image _reservedLayoutImg;
-
-        #endregion
 
         #region 视频服务器消息
         private const int MsgConnect = 1225;

@@ -10,13 +10,11 @@ namespace LanriLor.UI.Common
     using Newtonsoft.Json;
     using OMCS.Passive;
     using OMCS.Passive.WhiteBoard;
-    using Oraycn.MFile;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using 通用窗体;
 
     public partial class FrmMidClassroom : Form
     {

@@ -421,7 +421,7 @@ namespace LanriLor.UI.Common
                 //计时
                 if (_userState.Administrative)
                 {
-                    if (_configData.VideoQuality == VideoQuality.Standard || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
+                    if (_configData.VideoQuality == VideoQuality.FreeAdmission || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
                     {
                         _count.FreeMinutes++;
                     }
@@ -469,7 +469,7 @@ namespace LanriLor.UI.Common
         }
 
         // 登录程序
-        public void Login(int userId, string nickname, UserType userType, TeacherCourse teacherCourse,
+        public void Login(int userId, string nickname, UserType userType, LanriLor.Model.TeacherCourse teacherCourse,
             ConfigUtility.ConfigData configData)
         {
             InitAttribute(userId, nickname, userType, teacherCourse, configData);

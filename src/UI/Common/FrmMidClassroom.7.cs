@@ -6,7 +6,6 @@ using System.Net;
 using System.Windows.Forms;
 using System.Media;
 using LanriLor.Utility;
-using LanriLor.Objects;
 using LanriLor.Model;
 using LanriLor.Properties;
 using LanriLor.WebReference;
@@ -15,7 +14,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using Newtonsoft.Json;
 using OMCS.Passive.WhiteBoard;
-using LanriLor.BLL;
 using LanriLor.AnyChat;
 using ANYCHATAPI;
 
@@ -186,11 +184,11 @@ namespace LanriLor.UI.Common
                 if (!LanriLor.Utility.WebUtility.Check(userResult.IsSuccess, userResult.IsCurrentVersion, userResult.ErrorPrompt))
                     return false;
                 LanriLor.WebReference.User user = userResult.User;
-                WebRequest getImageWebRequest;
+                System.Net.WebRequest getImageWebRequest;
                 if (user.WebSiteId == 0)
-                    getImageWebRequest = WebRequest.Create(PubUtility.website + user.HeadImagePath);
+                    getImageWebRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 else
-                    getImageWebRequest = WebRequest.Create(PubUtility.website + user.HeadImagePath);
+                    getImageWebRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 using (WebResponse webResponse = getImageWebRequest.GetResponse())
                     img = Image.FromStream(webResponse.GetResponseStream());
                 return true;

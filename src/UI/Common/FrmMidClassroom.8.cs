@@ -10,17 +10,9 @@ using System.Web.Services.Description;
 using System.Windows.Forms;
 using LanriLor.Model;
 using LanriLor.Properties;
-using LanriLor.UI.MainPage;
 using LanriLor.Utility;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
-using LanriLor.UI.KeTang;
-using myPlayBar;
 using OMCS.Passive.WhiteBoard;
 using Newtonsoft.Json;
-using LanriLor.UI.Login;
-using LanriLor.UI.XingTong;
-using LanriLor.UI.MainPage.Models;
 
 namespace LanriLor.UI.Common
 {

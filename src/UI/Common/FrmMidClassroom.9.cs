@@ -4,14 +4,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using LanriLor.Model;
 using System.Threading;
-using LanriLor.DataTrans;
-using LanriLor.BLL;
 using LanriLor.Utility;
 using Newtonsoft.Json;
-using LanriLor.Dispose;
 using System.Drawing.Imaging;
-using LanriLor.UI.Page;
-using Oraycn.MFile;
 
 namespace LanriLor.UI.Common
 {

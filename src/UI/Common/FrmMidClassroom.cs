@@ -9,12 +9,10 @@ using MyPlayBar;
 using ANYCHATAPI;
 
 using LanriLor.Utility;
-using LanriLor.Utility.PPTFactory;
+using LanriLor.Model;
 using LanriLor.Properties;
 using OMCS.Passive.WhiteBoard;
-using OMCS.Utility;
-using LanriLor.Utility.ConfigUtility;
-using LanriLor.Utility.UploadExerciseUtility;
+using static LanriLor.Utility.ConfigUtility;
 using GallaVex;
 using Newtonsoft.Json.Linq;
 

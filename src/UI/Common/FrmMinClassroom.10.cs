@@ -12,11 +12,8 @@ using LanriLor.Utility;
 using LanriLor.WebReference;
 using Newtonsoft.Json;
 using System.IO;
-using LanriLor.YTImage;
-using LanriLor.CW.Code;
 using LanriLor;
 using System.Threading;
-using LanriLor.Model.FileInfo;
 
 
 namespace LanriLor.UI.Common

@@ -6,6 +6,7 @@ using System.Threading;
 using ANYCHATAPI;
 using LanriLor;
 using LanriLor.Utility;
+using LanriLor.Model;
 using System.Text;
 using System.Media;
 using Newtonsoft.Json;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Microsoft.DirectX;
-using Microsoft.DirectX.Direct3D;
 using LanriLor;
 using LanriLor.WebReference;
 using LanriLor.Utility;
@@ -632,7 +630,7 @@ namespace LanriLor.UI.Common
         /// </summary>
         private void EnquireOperator(int fromAnyChatId, string nickname)
         {
-            if (_configData.VideoQuality == VideoQuality.Good || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
+            if (_configData.VideoQuality == VideoQuality.FreeAdmission || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
             {
                 if (_displayRemoteUserList.Count > 0)
                 {

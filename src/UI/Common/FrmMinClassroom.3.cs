@@ -1,16 +1,12 @@
 using System;
 using System.Windows.Forms;
 using LanriLor.AnyChat;
-using LanriLor.Business;
 using System.Collections.Generic;
 using LanriLor.Utility;
-using LanriLor.Learing;
 using System.IO;
 using LanriLor.Model;
 using System.Threading;
 using Newtonsoft.Json;
-using LanriLor.Class.Share;
-using LanriLor.UI.Class;
 using OMCS.Passive.WhiteBoard;
 using System.Drawing;
 

@@ -10,14 +10,11 @@ using LanriLor.WebReference;
 using LanriLor.Utility;
 using LanriLor.Model;
 using ANYCHATAPI;
-using ESBasic.Helpers;
 using System.Linq;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Resources;
-using Oraycn.MCapture;
 using System.Windows.Forms.VisualStyles;
-using LanriLor.UI.Common.Controls;
 
 namespace LanriLor.UI.Common
 {
@@ -43,7 +40,7 @@ namespace LanriLor.UI.Common
                 SetRemoteBehindLocation(replenish.User, _displayRemoteUserList.Count);
                 if (replenish.User.IsVideo)
                 {
-                    StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo);
+                    StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo, false);
                 }
                 _displayRemoteUserList.Add(replenish.User);
 
@@ -60,7 +57,7 @@ namespace LanriLor.UI.Common
                 //补充到后面
                 MoveDisplayRemoteVideo(replenish.InsertIndex + 1);
                 SetRemoteBehindLocation(replenish.User, replenish.InsertIndex);
-                StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo);
+                StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo, false);
                 _displayRemoteUserList.Insert(replenish.InsertIndex, replenish.User);
 
                 if (replenish.Count == 1)

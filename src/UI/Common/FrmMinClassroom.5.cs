@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using OMCS;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -484,7 +483,7 @@ namespace LanriLor.UI.Common
             btnControlMane.Parent = tabMember;//控制权按钮
         }
 
-        private void InitAttribute(int userId, string nickname, UserType userType, TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
+        private void InitAttribute(int userId, string nickname, UserType userType, LanriLor.Model.TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
         {
             _localUser.UserId = userId;
             _localUser.Nickname = nickname;

@@ -4,17 +4,12 @@ using System.Drawing.Drawing2D;
 using System.Runtime.InteropServices;
 using System.Timers;
 using System.Windows.Forms;
-using Aspose.Pdf.Facades;
 using System.Linq;
 using ANYCHATAPI;
-using OMCS.Passport;
-using Aspose.Slides;
 using System.Threading;
 using LanriLor.Utility;
 using LanriLor.WebReference;
 using LanriLor.Model;
-using LanriLor.UI.Common.JCUserControl;
-using OCX.MCapture;
 using Newtonsoft.Json;
 
 namespace LanriLor.UI.Common
@@ -446,7 +441,7 @@ namespace LanriLor.UI.Common
             {
                 if (_userState.Administrative)  // 教师
                 {
-                    if (_configData.VideoQuality == VideoQuality.LowTime || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
+                    if (_configData.VideoQuality == VideoQuality.FreeAdmission || _configData.VideoQuality == VideoQuality.HighFreeAdmission)
                     {
                         _count.FreeMinutes++;
                     }
@@ -500,7 +495,7 @@ namespace LanriLor.UI.Common
         /// <summary>
         /// 登录处理
         /// </summary>       
-        public void Login(int userId, string nickname, UserType userType,TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
+        public void Login(int userId, string nickname, UserType userType,LanriLor.Model.TeacherCourse teacherCourse, ConfigUtility.ConfigData configData)
         {
             InitAttribute(userId, nickname, userType, teacherCourse, configData);        
             GetBrowseImageList(folderBrowserDialog.SelectedPath);

@@ -1,17 +1,10 @@
 using ANYCHATAPI;
 using LanriLor.AnyChat;
-using LanriLor.Common;
-using LanriLor.ComponentModel;
-using LanriLor.Enum;
-using LanriLor.UI.AnyChat;
-using LanriLor.UI.Common.ComponentModel;
-using LanriLor.UI.Common.SubWindow;
 using LanriLor.Model;
 using LanriLor.Properties;
 using LanriLor.Utility;
 using LanriLor.WebReference;
 using MyPlayBar;
-using Oraycn.MCapture;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -391,7 +384,7 @@ namespace LanriLor.UI.Common
                 ZalreVia.EndAudio(_activeStudentUser.AnyChatId);
                 _activeStudentUser.IsSpeak = !_activeStudentUser.IsSpeak;
             }
-            StartRemoteVideo(_activeStudentUser, VideoType.StudentHead, null, _pnlRemoteHead); // 开启被动切换坐标
+            StartRemoteVideo(_activeStudentUser, VideoType.StudentHead, null, _pnlRemoteHead, false); // 开启被动切换坐标
 
             // The clicked user's desk video goes into the desk panel. It is large only if that
             // panel was large before the switch.

@@ -1,11 +1,6 @@
 using ESBasic;
-using LanriLor.BLL;
-using LanriLor.BLL.Common;
-using LanriLor.BLL.Extended;
-using LanriLor.BLL.Services.CourseDTO;
 using LanriLor.Model;
 using LanriLor.Properties;
-using LanriLor.UI.Common.Courseware;
 using LanriLor.Utility;
 using Newtonsoft.Json.Linq;
 using System;
@@ -14,7 +9,6 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using VscrollbarControl;
 namespace LanriLor.UI.Common
 {
 	public partial class FrmMinClassroom : Form

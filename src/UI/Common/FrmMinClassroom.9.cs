@@ -3,23 +3,15 @@ using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using AnyChatJXAPICenter;
 using LanriLor.Utility;
 using LanriLor.Model;
 using LanriLor.WebReference;
 using LanriLor.AnyChat;
 using System.Threading;
-using Oraycn.MFile;
 using System.Text;
-using ZCtrls;
-using MSXML;
 using LanriLor.Properties;
-using Microsoft.DirectX.Direct3D;
 using System.Runtime.InteropServices;
-using LanriLor.UI.Internaltea;
-using System.Management;
 using GallaVex;
-using GallaVex.Utility;
 using Newtonsoft.Json;
 using LanriLor;
 using LanriLor.UI.Common;
@@ -1001,9 +993,9 @@ namespace LanriLor.UI.Common
             // Patrol mode is billed on free minutes and normal mode at the normal rate.
             _webRequest.ChargingType = _isStartPatrol ? ChargingType.FreeMinutes : ChargingType.Normal;  //用于区分是常规模式还是巡场备课模式
             
-            // Standard and the free-admission quality are refused while any remote user is
+            // FreeAdmission and HighFreeAdmission are refused while any remote user is
             // displayed, and the message cites the one-student rule.
-            if ( ((_webRequest.ChooseVideoQuality == VideoQuality.Standard || _webRequest.ChooseVideoQuality == VideoQuality.HighFreeAdmission))
+            if ( ((_webRequest.ChooseVideoQuality == VideoQuality.FreeAdmission || _webRequest.ChooseVideoQuality == VideoQuality.HighFreeAdmission))
                  && _displayRemoteUserList.Count > 0)
             {
                 string msg = "设置失败！只有一个学生的情况下才能设置标清模式！";
@@ -1012,7 +1004,7 @@ namespace LanriLor.UI.Common
                 return;
             }
             // Any other quality resets the free-minute counter.
-            if (_webRequest.ChooseVideoQuality != VideoQuality.Standard  && _webRequest.ChooseVideoQuality != VideoQuality.HighFreeAdmission)
+            if (_webRequest.ChooseVideoQuality != VideoQuality.FreeAdmission  && _webRequest.ChooseVideoQuality != VideoQuality.HighFreeAdmission)
             {
                 _count.FreeMinutes = 0;
             }

@@ -6,21 +6,14 @@ using System.Linq;
 using System.Windows.Forms;
 using ESBasic;
 using System.Threading;
-using Oraycn.MFile;
 using LanriLor.AnyChat;
-using LanriLor.Common.Local;
-using LanriLor.Common.Winform;
 using LanriLor.Model;
 using LanriLor.Utility;
 using Newtonsoft.Json;
-using Oraycn.MCapture;
 using System.Security.Principal;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
-using LanriLor.Common.WebService;
-using LanriLor.Common.Local.Business;
 using System.Net.Sockets;
-using LanriLor.Resource.Alert;
 
 namespace LanriLor.UI.Common
 {

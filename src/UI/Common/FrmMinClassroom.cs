@@ -10,18 +10,12 @@ namespace LanriLor.UI.Common {
     using LanriLor.UI.Student;
     using LanriLor.UI.Teacher;
     using LanriLor.Utility;
-    using LanriLor.Utility.BufferModel;
     using GallaVex;
-    using LanriLorMFile;
-    using LanriLor.Utility.ConfigUtility;
+    using static LanriLor.Utility.ConfigUtility;
     using LanriLor.WhiteBoard;
     using MyPlayBar;
     using Newtonsoft.Json;
-    using Oraycn.Base.DataAccess;
-    using Tool;
-    using LanriLor.Component;
     using Application = System.Windows.Forms.Application;
-    using Microsoft.DirectX.Direct3D;
 
     public partial class FrmMinClassroom : Form {
         private User _localUser = new User();
@@ -33,6 +27,7 @@ namespace LanriLor.UI.Common {
         private const int MINHEIGHT = 117;
         private const int MINWIDTH = 207;
         private const int INTERVAL = 216;
+        private const int BROWSE_COUNT = 4;
         private const int WM_CLOSE = 0x0010;
 
         private LanriLor.Utility.ConfigUtility.ConfigData _configData;

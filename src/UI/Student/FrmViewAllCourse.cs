@@ -12,6 +12,8 @@ using ESBasic.Security;
 
 namespace LanriLor.UI.Student
 {
+    using User = LanriLor.WebReference.User;
+
     public class FrmViewAllCourse : Form
     {
         /// <summary>

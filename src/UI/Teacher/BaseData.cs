@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using LanriLor.Utility;
 using LanriLor.Model;
+using LanriLor.Entity;
 using System.IO;
 
 namespace LanriLor.UI.Teacher

@@ -18,9 +18,12 @@ using VscrollbarControl;
 using OMCS.Passive;
 
 using CourseControl = LanriLor.Utility.UtilCourseList.CourseControl;
+using TeacherCourse = LanriLor.Model.TeacherCourse;
+using Courseware = LanriLor.WebReference.Courseware;
 
 namespace LanriLor.UI.Teacher
 {
+    using User = LanriLor.WebReference.User;
     /// <summary>
     /// 用于显示教师课程列表的窗体
     /// </summary>

@@ -11,6 +11,7 @@ using LanriLor.Utility;
 using LanriLor.Properties;
 namespace LanriLor.UI.Teacher
 {
+    using User = LanriLor.WebReference.User;
     public partial class FrmLessonsEdit : Form
     {
         private class WebRequest : Model.WebRequest

@@ -1,5 +1,6 @@
 using Aspose.Cells;
 using LanriLor.Utility;
+using LanriLor.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

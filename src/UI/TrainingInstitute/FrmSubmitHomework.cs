@@ -7,8 +7,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Homework = LanriLor.Model.Homework;
 
 namespace LanriLor.UI.TrainingInstitute {
+    using User = LanriLor.WebReference.User;
     public partial class FrmSubmitHomework : Form
     {
         /// <summary>

@@ -1,0 +1,357 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using LanriLor.UI.Common;
+using LanriLor.Utility;
+using LanriLor.WebReference;
+
+namespace LanriLor.UI.TrainingInstitute
+{
+    /// <summary>
+    /// 组别管理页：左边为机构的组别，右边为选中组别的学生。添加、修改交给主窗体打开的
+    /// 添加组别页、修改组别页，结果经 AddGroup / EditGroup 回到本页；删除经 DeleteTrainingGroup。
+    /// </summary>
+    public class FrmManageGroup : Form
+    {
+        /// <summary>
+        /// Web请求数据
+        /// </summary>
+        private class WebRequest : Model.WebRequest
+        {
+            /// <summary> 要删除的组别 </summary>
+            public int TrainingGroupId;
+        }
+
+        private WebRequest _webRequest = new WebRequest();
+
+        /// <summary>
+        /// 主窗体
+        /// </summary>
+        private FrmMain _main;
+
+        /// <summary>
+        /// 组别
+        /// </summary>
+        private List<TrainingGroup> _trainingGroupList = new List<TrainingGroup>();
+
+        /// <summary>
+        /// 学生编号与姓名
+        /// </summary>
+        private Dictionary<int, string> _studentNameList = new Dictionary<int, string>();
+
+        /// <summary>
+        /// 选中组别的学生（表格数据）
+        /// </summary>
+        private BindingList<Student> _trainingStudentList = new BindingList<Student>();
+
+        private IContainer components;
+        private Label lbGroupTitle;
+        private ListBox lbGroup;
+        private Label lbStudentTitle;
+        private DataGridView dgStudent;
+        private BindingSource bsStudent;
+        private Button btnAdd;
+        private Button btnEdit;
+        private Button btnDelete;
+
+        public FrmManageGroup(FrmMain main, TrainingGroup[] trainingGroupList, WebReference.User[] studentList)
+        {
+            this.InitializeComponent();
+            _main = main;
+            foreach (WebReference.User user in studentList)
+            {
+                _studentNameList[user.UserId] = user.Name;
+            }
+            bsStudent.DataSource = _trainingStudentList;
+            dgStudent.DataSource = bsStudent;
+            dgStudent.Columns["StudentId"].HeaderText = "学生编号";
+            dgStudent.Columns["Name"].HeaderText = "学生姓名";
+            foreach (TrainingGroup trainingGroup in trainingGroupList)
+            {
+                AppendGroup(trainingGroup);
+            }
+            if (lbGroup.Items.Count > 0)
+            {
+                lbGroup.SelectedIndex = 0;
+            }
+            SetButtonState();
+        }
+
+        /// <summary>
+        /// 添加组完成后加入新组别并选中
+        /// </summary>
+        public void AddGroup(int trainingGroupId, string groupName, List<Student> studentList)
+        {
+            TrainingGroup trainingGroup = new TrainingGroup();
+            trainingGroup.TrainingGroupId = trainingGroupId;
+            SetGroup(trainingGroup, groupName, studentList);
+            AppendGroup(trainingGroup);
+            lbGroup.SelectedIndex = lbGroup.Items.Count - 1;
+            SetButtonState();
+        }
+
+        /// <summary>
+        /// 修改组完成后更新选中的组别
+        /// </summary>
+        public void EditGroup(string groupName, List<Student> studentList)
+        {
+            int index = lbGroup.SelectedIndex;
+            TrainingGroup trainingGroup = _trainingGroupList[index];
+            SetGroup(trainingGroup, groupName, studentList);
+            lbGroup.Items[index] = new ComboBoxItem(trainingGroup.TrainingGroupId, groupName);
+            lbGroup.SelectedIndex = index;
+            ShowStudent(trainingGroup);
+        }
+
+        /// <summary>
+        /// 组别的名称与学生
+        /// </summary>
+        private void SetGroup(TrainingGroup trainingGroup, string groupName, List<Student> studentList)
+        {
+            trainingGroup.Name = groupName;
+            List<int> studentIdList = new List<int>();
+            foreach (Student student in studentList)
+            {
+                studentIdList.Add(student.StudentId);
+                _studentNameList[student.StudentId] = student.Name;
+            }
+            trainingGroup.StudentIdList = studentIdList.ToArray();
+        }
+
+        private void AppendGroup(TrainingGroup trainingGroup)
+        {
+            _trainingGroupList.Add(trainingGroup);
+            lbGroup.Items.Add(new ComboBoxItem(trainingGroup.TrainingGroupId, trainingGroup.Name));
+        }
+
+        /// <summary>
+        /// 显示组别的学生
+        /// </summary>
+        private void ShowStudent(TrainingGroup trainingGroup)
+        {
+            _trainingStudentList.Clear();
+            if (trainingGroup == null || trainingGroup.StudentIdList == null)
+            {
+                return;
+            }
+            foreach (int studentId in trainingGroup.StudentIdList)
+            {
+                string name;
+                _studentNameList.TryGetValue(studentId, out name);
+                _trainingStudentList.Add(new Student(studentId, name));
+            }
+        }
+
+        private void SetButtonState()
+        {
+            btnEdit.Enabled = lbGroup.SelectedIndex >= 0;
+            btnDelete.Enabled = lbGroup.SelectedIndex >= 0;
+        }
+
+        private void lbGroup_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ShowStudent(lbGroup.SelectedIndex >= 0 ? _trainingGroupList[lbGroup.SelectedIndex] : null);
+            SetButtonState();
+        }
+
+        private void btnAdd_Click(object sender, EventArgs e)
+        {
+            // The main form shows the add page in the same panel and keeps this page to show it
+            // again afterwards, so this page leaves the panel first.
+            this.Parent = null;
+            _main.AddGroup();
+        }
+
+        private void btnEdit_Click(object sender, EventArgs e)
+        {
+            TrainingGroup trainingGroup = _trainingGroupList[lbGroup.SelectedIndex];
+            // The edit page gets a copy, so a cancelled edit leaves this page's list unchanged.
+            BindingList<Student> studentList = new BindingList<Student>();
+            foreach (Student student in _trainingStudentList)
+            {
+                studentList.Add(new Student(student.StudentId, student.Name));
+            }
+            this.Parent = null;
+            _main.EditGroup(trainingGroup.TrainingGroupId, trainingGroup.Name, studentList);
+        }
+
+        private void CancelWebRequest()
+        {
+            _webRequest.IsAbort = true;
+        }
+
+        /// <summary>
+        /// Web：删除组别
+        /// </summary>
+        private bool DeleteTrainingGroup()
+        {
+            try
+            {
+                _webRequest.IsAbort = false;
+                MyWebService ms = new MyWebService();
+                Result result = ms.DeleteTrainingGroup(0, _webRequest.TrainingGroupId);
+                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
+                {
+                    return false;
+                }
+            }
+            catch (Exception ex)
+            {
+                if (!_webRequest.IsAbort)
+                {
+                    _webRequest.ErrorPrompt = ex.Message;
+                }
+                return false;
+            }
+            return true;
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            int index = lbGroup.SelectedIndex;
+            TrainingGroup trainingGroup = _trainingGroupList[index];
+            if (MessageBox.Show("确定删除组别“" + trainingGroup.Name + "”吗？", "删除组别", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            {
+                return;
+            }
+            _webRequest.TrainingGroupId = trainingGroup.TrainingGroupId;
+            _webRequest.ErrorPrompt = null;
+            FrmWebRequest frmWebRequest = new FrmWebRequest();
+            frmWebRequest.SetEven(DeleteTrainingGroup, CancelWebRequest);
+            DialogResult dr = frmWebRequest.ShowDialog();
+            frmWebRequest.Dispose();
+            switch (dr)
+            {
+                case DialogResult.Abort:
+                    return;
+                case DialogResult.No:
+                    if (_webRequest.ErrorPrompt != null)
+                    {
+                        MessageBox.Show(_webRequest.ErrorPrompt);
+                    }
+                    return;
+            }
+            _trainingGroupList.RemoveAt(index);
+            lbGroup.Items.RemoveAt(index);
+            lbGroup.SelectedIndex = lbGroup.Items.Count > 0 ? 0 : -1;
+            if (lbGroup.Items.Count == 0)
+            {
+                ShowStudent(null);
+            }
+            SetButtonState();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new Container();
+            this.lbGroupTitle = new Label();
+            this.lbGroup = new ListBox();
+            this.lbStudentTitle = new Label();
+            this.dgStudent = new DataGridView();
+            this.bsStudent = new BindingSource(this.components);
+            this.btnAdd = new Button();
+            this.btnEdit = new Button();
+            this.btnDelete = new Button();
+            ((ISupportInitialize)(this.dgStudent)).BeginInit();
+            ((ISupportInitialize)(this.bsStudent)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // lbGroupTitle
+            // 
+            this.lbGroupTitle.AutoSize = true;
+            this.lbGroupTitle.Location = new Point(12, 12);
+            this.lbGroupTitle.Name = "lbGroupTitle";
+            this.lbGroupTitle.Text = "组别";
+            // 
+            // lbGroup
+            // 
+            this.lbGroup.FormattingEnabled = true;
+            this.lbGroup.ItemHeight = 12;
+            this.lbGroup.Location = new Point(12, 32);
+            this.lbGroup.Name = "lbGroup";
+            this.lbGroup.Size = new Size(180, 400);
+            this.lbGroup.TabIndex = 0;
+            this.lbGroup.SelectedIndexChanged += new EventHandler(this.lbGroup_SelectedIndexChanged);
+            // 
+            // lbStudentTitle
+            // 
+            this.lbStudentTitle.AutoSize = true;
+            this.lbStudentTitle.Location = new Point(210, 12);
+            this.lbStudentTitle.Name = "lbStudentTitle";
+            this.lbStudentTitle.Text = "组别学生";
+            // 
+            // dgStudent
+            // 
+            this.dgStudent.AllowUserToAddRows = false;
+            this.dgStudent.AllowUserToDeleteRows = false;
+            this.dgStudent.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dgStudent.Location = new Point(210, 32);
+            this.dgStudent.MultiSelect = false;
+            this.dgStudent.Name = "dgStudent";
+            this.dgStudent.ReadOnly = true;
+            this.dgStudent.RowTemplate.Height = 23;
+            this.dgStudent.Size = new Size(460, 400);
+            this.dgStudent.TabIndex = 1;
+            // 
+            // btnAdd
+            // 
+            this.btnAdd.Location = new Point(690, 32);
+            this.btnAdd.Name = "btnAdd";
+            this.btnAdd.Size = new Size(90, 23);
+            this.btnAdd.TabIndex = 2;
+            this.btnAdd.Text = "添加组别";
+            this.btnAdd.UseVisualStyleBackColor = true;
+            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
+            // 
+            // btnEdit
+            // 
+            this.btnEdit.Location = new Point(690, 70);
+            this.btnEdit.Name = "btnEdit";
+            this.btnEdit.Size = new Size(90, 23);
+            this.btnEdit.TabIndex = 3;
+            this.btnEdit.Text = "修改组别";
+            this.btnEdit.UseVisualStyleBackColor = true;
+            this.btnEdit.Click += new EventHandler(this.btnEdit_Click);
+            // 
+            // btnDelete
+            // 
+            this.btnDelete.Location = new Point(690, 108);
+            this.btnDelete.Name = "btnDelete";
+            this.btnDelete.Size = new Size(90, 23);
+            this.btnDelete.TabIndex = 4;
+            this.btnDelete.Text = "删除组别";
+            this.btnDelete.UseVisualStyleBackColor = true;
+            this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
+            // 
+            // FrmManageGroup
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 12F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.ClientSize = new Size(800, 550);
+            this.Controls.Add(this.lbGroupTitle);
+            this.Controls.Add(this.lbGroup);
+            this.Controls.Add(this.lbStudentTitle);
+            this.Controls.Add(this.dgStudent);
+            this.Controls.Add(this.btnAdd);
+            this.Controls.Add(this.btnEdit);
+            this.Controls.Add(this.btnDelete);
+            this.Name = "FrmManageGroup";
+            this.Text = "组别管理";
+            ((ISupportInitialize)(this.dgStudent)).EndInit();
+            ((ISupportInitialize)(this.bsStudent)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
