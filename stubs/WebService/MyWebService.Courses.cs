@@ -28,21 +28,33 @@ namespace LanriLor.Stubs.WebService
             });
         }
 
-        /// <summary>The courses a student is on (not refused) that still have a lesson for the student.</summary>
+        /// <summary>
+        /// The courses a student is on (not refused) that still have a lesson for the student. A visitor or parent
+        /// audits: he sees every open course that has a lesson left.
+        /// </summary>
         [WebMethod]
         public MultStartCourseLessonsResult GetCourseListByStudentId(int version, int studentId)
         {
             return Read(version, s =>
             {
-                UserRow student = NeedUser(s, studentId, Role.Student);
+                UserRow student = NeedUser(s, studentId, null);
+                bool audits = IsAuditor(student);
+                if (!audits && student.Role != Role.Student)
+                    Refuse("没有编号为 " + studentId + " 的学生！");
                 DateTime now = DateTime.Now;
                 List<StartCourseLessons> list = new List<StartCourseLessons>();
-                foreach (TeacherCourseRow course in s.TeacherCourses.Where(c => !c.IsTemp))
+                foreach (TeacherCourseRow course in s.TeacherCourses.Where(c => !c.IsTemp && !c.IsWebSite))
                 {
                     CourseStudentRow member = course.Students.FirstOrDefault(x => x.StudentId == student.UserId);
+                    if (audits)
+                    {
+                        if (!course.IsOpen)
+                            continue;
+                        member = new CourseStudentRow { StudentId = student.UserId, AcceptType = Accepttype.Accept.ToString() };
+                    }
                     if (member == null || member.AcceptType == Accepttype.Refuse.ToString())
                         continue;
-                    LessonRow lesson = CurrentLesson(s, course, student.UserId, now);
+                    LessonRow lesson = CurrentLesson(s, course, audits ? 0 : student.UserId, now);
                     if (lesson != null)
                         list.Add(ToStartCourseLessons(s, course, lesson, ParseAccept(member.AcceptType)));
                 }
@@ -480,6 +492,12 @@ namespace LanriLor.Stubs.WebService
         private static List<TeacherCourseRow> OwnCourses(State s, int teacherId)
         {
             return s.TeacherCourses.Where(c => c.TeacherId == teacherId && !c.IsTemp && !c.IsWebSite).OrderBy(c => c.TeacherCourseId).ToList();
+        }
+
+        /// <summary>Visitors and parents only watch: they may sit in any open course's lesson.</summary>
+        private static bool IsAuditor(UserRow user)
+        {
+            return user.Role == Role.Visitor || user.Role == Role.Parent;
         }
 
         private static bool IsOver(LessonRow lesson, DateTime now)

@@ -33,7 +33,7 @@ namespace LanriLor.Stubs.WebService
         }
 
         /// <summary>
-        /// A student of the lesson (accepted on the course) or a visitor enters a room the teacher has opened; the
+        /// A student of the lesson (accepted on the course), or a visitor or parent (open courses only), enters a room the teacher has opened; the
         /// answer carries the teacher's video quality.
         /// </summary>
         [WebMethod]
@@ -45,8 +45,10 @@ namespace LanriLor.Stubs.WebService
                 LessonRow lesson = NeedOpenLesson(s, lessonsId);
                 TeacherCourseRow course = s.TeacherCourse(lesson.TeacherCourseId);
                 OnRoomType type;
-                if (user.Role == Role.Visitor)
+                if (IsAuditor(user))
                 {
+                    if (course == null || !course.IsOpen)
+                        Refuse("该课程不对外开放！");
                     type = OnRoomType.Visitor;
                 }
                 else
@@ -59,7 +61,7 @@ namespace LanriLor.Stubs.WebService
                 }
                 if (lesson.RoomId == 0)
                     Refuse("老师还没有开课，请稍后再进入！");
-                if (type == OnRoomType.Visitor && course != null)
+                if (type == OnRoomType.Visitor)
                     course.AuditCount++;
                 UserOnRoomRow stay = Enter(s, lesson, user.UserId, type.ToString(), lesson.VideoQuality, null);
                 return new StudentCourseRoomResult { RoomId = lesson.RoomId, UserOnRoomId = stay.UserOnRoomId, VideoQuality = ParseQuality(lesson.VideoQuality) };

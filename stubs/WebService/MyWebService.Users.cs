@@ -71,11 +71,7 @@ namespace LanriLor.Stubs.WebService
                 if (info == null)
                     Refuse("没有资料！");
                 UserRow user = NeedUser(s, info.UserId, null);
-                if (string.IsNullOrWhiteSpace(info.Name))
-                    Refuse("姓名不能为空！");
-                string code = (info.Code ?? string.Empty).Trim();
-                if (code.Length > 0 && s.Users.Any(u => u != user && string.Equals(u.Code, code, StringComparison.OrdinalIgnoreCase)))
-                    Refuse("该帐号已被使用！");
+                string code = CheckProfile(s, user, info.Code, info.Name);
                 string headImage = null;
                 if (!string.IsNullOrEmpty(uploadImagePath))
                     headImage = TakeHeadImage(s, uploadImagePath, user.UserId);
@@ -126,11 +122,7 @@ namespace LanriLor.Stubs.WebService
                 if (info == null)
                     Refuse("没有资料！");
                 UserRow t = NeedUser(s, info.TeacherId, Role.Teacher);
-                if (string.IsNullOrWhiteSpace(info.Name))
-                    Refuse("姓名不能为空！");
-                string code = (info.Code ?? string.Empty).Trim();
-                if (code.Length > 0 && s.Users.Any(u => u != t && string.Equals(u.Code, code, StringComparison.OrdinalIgnoreCase)))
-                    Refuse("该帐号已被使用！");
+                string code = CheckProfile(s, t, info.Code, info.Name);
                 string headImage = null;
                 if (info.IsUploadImage)
                     headImage = TakeHeadImage(s, info.UploadImagePath, t.UserId);
@@ -236,6 +228,17 @@ namespace LanriLor.Stubs.WebService
         }
 
         // ---- helpers ----
+
+        /// <summary>A profile needs a name; a new account must be free. Answers the trimmed account ("" keeps the old one).</summary>
+        private static string CheckProfile(State s, UserRow user, string code, string name)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+                Refuse("姓名不能为空！");
+            code = (code ?? string.Empty).Trim();
+            if (code.Length > 0 && s.Users.Any(u => u != user && string.Equals(u.Code, code, StringComparison.OrdinalIgnoreCase)))
+                Refuse("该帐号已被使用！");
+            return code;
+        }
 
         /// <summary>Copies "{userId}{ext}" of an upload folder to images/head/ and returns its website path.</summary>
         private static string TakeHeadImage(State s, string folder, int userId)

@@ -51,6 +51,7 @@ namespace LanriLor.UI.Common
         public FrmMain()
         {
             this.InitializeComponent();
+            this.btnCounselingCourse.Visible = this.btnCorrectHomework.Visible = PubUtility.IS_TEACHER;
             this.pbBase.BackgroundImage = PubUtility.headImage;
             User user = PubUtility.USER;
             this.lbCoinBalance.Text = String.Format("余额：{0} 元", user.SurplusCoinMoney.ToString());
@@ -969,6 +970,8 @@ namespace LanriLor.UI.Common
             this.btnLessonsEdit = new System.Windows.Forms.Button();
             this.btnSystemSetting = new System.Windows.Forms.Button();
             this.btnHelp = new System.Windows.Forms.Button();
+            this.btnCounselingCourse = new System.Windows.Forms.Button();
+            this.btnCorrectHomework = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbBase)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbIcon)).BeginInit();
@@ -1126,11 +1129,43 @@ namespace LanriLor.UI.Common
             this.btnHelp.Text = "帮助";
             this.btnHelp.UseVisualStyleBackColor = false;
             this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
+            this.btnCounselingCourse.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
+            this.btnCounselingCourse.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
+            this.btnCounselingCourse.FlatAppearance.BorderSize = 0;
+            this.btnCounselingCourse.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(22, 23, 25);
+            this.btnCounselingCourse.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnCounselingCourse.Font = new System.Drawing.Font("微软雅黑", 16f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
+            this.btnCounselingCourse.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
+            this.btnCounselingCourse.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnCounselingCourse.Location = new System.Drawing.Point(2, 410);
+            this.btnCounselingCourse.Name = "btnCounselingCourse";
+            this.btnCounselingCourse.Size = new System.Drawing.Size(151, 50);
+            this.btnCounselingCourse.TabIndex = 187;
+            this.btnCounselingCourse.Text = "辅导课程";
+            this.btnCounselingCourse.UseVisualStyleBackColor = false;
+            this.btnCounselingCourse.Click += new System.EventHandler(this.btnCounselingCourse_Click);
+            this.btnCorrectHomework.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
+            this.btnCorrectHomework.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
+            this.btnCorrectHomework.FlatAppearance.BorderSize = 0;
+            this.btnCorrectHomework.FlatAppearance.MouseOverBackColor = System.Drawing.Color.FromArgb(22, 23, 25);
+            this.btnCorrectHomework.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.btnCorrectHomework.Font = new System.Drawing.Font("微软雅黑", 16f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
+            this.btnCorrectHomework.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
+            this.btnCorrectHomework.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnCorrectHomework.Location = new System.Drawing.Point(2, 466);
+            this.btnCorrectHomework.Name = "btnCorrectHomework";
+            this.btnCorrectHomework.Size = new System.Drawing.Size(151, 50);
+            this.btnCorrectHomework.TabIndex = 188;
+            this.btnCorrectHomework.Text = "批改作业";
+            this.btnCorrectHomework.UseVisualStyleBackColor = false;
+            this.btnCorrectHomework.Click += new System.EventHandler(this.btnCorrectHomework_Click);
             this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Control;
             this.BackgroundImage = Properties.Resources.Main_Background;
             this.ClientSize = new System.Drawing.Size(1280, 720);
+            this.Controls.Add(this.btnCorrectHomework);
+            this.Controls.Add(this.btnCounselingCourse);
             this.Controls.Add(this.btnHelp);
             this.Controls.Add(this.btnSystemSetting);
             this.Controls.Add(this.btnLinkTALVOBEX);
@@ -1170,6 +1205,8 @@ namespace LanriLor.UI.Common
         private Button btnLessonsEdit;
         private Button btnSystemSetting;
         private Button btnHelp;
+        private Button btnCounselingCourse;
+        private Button btnCorrectHomework;
 
 
         /// <summary>

@@ -417,7 +417,7 @@ namespace LanriLor.UI.Common
             this.btnApplyHost.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
             this.btnApplyHost.FlatAppearance.BorderSize = 0;
             this.btnApplyHost.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnApplyHost.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnApplyHost.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnApplyHost.ForeColor = System.Drawing.Color.FromArgb(0, 160, 233);
             this.btnApplyHost.Image = global::LanriLor.Properties.Resources.Video_MidOperator;
             this.btnApplyHost.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -437,7 +437,7 @@ namespace LanriLor.UI.Common
             this.btnApplySpeak.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
             this.btnApplySpeak.FlatAppearance.BorderSize = 0;
             this.btnApplySpeak.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnApplySpeak.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnApplySpeak.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnApplySpeak.ForeColor = System.Drawing.Color.FromArgb(0, 160, 233);
             this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidRaiseHands;
             this.btnApplySpeak.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
@@ -1106,7 +1106,7 @@ namespace LanriLor.UI.Common
             this.btnSynchronous.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.btnSynchronous.FlatAppearance.BorderSize = 0;
             this.btnSynchronous.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnSynchronous.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnSynchronous.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnSynchronous.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
             this.btnSynchronous.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
             this.btnSynchronous.Location = new System.Drawing.Point(925, 84);
@@ -1126,7 +1126,7 @@ namespace LanriLor.UI.Common
             this.btnNotSynchronous.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.btnNotSynchronous.FlatAppearance.BorderSize = 0;
             this.btnNotSynchronous.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnNotSynchronous.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnNotSynchronous.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnNotSynchronous.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
             this.btnNotSynchronous.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnNotSynchronous.Location = new System.Drawing.Point(989, 85);
@@ -1328,7 +1328,7 @@ namespace LanriLor.UI.Common
             this.btnHandOverControl.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.btnHandOverControl.FlatAppearance.BorderSize = 0;
             this.btnHandOverControl.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnHandOverControl.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnHandOverControl.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnHandOverControl.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
             this.btnHandOverControl.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnHandOverControl.Location = new System.Drawing.Point(1070, 84);
@@ -1708,7 +1708,7 @@ namespace LanriLor.UI.Common
             this.btnChooseVideoQuality.BackColor = System.Drawing.Color.FromArgb(0, 160, 233);
             this.btnChooseVideoQuality.FlatAppearance.BorderSize = 0;
             this.btnChooseVideoQuality.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnChooseVideoQuality.Font = new System.Drawing.Font("微软雅黑", 11.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
+            this.btnChooseVideoQuality.Font = new System.Drawing.Font("微软雅黑", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((byte)(134)));
             this.btnChooseVideoQuality.ForeColor = System.Drawing.Color.White;
             this.btnChooseVideoQuality.Location = new System.Drawing.Point(750, 88);
             this.btnChooseVideoQuality.Name = "btnChooseVideoQuality";
@@ -1777,7 +1777,7 @@ namespace LanriLor.UI.Common
             this.btnControl.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnControl.FlatAppearance.BorderSize = 0;
             this.btnControl.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnControl.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.btnControl.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.btnControl.ForeColor = System.Drawing.Color.FromArgb(0, 160, 233);
             this.btnControl.Location = new System.Drawing.Point(1070, 84);
             this.btnControl.Name = "btnControl";
@@ -1845,6 +1845,7 @@ namespace LanriLor.UI.Common
             this.AcceptButton = this.btnSendChat;
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.Color.FromArgb(28, 29, 32);
             this.BackgroundImage = global::LanriLor.Properties.Resources.Video_BackGround;
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.ClientSize = new System.Drawing.Size(1440, 840);

@@ -248,13 +248,13 @@ namespace LanriLor.UI.Common
             // 
             // lbPPT
             // 
-            this.lbPPT.AutoSize = true;
+            this.lbPPT.AutoSize = false;
             this.lbPPT.BackColor = System.Drawing.Color.Transparent;
             this.lbPPT.Font = new System.Drawing.Font("微软雅黑", 10.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
             this.lbPPT.ForeColor = System.Drawing.Color.FromArgb(149, 149, 149);
             this.lbPPT.Location = new System.Drawing.Point(6, 4);
             this.lbPPT.Name = "lbPPT";
-            this.lbPPT.Size = new System.Drawing.Size(39, 21);
+            this.lbPPT.Size = new System.Drawing.Size(60, 21);
             this.lbPPT.TabIndex = 30;
             this.lbPPT.Text = "PPT";
             // 
@@ -1849,7 +1849,7 @@ namespace LanriLor.UI.Common
             // 
             // pnltop1
             // 
-            this.pnltop1.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
+            this.pnltop1.BackColor = System.Drawing.Color.FromArgb(28, 29, 32);
             this.pnltop1.Controls.Add(this.lbHelp);
             this.pnltop1.Controls.Add(this.lbWifi);
             this.pnltop1.Controls.Add(this.btnMinimize);
@@ -1864,7 +1864,7 @@ namespace LanriLor.UI.Common
             // 
             // pnlTop
             // 
-            this.pnlTop.BackColor = System.Drawing.Color.FromArgb(44, 46, 52);
+            this.pnlTop.BackColor = System.Drawing.Color.FromArgb(28, 29, 32);
             this.pnlTop.Controls.Add(this.btnTop);
             this.pnlTop.Controls.Add(this.label3);
             this.pnlTop.Controls.Add(this.pbLogo);
@@ -1937,6 +1937,7 @@ namespace LanriLor.UI.Common
             this.AcceptButton = this.btnSendChat;
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.BackColor = System.Drawing.Color.FromArgb(28, 29, 32);
             this.BackgroundImage = global::LanriLor.Properties.Resources.Video_BackGround;
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             this.ClientSize = new System.Drawing.Size(1366, 768);

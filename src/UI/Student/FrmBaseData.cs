@@ -226,12 +226,12 @@ namespace LanriLor.UI.Student
             this.openFileDialog.Filter = "图片文件(*.jpg;*.jpeg;*.png;*.bmp)|*.jpg;*.jpeg;*.png;*.bmp";
             this.openFileDialog.Title = "选择头像";
             // btnUpdate
-            this.btnUpdate = CreateButton("btnUpdate", "修改", Resources.BaseData_Modify, 200, 220);
+            this.btnUpdate = CreateButton("btnUpdate", "修改", Resources.BaseData_Modify, 200, 235);
             this.btnUpdate.Click += new EventHandler(this.btnUpdate_Click);
             // plEdit
             this.plEdit = new Panel();
             this.plEdit.BackColor = Color.FromArgb(44, 46, 52);
-            this.plEdit.Location = new Point(33, 270);
+            this.plEdit.Location = new Point(33, 285);
             this.plEdit.Name = "plEdit";
             this.plEdit.Size = new Size(700, 260);
             this.plEdit.Visible = false;

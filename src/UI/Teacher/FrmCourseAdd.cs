@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using LanriLor.Model;
 using LanriLor.Properties;
@@ -31,8 +29,6 @@ namespace LanriLor.UI.Teacher
             public List<ComboBoxItem> GradeList;
             /// <summary> 学科 </summary>
             public List<ComboBoxItem> CourseList;
-            /// <summary> 要加载学科的年级 </summary>
-            public int GradeId;
             /// <summary> 要保存的课程 </summary>
             public WebReference.TeacherCourse TeacherCourse;
             /// <summary> 上课学生 </summary>
@@ -63,7 +59,7 @@ namespace LanriLor.UI.Teacher
         /// <summary>
         /// 课件上传
         /// </summary>
-        private UtilLectureFile _utilLectureFile = new UtilLectureFile();
+        private CoursewareUpload _coursewareUpload;
 
         /// <summary>
         /// 年级下拉项
@@ -80,12 +76,6 @@ namespace LanriLor.UI.Teacher
         /// </summary>
         private Image _courseImage;
 
-        /// <summary>
-        /// 正在上传课件
-        /// </summary>
-        private bool _isUploading;
-
-        private IContainer components;
         private Label lbTitle;
         private Label lbName;
         private TextBox tbName;
@@ -127,15 +117,11 @@ namespace LanriLor.UI.Teacher
             _main = main;
             _baseData.TeacherCourseId = teacherCourseId;
             _baseData.IsOpen = false;
+            _coursewareUpload = new CoursewareUpload(this, _utilEditCourse, plCoursewareList, pbUpload, btnUpload);
             this.Load += new EventHandler(this.FrmCourseAdd_Load);
         }
 
         #region 课程数据
-        private void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：授课语言、课程性质、年级及第一个年级的学科
         /// </summary>
@@ -150,12 +136,6 @@ namespace LanriLor.UI.Teacher
                 _webRequest.TeachingLanguageList = teachingLanguageList;
                 _webRequest.CourseNatureList = courseNatureList;
                 _webRequest.GradeList = WebUtility.GetGradeList(ms);
-                if (_webRequest.GradeList.Count == 0)
-                {
-                    _webRequest.ErrorPrompt = "没有可选的年级！";
-                    return false;
-                }
-                _webRequest.CourseList = WebUtility.GetCourseListByGradeId(ms, _webRequest.GradeList[0].Value);
             }
             catch (Exception ex)
             {
@@ -165,52 +145,26 @@ namespace LanriLor.UI.Teacher
                 }
                 return false;
             }
-            return true;
+            if (_webRequest.GradeList.Count == 0)
+            {
+                _webRequest.ErrorPrompt = "没有可选的年级！";
+                return false;
+            }
+            return GetCourseListByGradeId(_webRequest.GradeList[0].Value);
         }
 
         /// <summary>
         /// Web：年级的学科
         /// </summary>
-        private bool GetCourseListByGradeId()
+        private bool GetCourseListByGradeId(int gradeId)
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                WebReference.MyWebService ms = new WebReference.MyWebService();
-                _webRequest.CourseList = WebUtility.GetCourseListByGradeId(ms, _webRequest.GradeId);
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// 运行请求；失败时提示，返回是否成功
-        /// </summary>
-        private bool RunWebRequest(FrmWebRequest.WebRequestEven webRequestEven)
-        {
-            _webRequest.ErrorPrompt = null;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(webRequestEven, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            if (dr == DialogResult.No && _webRequest.ErrorPrompt != null)
-            {
-                MessageBox.Show(_webRequest.ErrorPrompt);
-            }
-            return dr == DialogResult.OK;
+            return CourseDataUtility.GetCourseList(_webRequest, gradeId, list => _webRequest.CourseList = list);
         }
 
         private void FrmCourseAdd_Load(object sender, EventArgs e)
         {
             // Without the choice lists no course can be set up, so the page is given up.
-            if (!RunWebRequest(GetBaseData))
+            if (!WebRequestUtility.Run(_webRequest, GetBaseData))
             {
                 this.BeginInvoke(new Action(_main.AddCourseCancel));
                 return;
@@ -288,17 +242,25 @@ namespace LanriLor.UI.Teacher
             _utilEditCourse.InitItemSelect(_baseData.CourseId, btnCourse, courseList);
         }
 
-        private void btnGrade_Click(object sender, EventArgs e)
+        /// <summary>
+        /// 打开（或收起）一个下拉面板，另一个收起
+        /// </summary>
+        private static void ToggleDropDown(Panel panel, Panel other, List<ComboBoxItem> itemList, List<Label> labelList, EventHandler itemClick)
         {
-            plCourse.Visible = false;
-            if (plGrade.Visible)
+            other.Visible = false;
+            if (panel.Visible)
             {
-                plGrade.Visible = false;
+                panel.Visible = false;
                 return;
             }
-            ControlUtility.SetComboItem(_webRequest.GradeList, plGrade, _gradeLabelList, GradeItem_Click);
-            plGrade.Visible = true;
-            plGrade.BringToFront();
+            ControlUtility.SetComboItem(itemList, panel, labelList, itemClick);
+            panel.Visible = true;
+            panel.BringToFront();
+        }
+
+        private void btnGrade_Click(object sender, EventArgs e)
+        {
+            ToggleDropDown(plGrade, plCourse, _webRequest.GradeList, _gradeLabelList, GradeItem_Click);
         }
 
         private void GradeItem_Click(object sender, EventArgs e)
@@ -309,8 +271,7 @@ namespace LanriLor.UI.Teacher
             {
                 return;
             }
-            _webRequest.GradeId = gradeId;
-            if (!RunWebRequest(GetCourseListByGradeId))
+            if (!WebRequestUtility.Run(_webRequest, () => GetCourseListByGradeId(gradeId)))
             {
                 return;
             }
@@ -321,15 +282,7 @@ namespace LanriLor.UI.Teacher
 
         private void btnCourse_Click(object sender, EventArgs e)
         {
-            plGrade.Visible = false;
-            if (plCourse.Visible)
-            {
-                plCourse.Visible = false;
-                return;
-            }
-            ControlUtility.SetComboItem(_webRequest.CourseList, plCourse, _courseLabelList, CourseItem_Click);
-            plCourse.Visible = true;
-            plCourse.BringToFront();
+            ToggleDropDown(plCourse, plGrade, _webRequest.CourseList, _courseLabelList, CourseItem_Click);
         }
 
         private void CourseItem_Click(object sender, EventArgs e)
@@ -345,21 +298,14 @@ namespace LanriLor.UI.Teacher
             {
                 return;
             }
-            try
+            Image image = PageControls.LoadImage(openImage.FileName);
+            if (image == null)
             {
-                // The file is read into memory so it is not kept locked.
-                using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(openImage.FileName)))
-                {
-                    _courseImage = new Bitmap(Image.FromStream(stream));
-                }
-            }
-            catch (Exception)
-            {
-                MessageBox.Show("图片格式错误！");
                 return;
             }
+            _courseImage = image;
             _webRequest.ImageFile = openImage.FileName;
-            pbCourseImage.BackgroundImage = _courseImage;
+            pbCourseImage.BackgroundImage = image;
         }
         #endregion
 
@@ -382,36 +328,7 @@ namespace LanriLor.UI.Teacher
             {
                 return;
             }
-            _isUploading = true;
-            btnUpload.Enabled = false;
-            pbUpload.Visible = true;
-            _utilLectureFile.ImmediateUpload(_baseData.TeacherCourseId, openCourseware.FileName, null, pbUpload, UploadEnd);
-        }
-
-        /// <summary>
-        /// 上传结束（工作线程）
-        /// </summary>
-        private void UploadEnd(UploadResult result)
-        {
-            try
-            {
-                this.BeginInvoke(new Action(() =>
-                {
-                    _isUploading = false;
-                    btnUpload.Enabled = true;
-                    pbUpload.Visible = false;
-                    if (!result.Success)
-                    {
-                        MessageBox.Show(result.ErrorPrompt);
-                        return;
-                    }
-                    _utilEditCourse.UploadEnd(result, plCoursewareList);
-                }));
-            }
-            catch (InvalidOperationException)
-            {
-                // The page was closed while uploading.
-            }
+            _coursewareUpload.Start(_baseData.TeacherCourseId, openCourseware.FileName);
         }
         #endregion
 
@@ -421,37 +338,9 @@ namespace LanriLor.UI.Teacher
         /// </summary>
         private bool AddTeacherCourse()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                WebReference.TeacherCourse teacherCourse = _webRequest.TeacherCourse;
-                if (_webRequest.ImageFile != null)
-                {
-                    string uploadPath;
-                    // UploadImage shows its own message on failure.
-                    if (!WebUtility.UploadImage(teacherCourse.TeacherCourseId, _webRequest.ImageFile, out uploadPath))
-                    {
-                        return false;
-                    }
-                    teacherCourse.IsUploadImage = true;
-                    teacherCourse.UploadImagePath = uploadPath;
-                }
-                WebReference.MyWebService ms = new WebReference.MyWebService();
-                WebReference.Result result = ms.AddTeacherCourse(0, teacherCourse, _webRequest.StudentList, _webRequest.CoursewareList);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            WebReference.TeacherCourse teacherCourse = _webRequest.TeacherCourse;
+            return CourseDataUtility.UploadCourseImage(_webRequest, teacherCourse, _webRequest.ImageFile)
+                && WebRequestUtility.Call(_webRequest, ms => ms.AddTeacherCourse(0, teacherCourse, _webRequest.StudentList, _webRequest.CoursewareList), null);
         }
 
         /// <summary>
@@ -474,7 +363,7 @@ namespace LanriLor.UI.Teacher
                 MessageBox.Show("请选择学科！");
                 return false;
             }
-            if (_isUploading)
+            if (_coursewareUpload.IsUploading)
             {
                 MessageBox.Show("课件正在上传，请稍候！");
                 return false;
@@ -501,7 +390,7 @@ namespace LanriLor.UI.Teacher
             _webRequest.TeacherCourse = teacherCourse;
             _webRequest.StudentList = _utilEditCourse.GetStudentInfo();
             _webRequest.CoursewareList = _utilEditCourse.GetCoursewareInfo();
-            if (!RunWebRequest(AddTeacherCourse))
+            if (!WebRequestUtility.Run(_webRequest, AddTeacherCourse))
             {
                 return;
             }
@@ -517,58 +406,12 @@ namespace LanriLor.UI.Teacher
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            if (_isUploading)
-            {
-                _utilLectureFile.StopUpload();
-            }
+            _coursewareUpload.Stop();
             _main.AddCourseCancel();
         }
         #endregion
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region 界面
-        /// <summary>
-        /// 白色标签
-        /// </summary>
-        private static Label CreateLabel(string text, int left, int top, float size, Color color)
-        {
-            Label label = new Label();
-            label.AutoSize = true;
-            label.BackColor = Color.Transparent;
-            label.Font = new Font("微软雅黑", size, FontStyle.Regular, GraphicsUnit.Point, 134);
-            label.ForeColor = color;
-            label.Location = new Point(left, top);
-            label.Text = text;
-            return label;
-        }
-
-        /// <summary>
-        /// 橙色文字按钮
-        /// </summary>
-        private static Button CreateButton(string text, int left, int top, int width, EventHandler click)
-        {
-            Button button = new Button();
-            button.BackColor = Color.FromArgb(63, 65, 72);
-            button.FlatAppearance.BorderSize = 1;
-            button.FlatStyle = FlatStyle.Flat;
-            button.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            button.ForeColor = Color.FromArgb(248, 119, 25);
-            button.Location = new Point(left, top);
-            button.Size = new Size(width, 28);
-            button.Text = text;
-            button.UseVisualStyleBackColor = false;
-            button.Click += click;
-            return button;
-        }
-
         /// <summary>
         /// 下拉按钮与其下拉面板
         /// </summary>
@@ -591,72 +434,52 @@ namespace LanriLor.UI.Teacher
         {
             Color white = Color.White;
             Color grey = Color.FromArgb(162, 162, 162);
-            this.components = new Container();
-            this.lbTitle = CreateLabel("创建课程", 20, 8, 14f, white);
-            this.lbName = CreateLabel("课程名称：", 20, 48, 12f, white);
-            this.tbName = new TextBox();
-            this.lbContent = CreateLabel("课程简介：", 20, 88, 12f, white);
-            this.tbContent = new TextBox();
-            this.pbCourseImage = new PictureBox();
-            this.btnImage = CreateButton("选择图片", 760, 150, 100, this.btnImage_Click);
-            this.lbGrade = CreateLabel("年级：", 20, 162, 12f, white);
-            this.btnGrade = CreateButton(string.Empty, 110, 160, 150, this.btnGrade_Click);
+            this.lbTitle = PageControls.CreateLabel("创建课程", 20, 8, 14f, white);
+            this.lbName = PageControls.CreateLabel("课程名称：", 20, 48, 12f, white);
+            this.tbName = PageControls.CreateTextBox(110, 46, 620, 28, 50, false);
+            this.lbContent = PageControls.CreateLabel("课程简介：", 20, 88, 12f, white);
+            this.tbContent = PageControls.CreateTextBox(110, 86, 620, 60, 500, true);
+            this.pbCourseImage = PageControls.CreateImageBox(760, 46);
+            this.btnImage = PageControls.CreateTextButton("选择图片", 760, 150, 100, this.btnImage_Click);
+            this.lbGrade = PageControls.CreateLabel("年级：", 20, 162, 12f, white);
+            this.btnGrade = PageControls.CreateTextButton(string.Empty, 110, 160, 150, this.btnGrade_Click);
             this.plGrade = CreateDropDown(this.btnGrade);
-            this.lbCourse = CreateLabel("学科：", 290, 162, 12f, white);
-            this.btnCourse = CreateButton(string.Empty, 350, 160, 150, this.btnCourse_Click);
+            this.lbCourse = PageControls.CreateLabel("学科：", 290, 162, 12f, white);
+            this.btnCourse = PageControls.CreateTextButton(string.Empty, 350, 160, 150, this.btnCourse_Click);
             this.plCourse = CreateDropDown(this.btnCourse);
-            this.lbCourseNature = CreateLabel("课程性质：", 20, 200, 12f, white);
-            this.flpCourseNature = new FlowLayoutPanel();
-            this.lbTeachingLanguage = CreateLabel("授课语言：", 540, 200, 12f, white);
-            this.flpTeachingLanguage = new FlowLayoutPanel();
             this.chkIsOpen = new CheckBox();
-            this.lbStudent = CreateLabel("上课学生", 20, 238, 12f, white);
-            this.lbHeadTel = CreateLabel("手机号", 43, 262, 10.5f, grey);
-            this.lbHeadName = CreateLabel("姓名", 303, 262, 10.5f, grey);
-            this.lbHeadSex = CreateLabel("性别", 548, 262, 10.5f, grey);
-            this.btnAddStudent = CreateButton("添加学生", 840, 236, 100, this.btnAddStudent_Click);
-            this.btnImportStudent = CreateButton("导入Excel", 950, 236, 100, this.btnImportStudent_Click);
+            this.lbCourseNature = PageControls.CreateLabel("课程性质：", 20, 200, 12f, white);
+            this.flpCourseNature = new FlowLayoutPanel();
+            this.lbTeachingLanguage = PageControls.CreateLabel("授课语言：", 540, 200, 12f, white);
+            this.flpTeachingLanguage = new FlowLayoutPanel();
+            this.lbStudent = PageControls.CreateLabel("上课学生", 20, 238, 12f, white);
+            this.lbHeadTel = PageControls.CreateLabel("手机号", 43, 262, 10.5f, grey);
+            this.lbHeadName = PageControls.CreateLabel("姓名", 303, 262, 10.5f, grey);
+            this.lbHeadSex = PageControls.CreateLabel("性别", 548, 262, 10.5f, grey);
+            this.btnAddStudent = PageControls.CreateTextButton("添加学生", 840, 236, 100, this.btnAddStudent_Click);
+            this.btnImportStudent = PageControls.CreateTextButton("导入Excel", 950, 236, 100, this.btnImportStudent_Click);
             this.plStudentList = new Panel();
-            this.lbCourseware = CreateLabel("课件", 20, 420, 12f, white);
-            this.btnUpload = CreateButton("上传课件", 950, 418, 100, this.btnUpload_Click);
+            this.lbCourseware = PageControls.CreateLabel("课件", 20, 420, 12f, white);
+            this.btnUpload = PageControls.CreateTextButton("上传课件", 950, 418, 100, this.btnUpload_Click);
             this.pbUpload = new ProgressBar();
             this.plCoursewareList = new Panel();
-            this.btnSave = new Button();
-            this.btnCancel = new Button();
+            this.btnSave = PageControls.CreateDialogButton("保存", true, 951, 592, this.btnSave_Click);
+            this.btnCancel = PageControls.CreateDialogButton("取消", false, 816, 592, this.btnCancel_Click);
             this.openImage = new OpenFileDialog();
             this.openExcel = new OpenFileDialog();
             this.openCourseware = new OpenFileDialog();
-            ((ISupportInitialize)this.pbCourseImage).BeginInit();
             this.SuspendLayout();
-            // tbName
-            this.tbName.BackColor = Color.FromArgb(64, 64, 72);
-            this.tbName.BorderStyle = BorderStyle.FixedSingle;
-            this.tbName.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.tbName.ForeColor = white;
-            this.tbName.Location = new Point(110, 46);
-            this.tbName.MaxLength = 50;
             this.tbName.Name = "tbName";
-            this.tbName.Size = new Size(620, 28);
-            this.tbName.TabIndex = 0;
-            // tbContent
-            this.tbContent.BackColor = Color.FromArgb(64, 64, 72);
-            this.tbContent.BorderStyle = BorderStyle.FixedSingle;
-            this.tbContent.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.tbContent.ForeColor = white;
-            this.tbContent.Location = new Point(110, 86);
-            this.tbContent.MaxLength = 500;
-            this.tbContent.Multiline = true;
             this.tbContent.Name = "tbContent";
-            this.tbContent.ScrollBars = ScrollBars.Vertical;
-            this.tbContent.Size = new Size(620, 60);
-            this.tbContent.TabIndex = 1;
-            // pbCourseImage
-            this.pbCourseImage.BackColor = Color.FromArgb(64, 64, 72);
-            this.pbCourseImage.BackgroundImageLayout = ImageLayout.Stretch;
-            this.pbCourseImage.Location = new Point(760, 46);
-            this.pbCourseImage.Name = "pbCourseImage";
-            this.pbCourseImage.Size = new Size(160, 90);
-            this.pbCourseImage.TabStop = false;
+            // chkIsOpen
+            this.chkIsOpen.AutoSize = true;
+            this.chkIsOpen.BackColor = Color.Transparent;
+            this.chkIsOpen.Font = PageControls.CreateFont(12f);
+            this.chkIsOpen.ForeColor = white;
+            this.chkIsOpen.Location = new Point(540, 160);
+            this.chkIsOpen.Name = "chkIsOpen";
+            this.chkIsOpen.Text = "公开课";
+            this.chkIsOpen.UseVisualStyleBackColor = false;
             // flpCourseNature, flpTeachingLanguage
             this.flpCourseNature.BackColor = Color.Transparent;
             this.flpCourseNature.Location = new Point(110, 198);
@@ -666,15 +489,6 @@ namespace LanriLor.UI.Teacher
             this.flpTeachingLanguage.Location = new Point(630, 198);
             this.flpTeachingLanguage.Name = "flpTeachingLanguage";
             this.flpTeachingLanguage.Size = new Size(300, 30);
-            // chkIsOpen
-            this.chkIsOpen.AutoSize = true;
-            this.chkIsOpen.BackColor = Color.Transparent;
-            this.chkIsOpen.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.chkIsOpen.ForeColor = white;
-            this.chkIsOpen.Location = new Point(540, 160);
-            this.chkIsOpen.Name = "chkIsOpen";
-            this.chkIsOpen.Text = "公开课";
-            this.chkIsOpen.UseVisualStyleBackColor = false;
             // plStudentList
             this.plStudentList.AutoScroll = true;
             this.plStudentList.BackColor = Color.FromArgb(64, 64, 72);
@@ -692,32 +506,6 @@ namespace LanriLor.UI.Teacher
             this.plCoursewareList.Location = new Point(20, 450);
             this.plCoursewareList.Name = "plCoursewareList";
             this.plCoursewareList.Size = new Size(1056, 130);
-            // btnSave
-            this.btnSave.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnSave.BackgroundImage = Resources.Common_Confirm;
-            this.btnSave.FlatAppearance.BorderSize = 0;
-            this.btnSave.FlatStyle = FlatStyle.Flat;
-            this.btnSave.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnSave.ForeColor = white;
-            this.btnSave.Location = new Point(951, 592);
-            this.btnSave.Name = "btnSave";
-            this.btnSave.Size = new Size(125, 30);
-            this.btnSave.Text = "保存";
-            this.btnSave.UseVisualStyleBackColor = false;
-            this.btnSave.Click += new EventHandler(this.btnSave_Click);
-            // btnCancel
-            this.btnCancel.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnCancel.BackgroundImage = Resources.Common_Cancel;
-            this.btnCancel.FlatAppearance.BorderSize = 0;
-            this.btnCancel.FlatStyle = FlatStyle.Flat;
-            this.btnCancel.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnCancel.ForeColor = white;
-            this.btnCancel.Location = new Point(816, 592);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(125, 30);
-            this.btnCancel.Text = "取消";
-            this.btnCancel.UseVisualStyleBackColor = false;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // file dialogs
             this.openImage.Filter = "图片|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
             this.openImage.Title = "选择课程图片";
@@ -730,41 +518,16 @@ namespace LanriLor.UI.Teacher
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(51, 51, 59);
             this.ClientSize = new Size(1096, 637);
-            this.Controls.Add(this.plGrade);
-            this.Controls.Add(this.plCourse);
-            this.Controls.Add(this.lbTitle);
-            this.Controls.Add(this.lbName);
-            this.Controls.Add(this.tbName);
-            this.Controls.Add(this.lbContent);
-            this.Controls.Add(this.tbContent);
-            this.Controls.Add(this.pbCourseImage);
-            this.Controls.Add(this.btnImage);
-            this.Controls.Add(this.lbGrade);
-            this.Controls.Add(this.btnGrade);
-            this.Controls.Add(this.lbCourse);
-            this.Controls.Add(this.btnCourse);
-            this.Controls.Add(this.chkIsOpen);
-            this.Controls.Add(this.lbCourseNature);
-            this.Controls.Add(this.flpCourseNature);
-            this.Controls.Add(this.lbTeachingLanguage);
-            this.Controls.Add(this.flpTeachingLanguage);
-            this.Controls.Add(this.lbStudent);
-            this.Controls.Add(this.lbHeadTel);
-            this.Controls.Add(this.lbHeadName);
-            this.Controls.Add(this.lbHeadSex);
-            this.Controls.Add(this.btnAddStudent);
-            this.Controls.Add(this.btnImportStudent);
-            this.Controls.Add(this.plStudentList);
-            this.Controls.Add(this.lbCourseware);
-            this.Controls.Add(this.pbUpload);
-            this.Controls.Add(this.btnUpload);
-            this.Controls.Add(this.plCoursewareList);
-            this.Controls.Add(this.btnSave);
-            this.Controls.Add(this.btnCancel);
+            // The drop-down panels come first so they lie above the other controls.
+            this.Controls.AddRange(new Control[] { this.plGrade, this.plCourse, this.lbTitle, this.lbName, this.tbName, this.lbContent,
+                this.tbContent, this.pbCourseImage, this.btnImage, this.lbGrade, this.btnGrade, this.lbCourse, this.btnCourse,
+                this.chkIsOpen, this.lbCourseNature, this.flpCourseNature, this.lbTeachingLanguage, this.flpTeachingLanguage,
+                this.lbStudent, this.lbHeadTel, this.lbHeadName, this.lbHeadSex, this.btnAddStudent, this.btnImportStudent,
+                this.plStudentList, this.lbCourseware, this.pbUpload, this.btnUpload, this.plCoursewareList, this.btnSave,
+                this.btnCancel });
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "FrmCourseAdd";
             this.Text = "创建课程";
-            ((ISupportInitialize)this.pbCourseImage).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
-using LanriLor.Properties;
-using LanriLor.UI.Common;
 using LanriLor.Utility;
 
 namespace LanriLor.UI.Teacher
@@ -48,7 +44,6 @@ namespace LanriLor.UI.Teacher
         /// </summary>
         private bool _isInit;
 
-        private IContainer components;
         private Label lbName;
         private TextBox tbName;
         private Label lbContent;
@@ -142,31 +137,12 @@ namespace LanriLor.UI.Teacher
             return item == null ? 0 : item.Value;
         }
 
-        private void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：年级的学科
         /// </summary>
         private bool GetCourseListByGradeId()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                WebReference.MyWebService ms = new WebReference.MyWebService();
-                _webRequest.CourseList = WebUtility.GetCourseListByGradeId(ms, _webRequest.GradeId);
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return CourseDataUtility.GetCourseList(_webRequest, _webRequest.GradeId, list => _webRequest.CourseList = list);
         }
 
         /// <summary>
@@ -174,55 +150,9 @@ namespace LanriLor.UI.Teacher
         /// </summary>
         private bool UpdateTeacherCourse()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                WebReference.TeacherCourse teacherCourse = _webRequest.TeacherCourse;
-                if (_webRequest.ImageFile != null)
-                {
-                    string uploadPath;
-                    // UploadImage shows its own message on failure.
-                    if (!WebUtility.UploadImage(teacherCourse.TeacherCourseId, _webRequest.ImageFile, out uploadPath))
-                    {
-                        _webRequest.ErrorPrompt = null;
-                        return false;
-                    }
-                    teacherCourse.IsUploadImage = true;
-                    teacherCourse.UploadImagePath = uploadPath;
-                }
-                WebReference.MyWebService ms = new WebReference.MyWebService();
-                WebReference.Result result = ms.UpdateTeacherCourse(0, teacherCourse);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// 运行请求；失败时提示，返回是否成功
-        /// </summary>
-        private bool RunWebRequest(FrmWebRequest.WebRequestEven webRequestEven)
-        {
-            _webRequest.ErrorPrompt = null;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(webRequestEven, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            if (dr == DialogResult.No && _webRequest.ErrorPrompt != null)
-            {
-                MessageBox.Show(_webRequest.ErrorPrompt);
-            }
-            return dr == DialogResult.OK;
+            WebReference.TeacherCourse teacherCourse = _webRequest.TeacherCourse;
+            return CourseDataUtility.UploadCourseImage(_webRequest, teacherCourse, _webRequest.ImageFile)
+                && WebRequestUtility.Call(_webRequest, ms => ms.UpdateTeacherCourse(0, teacherCourse), null);
         }
 
         private void cbGrade_SelectedIndexChanged(object sender, EventArgs e)
@@ -232,7 +162,7 @@ namespace LanriLor.UI.Teacher
                 return;
             }
             _webRequest.GradeId = GetValue(cbGrade);
-            if (!RunWebRequest(GetCourseListByGradeId))
+            if (!WebRequestUtility.Run(_webRequest, GetCourseListByGradeId))
             {
                 cbCourse.Items.Clear();
                 return;
@@ -246,18 +176,9 @@ namespace LanriLor.UI.Teacher
             {
                 return;
             }
-            Image image;
-            try
+            Image image = PageControls.LoadImage(openImage.FileName);
+            if (image == null)
             {
-                // The file is read into memory so it is not kept locked.
-                using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(openImage.FileName)))
-                {
-                    image = new Bitmap(Image.FromStream(stream));
-                }
-            }
-            catch (Exception)
-            {
-                MessageBox.Show("图片格式错误！");
                 return;
             }
             _webRequest.ImageFile = openImage.FileName;
@@ -294,7 +215,7 @@ namespace LanriLor.UI.Teacher
             teacherCourse.CourseImagePath = _teacherCourse.CourseImagePath;
             teacherCourse.StudentIdList = _teacherCourse.StudentIdList;
             _webRequest.TeacherCourse = teacherCourse;
-            if (!RunWebRequest(UpdateTeacherCourse))
+            if (!WebRequestUtility.Run(_webRequest, UpdateTeacherCourse))
             {
                 return;
             }
@@ -306,40 +227,16 @@ namespace LanriLor.UI.Teacher
             this.DialogResult = DialogResult.Cancel;
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
-        /// <summary>
-        /// 左列标签
-        /// </summary>
-        private static Label CreateLabel(string text, int top)
-        {
-            Label label = new Label();
-            label.AutoSize = true;
-            label.BackColor = Color.Transparent;
-            label.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            label.ForeColor = Color.White;
-            label.Location = new Point(20, top);
-            label.Text = text;
-            return label;
-        }
-
         /// <summary>
         /// 下拉框
         /// </summary>
         private static ComboBox CreateComboBox(int left, int top)
         {
             ComboBox comboBox = new ComboBox();
-            comboBox.BackColor = Color.FromArgb(58, 58, 58);
+            comboBox.BackColor = PageControls.InputBack;
             comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBox.FlatStyle = FlatStyle.Flat;
-            comboBox.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
+            comboBox.Font = PageControls.CreateFont(10.5f);
             comboBox.ForeColor = Color.White;
             comboBox.Location = new Point(left, top);
             comboBox.Size = new Size(150, 28);
@@ -348,152 +245,59 @@ namespace LanriLor.UI.Teacher
 
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.lbName = CreateLabel("课程名称：", 22);
-            this.tbName = new TextBox();
-            this.lbContent = CreateLabel("课程简介：", 62);
-            this.tbContent = new TextBox();
-            this.lbImage = CreateLabel("课程图片：", 162);
-            this.pbCourseImage = new PictureBox();
-            this.btnImage = new Button();
-            this.lbGrade = CreateLabel("年级：", 272);
+            Color white = Color.White;
+            this.lbName = PageControls.CreateLabel("课程名称：", 20, 22, 12f, white);
+            this.tbName = PageControls.CreateTextBox(110, 20, 430, 28, 50, false);
+            this.lbContent = PageControls.CreateLabel("课程简介：", 20, 62, 12f, white);
+            this.tbContent = PageControls.CreateTextBox(110, 60, 430, 88, 500, true);
+            this.lbImage = PageControls.CreateLabel("课程图片：", 20, 162, 12f, white);
+            this.pbCourseImage = PageControls.CreateImageBox(110, 160);
+            this.btnImage = PageControls.CreateTextButton("更换图片", 290, 222, 100, this.btnImage_Click);
+            this.lbGrade = PageControls.CreateLabel("年级：", 20, 272, 12f, white);
             this.cbGrade = CreateComboBox(110, 270);
-            this.lbCourse = CreateLabel("学科：", 272);
+            this.lbCourse = PageControls.CreateLabel("学科：", 300, 272, 12f, white);
             this.cbCourse = CreateComboBox(390, 270);
-            this.lbCourseNature = CreateLabel("课程性质：", 316);
+            this.lbCourseNature = PageControls.CreateLabel("课程性质：", 20, 316, 12f, white);
             this.cbCourseNature = CreateComboBox(110, 314);
-            this.lbTeachingLanguage = CreateLabel("授课语言：", 316);
+            this.lbTeachingLanguage = PageControls.CreateLabel("授课语言：", 300, 316, 12f, white);
             this.cbTeachingLanguage = CreateComboBox(390, 314);
             this.chkIsOpen = new CheckBox();
-            this.btnYes = new Button();
-            this.btnNo = new Button();
+            this.btnYes = PageControls.CreateDialogButton("确定", true, 415, 400, this.btnYes_Click);
+            this.btnNo = PageControls.CreateDialogButton("取消", false, 280, 400, this.btnNo_Click);
             this.openImage = new OpenFileDialog();
-            ((ISupportInitialize)this.pbCourseImage).BeginInit();
             this.SuspendLayout();
-            this.lbCourse.Left = 300;
-            this.lbTeachingLanguage.Left = 300;
-            // tbName
-            this.tbName.BackColor = Color.FromArgb(58, 58, 58);
-            this.tbName.BorderStyle = BorderStyle.FixedSingle;
-            this.tbName.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.tbName.ForeColor = Color.White;
-            this.tbName.Location = new Point(110, 20);
-            this.tbName.MaxLength = 50;
             this.tbName.Name = "tbName";
-            this.tbName.Size = new Size(430, 28);
-            this.tbName.TabIndex = 0;
-            // tbContent
-            this.tbContent.BackColor = Color.FromArgb(58, 58, 58);
-            this.tbContent.BorderStyle = BorderStyle.FixedSingle;
-            this.tbContent.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.tbContent.ForeColor = Color.White;
-            this.tbContent.Location = new Point(110, 60);
-            this.tbContent.MaxLength = 500;
-            this.tbContent.Multiline = true;
             this.tbContent.Name = "tbContent";
-            this.tbContent.ScrollBars = ScrollBars.Vertical;
-            this.tbContent.Size = new Size(430, 88);
-            this.tbContent.TabIndex = 1;
-            // pbCourseImage
-            this.pbCourseImage.BackColor = Color.FromArgb(58, 58, 58);
-            this.pbCourseImage.BackgroundImageLayout = ImageLayout.Stretch;
-            this.pbCourseImage.Location = new Point(110, 160);
-            this.pbCourseImage.Name = "pbCourseImage";
-            this.pbCourseImage.Size = new Size(160, 90);
-            this.pbCourseImage.TabStop = false;
-            // btnImage
-            this.btnImage.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnImage.FlatAppearance.BorderSize = 1;
-            this.btnImage.FlatStyle = FlatStyle.Flat;
-            this.btnImage.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnImage.ForeColor = Color.FromArgb(248, 119, 25);
-            this.btnImage.Location = new Point(290, 220);
-            this.btnImage.Name = "btnImage";
-            this.btnImage.Size = new Size(100, 30);
-            this.btnImage.TabIndex = 2;
-            this.btnImage.Text = "更换图片";
-            this.btnImage.UseVisualStyleBackColor = false;
-            this.btnImage.Click += new EventHandler(this.btnImage_Click);
-            // combo boxes
             this.cbGrade.Name = "cbGrade";
-            this.cbGrade.TabIndex = 3;
             this.cbGrade.SelectedIndexChanged += new EventHandler(this.cbGrade_SelectedIndexChanged);
             this.cbCourse.Name = "cbCourse";
-            this.cbCourse.TabIndex = 4;
             this.cbCourseNature.Name = "cbCourseNature";
-            this.cbCourseNature.TabIndex = 5;
             this.cbTeachingLanguage.Name = "cbTeachingLanguage";
-            this.cbTeachingLanguage.TabIndex = 6;
             // chkIsOpen
             this.chkIsOpen.AutoSize = true;
             this.chkIsOpen.BackColor = Color.Transparent;
-            this.chkIsOpen.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.chkIsOpen.ForeColor = Color.White;
+            this.chkIsOpen.Font = PageControls.CreateFont(12f);
+            this.chkIsOpen.ForeColor = white;
             this.chkIsOpen.Location = new Point(110, 356);
             this.chkIsOpen.Name = "chkIsOpen";
-            this.chkIsOpen.TabIndex = 7;
             this.chkIsOpen.Text = "公开课";
             this.chkIsOpen.UseVisualStyleBackColor = false;
-            // btnYes
-            this.btnYes.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnYes.BackgroundImage = Resources.Common_Confirm;
-            this.btnYes.FlatAppearance.BorderSize = 0;
-            this.btnYes.FlatStyle = FlatStyle.Flat;
-            this.btnYes.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnYes.ForeColor = Color.White;
-            this.btnYes.Location = new Point(415, 400);
-            this.btnYes.Name = "btnYes";
-            this.btnYes.Size = new Size(125, 30);
-            this.btnYes.TabIndex = 8;
-            this.btnYes.Text = "确定";
-            this.btnYes.UseVisualStyleBackColor = false;
-            this.btnYes.Click += new EventHandler(this.btnYes_Click);
-            // btnNo
-            this.btnNo.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnNo.BackgroundImage = Resources.Common_Cancel;
-            this.btnNo.FlatAppearance.BorderSize = 0;
-            this.btnNo.FlatStyle = FlatStyle.Flat;
-            this.btnNo.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnNo.ForeColor = Color.White;
-            this.btnNo.Location = new Point(280, 400);
-            this.btnNo.Name = "btnNo";
-            this.btnNo.Size = new Size(125, 30);
-            this.btnNo.TabIndex = 9;
-            this.btnNo.Text = "取消";
-            this.btnNo.UseVisualStyleBackColor = false;
-            this.btnNo.Click += new EventHandler(this.btnNo_Click);
             // openImage
             this.openImage.Filter = "图片|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
             this.openImage.Title = "选择课程图片";
             // FrmCourseEdit
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.FromArgb(63, 65, 72);
+            this.BackColor = PageControls.DialogBack;
             this.ClientSize = new Size(560, 450);
-            this.Controls.Add(this.lbName);
-            this.Controls.Add(this.tbName);
-            this.Controls.Add(this.lbContent);
-            this.Controls.Add(this.tbContent);
-            this.Controls.Add(this.lbImage);
-            this.Controls.Add(this.pbCourseImage);
-            this.Controls.Add(this.btnImage);
-            this.Controls.Add(this.lbGrade);
-            this.Controls.Add(this.cbGrade);
-            this.Controls.Add(this.lbCourse);
-            this.Controls.Add(this.cbCourse);
-            this.Controls.Add(this.lbCourseNature);
-            this.Controls.Add(this.cbCourseNature);
-            this.Controls.Add(this.lbTeachingLanguage);
-            this.Controls.Add(this.cbTeachingLanguage);
-            this.Controls.Add(this.chkIsOpen);
-            this.Controls.Add(this.btnYes);
-            this.Controls.Add(this.btnNo);
+            this.Controls.AddRange(new Control[] { this.lbName, this.tbName, this.lbContent, this.tbContent, this.lbImage,
+                this.pbCourseImage, this.btnImage, this.lbGrade, this.cbGrade, this.lbCourse, this.cbCourse, this.lbCourseNature,
+                this.cbCourseNature, this.lbTeachingLanguage, this.cbTeachingLanguage, this.chkIsOpen, this.btnYes, this.btnNo });
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "FrmCourseEdit";
             this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "编辑课程";
-            ((ISupportInitialize)this.pbCourseImage).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

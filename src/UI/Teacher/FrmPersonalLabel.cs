@@ -65,74 +65,36 @@ namespace LanriLor.UI.Teacher
 
         private void InitializeComponent()
         {
-            this.btnYes = new Button();
-            this.btnNo = new Button();
+            this.btnYes = PageControls.CreateDialogButton("确定", true, 155, 83, this.btnYes_Click);
+            this.btnNo = PageControls.CreateDialogButton("取消", false, 20, 83, this.btnNo_Click);
             this.pictureBox1 = new PictureBox();
             this.tbLabel = new TextBox();
-            this.lbLabel = new Label();
+            this.lbLabel = PageControls.CreateLabel("标签：", 29, 26, 12f, Color.White);
             ((ISupportInitialize)this.pictureBox1).BeginInit();
             this.SuspendLayout();
-            // btnYes
-            this.btnYes.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnYes.BackgroundImage = Resources.Common_Confirm;
-            this.btnYes.FlatAppearance.BorderSize = 0;
-            this.btnYes.FlatStyle = FlatStyle.Flat;
-            this.btnYes.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnYes.ForeColor = Color.White;
-            this.btnYes.Location = new Point(155, 83);
-            this.btnYes.Name = "btnYes";
-            this.btnYes.Size = new Size(125, 30);
-            this.btnYes.TabIndex = 1;
-            this.btnYes.Text = "确定";
-            this.btnYes.UseVisualStyleBackColor = false;
-            this.btnYes.Click += new EventHandler(this.btnYes_Click);
-            // btnNo
-            this.btnNo.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnNo.BackgroundImage = Resources.Common_Cancel;
-            this.btnNo.FlatAppearance.BorderSize = 0;
-            this.btnNo.FlatStyle = FlatStyle.Flat;
-            this.btnNo.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnNo.ForeColor = Color.White;
-            this.btnNo.Location = new Point(20, 83);
-            this.btnNo.Name = "btnNo";
-            this.btnNo.Size = new Size(125, 30);
-            this.btnNo.TabIndex = 2;
-            this.btnNo.Text = "取消";
-            this.btnNo.UseVisualStyleBackColor = false;
-            this.btnNo.Click += new EventHandler(this.btnNo_Click);
             // pictureBox1
             this.pictureBox1.BackColor = Color.Transparent;
             this.pictureBox1.BackgroundImage = Resources.Common_Input;
             this.pictureBox1.Location = new Point(20, 20);
             this.pictureBox1.Name = "pictureBox1";
             this.pictureBox1.Size = new Size(260, 34);
-            this.pictureBox1.TabIndex = 3;
             this.pictureBox1.TabStop = false;
             // tbLabel
-            this.tbLabel.BackColor = Color.FromArgb(58, 58, 58);
+            this.tbLabel.BackColor = PageControls.InputBack;
             this.tbLabel.BorderStyle = BorderStyle.None;
-            this.tbLabel.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
+            this.tbLabel.Font = PageControls.CreateFont(12f);
             this.tbLabel.ForeColor = Color.White;
             this.tbLabel.Location = new Point(83, 26);
             this.tbLabel.MaxLength = 16;
             this.tbLabel.Name = "tbLabel";
             this.tbLabel.Size = new Size(187, 22);
             this.tbLabel.TabIndex = 0;
-            // lbLabel
-            this.lbLabel.AutoSize = true;
-            this.lbLabel.BackColor = Color.FromArgb(58, 58, 58);
-            this.lbLabel.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.lbLabel.ForeColor = Color.White;
-            this.lbLabel.Location = new Point(29, 26);
-            this.lbLabel.Name = "lbLabel";
-            this.lbLabel.Size = new Size(58, 21);
-            this.lbLabel.TabIndex = 4;
-            this.lbLabel.Text = "标签：";
+            this.lbLabel.BackColor = PageControls.InputBack;
             // FrmPersonalLabel
             this.AcceptButton = this.btnYes;
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.FromArgb(63, 65, 72);
+            this.BackColor = PageControls.DialogBack;
             this.BackgroundImage = Resources.Common_SmallBackground;
             this.BackgroundImageLayout = ImageLayout.None;
             this.ClientSize = new Size(300, 140);
@@ -143,6 +105,7 @@ namespace LanriLor.UI.Teacher
             this.Controls.Add(this.btnYes);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Name = "FrmPersonalLabel";
+            this.ShowInTaskbar = false;
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "个人标签";
             ((ISupportInitialize)this.pictureBox1).EndInit();

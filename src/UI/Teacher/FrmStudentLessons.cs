@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LanriLor.Properties;
 using LanriLor.Utility;
 
 namespace LanriLor.UI.Teacher
@@ -98,78 +97,27 @@ namespace LanriLor.UI.Teacher
 
         private void InitializeComponent()
         {
+            this.lbTitle = PageControls.CreateLabel("上课学生：", 20, 12, 12f, Color.White);
             this.clbStudent = new CheckedListBox();
-            this.btnAll = new Button();
-            this.btnYes = new Button();
-            this.btnNo = new Button();
-            this.lbTitle = new Label();
+            this.btnAll = PageControls.CreateTextButton("全选", 200, 8, 80, this.btnAll_Click);
+            this.btnYes = PageControls.CreateDialogButton("确定", true, 155, 276, this.btnYes_Click);
+            this.btnNo = PageControls.CreateDialogButton("取消", false, 20, 276, this.btnNo_Click);
             this.SuspendLayout();
-            // lbTitle
-            this.lbTitle.AutoSize = true;
-            this.lbTitle.BackColor = Color.Transparent;
-            this.lbTitle.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.lbTitle.ForeColor = Color.White;
-            this.lbTitle.Location = new Point(20, 12);
-            this.lbTitle.Name = "lbTitle";
-            this.lbTitle.Size = new Size(106, 21);
-            this.lbTitle.TabIndex = 0;
-            this.lbTitle.Text = "上课学生：";
             // clbStudent
-            this.clbStudent.BackColor = Color.FromArgb(58, 58, 58);
+            this.clbStudent.BackColor = PageControls.InputBack;
             this.clbStudent.BorderStyle = BorderStyle.None;
             this.clbStudent.CheckOnClick = true;
-            this.clbStudent.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
+            this.clbStudent.Font = PageControls.CreateFont(10.5f);
             this.clbStudent.ForeColor = Color.White;
             this.clbStudent.FormattingEnabled = true;
             this.clbStudent.Location = new Point(20, 42);
             this.clbStudent.Name = "clbStudent";
             this.clbStudent.Size = new Size(260, 220);
-            this.clbStudent.TabIndex = 1;
-            // btnAll
-            this.btnAll.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnAll.FlatAppearance.BorderSize = 0;
-            this.btnAll.FlatStyle = FlatStyle.Flat;
-            this.btnAll.Font = new Font("微软雅黑", 10.5f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnAll.ForeColor = Color.FromArgb(248, 119, 25);
-            this.btnAll.Location = new Point(200, 8);
-            this.btnAll.Name = "btnAll";
-            this.btnAll.Size = new Size(80, 28);
-            this.btnAll.TabIndex = 2;
-            this.btnAll.Text = "全选";
-            this.btnAll.UseVisualStyleBackColor = false;
-            this.btnAll.Click += new EventHandler(this.btnAll_Click);
-            // btnYes
-            this.btnYes.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnYes.BackgroundImage = Resources.Common_Confirm;
-            this.btnYes.FlatAppearance.BorderSize = 0;
-            this.btnYes.FlatStyle = FlatStyle.Flat;
-            this.btnYes.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnYes.ForeColor = Color.White;
-            this.btnYes.Location = new Point(155, 276);
-            this.btnYes.Name = "btnYes";
-            this.btnYes.Size = new Size(125, 30);
-            this.btnYes.TabIndex = 3;
-            this.btnYes.Text = "确定";
-            this.btnYes.UseVisualStyleBackColor = false;
-            this.btnYes.Click += new EventHandler(this.btnYes_Click);
-            // btnNo
-            this.btnNo.BackColor = Color.FromArgb(63, 65, 72);
-            this.btnNo.BackgroundImage = Resources.Common_Cancel;
-            this.btnNo.FlatAppearance.BorderSize = 0;
-            this.btnNo.FlatStyle = FlatStyle.Flat;
-            this.btnNo.Font = new Font("微软雅黑", 12f, FontStyle.Regular, GraphicsUnit.Point, 134);
-            this.btnNo.ForeColor = Color.White;
-            this.btnNo.Location = new Point(20, 276);
-            this.btnNo.Name = "btnNo";
-            this.btnNo.Size = new Size(125, 30);
-            this.btnNo.TabIndex = 4;
-            this.btnNo.Text = "取消";
-            this.btnNo.UseVisualStyleBackColor = false;
-            this.btnNo.Click += new EventHandler(this.btnNo_Click);
+            this.clbStudent.TabIndex = 0;
             // FrmStudentLessons
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = Color.FromArgb(63, 65, 72);
+            this.BackColor = PageControls.DialogBack;
             this.ClientSize = new Size(300, 320);
             this.Controls.Add(this.lbTitle);
             this.Controls.Add(this.btnAll);

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using LanriLor.Utility;
-using LanriLor.WebReference;
 
 namespace LanriLor.UI.TrainingInstitute
 {
@@ -22,31 +20,13 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private bool AddTrainingGroupStudent()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                IdResult result = ms.AddTrainingGroupStudent(0, PubUtility.USER.UserId, _webRequest.Name, _webRequest.StudentIdList);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-                _webRequest.TrainingGroupId = result.Id;
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return WebRequestUtility.Call(_webRequest, ms => ms.AddTrainingGroupStudent(0, PubUtility.USER.UserId, _webRequest.Name, _webRequest.StudentIdList),
+                r => _webRequest.TrainingGroupId = r.Id);
         }
 
         protected override void Save(string name, List<Student> studentList)
         {
-            if (!RunWebRequest(AddTrainingGroupStudent))
+            if (!WebRequestUtility.Run(_webRequest, AddTrainingGroupStudent))
             {
                 return;
             }

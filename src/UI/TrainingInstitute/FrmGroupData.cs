@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LanriLor.UI.Common;
 using LanriLor.Utility;
-using LanriLor.WebReference;
 
 namespace LanriLor.UI.TrainingInstitute
 {
@@ -42,7 +40,6 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private List<int> _chooseStudentIdList = new List<int>();
 
-        private IContainer components;
         private Label lbName;
         protected TextBox tbName;
         private Label lbStudent;
@@ -73,58 +70,17 @@ namespace LanriLor.UI.TrainingInstitute
             this.Load += new EventHandler(this.FrmGroupData_Load);
         }
 
-        protected void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：机构的学生
         /// </summary>
         private bool GetStudentListByInstituteId()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                MultUserResult result = ms.GetStudentListByInstituteId(0, PubUtility.USER.UserId);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-                _webRequest.StudentList = result.UserList;
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// 运行请求；失败时提示，返回是否成功
-        /// </summary>
-        protected bool RunWebRequest(FrmWebRequest.WebRequestEven webRequestEven)
-        {
-            _webRequest.ErrorPrompt = null;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(webRequestEven, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            if (dr == DialogResult.No && _webRequest.ErrorPrompt != null)
-            {
-                MessageBox.Show(_webRequest.ErrorPrompt);
-            }
-            return dr == DialogResult.OK;
+            return WebRequestUtility.Call(_webRequest, ms => ms.GetStudentListByInstituteId(0, PubUtility.USER.UserId), r => _webRequest.StudentList = r.UserList);
         }
 
         private void FrmGroupData_Load(object sender, EventArgs e)
         {
-            if (!RunWebRequest(GetStudentListByInstituteId))
+            if (!WebRequestUtility.Run(_webRequest, GetStudentListByInstituteId))
             {
                 this.BeginInvoke(new Action(Cancel));
                 return;
@@ -186,31 +142,15 @@ namespace LanriLor.UI.TrainingInstitute
             Cancel();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.lbName = new Label();
+            this.lbName = InstituteControls.CreateLabel("lbName", "组名", 12, 15);
             this.tbName = new TextBox();
-            this.lbStudent = new Label();
+            this.lbStudent = InstituteControls.CreateLabel("lbStudent", "组别学生", 12, 48);
             this.clbStudent = new CheckedListBox();
-            this.btnYes = new Button();
-            this.btnCancel = new Button();
+            this.btnYes = InstituteControls.CreateButton("btnYes", "确定", 230, 400, this.btnYes_Click);
+            this.btnCancel = InstituteControls.CreateButton("btnCancel", "取消", 130, 400, this.btnCancel_Click);
             this.SuspendLayout();
-            // 
-            // lbName
-            // 
-            this.lbName.AutoSize = true;
-            this.lbName.Location = new Point(12, 15);
-            this.lbName.Name = "lbName";
-            this.lbName.Text = "组名";
             // 
             // tbName
             // 
@@ -218,14 +158,6 @@ namespace LanriLor.UI.TrainingInstitute
             this.tbName.MaxLength = 20;
             this.tbName.Name = "tbName";
             this.tbName.Size = new Size(240, 21);
-            this.tbName.TabIndex = 0;
-            // 
-            // lbStudent
-            // 
-            this.lbStudent.AutoSize = true;
-            this.lbStudent.Location = new Point(12, 48);
-            this.lbStudent.Name = "lbStudent";
-            this.lbStudent.Text = "组别学生";
             // 
             // clbStudent
             // 
@@ -234,40 +166,11 @@ namespace LanriLor.UI.TrainingInstitute
             this.clbStudent.Location = new Point(80, 48);
             this.clbStudent.Name = "clbStudent";
             this.clbStudent.Size = new Size(240, 340);
-            this.clbStudent.TabIndex = 1;
-            // 
-            // btnYes
-            // 
-            this.btnYes.Location = new Point(245, 400);
-            this.btnYes.Name = "btnYes";
-            this.btnYes.Size = new Size(75, 23);
-            this.btnYes.TabIndex = 2;
-            this.btnYes.Text = "确定";
-            this.btnYes.UseVisualStyleBackColor = true;
-            this.btnYes.Click += new EventHandler(this.btnYes_Click);
-            // 
-            // btnCancel
-            // 
-            this.btnCancel.Location = new Point(160, 400);
-            this.btnCancel.Name = "btnCancel";
-            this.btnCancel.Size = new Size(75, 23);
-            this.btnCancel.TabIndex = 3;
-            this.btnCancel.Text = "取消";
-            this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // 
             // FrmGroupData
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(800, 550);
-            this.Controls.Add(this.lbName);
-            this.Controls.Add(this.tbName);
-            this.Controls.Add(this.lbStudent);
-            this.Controls.Add(this.clbStudent);
-            this.Controls.Add(this.btnYes);
-            this.Controls.Add(this.btnCancel);
-            this.Name = "FrmGroupData";
+            InstituteControls.InitPage(this, "FrmGroupData", string.Empty);
+            this.Controls.AddRange(new Control[] { this.lbName, this.tbName, this.lbStudent, this.clbStudent, this.btnYes, this.btnCancel });
             this.ResumeLayout(false);
             this.PerformLayout();
         }

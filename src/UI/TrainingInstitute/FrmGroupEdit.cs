@@ -1,7 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using LanriLor.WebReference;
+using LanriLor.Utility;
 
 namespace LanriLor.UI.TrainingInstitute
 {
@@ -28,30 +27,12 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private bool UpdateTrainingGroupStudent()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                Result result = ms.UpdateTrainingGroupStudent(0, _trainingGroupId, _webRequest.Name, _webRequest.StudentIdList);
-                if (!Utility.WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return WebRequestUtility.Call(_webRequest, ms => ms.UpdateTrainingGroupStudent(0, _trainingGroupId, _webRequest.Name, _webRequest.StudentIdList), null);
         }
 
         protected override void Save(string name, List<Student> studentList)
         {
-            if (!RunWebRequest(UpdateTrainingGroupStudent))
+            if (!WebRequestUtility.Run(_webRequest, UpdateTrainingGroupStudent))
             {
                 return;
             }

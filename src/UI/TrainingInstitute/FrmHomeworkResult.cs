@@ -38,7 +38,6 @@ namespace LanriLor.UI.TrainingInstitute
 
         private BindingList<StudentHomework> _studentHomeworkList = new BindingList<StudentHomework>();
 
-        private IContainer components;
         private DataGridView dgHomework;
         private BindingSource bsHomework;
         private DataGridView dgResult;
@@ -80,36 +79,13 @@ namespace LanriLor.UI.TrainingInstitute
             }
         }
 
-        private void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：选中作业的学生作业
         /// </summary>
         private bool GetStudentHomework()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                MultStudentHomeworkResult result = ms.GetStudentHomeworkListByHomeworkId(0, _webRequest.HomeworkId);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-                _webRequest.StudentHomeworkList = result.StudentHomeworkList;
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return WebRequestUtility.Call(_webRequest, ms => ms.GetStudentHomeworkListByHomeworkId(0, _webRequest.HomeworkId),
+                r => _webRequest.StudentHomeworkList = r.StudentHomeworkList);
         }
 
         /// <summary>
@@ -155,21 +131,12 @@ namespace LanriLor.UI.TrainingInstitute
         }
 
         /// <summary>
-        /// 运行请求；失败时提示，返回是否成功
+        /// 对选中的作业运行请求
         /// </summary>
         private bool RunWebRequest(FrmWebRequest.WebRequestEven webRequestEven)
         {
-            _webRequest.ErrorPrompt = null;
             _webRequest.HomeworkId = _homeworkList[bsHomework.Position].HomeworkId;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(webRequestEven, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            if (dr == DialogResult.No && _webRequest.ErrorPrompt != null)
-            {
-                MessageBox.Show(_webRequest.ErrorPrompt);
-            }
-            return dr == DialogResult.OK;
+            return WebRequestUtility.Run(_webRequest, webRequestEven);
         }
 
         /// <summary>
@@ -212,94 +179,22 @@ namespace LanriLor.UI.TrainingInstitute
             MessageBox.Show(_webRequest.DownloadCount == 0 ? "作业尚未批改！" : "批改结果已下载！");
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.bsHomework = new BindingSource(this.components);
-            this.dgHomework = new DataGridView();
-            this.bsResult = new BindingSource(this.components);
-            this.dgResult = new DataGridView();
-            this.btnResult = new Button();
-            this.btnDownload = new Button();
+            this.bsHomework = new BindingSource();
+            this.bsResult = new BindingSource();
+            this.dgHomework = InstituteControls.CreateGrid("dgHomework", 12, 12, 660, 220);
+            this.dgResult = InstituteControls.CreateGrid("dgResult", 12, 245, 660, 220);
+            this.btnResult = InstituteControls.CreateButton("btnResult", "查看批改结果", 690, 12, this.btnResult_Click);
+            this.btnDownload = InstituteControls.CreateButton("btnDownload", "下载批改结果", 690, 50, this.btnDownload_Click);
             this.folderBrowserDialog = new FolderBrowserDialog();
-            ((ISupportInitialize)(this.bsHomework)).BeginInit();
-            ((ISupportInitialize)(this.dgHomework)).BeginInit();
-            ((ISupportInitialize)(this.bsResult)).BeginInit();
-            ((ISupportInitialize)(this.dgResult)).BeginInit();
             this.SuspendLayout();
-            // 
-            // dgHomework
-            // 
-            this.dgHomework.AllowUserToAddRows = false;
-            this.dgHomework.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgHomework.Location = new Point(12, 12);
-            this.dgHomework.MultiSelect = false;
-            this.dgHomework.Name = "dgHomework";
-            this.dgHomework.ReadOnly = true;
-            this.dgHomework.RowTemplate.Height = 23;
-            this.dgHomework.Size = new Size(660, 220);
-            this.dgHomework.TabIndex = 0;
-            // 
-            // dgResult
-            // 
-            this.dgResult.AllowUserToAddRows = false;
-            this.dgResult.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgResult.Location = new Point(12, 245);
-            this.dgResult.MultiSelect = false;
-            this.dgResult.Name = "dgResult";
-            this.dgResult.ReadOnly = true;
-            this.dgResult.RowTemplate.Height = 23;
-            this.dgResult.Size = new Size(660, 220);
-            this.dgResult.TabIndex = 1;
-            // 
-            // btnResult
-            // 
-            this.btnResult.Location = new Point(690, 12);
-            this.btnResult.Name = "btnResult";
-            this.btnResult.Size = new Size(90, 23);
-            this.btnResult.TabIndex = 2;
-            this.btnResult.Text = "查看批改结果";
-            this.btnResult.UseVisualStyleBackColor = true;
-            this.btnResult.Click += new EventHandler(this.btnResult_Click);
-            // 
-            // btnDownload
-            // 
-            this.btnDownload.Location = new Point(690, 50);
-            this.btnDownload.Name = "btnDownload";
-            this.btnDownload.Size = new Size(90, 23);
-            this.btnDownload.TabIndex = 3;
-            this.btnDownload.Text = "下载批改结果";
-            this.btnDownload.UseVisualStyleBackColor = true;
-            this.btnDownload.Click += new EventHandler(this.btnDownload_Click);
-            // 
-            // folderBrowserDialog
-            // 
             this.folderBrowserDialog.Description = "请选择下载的目录";
             // 
             // FrmHomeworkResult
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(800, 550);
-            this.Controls.Add(this.dgHomework);
-            this.Controls.Add(this.dgResult);
-            this.Controls.Add(this.btnResult);
-            this.Controls.Add(this.btnDownload);
-            this.Name = "FrmHomeworkResult";
-            this.Text = "作业批改结果";
-            ((ISupportInitialize)(this.bsHomework)).EndInit();
-            ((ISupportInitialize)(this.dgHomework)).EndInit();
-            ((ISupportInitialize)(this.bsResult)).EndInit();
-            ((ISupportInitialize)(this.dgResult)).EndInit();
+            InstituteControls.InitPage(this, "FrmHomeworkResult", "作业批改结果");
+            this.Controls.AddRange(new Control[] { this.dgHomework, this.dgResult, this.btnResult, this.btnDownload });
             this.ResumeLayout(false);
             this.PerformLayout();
         }

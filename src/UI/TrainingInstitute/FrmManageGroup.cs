@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LanriLor.UI.Common;
 using LanriLor.Utility;
 using LanriLor.WebReference;
 
@@ -46,7 +45,6 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private BindingList<Student> _trainingStudentList = new BindingList<Student>();
 
-        private IContainer components;
         private Label lbGroupTitle;
         private ListBox lbGroup;
         private Label lbStudentTitle;
@@ -177,35 +175,12 @@ namespace LanriLor.UI.TrainingInstitute
             _main.EditGroup(trainingGroup.TrainingGroupId, trainingGroup.Name, studentList);
         }
 
-        private void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：删除组别
         /// </summary>
         private bool DeleteTrainingGroup()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                Result result = ms.DeleteTrainingGroup(0, _webRequest.TrainingGroupId);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return WebRequestUtility.Call(_webRequest, ms => ms.DeleteTrainingGroup(0, _webRequest.TrainingGroupId), null);
         }
 
         private void btnDelete_Click(object sender, EventArgs e)
@@ -217,21 +192,9 @@ namespace LanriLor.UI.TrainingInstitute
                 return;
             }
             _webRequest.TrainingGroupId = trainingGroup.TrainingGroupId;
-            _webRequest.ErrorPrompt = null;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(DeleteTrainingGroup, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            switch (dr)
+            if (!WebRequestUtility.Run(_webRequest, DeleteTrainingGroup))
             {
-                case DialogResult.Abort:
-                    return;
-                case DialogResult.No:
-                    if (_webRequest.ErrorPrompt != null)
-                    {
-                        MessageBox.Show(_webRequest.ErrorPrompt);
-                    }
-                    return;
+                return;
             }
             _trainingGroupList.RemoveAt(index);
             lbGroup.Items.RemoveAt(index);
@@ -243,36 +206,17 @@ namespace LanriLor.UI.TrainingInstitute
             SetButtonState();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.lbGroupTitle = new Label();
+            this.bsStudent = new BindingSource();
+            this.lbGroupTitle = InstituteControls.CreateLabel("lbGroupTitle", "组别", 12, 12);
             this.lbGroup = new ListBox();
-            this.lbStudentTitle = new Label();
-            this.dgStudent = new DataGridView();
-            this.bsStudent = new BindingSource(this.components);
-            this.btnAdd = new Button();
-            this.btnEdit = new Button();
-            this.btnDelete = new Button();
-            ((ISupportInitialize)(this.dgStudent)).BeginInit();
-            ((ISupportInitialize)(this.bsStudent)).BeginInit();
+            this.lbStudentTitle = InstituteControls.CreateLabel("lbStudentTitle", "组别学生", 210, 12);
+            this.dgStudent = InstituteControls.CreateGrid("dgStudent", 210, 32, 460, 400);
+            this.btnAdd = InstituteControls.CreateButton("btnAdd", "添加组别", 690, 32, this.btnAdd_Click);
+            this.btnEdit = InstituteControls.CreateButton("btnEdit", "修改组别", 690, 70, this.btnEdit_Click);
+            this.btnDelete = InstituteControls.CreateButton("btnDelete", "删除组别", 690, 108, this.btnDelete_Click);
             this.SuspendLayout();
-            // 
-            // lbGroupTitle
-            // 
-            this.lbGroupTitle.AutoSize = true;
-            this.lbGroupTitle.Location = new Point(12, 12);
-            this.lbGroupTitle.Name = "lbGroupTitle";
-            this.lbGroupTitle.Text = "组别";
             // 
             // lbGroup
             // 
@@ -281,75 +225,13 @@ namespace LanriLor.UI.TrainingInstitute
             this.lbGroup.Location = new Point(12, 32);
             this.lbGroup.Name = "lbGroup";
             this.lbGroup.Size = new Size(180, 400);
-            this.lbGroup.TabIndex = 0;
             this.lbGroup.SelectedIndexChanged += new EventHandler(this.lbGroup_SelectedIndexChanged);
-            // 
-            // lbStudentTitle
-            // 
-            this.lbStudentTitle.AutoSize = true;
-            this.lbStudentTitle.Location = new Point(210, 12);
-            this.lbStudentTitle.Name = "lbStudentTitle";
-            this.lbStudentTitle.Text = "组别学生";
-            // 
-            // dgStudent
-            // 
-            this.dgStudent.AllowUserToAddRows = false;
-            this.dgStudent.AllowUserToDeleteRows = false;
-            this.dgStudent.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgStudent.Location = new Point(210, 32);
-            this.dgStudent.MultiSelect = false;
-            this.dgStudent.Name = "dgStudent";
-            this.dgStudent.ReadOnly = true;
-            this.dgStudent.RowTemplate.Height = 23;
-            this.dgStudent.Size = new Size(460, 400);
-            this.dgStudent.TabIndex = 1;
-            // 
-            // btnAdd
-            // 
-            this.btnAdd.Location = new Point(690, 32);
-            this.btnAdd.Name = "btnAdd";
-            this.btnAdd.Size = new Size(90, 23);
-            this.btnAdd.TabIndex = 2;
-            this.btnAdd.Text = "添加组别";
-            this.btnAdd.UseVisualStyleBackColor = true;
-            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
-            // 
-            // btnEdit
-            // 
-            this.btnEdit.Location = new Point(690, 70);
-            this.btnEdit.Name = "btnEdit";
-            this.btnEdit.Size = new Size(90, 23);
-            this.btnEdit.TabIndex = 3;
-            this.btnEdit.Text = "修改组别";
-            this.btnEdit.UseVisualStyleBackColor = true;
-            this.btnEdit.Click += new EventHandler(this.btnEdit_Click);
-            // 
-            // btnDelete
-            // 
-            this.btnDelete.Location = new Point(690, 108);
-            this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new Size(90, 23);
-            this.btnDelete.TabIndex = 4;
-            this.btnDelete.Text = "删除组别";
-            this.btnDelete.UseVisualStyleBackColor = true;
-            this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
             // 
             // FrmManageGroup
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(800, 550);
-            this.Controls.Add(this.lbGroupTitle);
-            this.Controls.Add(this.lbGroup);
-            this.Controls.Add(this.lbStudentTitle);
-            this.Controls.Add(this.dgStudent);
-            this.Controls.Add(this.btnAdd);
-            this.Controls.Add(this.btnEdit);
-            this.Controls.Add(this.btnDelete);
-            this.Name = "FrmManageGroup";
-            this.Text = "组别管理";
-            ((ISupportInitialize)(this.dgStudent)).EndInit();
-            ((ISupportInitialize)(this.bsStudent)).EndInit();
+            InstituteControls.InitPage(this, "FrmManageGroup", "组别管理");
+            this.Controls.AddRange(new Control[] { this.lbGroupTitle, this.lbGroup, this.lbStudentTitle, this.dgStudent,
+                this.btnAdd, this.btnEdit, this.btnDelete });
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using LanriLor.UI.Common;
 using LanriLor.Utility;
 using LanriLor.WebReference;
 
@@ -33,7 +32,6 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private BindingList<StudentRegisterInfo> _studentList = new BindingList<StudentRegisterInfo>();
 
-        private IContainer components;
         private DataGridView dgStudent;
         private BindingSource bsStudent;
         private Button btnAdd;
@@ -54,36 +52,12 @@ namespace LanriLor.UI.TrainingInstitute
             this.Load += new EventHandler(this.FrmManageStudent_Load);
         }
 
-        private void CancelWebRequest()
-        {
-            _webRequest.IsAbort = true;
-        }
-
         /// <summary>
         /// Web：机构的学生
         /// </summary>
         private bool GetStudentListByInstituteId()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                MultUserResult result = ms.GetStudentListByInstituteId(0, PubUtility.USER.UserId);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-                _webRequest.StudentList = result.UserList;
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
+            return WebRequestUtility.Call(_webRequest, ms => ms.GetStudentListByInstituteId(0, PubUtility.USER.UserId), r => _webRequest.StudentList = r.UserList);
         }
 
         /// <summary>
@@ -91,42 +65,7 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private bool SetTrainingStudent()
         {
-            try
-            {
-                _webRequest.IsAbort = false;
-                MyWebService ms = new MyWebService();
-                Result result = ms.SetTrainingStudent(0, PubUtility.USER.UserId, _webRequest.RegisterList);
-                if (!WebUtility.Check(_webRequest, result.IsSuccess, result.IsCurrentVersion, result.ErrorPrompt))
-                {
-                    return false;
-                }
-            }
-            catch (Exception ex)
-            {
-                if (!_webRequest.IsAbort)
-                {
-                    _webRequest.ErrorPrompt = ex.Message;
-                }
-                return false;
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// 运行请求；失败时提示，返回是否成功
-        /// </summary>
-        private bool RunWebRequest(FrmWebRequest.WebRequestEven webRequestEven)
-        {
-            _webRequest.ErrorPrompt = null;
-            FrmWebRequest frmWebRequest = new FrmWebRequest();
-            frmWebRequest.SetEven(webRequestEven, CancelWebRequest);
-            DialogResult dr = frmWebRequest.ShowDialog();
-            frmWebRequest.Dispose();
-            if (dr == DialogResult.No && _webRequest.ErrorPrompt != null)
-            {
-                MessageBox.Show(_webRequest.ErrorPrompt);
-            }
-            return dr == DialogResult.OK;
+            return WebRequestUtility.Call(_webRequest, ms => ms.SetTrainingStudent(0, PubUtility.USER.UserId, _webRequest.RegisterList), null);
         }
 
         /// <summary>
@@ -134,7 +73,7 @@ namespace LanriLor.UI.TrainingInstitute
         /// </summary>
         private void LoadStudent()
         {
-            if (!RunWebRequest(GetStudentListByInstituteId))
+            if (!WebRequestUtility.Run(_webRequest, GetStudentListByInstituteId))
             {
                 return;
             }
@@ -258,7 +197,7 @@ namespace LanriLor.UI.TrainingInstitute
                 registerList.Add(register);
             }
             _webRequest.RegisterList = registerList.ToArray();
-            if (!RunWebRequest(SetTrainingStudent))
+            if (!WebRequestUtility.Run(_webRequest, SetTrainingStudent))
             {
                 return;
             }
@@ -266,101 +205,26 @@ namespace LanriLor.UI.TrainingInstitute
             LoadStudent();
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.dgStudent = new DataGridView();
-            this.bsStudent = new BindingSource(this.components);
-            this.btnAdd = new Button();
-            this.btnImport = new Button();
-            this.btnDelete = new Button();
-            this.btnSave = new Button();
+            this.bsStudent = new BindingSource();
+            this.dgStudent = InstituteControls.CreateGrid("dgStudent", 12, 12, 600, 420);
+            this.btnAdd = InstituteControls.CreateButton("btnAdd", "添加学生", 630, 12, this.btnAdd_Click);
+            this.btnImport = InstituteControls.CreateButton("btnImport", "导入Excel", 630, 50, this.btnImport_Click);
+            this.btnDelete = InstituteControls.CreateButton("btnDelete", "删除学生", 630, 88, this.btnDelete_Click);
+            this.btnSave = InstituteControls.CreateButton("btnSave", "保存", 630, 409, this.btnSave_Click);
             this.openExcel = new OpenFileDialog();
-            ((ISupportInitialize)(this.dgStudent)).BeginInit();
-            ((ISupportInitialize)(this.bsStudent)).BeginInit();
             this.SuspendLayout();
-            // 
-            // dgStudent
-            // 
-            this.dgStudent.AllowUserToAddRows = false;
-            this.dgStudent.AllowUserToDeleteRows = false;
-            this.dgStudent.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dgStudent.Location = new Point(12, 12);
-            this.dgStudent.MultiSelect = false;
-            this.dgStudent.Name = "dgStudent";
-            this.dgStudent.RowTemplate.Height = 23;
-            this.dgStudent.Size = new Size(600, 420);
-            this.dgStudent.TabIndex = 0;
+            // New rows are edited in place; registered students are refused in CellBeginEdit.
+            this.dgStudent.ReadOnly = false;
             this.dgStudent.CellBeginEdit += new DataGridViewCellCancelEventHandler(this.dgStudent_CellBeginEdit);
-            // 
-            // btnAdd
-            // 
-            this.btnAdd.Location = new Point(630, 12);
-            this.btnAdd.Name = "btnAdd";
-            this.btnAdd.Size = new Size(90, 23);
-            this.btnAdd.TabIndex = 1;
-            this.btnAdd.Text = "添加学生";
-            this.btnAdd.UseVisualStyleBackColor = true;
-            this.btnAdd.Click += new EventHandler(this.btnAdd_Click);
-            // 
-            // btnImport
-            // 
-            this.btnImport.Location = new Point(630, 50);
-            this.btnImport.Name = "btnImport";
-            this.btnImport.Size = new Size(90, 23);
-            this.btnImport.TabIndex = 2;
-            this.btnImport.Text = "导入Excel";
-            this.btnImport.UseVisualStyleBackColor = true;
-            this.btnImport.Click += new EventHandler(this.btnImport_Click);
-            // 
-            // btnDelete
-            // 
-            this.btnDelete.Location = new Point(630, 88);
-            this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new Size(90, 23);
-            this.btnDelete.TabIndex = 3;
-            this.btnDelete.Text = "删除学生";
-            this.btnDelete.UseVisualStyleBackColor = true;
-            this.btnDelete.Click += new EventHandler(this.btnDelete_Click);
-            // 
-            // btnSave
-            // 
-            this.btnSave.Location = new Point(630, 409);
-            this.btnSave.Name = "btnSave";
-            this.btnSave.Size = new Size(90, 23);
-            this.btnSave.TabIndex = 4;
-            this.btnSave.Text = "保存";
-            this.btnSave.UseVisualStyleBackColor = true;
-            this.btnSave.Click += new EventHandler(this.btnSave_Click);
-            // 
-            // openExcel
-            // 
             this.openExcel.Filter = "Excel|*.xls;*.xlsx";
             this.openExcel.Title = "导入学生";
             // 
             // FrmManageStudent
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 12F);
-            this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(800, 550);
-            this.Controls.Add(this.dgStudent);
-            this.Controls.Add(this.btnAdd);
-            this.Controls.Add(this.btnImport);
-            this.Controls.Add(this.btnDelete);
-            this.Controls.Add(this.btnSave);
-            this.Name = "FrmManageStudent";
-            this.Text = "学生管理";
-            ((ISupportInitialize)(this.dgStudent)).EndInit();
-            ((ISupportInitialize)(this.bsStudent)).EndInit();
+            InstituteControls.InitPage(this, "FrmManageStudent", "学生管理");
+            this.Controls.AddRange(new Control[] { this.dgStudent, this.btnAdd, this.btnImport, this.btnDelete, this.btnSave });
             this.ResumeLayout(false);
             this.PerformLayout();
         }
