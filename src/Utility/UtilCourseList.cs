@@ -291,9 +291,9 @@ namespace LanriLor.Utility
             Panel pl = (Panel)sender;
             // A darker shade marks the row under the pointer. Course_MouseLeave undoes it.
             pl.BackColor = Color.FromArgb(39, 40, 47);
-            // Moves focus to the row's container each time the pointer enters a row. Pl.Parent is
-            // null if the row has not been added to a container yet, and then this line throws.
-            pl.Parent.Focus();
+            // Moves focus to the row's container each time the pointer enters a row. A row just
+            // removed by a list refresh (Parent null) can still get this event on Mono.
+            if (pl.Parent != null) pl.Parent.Focus();
         }
 
 

@@ -158,7 +158,11 @@ namespace LanriLor.Tests
             };
             Process relay = Process.Start(info);
             string line = relay.StandardOutput.ReadLine();
-            Assert.True(line != null && line.Contains("listening on"), "relay did not start: " + line + relay.StandardError.ReadToEnd());
+            if (line == null || !line.Contains("listening on"))
+            {
+                relay.WaitForExit(5000);
+                Assert.True(false, "relay did not start: " + line + relay.StandardError.ReadToEnd());
+            }
             relay.StandardOutput.ReadToEndAsync();
             relay.StandardError.ReadToEndAsync();
             return relay;

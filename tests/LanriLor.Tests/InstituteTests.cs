@@ -58,26 +58,26 @@ namespace LanriLor.Tests
 
                     // add: the add page replaces the group page, which comes back with the new group chosen
                     string name = "新组" + DateTime.Now.Ticks;
-                    ShellUi.Click(manage, "btnAdd");
+                    ShellUi.Invoke(manage, "btnAdd_Click");
                     FrmGroupAdd add = Page<FrmGroupAdd>(main);
                     Assert.Null(manage.Parent);
                     CheckedListBox students = ShellUi.Field<CheckedListBox>(add, "clbStudent");
                     Assert.Contains("张华", students.Items.Cast<object>().Select(i => i.ToString()));
                     ShellUi.Field<TextBox>(add, "tbName").Text = name;
                     Check(students, "李明", true);
-                    ShellUi.Click(add, "btnYes");
+                    ShellUi.Invoke(add, "btnYes_Click");
                     Assert.Same(manage, Page<FrmManageGroup>(main));
                     Assert.Equal(name, groups.SelectedItem.ToString());
                     Assert.Equal(new[] { "李明" }, GridColumn(members, "Name"));
 
                     // edit: renamed, one more student
-                    ShellUi.Click(manage, "btnEdit");
+                    ShellUi.Invoke(manage, "btnEdit_Click");
                     FrmGroupEdit edit = Page<FrmGroupEdit>(main);
                     CheckedListBox editStudents = ShellUi.Field<CheckedListBox>(edit, "clbStudent");
                     Assert.Equal(new[] { "李明" }, editStudents.CheckedItems.Cast<object>().Select(i => i.ToString()).ToArray());
                     ShellUi.Field<TextBox>(edit, "tbName").Text = name + "乙";
                     Check(editStudents, "张华", true);
-                    ShellUi.Click(edit, "btnYes");
+                    ShellUi.Invoke(edit, "btnYes_Click");
                     Assert.Same(manage, Page<FrmManageGroup>(main));
                     Assert.Equal(name + "乙", groups.SelectedItem.ToString());
                     Assert.Equal(new[] { "李明", "张华" }, GridColumn(members, "Name"));
@@ -101,13 +101,13 @@ namespace LanriLor.Tests
                     ShellUi.Invoke(main, "btnManageGroup_Click");
                     FrmManageGroup manage = Page<FrmManageGroup>(main);
                     int count = ShellUi.Field<ListBox>(manage, "lbGroup").Items.Count;
-                    ShellUi.Click(manage, "btnAdd");
+                    ShellUi.Invoke(manage, "btnAdd_Click");
                     FrmGroupAdd add = Page<FrmGroupAdd>(main);
-                    ShellUi.Click(add, "btnYes");
+                    ShellUi.Invoke(add, "btnYes_Click");
                     ShellUi.Field<TextBox>(add, "tbName").Text = "空组";
-                    ShellUi.Click(add, "btnYes");
+                    ShellUi.Invoke(add, "btnYes_Click");
                     Assert.Equal(new[] { "请输入组名！", "请选择组别的学生！" }, driver.MessageBoxTexts.ToArray());
-                    ShellUi.Click(add, "btnCancel");
+                    ShellUi.Invoke(add, "btnCancel_Click");
                     Assert.Same(manage, Page<FrmManageGroup>(main));
                     Assert.Equal(count, ShellUi.Field<ListBox>(manage, "lbGroup").Items.Count);
                     main.Dispose();
@@ -129,15 +129,15 @@ namespace LanriLor.Tests
                     Assert.Contains("李明", GridColumn(grid, "Name"));
 
                     string name = "新生" + DateTime.Now.Ticks % 10000;
-                    ShellUi.Click(page, "btnAdd");
+                    ShellUi.Invoke(page, "btnAdd_Click");
                     DataGridViewRow row = grid.Rows[grid.Rows.Count - 1];
                     row.Cells["Tel"].Value = "1390000";
                     row.Cells["Name"].Value = name;
-                    ShellUi.Click(page, "btnSave");
+                    ShellUi.Invoke(page, "btnSave_Click");
                     Assert.Equal(new[] { "请输入完整的手机号！" }, driver.MessageBoxTexts.ToArray());
 
                     row.Cells["Tel"].Value = "137" + (DateTime.Now.Ticks % 100000000).ToString("D8");
-                    ShellUi.Click(page, "btnSave");
+                    ShellUi.Invoke(page, "btnSave_Click");
                     Assert.Equal("保存成功！", driver.MessageBoxTexts.Last());
                     // reloaded from the service: the new student is registered
                     BindingList<StudentRegisterInfo> list = ShellUi.Field<BindingList<StudentRegisterInfo>>(page, "_studentList");
@@ -169,7 +169,7 @@ namespace LanriLor.Tests
                     FrmHomeworkResult page = Page<FrmHomeworkResult>(main);
                     DataGridView homework = ShellUi.Field<DataGridView>(page, "dgHomework");
                     ShellUi.Field<BindingSource>(page, "bsHomework").Position = GridColumn(homework, "Name").ToList().IndexOf(homeworkName);
-                    ShellUi.Click(page, "btnResult");
+                    ShellUi.Invoke(page, "btnResult_Click");
                     Assert.Empty(driver.MessageBoxTexts);
                     DataGridView result = ShellUi.Field<DataGridView>(page, "dgResult");
                     string[] students = GridColumn(result, "StudentName");

@@ -185,6 +185,59 @@ namespace LanriLor.Tests
         }
 
         [Fact]
+        public void StudentProfile_EditAfterThePasswordIsSavedOnTheServer()
+        {
+            ShellUi.RunSta(() =>
+            {
+                Program.ApplySettings();
+                using (ShellModalDriver driver = new ShellModalDriver())
+                {
+                    Program.SetLoginUser(ShellUi.Login("student2", "123456").GetLoginResult());
+                    string oldTel = PubUtility.USER.Tel;
+                    FrmMain main = new FrmMain();
+                    main.Show();
+                    UI.Student.FrmBaseData page = ShellUi.Field<Panel>(main, "plForm").Controls.OfType<UI.Student.FrmBaseData>().Single();
+                    Panel plEdit = ShellUi.Field<Panel>(page, "plEdit");
+                    try
+                    {
+                        // the re-authentication gate
+                        driver.On<FrmPassword>(f => ShellUi.Click(f, "btnNo"));
+                        ShellUi.Invoke(page, "btnUpdate_Click");
+                        Assert.False(plEdit.Visible);
+                        driver.On<FrmPassword>(f =>
+                        {
+                            ShellUi.Field<TextBox>(f, "tbPassword").Text = "123456";
+                            ShellUi.Click(f, "btnYes");
+                        });
+                        ShellUi.Invoke(page, "btnUpdate_Click");
+                        Assert.True(plEdit.Visible);
+
+                        // a name is required
+                        ShellUi.Field<TextBox>(page, "tbName").Text = " ";
+                        ShellUi.Invoke(page, "btnSave_Click");
+                        Assert.Equal(new[] { "姓名不能为空！" }, driver.MessageBoxTexts.ToArray());
+                        Assert.True(plEdit.Visible);
+
+                        ShellUi.Field<TextBox>(page, "tbName").Text = PubUtility.USER.Name;
+                        ShellUi.Field<TextBox>(page, "tbTel").Text = "13912345678";
+                        ShellUi.Invoke(page, "btnSave_Click");
+                        Assert.Equal("保存成功！", driver.MessageBoxTexts.Last());
+                        Assert.False(plEdit.Visible);
+                        Assert.Equal("电话：13912345678", ShellUi.Field<Label>(page, "lbTel").Text);
+                        Assert.Equal("13912345678", new MyWebService().GetStudentById(0, PubUtility.USER.UserId).User.Tel);
+                    }
+                    finally
+                    {
+                        UserInfoResult result = new MyWebService().GetStudentById(0, PubUtility.USER.UserId);
+                        result.User.Tel = oldTel;
+                        new MyWebService().UpdateStudent(0, result.User, string.Empty);
+                        main.Dispose();
+                    }
+                }
+            });
+        }
+
+        [Fact]
         public void Login_InstituteGetsTheInstituteMainWindowWithItsProfilePage()
         {
             ShellUi.RunSta(() =>

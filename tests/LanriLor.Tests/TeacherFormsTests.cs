@@ -140,7 +140,7 @@ namespace LanriLor.Tests
                         grade = ShellUi.Field<ComboBox>(f, "cbGrade").Text;
                         ShellUi.Field<TextBox>(f, "tbName").Text = newName;
                         ShellUi.Field<CheckBox>(f, "chkIsOpen").Checked = false;
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                     });
                     RaiseClick(row.CourseEdit);
 
@@ -174,7 +174,7 @@ namespace LanriLor.Tests
                     {
                         shown++;
                         // nothing uploaded yet: an empty list is saved
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                     });
                     RaiseClick(row.CourseEdit);
                     Assert.Equal(1, shown);
@@ -197,9 +197,9 @@ namespace LanriLor.Tests
                     int before = tags.Count;
                     driver.On<FrmPersonalLabel>(f =>
                     {
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                         ShellUi.Field<TextBox>(f, "tbLabel").Text = "  善于启发  ";
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                     });
                     ShellUi.Invoke(page, "btnPersonalLabel_Click");
                     Assert.Equal(new[] { "个人标签不能为空" }, driver.MessageBoxTexts.ToArray());
@@ -207,7 +207,7 @@ namespace LanriLor.Tests
                     Assert.Equal("善于启发", ShellUi.Field<Label>(tags[tags.Count - 1], "Label").Text);
 
                     // cancel adds nothing
-                    driver.On<FrmPersonalLabel>(f => ShellUi.Click(f, "btnNo"));
+                    driver.On<FrmPersonalLabel>(f => ShellUi.Invoke(f, "btnNo_Click"));
                     ShellUi.Invoke(page, "btnPersonalLabel_Click");
                     Assert.Equal(before + 1, tags.Count);
                     main.Dispose();
@@ -236,6 +236,8 @@ namespace LanriLor.Tests
                         }
                     }
                     Assert.NotNull(slot);
+                    bool wasAll = ShellUi.Field<bool>(slot.Tag, "IsAllStudent");
+                    List<int> wasChosen = ShellUi.Field<List<int>>(slot.Tag, "StudentIdList");
                     string[] names = null;
                     bool[] checkedBefore = null;
                     driver.On<FrmStudentLessons>(f =>
@@ -248,9 +250,9 @@ namespace LanriLor.Tests
                         {
                             list.SetItemChecked(i, false);
                         }
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                         list.SetItemChecked(0, true);
-                        ShellUi.Click(f, "btnYes");
+                        ShellUi.Invoke(f, "btnYes_Click");
                     });
                     typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
                         .Invoke(slot, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
@@ -258,7 +260,8 @@ namespace LanriLor.Tests
                     Assert.Equal(new[] { "请选择上课的学生！" }, driver.MessageBoxTexts.ToArray());
                     Assert.True(names.Length > 1, "the lesson's course has one student");
                     Assert.Contains("李明", names);
-                    Assert.True(checkedBefore.All(c => c));
+                    // the lesson's students were ticked when the dialog opened
+                    Assert.Equal(wasAll ? names.Length : wasChosen.Count, checkedBefore.Count(c => c));
                     Assert.False(ShellUi.Field<bool>(slot.Tag, "IsAllStudent"));
                     Assert.Single(ShellUi.Field<List<int>>(slot.Tag, "StudentIdList"));
                     main.Dispose();

@@ -16,7 +16,6 @@ namespace LanriLor.UI.Common
     public class FrmSelectLecture : Form
     {
         private bool _isAdministrator;
-        private Dictionary<int, CoursewareImage> _coursewareImageList = new Dictionary<int, CoursewareImage>();
         private Dictionary<int, CoursewareVideo> _coursewareVideoList = new Dictionary<int, CoursewareVideo>();
         private List<int> _deleteCoursewareIdList = new List<int>();
         private int _chooseCoursewareId = -1;
@@ -39,11 +38,10 @@ namespace LanriLor.UI.Common
         }
 
         /// <summary>
-        /// 课程ID、课件列表及是否为管理者（老师）；只有管理者可以删除课件
+        /// 是否为管理者（老师）：只有管理者可以删除课件（课件列表由 ShowCoursewareList 显示）
         /// </summary>
         public void getTeacherCourseIdAndCoursewareImageListAndIsStudent(int teacherCourseId, Dictionary<int, CoursewareImage> coursewareImageList, bool isAdministrator)
         {
-            this._coursewareImageList = coursewareImageList ?? new Dictionary<int, CoursewareImage>();
             this._isAdministrator = isAdministrator;
             this.btnDeleteCourseware.Visible = isAdministrator;
         }
