@@ -300,7 +300,7 @@ namespace GallaVex
             string fileName = System.DateTime.Now.ToFileTime().ToString();
             try
             {
-                bitmap.Save(this.lbPathText.Text + "\\" + fileName + ".jpeg", System.Drawing.Imaging.ImageFormat.Jpeg);
+                bitmap.Save(Path.Combine(this.lbPathText.Text, fileName + ".jpeg"), System.Drawing.Imaging.ImageFormat.Jpeg);
             }
             catch (Exception ex)
             {

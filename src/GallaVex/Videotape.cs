@@ -325,7 +325,7 @@ namespace GallaVex
 				// new .mp4 in the folder shown in lbPathText. Recording size and frame rate come
 				// from the current camera settings. Audio is mono AAC with a bit-rate argument of
 				// 16000.
-				this.videoFileMaker.Initialize(this.lbPathText.Text + "\\" + DateTime.Now.ToFileTime().ToString() + ".mp4", VideoCodecType.MPEG4, this.resolutionWidth, this.resolutionHeight, this.frameRate, VideoQuality.Normal, AudioCodecType.AAC, audioBitRate, nChannels, true);
+				this.videoFileMaker.Initialize(Path.Combine(this.lbPathText.Text, DateTime.Now.ToFileTime().ToString() + ".mp4"), VideoCodecType.MPEG4, this.resolutionWidth, this.resolutionHeight, this.frameRate, VideoQuality.Normal, AudioCodecType.AAC, audioBitRate, nChannels, true);
 				this.isRecording = true;
 				this.isParsing = false;
 				this.timer.Start();

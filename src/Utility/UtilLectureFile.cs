@@ -33,7 +33,7 @@ namespace LanriLor.Utility
         private int _pageCount;//课件页数
         private bool _isImmediateUpload;//是否立即上传课件
         private string _content;//备注文本
-        private const string UPIMAGEDIRECTORYNAME = "\\CoursewareImage\\";//课件图片所在文件夹名
+        private static readonly string UPIMAGEDIRECTORYNAME = Path.DirectorySeparatorChar + "CoursewareImage" + Path.DirectorySeparatorChar;//课件图片所在文件夹名
         private const string DOWNIMAGEDIRECTORYNAME = "\\Courseware";//下载课件图片所在文件夹名
         private const string XMLFILENAME = "\\Courseware.xml";//xml文件名
 

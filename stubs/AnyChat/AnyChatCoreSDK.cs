@@ -87,6 +87,7 @@ namespace ANYCHATAPI
 
         private static readonly object _lock = new object();
         private static IntPtr _hWnd = IntPtr.Zero;
+        private static Control _window;
         private static TcpClient _tcp;
         private static NetworkStream _stream;
         private static int _connection;
@@ -94,6 +95,7 @@ namespace ANYCHATAPI
         private static string _selfName = "";
         private static int _roomId = -1;
         private static readonly Dictionary<int, string> _roomUsers = new Dictionary<int, string>();
+        private static readonly Dictionary<int, string> _knownUsers = new Dictionary<int, string>();
         private static readonly Dictionary<int, string> _options = new Dictionary<int, string>();
         private static readonly Dictionary<string, VideoStream> _streams = new Dictionary<string, VideoStream>();
         private static readonly Dictionary<int, Dictionary<int, int>> _localStreamInfo = new Dictionary<int, Dictionary<int, int>>();
@@ -118,13 +120,15 @@ namespace ANYCHATAPI
         #region init, options, callbacks
 
         /// <summary>
-        /// Sets the window the notification messages go to.
+        /// Sets the window the notification messages go to (kept as its control, so a recreated handle still gets them).
         /// </summary>
         public static int InitSDK(IntPtr hWnd, ulong funcMode)
         {
+            Control window = hWnd == IntPtr.Zero ? null : Control.FromHandle(hWnd);
             lock (_lock)
             {
                 _hWnd = hWnd;
+                _window = window;
             }
             return GV_ERR_SUCCESS;
         }
@@ -255,6 +259,7 @@ namespace ANYCHATAPI
             {
                 CloseConnection();
                 _hWnd = IntPtr.Zero;
+                _window = null;
                 _textCallBack = null;
                 _bufferCallBack = null;
                 _bufferExCallBack = null;
@@ -307,7 +312,7 @@ namespace ANYCHATAPI
                 {
                     name = _selfName;
                 }
-                else if (!_roomUsers.TryGetValue(userId, out name))
+                else if (!_roomUsers.TryGetValue(userId, out name) && !_knownUsers.TryGetValue(userId, out name))
                 {
                     return GV_ERR_USERNOTEXIST;
                 }
@@ -668,6 +673,7 @@ namespace ANYCHATAPI
                             {
                                 int id = r.ReadInt32();
                                 _roomUsers[id] = r.ReadString();
+                                _knownUsers[id] = _roomUsers[id];
                             }
                         }
                         Notify(CoreConfig.AnyChatNotifyMessage.WM_GV_ONLINEUSER, count, roomId);
@@ -680,6 +686,8 @@ namespace ANYCHATAPI
                         bool entered = r.ReadBoolean();
                         lock (_lock)
                         {
+                            // a user who left stays known by name (GetUserName) while the forms handle the leave
+                            _knownUsers[userId] = name;
                             if (entered)
                             {
                                 _roomUsers[userId] = name;
@@ -693,7 +701,6 @@ namespace ANYCHATAPI
                                 }
                             }
                         }
-                        // the user's name stays readable while the form handles the leave message
                         Notify(CoreConfig.AnyChatNotifyMessage.WM_GV_USERATROOM, userId, entered ? 1 : 0);
                         break;
                     }
@@ -784,15 +791,16 @@ namespace ANYCHATAPI
         private static void Notify(CoreConfig.AnyChatNotifyMessage msg, int wParam, int lParam)
         {
             IntPtr hWnd;
+            Control window;
             lock (_lock)
             {
                 hWnd = _hWnd;
+                window = _window;
             }
-            if (hWnd == IntPtr.Zero)
+            if (window == null && hWnd != IntPtr.Zero)
             {
-                return;
+                window = Control.FromHandle(hWnd);
             }
-            Control window = Control.FromHandle(hWnd);
             if (window == null || window.IsDisposed || !window.IsHandleCreated)
             {
                 return;
@@ -805,7 +813,7 @@ namespace ANYCHATAPI
                     {
                         return;
                     }
-                    Message m = Message.Create(hWnd, (int)msg, new IntPtr(wParam), new IntPtr(lParam));
+                    Message m = Message.Create(window.Handle, (int)msg, new IntPtr(wParam), new IntPtr(lParam));
                     _wndProc.Invoke(window, new object[] { m });
                 });
             }
@@ -846,6 +854,7 @@ namespace ANYCHATAPI
             _tcp = null;
             _stream = null;
             _selfId = -1;
+            _knownUsers.Clear();
             ClearRoom();
             _streams.Clear();
             _speaking.Clear();

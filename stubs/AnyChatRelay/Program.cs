@@ -1,8 +1,9 @@
 // Stand-in for the AnyChat server (the program's settings AnyChatServer/AnyChatPort point ZalreVia at it): a room relay.
 // It hands out user ids at login, keeps rooms and their users, sends each newcomer the room's online list and tells the
 // others who entered or left, and carries text messages (to one user or the whole room) and TransBuffer/TransBufferEx
-// data (to one user) between the program instances. Usage: mono AnyChatRelay.exe [port] [address]
-// (or ANYCHAT_RELAY_PORT / ANYCHAT_RELAY_ADDRESS); default 127.0.0.1:8906.
+// data (to one user) between the program instances. Usage: mono AnyChatRelay.exe [port] [address] [--stdin]
+// (or ANYCHAT_RELAY_PORT / ANYCHAT_RELAY_ADDRESS); default 127.0.0.1:8906. With --stdin it ends when its standard input
+// closes (a test that starts it leaves no relay behind).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,18 @@ namespace AnyChatRelay
     {
         private static int Main(string[] args)
         {
+            if (args.Contains("--stdin"))
+            {
+                args = args.Where(a => a != "--stdin").ToArray();
+                Thread watch = new Thread(() =>
+                {
+                    while (Console.In.ReadLine() != null)
+                    {
+                    }
+                    Environment.Exit(0);
+                }) { IsBackground = true };
+                watch.Start();
+            }
             string portText = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("ANYCHAT_RELAY_PORT");
             string addressText = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("ANYCHAT_RELAY_ADDRESS");
             int port = 8906;

@@ -88,21 +88,21 @@ namespace LanriLor.Stubs.WebService
             });
         }
 
-        /// <summary>The student's accepted courses and their lessons for the student from today on.</summary>
+        /// <summary>The student's accepted courses and their lessons for the student from the first of this month on.</summary>
         [WebMethod]
         public MultStudentCourseAndTimeResult GetCourseTimeByStudentId(int version, int studentId)
         {
             return Read(version, s =>
             {
                 UserRow student = NeedUser(s, studentId, Role.Student);
-                DateTime today = DateTime.Today;
+                DateTime monthStart = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
                 List<TeacherCourseRow> courses = s.TeacherCourses
                     .Where(c => !c.IsTemp && c.Students.Any(x => x.StudentId == student.UserId && x.AcceptType == Accepttype.Accept.ToString())).ToList();
                 HashSet<int> courseIds = new HashSet<int>(courses.Select(c => c.TeacherCourseId));
                 return new MultStudentCourseAndTimeResult
                 {
                     TeacherCourseList = courses.Select(c => ToTeacherCourse(c)).ToArray(),
-                    LessonsList = s.Lessons.Where(l => courseIds.Contains(l.TeacherCourseId) && l.StartTime >= today && IsLessonStudent(l, student.UserId))
+                    LessonsList = s.Lessons.Where(l => courseIds.Contains(l.TeacherCourseId) && l.StartTime >= monthStart && IsLessonStudent(l, student.UserId))
                         .OrderBy(l => l.StartTime).Select(l => ToLessons(l)).ToArray()
                 };
             });

@@ -137,7 +137,8 @@ namespace LanriLor.Stubs.WebService
                 t.TenureSchool = info.TenureSchool;
                 t.TeachIdentityId = info.TeachIdentityId;
                 t.ProfessionalTitlesId = info.ProfessionalTitlesId;
-                t.Sex = info.Sex;
+                if (!string.IsNullOrEmpty(info.Sex))   // the page sends a sex only when one was clicked
+                    t.Sex = info.Sex;
                 t.ProvincesId = info.ProvincesId;
                 t.CityId = info.CityId;
                 t.DistrictId = info.DistrictId;

@@ -47,7 +47,8 @@ namespace LanriLor.Stubs.WebService
         /// <summary>
         /// The seed's timetable is written for its BaseDay: every lesson moves by whole days to today, so the seeded
         /// "today" lessons are always today; a lesson marked StartsNow starts at the current time (rounded down to
-        /// 5 minutes, not before 06:00, where the teacher's timetable grid begins).
+        /// 5 minutes), so it can be entered whenever the server starts (before 06:00, where the teacher's timetable
+        /// grid begins, it shows cut at the grid's left edge).
         /// </summary>
         public static void ShiftSeedLessons(State state, DateTime now)
         {
@@ -57,10 +58,7 @@ namespace LanriLor.Stubs.WebService
                 lesson.StartTime = lesson.StartTime.AddDays(days);
                 if (lesson.StartsNow)
                 {
-                    DateTime start = now.Date.AddMinutes((int)now.TimeOfDay.TotalMinutes / 5 * 5);
-                    if (start < now.Date.AddHours(6))
-                        start = now.Date.AddHours(6);
-                    lesson.StartTime = start;
+                    lesson.StartTime = now.Date.AddMinutes((int)now.TimeOfDay.TotalMinutes / 5 * 5);
                     lesson.StartsNow = false;
                 }
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -88,6 +89,27 @@ namespace LanriLor.Tests
         }
 
         [Fact]
+        public void TeachersSharedPointerIsShownScaledOnTheStudentsCoursewarePanel()
+        {
+            AnyChatPeer teacher = CreatePeer("pointer-teacher");
+            teacher.Start(_port, 505, "李老师", UserType.Teacher, RoomId + 1);
+            Assert.True(teacher.WaitEnteredRoom(Wait), teacher.Trace());
+            AnyChatPeer student = CreatePeer("pointer-student");
+            student.Start(_port, 506, "小华", UserType.Student, RoomId + 1);
+            Assert.True(student.WaitEnteredRoom(Wait), student.Trace());
+            Assert.True(teacher.WaitListed("小华", Wait), teacher.Trace());
+            Size panel = student.UseWhiteBoardPanelForCourseware();
+
+            // the teacher's pointer at the middle of a 640x480 courseware panel, packed as FrmClassroom packs it
+            teacher.SendPointer(student.AnyChatId, 320, 240, 640, 480);
+            Assert.True(student.WaitPointerAt(new Point(panel.Width / 2 + 3, panel.Height / 2 + 3), Wait), student.Trace());
+
+            // switching the sharing off sends an empty buffer: the pointer goes away
+            teacher.SendPointerSharingToggle(student.AnyChatId);
+            Assert.True(student.WaitPointerAt(null, Wait), student.Trace());
+        }
+
+        [Fact]
         public void LocalCameraFramesAreDrawnIntoTheRegisteredPanel()
         {
             AnyChatPeer peer = CreatePeer("camera");
@@ -150,9 +172,11 @@ namespace LanriLor.Tests
         {
             string exe = FindRelay();
             Assert.True(exe != null, "AnyChatRelay.exe not found: build stubs/AnyChatRelay/AnyChatRelay.csproj or set ANYCHATRELAY_EXE");
-            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " 127.0.0.1")
+            // --stdin: the relay ends with this process, even when the run is cut short
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " 127.0.0.1 --stdin")
             {
                 UseShellExecute = false,
+                RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
@@ -301,13 +325,61 @@ namespace LanriLor.Tests
             return Poll(timeout, () => OnUi(() =>
             {
                 Panel panel = (Panel)Field("localHeadPnl");
-                using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(panel.Width, panel.Height))
+                using (Bitmap shot = new Bitmap(panel.Width, panel.Height))
                 {
-                    panel.DrawToBitmap(shot, new System.Drawing.Rectangle(0, 0, panel.Width, panel.Height));
+                    panel.DrawToBitmap(shot, new Rectangle(0, 0, panel.Width, panel.Height));
                     // the generated frame's background colour (40, 60, 90) fills the panel
-                    System.Drawing.Color c = shot.GetPixel(panel.Width - 5, panel.Height - 5);
+                    Color c = shot.GetPixel(panel.Width - 5, panel.Height - 5);
                     return c.R == 40 && c.G == 60 && c.B == 90;
                 }
+            }));
+        }
+
+        /// <summary>
+        /// Shows the teacher's pointer on the form's white-board panel, as a student's classroom does with its courseware
+        /// panel; gives the panel's size.
+        /// </summary>
+        public Size UseWhiteBoardPanelForCourseware()
+        {
+            return OnUi(() =>
+            {
+                Panel panel = (Panel)Field("whiteBoardPanel");
+                SystemSetting.InitPnlPPT(panel);
+                return panel.Size;
+            });
+        }
+
+        public void SendPointer(int anyChatId, int x, int y, int width, int height)
+        {
+            OnUi(() =>
+            {
+                byte[] packet = new byte[16];
+                LanriLor.UI.Common.FrmClassroom.intToBytes(x, y).CopyTo(packet, 0);
+                LanriLor.UI.Common.FrmClassroom.intToBytes(width, height).CopyTo(packet, 8);
+                int taskId = 1;
+                return AnyChatCoreSDK.TransBufferEx(anyChatId, packet, (uint)16, 1, -1, 0, ref taskId);
+            });
+        }
+
+        public void SendPointerSharingToggle(int anyChatId)
+        {
+            OnUi(() =>
+            {
+                int taskId = 1;
+                return AnyChatCoreSDK.TransBufferEx(anyChatId, null, (uint)0, -1, -1, 0, ref taskId);
+            });
+        }
+
+        /// <summary>
+        /// Waits until a visible picture on the white-board panel sits at the location (null: until none is visible).
+        /// </summary>
+        public bool WaitPointerAt(Point? location, TimeSpan timeout)
+        {
+            return Poll(timeout, () => OnUi(() =>
+            {
+                Panel panel = (Panel)Field("whiteBoardPanel");
+                PictureBox pointer = panel.Controls.OfType<PictureBox>().FirstOrDefault(p => p.Visible);
+                return location == null ? pointer == null : pointer != null && pointer.Location == location.Value;
             }));
         }
 

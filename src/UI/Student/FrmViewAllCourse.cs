@@ -187,9 +187,10 @@ namespace LanriLor.UI.Student
             foreach (WebReference.Lessons lessons in webLessonsList)
             {
                 int key = lessons.StartTime.Year * 100 + lessons.StartTime.Month;
-                // Only lessons inside the twelve months listed in the combo box are kept. The key
+                // Only lessons inside the twelve months listed in the combo box and from the start
+                // date on (the rows laid out) are kept. The key
                 // is year * 100 + month, so month 3 of year Y is Y*100+3.
-                if (yearMonthList.Contains(key))
+                if (yearMonthList.Contains(key) && lessons.StartTime >= this._editor.StartDate)
                 {
                     MonthTime monthTime;
                     if (this._monthTimeList.ContainsKey(key))

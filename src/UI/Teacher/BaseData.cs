@@ -905,7 +905,18 @@ namespace LanriLor.UI.Teacher
                 return;
             }
 
-            this.lbName.Text = this.tbName.Text.Trim();
+            this.lbName.Text = "姓名：" + this.tbName.Text.Trim();
+            // 保存后的资料记入登录用户，再次打开资料页时显示的是新资料
+            UserInfo userInfo = PubUtility.USER;
+            userInfo.Name = this.tbName.Text.Trim();
+            userInfo.Tel = this.tbTel.Text.Trim();
+            userInfo.Password = this.tbPassword.Text.Trim();
+            userInfo.Address = this.tbAddress.Text.Trim();
+            userInfo.Sex = this._baseData.Sex ?? userInfo.Sex;
+            userInfo.ProvincesId = this._baseData.ProvincesId;
+            userInfo.CityId = this._baseData.CityId;
+            userInfo.DistrictId = this._baseData.DistrictId;
+            PubUtility.headImage = this.pbHeadImage1.Image;
             this.plDetailData.Parent = this.tabControl1.TabPages[1];
             this.plCertificates.Parent = this.tabControl1.TabPages[2];
             this.plBaseData.Parent = this;

@@ -48,6 +48,8 @@ namespace LanriLor.UI.Teacher
                 _homeworkList.Add(homework);
             }
             bsHomework.DataSource = _homeworkList;
+            // 先创建表格的句柄：否则 Mono 在显示时重新生成列，下面设置的列标题和隐藏列都会失效
+            IntPtr gridHandle = dgHomework.Handle;
             dgHomework.DataSource = bsHomework;
 
             dgHomework.Columns["HomeworkId"].Visible = false;

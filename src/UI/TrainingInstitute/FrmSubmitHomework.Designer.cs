@@ -162,6 +162,7 @@ namespace LanriLor.UI.TrainingInstitute
             this.btnDelete.TabIndex = 38;
             this.btnDelete.Text = "删除作业";
             this.btnDelete.UseVisualStyleBackColor = true;
+            this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
             // 
             // btnOpen
             // 
@@ -181,6 +182,7 @@ namespace LanriLor.UI.TrainingInstitute
             this.btnOperator.TabIndex = 36;
             this.btnOperator.Text = "button1";
             this.btnOperator.UseVisualStyleBackColor = true;
+            this.btnOperator.Click += new System.EventHandler(this.btnOperator_Click);
             // 
             // btnYes
             // 

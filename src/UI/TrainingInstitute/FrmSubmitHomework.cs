@@ -199,6 +199,15 @@ namespace LanriLor.UI.TrainingInstitute {
             }
         }
 
+        private void btnOperator_Click(object sender, EventArgs e)
+        {
+            // 拍照 for picture homework, 录视频 for video homework: the files are saved in the
+            // window's folder and then added with 添加作业.
+            Form frm = (this.lbHomeworkType.SelectedIndex == 0) ? (Form)new GallaVex.Photograph() : new GallaVex.Videotape();
+            frm.ShowDialog();
+            frm.Dispose();
+        }
+
         #region 上传作业
 
         /// <summary>

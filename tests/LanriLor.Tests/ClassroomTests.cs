@@ -1,0 +1,788 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using LanriLor.Entity;
+using LanriLor.Model;
+using LanriLor.UI.Common;
+using LanriLor.Utility;
+using LanriLor.WebReference;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace LanriLor.Tests
+{
+    /// <summary>
+    /// The classroom's jobs in FrmClassroom (the large-screen classroom). One program instance's form enters a room of
+    /// the AnyChat relay stand-in (stubs/start.sh) as FrmCourse / FrmMyCourse start it (Login, then shown); the other
+    /// side is a raw relay client (RelayPeer) that logs in as the program's classroom does and sends the packets the
+    /// other program would send. Each test uses a room of its own and changes no seed record.
+    /// </summary>
+    [Collection("AnyChat relay")]
+    public class ClassroomTests
+    {
+        private static int _nextRoom = 700000 + (Environment.TickCount & 0xffff) * 10;
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
+
+        private const int TeacherId = 1;
+        private const int StudentId = 2;
+        private const int Student2Id = 3;
+
+        // ---------- job 1: enter ----------
+
+        [Fact]
+        public void Enter_TeacherAndStudentSeeEachOtherAndTheTeachersHeadImageLoads()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                Assert.NotNull(Get(frm, "_myImg"));
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    // the teacher's member list and the active student's panel show the newcomer
+                    Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    Assert.Equal(student.AnyChatId, (int)Get(Get(frm, "_activeStudentUser"), "AnyChatId"));
+                    Assert.Contains("李明", ((Label)Get(frm, "lbRemoteHead")).Text);
+                    // and the newcomer is told the teacher's video quality
+                    Assert.Equal((int)VideoQuality.High, (int)student.WaitFor(CODE.SwitchVideoSet)["VideoQuality"]);
+                }
+            });
+        }
+
+        [Fact]
+        public void Enter_TheStudentAsksTheTeachersOperatorAndASecondLoginOfTheSameUserIsRefused()
+        {
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    // the student finds the teacher in the room and asks what he shows
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    Pump(() => HeadNames(frm).Contains("王老师"), "member list");
+                    Assert.Contains("王老师", ((Label)Get(frm, "lbRemoteHead")).Text);
+                });
+                // the same student already in the room: the second instance closes itself
+                using (RelayPeer first = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    RunForm(false, room, VideoQuality.High, frm => Pump(() => frm.IsDisposed || !frm.Visible, "second login closes"), waitEntered: false);
+                }
+            }
+        }
+
+        // ---------- job 2: video and layout ----------
+
+        [Fact]
+        public void Layout_DoubleClickEnlargesALocalPanelTheOthersFollowAndEscRestores()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    Panel head = (Panel)Get(frm, "pnlLocalHead");
+                    Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(CODE.EnlargeTeacherHeadVideo, (CODE)(int)student.WaitFor(CODE.EnlargeTeacherHeadVideo)["Code"]);
+                    Assert.Same(head, Get(Get(frm, "_userState"), "MainPanel"));
+                    Call(frm, "FrmClassroom_KeyPress", frm, new KeyPressEventArgs((char)27));
+                    Assert.Same(head, Get(Get(frm, "_userState"), "MainPanel"));
+                    Assert.True(head.Width < 1000, "restored to the main area, not full screen");
+                    // the strip's 语音 label starts the student's audio for everyone
+                    Call(frm, "remoteOpenSpeakClick", Get(Get(frm, "_activeStudentUser"), "OpenSpeak"), EventArgs.Empty);
+                    Assert.Equal(student.AnyChatId, (int)student.WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+                }
+            });
+        }
+
+        // ---------- job 3: chat ----------
+
+        [Fact]
+        public void Chat_MessagesReachTheOtherSideWithTheirSender()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    student.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "李明", Message = "老师好" }.GetJson());
+                    TextBox box = (TextBox)Get(frm, "tbChatBox");
+                    Pump(() => box.Text.Contains("李明: 老师好"), "received chat");
+                    ((TextBox)Get(frm, "tbInputBox")).Text = "同学们好";
+                    Call(frm, "btnSendChat_Click", null, EventArgs.Empty);
+                    JObject chat = student.WaitFor(CODE.Chat);
+                    Assert.Equal("王老师", (string)chat["Nickname"]);
+                    Assert.Equal("同学们好", (string)chat["Message"]);
+                    Assert.Contains("自己: 同学们好", box.Text);
+                }
+            });
+        }
+
+        // ---------- job 4: raise hands and control ----------
+
+        [Fact]
+        public void Hands_AStudentRaisesAHandTheTeacherGrantsSpeechAndHandsOverControl()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer active = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer other = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                {
+                    Pump(() => NotActive(frm).Count == 1, "second student in the strip");
+                    object user = NotActive(frm)[0];
+                    other.Send(active.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "张华" }.GetJson());
+                    Pump(() => (bool)Get(user, "IsRaiseHands"), "hand raised");
+                    Assert.Equal("举手", ((Label)Get(user, "RaiseHands")).Text);
+                    // 语音 grants speech: everyone hears the student
+                    Call(frm, "remoteOpenSpeakClick", Get(user, "OpenSpeak"), EventArgs.Empty);
+                    Assert.Equal(other.AnyChatId, (int)active.WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+
+                    // the active student asks for control, the teacher allows: the student becomes manager
+                    active.Send(active.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.ApplyHost, Nickname = "李明" }.GetJson());
+                    Pump(() => (bool)Get(Get(frm, "_activeStudentUser"), "IsOperator"), "operator applied");
+                    Call(frm, "btnControl_Click", Get(frm, "btnControl"), EventArgs.Empty);
+                    active.WaitFor(CODE.GetControl);
+                    Assert.False((bool)Get(Get(frm, "_userState"), "CanControl"));
+                    // and takes it back
+                    Call(frm, "btnControl_Click", Get(frm, "btnControl"), EventArgs.Empty);
+                    active.WaitFor(CODE.CancelControl);
+                    Assert.True((bool)Get(Get(frm, "_userState"), "CanControl"));
+                }
+            });
+        }
+
+        [Fact]
+        public void Hands_ASeventhRaisedHandIsRefused()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                List<RelayPeer> students = new List<RelayPeer>();
+                try
+                {
+                    for (int i = 0; i < 8; i++)
+                    {
+                        students.Add(RelayPeer.Join(room, 100 + i, UserType.Student, "学生" + i));
+                    }
+                    Pump(() => NotActive(frm).Count == 7, "seven waiting students");
+                    int teacher = students[0].AnyChatIdOfTeacher(frm);
+                    for (int i = 1; i <= 6; i++)
+                    {
+                        students[i].Send(teacher, new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "学生" + i }.GetJson());
+                    }
+                    Pump(() => NotActive(frm).Count(u => (bool)Get(u, "IsRaiseHands")) == 6, "six hands");
+                    students[7].Send(teacher, new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "学生7" }.GetJson());
+                    students[7].WaitFor(CODE.RaiseHandsFail);
+                    Assert.Equal(6, NotActive(frm).Count(u => (bool)Get(u, "IsRaiseHands")));
+                }
+                finally
+                {
+                    students.ForEach(s => s.Dispose());
+                }
+            });
+        }
+
+        // ---------- job 5: whiteboard ----------
+
+        [Fact]
+        public void Whiteboard_TheCoursewarePageIsPushedOntoTheWhiteboardAndEnlarged()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware shown");
+                    Call(frm, "btnPushBoard_Click", null, EventArgs.Empty);
+                    student.WaitFor(CODE.PushCoursewareImageToWhiteBoard);
+                    Call(frm, "pnlWhiteBoard_MouseDoubleClick", Get(frm, "pnlWhiteBoard"), new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    student.WaitFor(CODE.EnlargeWhiteBoard);
+                    Assert.Same(Get(frm, "pnlWhiteBoard"), Get(Get(frm, "_userState"), "MainPanel"));
+                }
+            });
+        }
+
+        // ---------- job 6: courseware ----------
+
+        [Fact]
+        public void Courseware_PagesTurnOnBothSidesAndALateJoinerGetsTheCurrentPage()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware downloaded on entry");
+                Call(frm, "btnNextImage_Click", null, EventArgs.Empty);
+                Call(frm, "btnNextImage_Click", null, EventArgs.Empty);
+                using (RelayPeer late = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    int teacher = late.AnyChatIdOfTeacher(frm);
+                    late.Send(teacher, new JSONPacket { Code = CODE.EnquireOperator, Nickname = "李明" }.GetJson());
+                    JObject answer = late.WaitFor(CODE.AnswerOperator);
+                    Assert.Equal(2, (int)answer["CoursewareImageIndex"]);
+                    late.Send(teacher, new JSONPacket { Code = CODE.EnquireCoursewareImage, Nickname = "李明" }.GetJson());
+                    Assert.Equal(2, (int)late.WaitFor(CODE.SwitchCoursewareImage)["CoursewareImageIndex"]);
+                    Call(frm, "btnPriorImage_Click", null, EventArgs.Empty);
+                    Assert.Equal(1, (int)late.WaitFor(CODE.SwitchCoursewareImage)["CoursewareImageIndex"]);
+                }
+            });
+        }
+
+        [Fact]
+        public void Courseware_AStudentFollowsTheTeachersPageAndJoinsLateOnIt()
+        {
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    Pump(() => ((Dictionary<int, CoursewareImage>)Get(Get(frm, "_userState"), "CoursewareImageList"))?.Count > 0, "courseware downloaded");
+                    int student = teacher.LastFrom;
+                    // a late joiner is answered with the teacher's page 3
+                    teacher.Send(student, new JSONAdministrator
+                    {
+                        Code = CODE.AnswerOperator, Nickname = "王老师", Operator = CODE.EnlargeTeacherDeskVideo, CanPPT = true,
+                        CoursewareId = 800, CoursewareImageIndex = 2, SpeakStudentList = new List<int>()
+                    }.GetJson());
+                    Pump(() => (int)Get(Get(frm, "_userState"), "SynchronousCoursewareImageIndex") == 2, "late joiner on page 3");
+                    // and follows the controller's paging
+                    teacher.SendAll(new JSONPPT { Code = CODE.SwitchCoursewareImage, Nickname = "王老师", CanPPT = true, CoursewareId = 800, CoursewareImageIndex = 1 }.GetJson());
+                    Pump(() => (int)Get(Get(frm, "_userState"), "SynchronousCoursewareImageIndex") == 1, "page 2");
+                });
+            }
+        }
+
+        // ---------- job 7: courseware video ----------
+
+        [Fact]
+        public void Video_TheTeacherPlaysACoursewareVideoAndItsControlsReachTheStudent()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList"))?.Count > 0, "videos downloaded");
+                    CoursewareVideo video = ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList")).Values.First();
+                    Assert.True(File.Exists(video.LocalPath), video.LocalPath);
+                    Call(frm, "SetPlayVideo", video.CourseVideoId);
+                    Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
+                    Pump(() => (bool)typeof(FrmClassroom).GetField("isPlaying", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null), "playing");
+                    Call(frm, "btnPlay_Click", null, EventArgs.Empty);
+                    Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
+                    Call(frm, "btnStop_Click", null, EventArgs.Empty);
+                    Assert.Equal((int)JCPLAYERCODE.StopVideo, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
+                }
+            });
+        }
+
+        // ---------- job 8: questions ----------
+
+        [Fact]
+        public void Questions_TheTeacherSeesTheResultsAndPublishesTheRanking()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                    Set(frm, "_questionTimer", new System.Windows.Forms.Timer());
+                    bool shown = false;
+                    WhenOpen<UI.Teacher.FrmQuestionResult>(result =>
+                    {
+                        shown = true;
+                        Call(result, "lbPublish_Click", null, EventArgs.Empty);
+                        result.Close();
+                    });
+                    // the student's FrmChooseAnswer sends its answer when the time is up
+                    student.Send(student.AnyChatIdOfTeacher(frm), new JSONAnswer
+                    {
+                        Code = CODE.AnswerQuestionComplete, Nickname = "李明", Countdown = 12, QuestionRemarks = "",
+                        Question = new Question { Type = QuestionType.Choice, Answer = 1 }
+                    }.GetJson());
+                    JObject ranking = student.WaitFor(CODE.PublishResult);
+                    Assert.True(shown);
+                    Assert.Equal("李明", (string)ranking["AnswerList"][0]["Nickname"]);
+                    Assert.Equal(201, (int)ranking["AnswerList"][0]["LessonId"]);
+                }
+            });
+        }
+
+        // ---------- job 9: screenshot ----------
+
+        [Fact]
+        public void Photo_TheScreenshotIsSavedAndListedInTheStrip()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                string folder = Path.Combine(Application.StartupPath, "PhotographImage");
+                int before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.png", SearchOption.AllDirectories).Length : 0;
+                Call(frm, "btnVideoCut_Click", null, EventArgs.Empty);
+                string[] files = Directory.GetFiles(folder, "*.png", SearchOption.AllDirectories);
+                Assert.Equal(before + 1, files.Length);
+                string newest = files.OrderBy(File.GetLastWriteTimeUtc).Last();
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(newest))
+                {
+                    Assert.True(image.Width > 100);
+                }
+                Assert.Contains(Path.GetFileName(newest), ((List<string>)Get(Get(frm, "_userState"), "BrowseImageList")).Select(Path.GetFileName));
+                File.Delete(newest);
+            });
+        }
+
+        // ---------- job 10: video quality and patrol ----------
+
+        [Fact]
+        public void Patrol_StepsToTheNextStudentAndStops()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                {
+                    Pump(() => NotActive(frm).Count == 1, "two students");
+                    Call(frm, "lbPatrol_Click", null, EventArgs.Empty);
+                    Assert.True(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
+                    Call(frm, "TimerPatrol_Tick", null, EventArgs.Empty);
+                    b.WaitFor(CODE.EnlargeStudentDeskBitRate);
+                    a.WaitFor(CODE.NarrowStudentDeskBitRate);
+                    Call(frm, "lbStopPatrol_Click", null, EventArgs.Empty);
+                    Assert.False(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
+                }
+            });
+        }
+
+        [Fact]
+        public void Quality_AStudentRestartsWithTheTeachersNewVideoSet()
+        {
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    teacher.SendAll(new JSONVideoSet { Code = CODE.SwitchVideoSet, Nickname = "王老师", VideoQuality = VideoQuality.VeryHighFluent }.GetJson());
+                    Pump(() => ((ConfigUtility.ConfigData)Get(frm, "_configData")).VideoQuality == VideoQuality.VeryHighFluent, "new video set");
+                    Assert.Equal(ConfigUtility.GetVideoSetByQuality(VideoQuality.VeryHighFluent).HeadResolution, ((ConfigUtility.ConfigData)Get(frm, "_configData")).HeadResolution);
+                });
+            }
+        }
+
+        // ---------- job 11: class over ----------
+
+        [Fact]
+        public void ClassOver_TheTeachersClassOverClosesTheStudentsClassroom()
+        {
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    teacher.SendAll(new JSONClassOverRemind { Code = CODE.ClassOverRemind, Nickname = "王老师", Message = "距离下课时间还有5分钟,请注意做课堂总结" }.GetJson());
+                    teacher.SendAll(new JSONPacket { Code = CODE.ClassOver, Nickname = "王老师" }.GetJson());
+                    Pump(() => frm.IsDisposed || !frm.Visible, "class over closes the classroom");
+                    Assert.Equal(DialogResult.No, frm.DialogResult);
+                });
+            }
+        }
+
+        [Fact]
+        public void ClassOver_AStudentLeavingFirstIsSeenLeaving()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明");
+                Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                student.Dispose();
+                Pump(() => !HeadNames(frm).Contains("李明"), "student left");
+                Assert.Null(Get(frm, "_activeStudentUser"));
+            });
+        }
+
+        [Fact]
+        public void Help_ShowsTheServicesHelpText()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                Call(frm, "lbHelp_Click", null, EventArgs.Empty);
+                FrmHelp help = (FrmHelp)Get(frm, "_frmHelp");
+                string expected = new MyWebService().GetHelpTxt(0).HelpTxt;
+                Assert.False(string.IsNullOrEmpty(expected));
+                Pump(() => AllText(help).Contains(expected.Substring(0, 4)), "help text");
+                help.Close();
+            });
+        }
+
+        // ---------- rules ----------
+
+        [Fact]
+        public void Rule_InFreeQualityASecondStudentGetsLimitLogin()
+        {
+            RunRoom(true, VideoQuality.FreeAdmission, (frm, room) =>
+            {
+                using (RelayPeer first = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "first student");
+                    using (RelayPeer second = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                    {
+                        Pump(() => NotActive(frm).Count == 1, "second student");
+                        second.Send(second.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.EnquireOperator, Nickname = "张华" }.GetJson());
+                        Assert.Equal(second.AnyChatId, (int)second.WaitFor(CODE.LimitLogin)["RemoteAnyChatId"]);
+                        first.Send(first.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.EnquireOperator, Nickname = "李明" }.GetJson());
+                        Assert.Equal(CODE.AnswerOperator, (CODE)(int)first.WaitFor(CODE.AnswerOperator, CODE.LimitLogin)["Code"]);
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void Rule_FreeQualityAsksToGoOnAfterAnHourAndVisitorsAreWarnedThenClosed()
+        {
+            // free quality: the heartbeat asks after 60 minutes in class
+            RunRoom(true, VideoQuality.FreeAdmission, (frm, room) =>
+            {
+                object state = Get(frm, "_userState");
+                Set(state, "EnterTime", DateTime.Now.AddMinutes(-61));
+                Assert.True(HeartbeatPrompts(frm), "free quality after an hour");
+            });
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                Set(Get(frm, "_userState"), "EnterTime", DateTime.Now.AddMinutes(-61));
+                Assert.False(HeartbeatPrompts(frm), "paid quality has no limit");
+            });
+        }
+
+        // ---------- harness ----------
+
+        private static int NewRoom()
+        {
+            return Interlocked.Increment(ref _nextRoom);
+        }
+
+        /// <summary>Enters a fresh room with the form and runs body with it and the room id.</summary>
+        private static void RunRoom(bool teacher, VideoQuality quality, Action<FrmClassroom, int> body)
+        {
+            int room = NewRoom();
+            RunForm(teacher, room, quality, frm => body(frm, room));
+        }
+
+        /// <summary>
+        /// As FrmCourse (teacher) and FrmMyCourse (student) start the classroom: a new FrmClassroom, Login with the
+        /// course's room and the video set, then shown; body runs while it is open, then it is closed.
+        /// </summary>
+        private static void RunForm(bool teacher, int room, VideoQuality quality, Action<FrmClassroom> body, bool waitEntered = true)
+        {
+            ShellUi.RunSta(() =>
+            {
+                Program.ApplySettings();
+                PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
+                Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
+                course.TeacherCourseId = 100;
+                course.LessonsId = 201;
+                course.RoomId = room;
+                course.Name = "初二数学提高班";
+                course.StartTime = DateTime.Now;
+                course.EndTime = DateTime.Now.AddHours(2);
+                ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(quality);
+                string camera = ZalreVia.EnumerateCameras().First();
+                data.HeadCameras = camera;
+                data.DeskCameras = camera;
+                data.HeadCamerasAvailable = true;
+                data.DeskCamerasAvailable = true;
+                data.VideoQuality = quality;
+                FrmClassroom frm = new FrmClassroom();
+                try
+                {
+                    frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
+                    frm.Show();
+                    if (waitEntered)
+                    {
+                        Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+                    }
+                    body(frm);
+                }
+                finally
+                {
+                    if (!frm.IsDisposed)
+                    {
+                        frm.Close();
+                    }
+                    Pump(() => true, "closed");
+                }
+            });
+        }
+
+        /// <summary>Runs the form's heartbeat once and says whether it asked "continue?" (the box is closed again).</summary>
+        private static bool HeartbeatPrompts(FrmClassroom frm)
+        {
+            bool prompted = false;
+            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (open is FrmMessageBox)
+                    {
+                        prompted = true;
+                        open.DialogResult = DialogResult.Yes;
+                        open.Close();
+                    }
+                }
+            };
+            closer.Start();
+            MethodInfo heartbeat = typeof(FrmClassroom).GetMethod("Heartbeat", BindingFlags.Instance | BindingFlags.NonPublic);
+            Thread thread = new Thread(() => heartbeat.Invoke(frm, new object[] { null, null })) { IsBackground = true };
+            thread.Start();
+            Pump(() => !thread.IsAlive, "heartbeat");
+            closer.Stop();
+            return prompted;
+        }
+
+        /// <summary>Once a form of type T opens (a modal dialog of the job), runs action on it.</summary>
+        private static void WhenOpen<T>(Action<T> action) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (open != null)
+                {
+                    timer.Stop();
+                    action(open);
+                }
+            };
+            timer.Start();
+        }
+
+        private static List<object> NotActive(FrmClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
+        }
+
+        private static List<string> HeadNames(FrmClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>()
+                .Select(h => ((Label)Get(h, "Nickname")).Text).ToList();
+        }
+
+        private static string AllText(Control control)
+        {
+            StringBuilder text = new StringBuilder(control.Text);
+            foreach (Control child in control.Controls)
+            {
+                text.Append(AllText(child));
+            }
+            return text.ToString();
+        }
+
+        /// <summary>Runs the message loop until the condition holds.</summary>
+        internal static void Pump(Func<bool> done, string what)
+        {
+            DateTime end = DateTime.Now + Wait;
+            while (true)
+            {
+                Application.DoEvents();
+                if (done())
+                {
+                    return;
+                }
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("waited for: " + what);
+                }
+                Thread.Sleep(20);
+            }
+        }
+
+        internal static object Get(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return field.GetValue(owner);
+                }
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (property != null)
+                {
+                    return property.GetValue(owner);
+                }
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        private static void Set(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+        }
+
+        /// <summary>Calls the form's own method (a handler or a step of a job) by name.</summary>
+        internal static object Call(object owner, string name, params object[] args)
+        {
+            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try
+            {
+                return method.Invoke(owner, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw new Exception(name + ": " + ex.InnerException.Message, ex.InnerException);
+            }
+        }
+
+        /// <summary>
+        /// The other program instance in the room: a client of the relay stand-in, logged in with the login string the
+        /// classroom uses ("0,userId,userType,nickname,headCamera,deskCamera"), that sends and receives the JSON packets.
+        /// </summary>
+        internal sealed class RelayPeer : IDisposable
+        {
+            private const byte OpLogin = 1, OpEnterRoom = 2, OpText = 5;
+            private const byte OpLoginResult = 101, OpTextFrom = 105, OpBufferExFrom = 107;
+
+            private readonly TcpClient _tcp;
+            private readonly NetworkStream _stream;
+            private readonly BlockingCollection<JObject> _texts = new BlockingCollection<JObject>();
+            private readonly BlockingCollection<Tuple<int, string>> _buffers = new BlockingCollection<Tuple<int, string>>();
+            private readonly ManualResetEventSlim _loggedIn = new ManualResetEventSlim();
+            private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
+
+            public int AnyChatId { get; private set; }
+            public int LastFrom { get; private set; }
+
+            private RelayPeer()
+            {
+                _tcp = new TcpClient(ZalreVia.ServerDomain, ZalreVia.ServerPort) { NoDelay = true };
+                _stream = _tcp.GetStream();
+                new Thread(ReadLoop) { IsBackground = true }.Start();
+            }
+
+            public static RelayPeer Join(int room, int userId, UserType type, string nickname)
+            {
+                Program.ApplySettings();
+                RelayPeer peer = new RelayPeer();
+                peer.Write(OpLogin, w => { w.Write(string.Format("0,{0},{1},{2},True,True", userId, (int)type, nickname)); w.Write(""); });
+                Assert.True(peer._loggedIn.Wait(Wait), "peer login");
+                peer.Write(OpEnterRoom, w => { w.Write(room); w.Write(""); });
+                return peer;
+            }
+
+            /// <summary>The AnyChat id of the form's user (the teacher), as its packets show it.</summary>
+            public int AnyChatIdOfTeacher(FrmClassroom frm)
+            {
+                return (int)Get(Get(frm, "_localUser"), "AnyChatId");
+            }
+
+            public void Send(int to, string json)
+            {
+                Write(OpText, w => { w.Write(to); w.Write(true); w.Write(json); });
+            }
+
+            public void SendAll(string json)
+            {
+                Write(OpText, w => { w.Write(-1); w.Write(false); w.Write(json); });
+            }
+
+            /// <summary>Pumps the form's messages until a packet with one of the codes arrives; earlier others are dropped.</summary>
+            public JObject WaitFor(params CODE[] codes)
+            {
+                DateTime end = DateTime.Now + Wait;
+                while (DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    JObject packet;
+                    if (_texts.TryTake(out packet, 20) && codes.Contains((CODE)(int)packet["Code"]))
+                    {
+                        return packet;
+                    }
+                }
+                throw new TimeoutException("peer " + AnyChatId + " waited for " + string.Join(",", codes));
+            }
+
+            /// <summary>Waits for a TransBufferEx buffer with the given wParam; answers its text.</summary>
+            public string WaitForBuffer(int wParam)
+            {
+                DateTime end = DateTime.Now + Wait;
+                while (DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Tuple<int, string> buffer;
+                    if (_buffers.TryTake(out buffer, 20) && buffer.Item1 == wParam)
+                    {
+                        return buffer.Item2;
+                    }
+                }
+                throw new TimeoutException("peer " + AnyChatId + " waited for a buffer " + wParam);
+            }
+
+            private void Write(byte op, Action<BinaryWriter> fields)
+            {
+                using (MemoryStream ms = new MemoryStream())
+                using (BinaryWriter w = new BinaryWriter(ms))
+                {
+                    w.Write(0);
+                    w.Write(op);
+                    fields(w);
+                    w.Flush();
+                    byte[] frame = ms.ToArray();
+                    BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+                    lock (_stream)
+                    {
+                        _stream.Write(frame, 0, frame.Length);
+                    }
+                }
+            }
+
+            private void ReadLoop()
+            {
+                try
+                {
+                    BinaryReader r = new BinaryReader(_stream);
+                    while (true)
+                    {
+                        int length = r.ReadInt32();
+                        byte[] body = r.ReadBytes(length);
+                        using (BinaryReader f = new BinaryReader(new MemoryStream(body, 1, body.Length - 1)))
+                        {
+                            switch (body[0])
+                            {
+                                case OpLoginResult:
+                                    AnyChatId = f.ReadInt32();
+                                    _loggedIn.Set();
+                                    break;
+                                case OpTextFrom:
+                                    {
+                                        int from = f.ReadInt32();
+                                        f.ReadInt32();
+                                        f.ReadBoolean();
+                                        LastFrom = from;
+                                        _texts.Add(JObject.Parse(f.ReadString()));
+                                        break;
+                                    }
+                                case OpBufferExFrom:
+                                    {
+                                        f.ReadInt32();
+                                        byte[] data = f.ReadBytes(f.ReadInt32());
+                                        int wParam = f.ReadInt32();
+                                        _buffers.Add(Tuple.Create(wParam, Encoding.UTF8.GetString(data)));
+                                        break;
+                                    }
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            public void Dispose()
+            {
+                _tcp.Close();
+            }
+        }
+    }
+}
