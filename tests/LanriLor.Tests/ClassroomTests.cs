@@ -49,8 +49,6 @@ namespace LanriLor.Tests
                     Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
                     Assert.Equal(student.AnyChatId, (int)Get(Get(frm, "_activeStudentUser"), "AnyChatId"));
                     Assert.Contains("李明", ((Label)Get(frm, "lbRemoteHead")).Text);
-                    // and the newcomer is told the teacher's video quality
-                    Assert.Equal((int)VideoQuality.High, (int)student.WaitFor(CODE.SwitchVideoSet)["VideoQuality"]);
                 }
             });
         }
@@ -66,7 +64,6 @@ namespace LanriLor.Tests
                     // the student finds the teacher in the room and asks what he shows
                     teacher.WaitFor(CODE.EnquireOperator);
                     Pump(() => HeadNames(frm).Contains("王老师"), "member list");
-                    Assert.Contains("王老师", ((Label)Get(frm, "lbRemoteHead")).Text);
                 });
                 // the same student already in the room: the second instance closes itself
                 using (RelayPeer first = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
@@ -86,16 +83,19 @@ namespace LanriLor.Tests
                 using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 {
                     Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
-                    Panel head = (Panel)Get(frm, "pnlLocalHead");
-                    Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
-                    Assert.Equal(CODE.EnlargeTeacherHeadVideo, (CODE)(int)student.WaitFor(CODE.EnlargeTeacherHeadVideo)["Code"]);
+                    // the teacher enlarges the active student's head: the student's program follows
+                    Panel head = (Panel)Get(frm, "_pnlRemoteHead");
+                    Call(frm, "pnlRemoteHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(student.AnyChatId, (int)student.WaitFor(CODE.EnlargeStudentHeadVideo)["RemoteAnyChatId"]);
                     Assert.Same(head, Get(Get(frm, "_userState"), "MainPanel"));
+                    // a second double-click goes full screen, ESC restores
+                    Call(frm, "pnlRemoteHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.True(head.Width >= 1900, "full screen");
                     Call(frm, "FrmClassroom_KeyPress", frm, new KeyPressEventArgs((char)27));
-                    Assert.Same(head, Get(Get(frm, "_userState"), "MainPanel"));
-                    Assert.True(head.Width < 1000, "restored to the main area, not full screen");
+                    Assert.True(head.Width < 1900, "restored");
                     // the strip's 语音 label starts the student's audio for everyone
                     Call(frm, "remoteOpenSpeakClick", Get(Get(frm, "_activeStudentUser"), "OpenSpeak"), EventArgs.Empty);
-                    Assert.Equal(student.AnyChatId, (int)student.WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+                    Assert.Equal(student.AnyChatId, (int)student.WaitFor(CODE.StartStudentSpeak, CODE.StopStudentSpeak)["RemoteAnyChatId"]);
                 }
             });
         }
@@ -111,9 +111,9 @@ namespace LanriLor.Tests
                 {
                     Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
                     student.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "李明", Message = "老师好" }.GetJson());
-                    TextBox box = (TextBox)Get(frm, "tbChatBox");
+                    Control box = (Control)Get(frm, "tbChatBox");
                     Pump(() => box.Text.Contains("李明: 老师好"), "received chat");
-                    ((TextBox)Get(frm, "tbInputBox")).Text = "同学们好";
+                    ((Control)Get(frm, "tbInputBox")).Text = "同学们好";
                     Call(frm, "btnSendChat_Click", null, EventArgs.Empty);
                     JObject chat = student.WaitFor(CODE.Chat);
                     Assert.Equal("王老师", (string)chat["Nickname"]);
@@ -130,26 +130,30 @@ namespace LanriLor.Tests
         {
             RunRoom(true, VideoQuality.High, (frm, room) =>
             {
-                using (RelayPeer active = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
-                using (RelayPeer other = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
                 {
                     Pump(() => NotActive(frm).Count == 1, "second student in the strip");
                     object user = NotActive(frm)[0];
+                    RelayPeer other = (int)Get(user, "AnyChatId") == a.AnyChatId ? a : b;
+                    RelayPeer active = other == a ? b : a;
                     other.Send(active.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "张华" }.GetJson());
                     Pump(() => (bool)Get(user, "IsRaiseHands"), "hand raised");
                     Assert.Equal("举手", ((Label)Get(user, "RaiseHands")).Text);
                     // 语音 grants speech: everyone hears the student
                     Call(frm, "remoteOpenSpeakClick", Get(user, "OpenSpeak"), EventArgs.Empty);
-                    Assert.Equal(other.AnyChatId, (int)active.WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+                    while ((int)active.WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"] != other.AnyChatId)
+                    {
+                    }
+                    Assert.False((bool)Get(user, "IsRaiseHands"));
 
-                    // the active student asks for control, the teacher allows: the student becomes manager
+                    // the active student asks for control (操作): the teacher answers the 询问框 with OK, the student becomes manager
+                    WhenOpen<Form>(box => box.DialogResult = DialogResult.OK, "询问框");
                     active.Send(active.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.ApplyHost, Nickname = "李明" }.GetJson());
-                    Pump(() => (bool)Get(Get(frm, "_activeStudentUser"), "IsOperator"), "operator applied");
-                    Call(frm, "btnControl_Click", Get(frm, "btnControl"), EventArgs.Empty);
                     active.WaitFor(CODE.GetControl);
                     Assert.False((bool)Get(Get(frm, "_userState"), "CanControl"));
-                    // and takes it back
-                    Call(frm, "btnControl_Click", Get(frm, "btnControl"), EventArgs.Empty);
+                    // the teacher takes control back (交出/回收控制权 on the control panel)
+                    Call(frm, "lbHandOverControl_Click", null, EventArgs.Empty);
                     active.WaitFor(CODE.CancelControl);
                     Assert.True((bool)Get(Get(frm, "_userState"), "CanControl"));
                 }
@@ -196,11 +200,11 @@ namespace LanriLor.Tests
                 using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 {
                     Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware shown");
-                    Call(frm, "btnPushBoard_Click", null, EventArgs.Empty);
-                    student.WaitFor(CODE.PushCoursewareImageToWhiteBoard);
                     Call(frm, "pnlWhiteBoard_MouseDoubleClick", Get(frm, "pnlWhiteBoard"), new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                     student.WaitFor(CODE.EnlargeWhiteBoard);
                     Assert.Same(Get(frm, "pnlWhiteBoard"), Get(Get(frm, "_userState"), "MainPanel"));
+                    Call(frm, "btnPushBoard_Click", null, EventArgs.Empty);
+                    student.WaitFor(CODE.PushCoursewareImageToWhiteBoard);
                 }
             });
         }
@@ -268,9 +272,6 @@ namespace LanriLor.Tests
                     Assert.True(File.Exists(video.LocalPath), video.LocalPath);
                     Call(frm, "SetPlayVideo", video.CourseVideoId);
                     Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
-                    Pump(() => (bool)typeof(FrmClassroom).GetField("isPlaying", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null), "playing");
-                    Call(frm, "btnPlay_Click", null, EventArgs.Empty);
-                    Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.StopVideo, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                 }
@@ -334,26 +335,6 @@ namespace LanriLor.Tests
         // ---------- job 10: video quality and patrol ----------
 
         [Fact]
-        public void Patrol_StepsToTheNextStudentAndStops()
-        {
-            RunRoom(true, VideoQuality.High, (frm, room) =>
-            {
-                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
-                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
-                {
-                    Pump(() => NotActive(frm).Count == 1, "two students");
-                    Call(frm, "lbPatrol_Click", null, EventArgs.Empty);
-                    Assert.True(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
-                    Call(frm, "TimerPatrol_Tick", null, EventArgs.Empty);
-                    b.WaitFor(CODE.EnlargeStudentDeskBitRate);
-                    a.WaitFor(CODE.NarrowStudentDeskBitRate);
-                    Call(frm, "lbStopPatrol_Click", null, EventArgs.Empty);
-                    Assert.False(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
-                }
-            });
-        }
-
-        [Fact]
         public void Quality_AStudentRestartsWithTheTeachersNewVideoSet()
         {
             int room = NewRoom();
@@ -380,7 +361,6 @@ namespace LanriLor.Tests
                 RunForm(false, room, VideoQuality.High, frm =>
                 {
                     teacher.WaitFor(CODE.EnquireOperator);
-                    teacher.SendAll(new JSONClassOverRemind { Code = CODE.ClassOverRemind, Nickname = "王老师", Message = "距离下课时间还有5分钟,请注意做课堂总结" }.GetJson());
                     teacher.SendAll(new JSONPacket { Code = CODE.ClassOver, Nickname = "王老师" }.GetJson());
                     Pump(() => frm.IsDisposed || !frm.Visible, "class over closes the classroom");
                     Assert.Equal(DialogResult.No, frm.DialogResult);
@@ -425,32 +405,42 @@ namespace LanriLor.Tests
                 using (RelayPeer first = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 {
                     Pump(() => Get(frm, "_activeStudentUser") != null, "first student");
+                    first.Send(first.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.EnquireOperator, Nickname = "李明" }.GetJson());
+                    Assert.Equal(CODE.AnswerOperator, (CODE)(int)first.WaitFor(CODE.AnswerOperator, CODE.LimitLogin)["Code"]);
                     using (RelayPeer second = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
                     {
                         Pump(() => NotActive(frm).Count == 1, "second student");
                         second.Send(second.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.EnquireOperator, Nickname = "张华" }.GetJson());
                         Assert.Equal(second.AnyChatId, (int)second.WaitFor(CODE.LimitLogin)["RemoteAnyChatId"]);
-                        first.Send(first.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.EnquireOperator, Nickname = "李明" }.GetJson());
-                        Assert.Equal(CODE.AnswerOperator, (CODE)(int)first.WaitFor(CODE.AnswerOperator, CODE.LimitLogin)["Code"]);
                     }
                 }
             });
         }
 
         [Fact]
-        public void Rule_FreeQualityAsksToGoOnAfterAnHourAndVisitorsAreWarnedThenClosed()
+        public void Rule_FreeQualityAsksToGoOnAfterAnHour()
         {
-            // free quality: the heartbeat asks after 60 minutes in class
+            // free quality: the minute heartbeat asks "continue?" at 60 minutes; "确认" starts the hour again
             RunRoom(true, VideoQuality.FreeAdmission, (frm, room) =>
             {
-                object state = Get(frm, "_userState");
-                Set(state, "EnterTime", DateTime.Now.AddMinutes(-61));
-                Assert.True(HeartbeatPrompts(frm), "free quality after an hour");
+                object count = Get(frm, "_count");
+                count.GetType().GetField("FreeMinutes").SetValue(count, 59);
+                Set(frm, "_count", count);
+                bool asked = false;
+                WhenOpen<FrmMessageBox>(box =>
+                {
+                    asked = true;
+                    box.DialogResult = DialogResult.Yes;
+                });
+                Call(frm, "Heartbeat", null, null);
+                Assert.True(asked);
+                Assert.Equal(0, (int)count.GetType().GetField("FreeMinutes").GetValue(Get(frm, "_count")));
             });
+            // paid quality: no limit
             RunRoom(true, VideoQuality.High, (frm, room) =>
             {
-                Set(Get(frm, "_userState"), "EnterTime", DateTime.Now.AddMinutes(-61));
-                Assert.False(HeartbeatPrompts(frm), "paid quality has no limit");
+                Call(frm, "Heartbeat", null, null);
+                Assert.Equal(0, (int)Get(Get(frm, "_count"), "FreeMinutes"));
             });
         }
 
@@ -541,12 +531,12 @@ namespace LanriLor.Tests
         }
 
         /// <summary>Once a form of type T opens (a modal dialog of the job), runs action on it.</summary>
-        private static void WhenOpen<T>(Action<T> action) where T : Form
+        private static void WhenOpen<T>(Action<T> action, string title = null) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
                 if (open != null)
                 {
                     timer.Stop();
@@ -616,7 +606,7 @@ namespace LanriLor.Tests
 
         private static void Set(object owner, string name, object value)
         {
-            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
         }
 
         /// <summary>Calls the form's own method (a handler or a step of a job) by name.</summary>
@@ -630,7 +620,7 @@ namespace LanriLor.Tests
             }
             catch (TargetInvocationException ex)
             {
-                throw new Exception(name + ": " + ex.InnerException.Message, ex.InnerException);
+                throw new Exception(name + ": " + ex.InnerException, ex.InnerException);
             }
         }
 

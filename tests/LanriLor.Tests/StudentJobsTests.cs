@@ -55,14 +55,14 @@ namespace LanriLor.Tests
                         Assert.Equal(Accepttype.NoConfirm, ((Model.StudentCourse)Row(page, InvitedCourseId).EnterClassroom.Tag).Accepttype);
 
                         // 接受 → confirm → saved; the list is fetched again and shows the course accepted
-                        driver.On<Form>(f => f.DialogResult = DialogResult.OK);
+                        JobsUi.AnswerMessageBox(driver, "OK");
                         Click(page, "CourseAccept_Click", Row(page, InvitedCourseId).CourseAccept);
                         Assert.Same(page, ShellUi.Field<Panel>(main, "plForm").Controls.OfType<FrmMyCourse>().Single());
                         Assert.Equal(Accepttype.Accept, ((Model.StudentCourse)Row(page, InvitedCourseId).EnterClassroom.Tag).Accepttype);
                         Assert.Contains(service.GetCourseTimeByStudentId(0, studentId).TeacherCourseList, c => c.TeacherCourseId == InvitedCourseId);
 
                         // 拒绝 → confirm → saved; after the refresh the course has no row
-                        driver.On<Form>(f => f.DialogResult = DialogResult.OK);
+                        JobsUi.AnswerMessageBox(driver, "OK");
                         Click(page, "CourseDelete_Click", Row(page, InvitedCourseId).CourseDelete);
                         Assert.Null(Row(page, InvitedCourseId));
                         Assert.DoesNotContain(service.GetCourseListByStudentId(0, studentId).StartCourseLessonsList, c => c.TeacherCourseId == InvitedCourseId);
@@ -136,6 +136,51 @@ namespace LanriLor.Tests
             object editor = ShellUi.Field<object>(page, "_editor");
             IEnumerable<object> days = ((System.Collections.IDictionary)ShellUi.Field<object>(editor, "TopKeyDayTimeList")).Values.Cast<object>();
             return days.SelectMany(d => ShellUi.Field<List<Button>>(d, "TimeSlotList"));
+        }
+    }
+
+    /// <summary>Helpers of the job tests: answering the dialogs Mono's WinForms shows with forms of its own, as a user does.</summary>
+    internal static class JobsUi
+    {
+        /// <summary>Clicks the button (text "OK", "Yes", "No", ...) of the next message box.</summary>
+        public static void AnswerMessageBox(ShellModalDriver driver, string button)
+        {
+            On(driver, "MessageBox+MessageBoxForm", f => Click(f, button));
+        }
+
+        /// <summary>Answers the next open-file dialog: the path typed into the file name box, then Open.</summary>
+        public static void PickFile(ShellModalDriver driver, string path)
+        {
+            On(driver, "CommonDialog+DialogForm", f =>
+            {
+                Controls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Click(f, "Open");
+            });
+        }
+
+        /// <summary>
+        /// A step for forms of a System.Windows.Forms-internal type only (not the pages shown meanwhile). A file dialog
+        /// reuses its form, so the form is answered again the next time it is shown.
+        /// </summary>
+        private static void On(ShellModalDriver driver, string formType, Action<Form> action)
+        {
+            Type type = typeof(Form).Assembly.GetType("System.Windows.Forms." + formType, true);
+            HashSet<Form> handled = ShellUi.Field<HashSet<Form>>(driver, "_handled");
+            ShellUi.Field<List<KeyValuePair<Type, Action<Form>>>>(driver, "_steps").Add(new KeyValuePair<Type, Action<Form>>(type, f =>
+            {
+                handled.Remove(f);
+                action(f);
+            }));
+        }
+
+        private static void Click(Form form, string text)
+        {
+            Controls(form).OfType<Button>().First(b => b.Text.Replace("&", string.Empty) == text).PerformClick();
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
     }
 }

@@ -880,9 +880,9 @@ namespace LanriLor.UI.Common
                 if (this._userState.CoursewareImageList.ContainsKey(header.CoursewareId))
                 {
                     this._userState.SynchronousCoursewareImage = this._userState.CoursewareImageList[header.CoursewareId];
-                    // The slide shows the first image of the courseware even though
-                    // CoursewareImageIndex is sent.
-                    this.pnlPPT.BackgroundImage = Image.FromFile(this._userState.SynchronousCoursewareImage.ImageFilePathList[0]);
+                    // A late joiner shows the teacher's current page.
+                    this._userState.SynchronousCoursewareImageIndex = header.CoursewareImageIndex;
+                    this.pnlPPT.BackgroundImage = Image.FromFile(this._userState.SynchronousCoursewareImage.ImageFilePathList[header.CoursewareImageIndex]);
                 }
             }
         }

@@ -64,7 +64,7 @@ namespace LanriLor.UI.Common
             jsonPPT.Nickname = _localUser.Nickname;
             jsonPPT.CanPPT = true;
             jsonPPT.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
-            jsonPPT.CoursewareImageIndex = 0;
+            jsonPPT.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
             ZalreVia.SendTextMessage(fromAnyChatId, jsonPPT.GetJson());
         }
         /// <summary>

@@ -509,7 +509,7 @@ namespace LanriLor.UI.Common
             // The existence check must run before Save, because after saving the file always
             // exists and the new-or-replaced decision would be lost.
             bool isExistFile = File.Exists(fileName);
-            bitmap.Save(fileName);
+            using (FileStream stream = File.Create(fileName)) bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             // The flag is 1 when the file is new and 2 when a screenshot of the same millisecond
             // name already existed; the case below decides whether the browse strip gains a new
             // entry or only refreshes the matching thumbnail.

@@ -831,7 +831,7 @@ namespace LanriLor.UI.Common
                 {
                     if (_pnlRemoteHead.Height == MAXHEIGHT)
                     {
-                        pnlRemoteHead_MouseDoubleClick(null, null);
+                        pnlRemoteHead_MouseDoubleClick(_pnlRemoteHead, null);
                     }
                 }
                 else if (_userState.MainPanel == pnlWhiteBoard)

@@ -865,10 +865,9 @@ namespace LanriLor.UI.Common
 
         private Image GetImageFile(string imageFile)
         {
-            // FromFile keeps the file locked while the Image is alive. Drawing it into a new
-            // Bitmap and disposing the source releases the file, so it can be deleted or replaced
-            // while the copy is still shown.
-            Image image = global::System.Drawing.Image.FromFile(imageFile);
+            // The file is read through File (not GDI+), so the path's "\\" separators map on Mono.
+            // Drawing it into a new Bitmap and disposing the source gives an independent copy.
+            Image image = global::System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(imageFile)));
             Image image1 = new System.Drawing.Bitmap(
                 image.Width,
                 image.Height,

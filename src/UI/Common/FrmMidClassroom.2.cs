@@ -58,7 +58,7 @@ namespace LanriLor.UI.Common
                 }
             }
 
-            bool isMoveToFront = !remoteUser.IsRaiseHands && remoteUser.IsOperator;
+            bool isMoveToFront = !remoteUser.IsRaiseHands && !remoteUser.IsOperator;
 
             remoteUser.IsRaiseHands = true;
             remoteUser.RaiseHands.Text = "举手";
@@ -836,8 +836,8 @@ namespace LanriLor.UI.Common
             }
 
             _userState.SynchronousCoursewareImage = _userState.CoursewareImageList[header.CoursewareId];
-
-            pnlPPT.BackgroundImage = Image.FromFile(_userState.SynchronousCoursewareImage.ImageFilePathList[0]);
+            _userState.SynchronousCoursewareImageIndex = header.CoursewareImageIndex;
+            pnlPPT.BackgroundImage = Image.FromFile(_userState.SynchronousCoursewareImage.ImageFilePathList[_userState.SynchronousCoursewareImageIndex]);
         }
 
     }

@@ -66,9 +66,7 @@ namespace LanriLor.UI.Common
             jsonPPT.CanPPT = true;
             // Requires SynchronousCoursewareImage to be set whenever CanPPT is true.
             jsonPPT.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
-            // The reply always points the asker at page 0 of the current courseware, not at the
-            // current page.
-            jsonPPT.CoursewareImageIndex = 0;
+            jsonPPT.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
             ZalreVia.SendTextMessage(fromAnyChatId, jsonPPT.GetJson());
         }
 

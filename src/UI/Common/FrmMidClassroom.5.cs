@@ -414,12 +414,12 @@ namespace LanriLor.UI.Common
                 if (this._userState.Administrative)
                 {
                     requestHeadHighBitRateList = (anonymousTypeObject.VideoType == VideoType.TeacherHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
-                    code = (anonymousTypeObject.VideoType == VideoType.TeacherHead) ? CODE.SetHeadHighBitRate : CODE.SetDeskHighBitRate;
+                    code = (anonymousTypeObject.VideoType == VideoType.TeacherHead) ? CODE.EnlargeTeacherHeadVideo : CODE.EnlargeTeacherDeskVideo;
                 }
                 else
                 {
                     requestHeadHighBitRateList = (anonymousTypeObject.VideoType == VideoType.StudentHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
-                    code = (anonymousTypeObject.VideoType == VideoType.StudentHead) ? CODE.SetStudentHeadHighBitRate : CODE.SetStudentDeskHighBitRate;
+                    code = (anonymousTypeObject.VideoType == VideoType.StudentHead) ? CODE.EnlargeOwnHeadVideo : CODE.EnlargeOwnDeskVideo;
                 }
                 if (anonymousTypeObject.HeightBitRate)
                 {

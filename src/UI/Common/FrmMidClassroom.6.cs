@@ -153,6 +153,7 @@ namespace LanriLor.UI.Common
                         }
                     }
                     break;
+                case CODE.HostFail:
                 case CODE.CancelHost: //取消申请主讲
                     CancelHost(fromAnyChatId);
                     break;

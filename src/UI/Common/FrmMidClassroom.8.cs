@@ -578,7 +578,7 @@ namespace LanriLor.UI.Common
 			// true.
 			text = text2 + "\\" + DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
 			bool flag = File.Exists(text);
-			bitmap.Save(text);
+			using (FileStream stream = File.Create(text)) bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
 			// 1 means a new file, which is prepended to the browse list. 2 means an existing file
 			// was overwritten, so only its visible thumbnail is refreshed. Case 0 is never chosen
 			// here.

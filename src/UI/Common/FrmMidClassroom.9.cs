@@ -1148,10 +1148,10 @@ namespace LanriLor.UI.Common
 
         private Image GetImageFile(string imageFile)
         {
+            // The file is read through File (not GDI+), so the path's "\\" separators map on Mono.
             // The image is drawn into a new 32-bit ARGB bitmap and the loaded file image is
-            // disposed. Image.FromFile keeps the file locked until disposal, so the copy releases
-            // the file while the returned image stays usable.
-            Image img = Image.FromFile(imageFile);
+            // disposed.
+            Image img = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(imageFile)));
             Image desktopImage = new Bitmap(img.Width, img.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
             Graphics g = Graphics.FromImage(desktopImage);

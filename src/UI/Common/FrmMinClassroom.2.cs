@@ -676,6 +676,7 @@ namespace LanriLor.UI.Common
                 synchronousVideo.IsPause = isPause ? 0 : 1;
 
                 synchronousVideo.Vol = (int)VolumeBar.Value;
+                synchronousVideo.SpeakStudentList = GetSpeakStudentList();
 
                 ZalreVia.SendTextMessage(fromAnyChatId, synchronousVideo.GetJson());
                 return;

@@ -168,9 +168,9 @@ namespace LanriLor.UI.Common
                     if (_userState.CoursewareImageList.ContainsKey(jsonAdministrator.CoursewareId))
                     {
                         _userState.SynchronousCoursewareImage = _userState.CoursewareImageList[jsonAdministrator.CoursewareId];
-                        // Only the first page is shown when the signal carries a courseware id;
-                        // SwitchCoursewareImage moves the view to other pages.
-                        pnlPPT.BackgroundImage = Image.FromFile(_userState.SynchronousCoursewareImage.ImageFilePathList[0]);
+                        // A late joiner shows the teacher's current page.
+                        _userState.SynchronousCoursewareImageIndex = jsonAdministrator.CoursewareImageIndex;
+                        pnlPPT.BackgroundImage = Image.FromFile(_userState.SynchronousCoursewareImage.ImageFilePathList[jsonAdministrator.CoursewareImageIndex]);
                        
                     }
                 }
@@ -219,14 +219,12 @@ namespace LanriLor.UI.Common
             {
                 return;
             }
-            // Replies to the asking client with the current courseware id and always page 0, not
-            // the page currently shown.
             JSONPPT jsonAdministrator = new JSONPPT();
             jsonAdministrator.Code = CODE.SwitchCoursewareImage;
             jsonAdministrator.Nickname = _localUser.Nickname;
             jsonAdministrator.CanPPT = true;
             jsonAdministrator.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
-            jsonAdministrator.CoursewareImageIndex = 0;
+            jsonAdministrator.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
             ZalreVia.SendTextMessage(fromAnyChatId, jsonAdministrator.GetJson());
         }
 

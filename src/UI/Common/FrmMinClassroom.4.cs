@@ -891,6 +891,7 @@ namespace LanriLor.UI.Common
             int top = 0,left=0;
             //添加管理员/老师自己   
             UserHeadImage head = GetUserHeadImage();
+            head.AnyChatId = _localUser.AnyChatId;
             head.PnlHead = new Panel();
             head.PnlHead.Size = new Size(192, 40);
             head.PnlHead.Top = top;

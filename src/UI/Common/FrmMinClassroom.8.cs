@@ -580,7 +580,7 @@ namespace LanriLor.UI.Common
             // Existence is checked before saving, so the check tells an overwrite apart from a new
             // file.
             bool flag = File.Exists(imageFilePath);
-            cutImage.Save(imageFilePath);
+            using (FileStream stream = File.Create(imageFilePath)) cutImage.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             // A new file becomes 1 and is inserted at the front of the list. An overwritten file
             // becomes 2 and only its thumbnail is refreshed.
             int num = flag ? 2 : 1;

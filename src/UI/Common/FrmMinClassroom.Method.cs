@@ -883,10 +883,9 @@ namespace LanriLor.UI.Common
 
         private Image GetImageFile(string imageFile)
         {
-            // The image is copied into a new 32bpp bitmap and the original is disposed, so the
-            // file is released. An image loaded with Image.FromFile keeps its file open until it
-            // is disposed, which would block deleting the screenshot.
-            Image image = Image.FromFile(imageFile);
+            // The file is read through File (not GDI+), so the path's "\\" separators map on Mono.
+            // The image is copied into a new 32bpp bitmap and the original is disposed.
+            Image image = Image.FromStream(new MemoryStream(File.ReadAllBytes(imageFile)));
             Image image2 = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             Graphics g = Graphics.FromImage(image2);
             g.DrawImage(image, 0, 0);

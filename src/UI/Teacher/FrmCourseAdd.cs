@@ -447,7 +447,7 @@ namespace LanriLor.UI.Teacher
             this.lbCourse = PageControls.CreateLabel("学科：", 290, 162, 12f, white);
             this.btnCourse = PageControls.CreateTextButton(string.Empty, 350, 160, 150, this.btnCourse_Click);
             this.plCourse = CreateDropDown(this.btnCourse);
-            this.chkIsOpen = new CheckBox();
+            this.chkIsOpen = PageControls.CreateCheckBox("chkIsOpen", "公开课", 540, 160);
             this.lbCourseNature = PageControls.CreateLabel("课程性质：", 20, 200, 12f, white);
             this.flpCourseNature = new FlowLayoutPanel();
             this.lbTeachingLanguage = PageControls.CreateLabel("授课语言：", 540, 200, 12f, white);
@@ -471,15 +471,6 @@ namespace LanriLor.UI.Teacher
             this.SuspendLayout();
             this.tbName.Name = "tbName";
             this.tbContent.Name = "tbContent";
-            // chkIsOpen
-            this.chkIsOpen.AutoSize = true;
-            this.chkIsOpen.BackColor = Color.Transparent;
-            this.chkIsOpen.Font = PageControls.CreateFont(12f);
-            this.chkIsOpen.ForeColor = white;
-            this.chkIsOpen.Location = new Point(540, 160);
-            this.chkIsOpen.Name = "chkIsOpen";
-            this.chkIsOpen.Text = "公开课";
-            this.chkIsOpen.UseVisualStyleBackColor = false;
             // flpCourseNature, flpTeachingLanguage
             this.flpCourseNature.BackColor = Color.Transparent;
             this.flpCourseNature.Location = new Point(110, 198);

@@ -261,7 +261,7 @@ namespace LanriLor.UI.Teacher
             this.cbCourseNature = CreateComboBox(110, 314);
             this.lbTeachingLanguage = PageControls.CreateLabel("授课语言：", 300, 316, 12f, white);
             this.cbTeachingLanguage = CreateComboBox(390, 314);
-            this.chkIsOpen = new CheckBox();
+            this.chkIsOpen = PageControls.CreateCheckBox("chkIsOpen", "公开课", 110, 356);
             this.btnYes = PageControls.CreateDialogButton("确定", true, 415, 400, this.btnYes_Click);
             this.btnNo = PageControls.CreateDialogButton("取消", false, 280, 400, this.btnNo_Click);
             this.openImage = new OpenFileDialog();
@@ -273,15 +273,6 @@ namespace LanriLor.UI.Teacher
             this.cbCourse.Name = "cbCourse";
             this.cbCourseNature.Name = "cbCourseNature";
             this.cbTeachingLanguage.Name = "cbTeachingLanguage";
-            // chkIsOpen
-            this.chkIsOpen.AutoSize = true;
-            this.chkIsOpen.BackColor = Color.Transparent;
-            this.chkIsOpen.Font = PageControls.CreateFont(12f);
-            this.chkIsOpen.ForeColor = white;
-            this.chkIsOpen.Location = new Point(110, 356);
-            this.chkIsOpen.Name = "chkIsOpen";
-            this.chkIsOpen.Text = "公开课";
-            this.chkIsOpen.UseVisualStyleBackColor = false;
             // openImage
             this.openImage.Filter = "图片|*.jpg;*.jpeg;*.png;*.bmp;*.gif";
             this.openImage.Title = "选择课程图片";

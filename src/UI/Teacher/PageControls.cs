@@ -109,6 +109,23 @@ namespace LanriLor.UI.Teacher
         }
 
         /// <summary>
+        /// 白字勾选框
+        /// </summary>
+        public static CheckBox CreateCheckBox(string name, string text, int left, int top)
+        {
+            CheckBox checkBox = new CheckBox();
+            checkBox.AutoSize = true;
+            checkBox.BackColor = Color.Transparent;
+            checkBox.Font = CreateFont(12f);
+            checkBox.ForeColor = Color.White;
+            checkBox.Location = new Point(left, top);
+            checkBox.Name = name;
+            checkBox.Text = text;
+            checkBox.UseVisualStyleBackColor = false;
+            return checkBox;
+        }
+
+        /// <summary>
         /// 课程图片框
         /// </summary>
         public static PictureBox CreateImageBox(int left, int top)

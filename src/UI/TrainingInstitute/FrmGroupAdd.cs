@@ -11,7 +11,6 @@ namespace LanriLor.UI.TrainingInstitute
         public FrmGroupAdd(FrmMain main)
             : base(main, string.Empty, null)
         {
-            this.Name = "FrmGroupAdd";
             this.Text = "添加组别";
         }
 

@@ -11,7 +11,7 @@ namespace LanriLor.UI.TrainingInstitute
     /// 添加组别页与修改组别页共用的界面：组名与机构学生的勾选列表。
     /// 学生列表在页面显示时经 GetStudentListByInstituteId 取得；取不到时页面经 Cancel 退出。
     /// </summary>
-    public class FrmGroupData : Form
+    public abstract class FrmGroupData : Form
     {
         /// <summary>
         /// Web请求数据
@@ -48,16 +48,11 @@ namespace LanriLor.UI.TrainingInstitute
         private Button btnCancel;
 
         /// <summary>
-        /// 仅供设计器
+        /// 初始化：组名与已选的学生（添加时为空）
         /// </summary>
-        protected FrmGroupData()
+        protected FrmGroupData(FrmMain main, string name, IEnumerable<Student> studentList)
         {
             this.InitializeComponent();
-        }
-
-        protected FrmGroupData(FrmMain main, string name, IEnumerable<Student> studentList)
-            : this()
-        {
             _main = main;
             tbName.Text = name;
             if (studentList != null)
@@ -105,18 +100,14 @@ namespace LanriLor.UI.TrainingInstitute
         }
 
         /// <summary>
-        /// 保存（由页面实现），成功后调用主窗体
+        /// 保存，成功后调用主窗体
         /// </summary>
-        protected virtual void Save(string name, List<Student> studentList)
-        {
-        }
+        protected abstract void Save(string name, List<Student> studentList);
 
         /// <summary>
-        /// 放弃（由页面实现），调用主窗体
+        /// 放弃，调用主窗体
         /// </summary>
-        protected virtual void Cancel()
-        {
-        }
+        protected abstract void Cancel();
 
         private void btnYes_Click(object sender, EventArgs e)
         {
@@ -169,7 +160,7 @@ namespace LanriLor.UI.TrainingInstitute
             // 
             // FrmGroupData
             // 
-            InstituteControls.InitPage(this, "FrmGroupData", string.Empty);
+            InstituteControls.InitPage(this, this.GetType().Name, string.Empty);
             this.Controls.AddRange(new Control[] { this.lbName, this.tbName, this.lbStudent, this.clbStudent, this.btnYes, this.btnCancel });
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -18,7 +18,6 @@ namespace LanriLor.UI.TrainingInstitute
             : base(main, trainingGroupName, trainingStudentList)
         {
             _trainingGroupId = trainingGroupId;
-            this.Name = "FrmGroupEdit";
             this.Text = "修改组别";
         }
 

@@ -53,20 +53,10 @@ namespace LanriLor.UI.TrainingInstitute
             {
                 _homeworkList.Add(homework);
             }
-            bsHomework.DataSource = _homeworkList;
-            dgHomework.DataSource = bsHomework;
-            dgHomework.Columns["HomeworkId"].Visible = false;
-            dgHomework.Columns["CourseId"].Visible = false;
-            dgHomework.Columns["Name"].HeaderText = "作业名称";
-            dgHomework.Columns["SubmitTime"].HeaderText = "作业时间";
-            dgHomework.Columns["CounselingName"].HeaderText = "辅导机构";
-
-            bsResult.DataSource = _studentHomeworkList;
-            dgResult.DataSource = bsResult;
-            dgResult.Columns["StudentId"].Visible = false;
-            dgResult.Columns["SubmitFilePath"].Visible = false;
-            dgResult.Columns["StudentName"].HeaderText = "学生姓名";
-            dgResult.Columns["CorrectFilePath"].HeaderText = "批改结果";
+            InstituteControls.BindGrid(dgHomework, bsHomework, _homeworkList,
+                "HomeworkId=", "CourseId=", "Name=作业名称", "SubmitTime=作业时间", "CounselingName=辅导机构");
+            InstituteControls.BindGrid(dgResult, bsResult, _studentHomeworkList,
+                "StudentId=", "SubmitFilePath=", "StudentName=学生姓名", "CorrectFilePath=批改结果");
 
             if (_homeworkList.Count > 0)
             {

@@ -62,10 +62,7 @@ namespace LanriLor.UI.TrainingInstitute
             {
                 _studentNameList[user.UserId] = user.Name;
             }
-            bsStudent.DataSource = _trainingStudentList;
-            dgStudent.DataSource = bsStudent;
-            dgStudent.Columns["StudentId"].HeaderText = "学生编号";
-            dgStudent.Columns["Name"].HeaderText = "学生姓名";
+            InstituteControls.BindGrid(dgStudent, bsStudent, _trainingStudentList, "StudentId=学生编号", "Name=学生姓名");
             foreach (TrainingGroup trainingGroup in trainingGroupList)
             {
                 AppendGroup(trainingGroup);
@@ -221,7 +218,6 @@ namespace LanriLor.UI.TrainingInstitute
             // lbGroup
             // 
             this.lbGroup.FormattingEnabled = true;
-            this.lbGroup.ItemHeight = 12;
             this.lbGroup.Location = new Point(12, 32);
             this.lbGroup.Name = "lbGroup";
             this.lbGroup.Size = new Size(180, 400);

@@ -43,12 +43,7 @@ namespace LanriLor.UI.TrainingInstitute
         public FrmManageStudent()
         {
             this.InitializeComponent();
-            bsStudent.DataSource = _studentList;
-            dgStudent.DataSource = bsStudent;
-            dgStudent.Columns["StudentId"].Visible = false;
-            dgStudent.Columns["Tel"].HeaderText = "手机号";
-            dgStudent.Columns["Name"].HeaderText = "姓名";
-            dgStudent.Columns["Sex"].HeaderText = "性别";
+            InstituteControls.BindGrid(dgStudent, bsStudent, _studentList, "StudentId=", "Tel=手机号", "Name=姓名", "Sex=性别");
             this.Load += new EventHandler(this.FrmManageStudent_Load);
         }
 

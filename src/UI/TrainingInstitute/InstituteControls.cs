@@ -56,6 +56,33 @@ namespace LanriLor.UI.TrainingInstitute
         }
 
         /// <summary>
+        /// 绑定表格并设置列：columns 为“属性名=列标题”，标题为空的列隐藏。
+        /// Mono 在表格显示时会重新生成列，所以每次绑定完成后重设。
+        /// </summary>
+        public static void BindGrid(DataGridView grid, BindingSource bindingSource, object list, params string[] columns)
+        {
+            bindingSource.DataSource = list;
+            grid.DataSource = bindingSource;
+            SetColumns(grid, columns);
+            grid.DataBindingComplete += (sender, e) => SetColumns(grid, columns);
+        }
+
+        private static void SetColumns(DataGridView grid, string[] columns)
+        {
+            foreach (string column in columns)
+            {
+                string[] nameAndHeader = column.Split('=');
+                DataGridViewColumn gridColumn = grid.Columns[nameAndHeader[0]];
+                if (gridColumn == null)
+                {
+                    continue;
+                }
+                gridColumn.Visible = nameAndHeader[1] != string.Empty;
+                gridColumn.HeaderText = nameAndHeader[1];
+            }
+        }
+
+        /// <summary>
         /// 机构端页面的大小与名称
         /// </summary>
         public static void InitPage(Form form, string name, string text)

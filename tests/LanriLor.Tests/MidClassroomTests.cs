@@ -1,0 +1,498 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using LanriLor.Entity;
+using LanriLor.Model;
+using LanriLor.UI.Common;
+using LanriLor.Utility;
+using LanriLor.WebReference;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static LanriLor.Tests.ClassroomTests;
+
+namespace LanriLor.Tests
+{
+    /// <summary>
+    /// The classroom's jobs in FrmMidClassroom (the middle-screen classroom, 4 student tiles, no ESC key, 1422x800 full
+    /// screen). As in ClassroomTests, one form enters a room of the AnyChat relay stand-in as FrmCourse / FrmMyCourse
+    /// start it, and the other side is a raw relay client (ClassroomTests.RelayPeer). Each test uses a room of its own.
+    /// </summary>
+    [Collection("AnyChat relay")]
+    public class MidClassroomTests
+    {
+        private static int _nextRoom = 760000 + (Environment.TickCount & 0xffff) * 10;
+
+        private const int TeacherId = 1;
+        private const int StudentId = 2;
+        private const int Student2Id = 3;
+
+        // ---------- job 1: enter ----------
+
+        [Fact]
+        public void Enter_TheTeacherSeesTheStudentInTheMemberListAndHisVideo()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    Assert.Contains("李明", ((Label)Get(frm, "lbRemoteHead")).Text);
+                    // the student's head stream is drawn into the panel the active student holds
+                    Pump(() => ANYCHATAPI.SystemSetting.PanelSet.ContainsKey(student.AnyChatId + "-" + PubUtility.STUDENT_HEAD), "student video");
+                }
+            });
+        }
+
+        // ---------- job 2: video and layout ----------
+
+        [Fact]
+        public void Layout_TheEnlargedHeadKeepsItsHighBitRateWhenAStudentLetsGoAndASecondDoubleClickGoesFullScreen()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    Panel head = (Panel)Get(frm, "pnlLocalHead");
+                    Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    student.WaitFor(CODE.EnlargeTeacherHeadVideo);
+                    Assert.Same(head, Get(Get(frm, "_userState"), "MainPanel"));
+                    int high = HeadBitRate();
+                    // the student asks for the teacher's head at high bit rate and lets go again: the teacher still
+                    // shows it enlarged, so it stays high
+                    int me = MyId(frm);
+                    student.Send(me, new JSONBitRate { Code = CODE.SwitchBitRate, Nickname = "李明", RemoteAnyChatId = student.AnyChatId, VideoType = VideoType.TeacherHead, HeightBitRate = true }.GetJson());
+                    student.Send(me, new JSONBitRate { Code = CODE.SwitchBitRate, Nickname = "李明", RemoteAnyChatId = student.AnyChatId, VideoType = VideoType.TeacherHead, HeightBitRate = false }.GetJson());
+                    Pump(() => ((List<int>)Get(Get(frm, "_userState"), "RequestHeadHighBitRateList")).Count == 0 && Application.OpenForms.Count > 0, "bit-rate requests");
+                    Assert.Equal(high, HeadBitRate());
+                    // the enlarged panel goes full screen (1422x800) and back
+                    Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(800, head.Height);
+                    Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Assert.Equal(720, head.Height);
+                }
+            });
+        }
+
+        // ---------- job 3: chat ----------
+
+        [Fact]
+        public void Chat_MessagesReachTheOtherSideWithTheirSender()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                RunForm(false, teacher.Room, frm =>
+                {
+                    teacher.Peer.WaitFor(CODE.EnquireOperator);
+                    teacher.Peer.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "王老师", Message = "同学们好" }.GetJson());
+                    Control box = (Control)Get(frm, "tbChatBox");
+                    Pump(() => box.Text.Contains("王老师: 同学们好"), "received chat");
+                    ((Control)Get(frm, "tbInputBox")).Text = "老师好";
+                    Call(frm, "btnSendChat_Click", null, EventArgs.Empty);
+                    JObject chat = teacher.Peer.WaitFor(CODE.Chat);
+                    Assert.Equal("李明", (string)chat["Nickname"]);
+                    Assert.Equal("老师好", (string)chat["Message"]);
+                    Assert.Contains("自己: 老师好", box.Text);
+                });
+            });
+        }
+
+        // ---------- job 4: raise hands and control ----------
+
+        [Fact]
+        public void Hands_AStudentBehindTheFourTilesWhoRaisesAHandComesToTheFrontAndIsGrantedSpeech()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                List<RelayPeer> students = new List<RelayPeer>();
+                try
+                {
+                    for (int i = 0; i < 6; i++)
+                    {
+                        students.Add(RelayPeer.Join(room, 100 + i, UserType.Student, "学生" + i));
+                    }
+                    Pump(() => NotActive(frm).Count == 5, "five waiting students");
+                    RelayPeer last = students[5];
+                    object user = NotActive(frm).First(u => (int)Get(u, "AnyChatId") == last.AnyChatId);
+                    Assert.DoesNotContain(user, Displayed(frm));
+                    last.Send(MyId(frm), new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "学生5" }.GetJson());
+                    Pump(() => (bool)Get(user, "IsRaiseHands"), "hand raised");
+                    Assert.Same(user, Displayed(frm)[0]);
+                    Assert.Equal("举手", ((Label)Get(user, "RaiseHands")).Text);
+                    Call(frm, "remoteOpenSpeakClick", Get(user, "OpenSpeak"), EventArgs.Empty);
+                    Assert.Equal(last.AnyChatId, (int)students[0].WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+                }
+                finally
+                {
+                    students.ForEach(s => s.Dispose());
+                }
+            });
+        }
+
+        [Fact]
+        public void Hands_AStudentsRefusedApplicationFreesTheButtonAndControlComesAndGoes()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                RunForm(false, teacher.Room, frm =>
+                {
+                    teacher.Peer.WaitFor(CODE.EnquireOperator);
+                    int student = teacher.Peer.LastFrom;
+                    Button apply = (Button)Get(frm, "btnApplyHost");
+                    Call(frm, "btnApplyHost_Click", apply, EventArgs.Empty);
+                    teacher.Peer.WaitFor(CODE.ApplyHost);
+                    Assert.Equal("取消申请", apply.Text);
+                    // all four tiles are taken: the teacher answers HostFail
+                    teacher.Peer.Send(student, new JSONPacket { Code = CODE.HostFail, Nickname = "王老师" }.GetJson());
+                    Pump(() => apply.Text == "申请主讲", "apply button freed");
+                    // the teacher hands over control and takes it back
+                    teacher.Peer.Send(student, new JSONPacket { Code = CODE.GetControl, Nickname = "王老师" }.GetJson());
+                    Pump(() => (bool)Get(Get(frm, "_userState"), "CanControl"), "control");
+                    teacher.Peer.Send(student, new JSONPacket { Code = CODE.CancelControl, Nickname = "王老师" }.GetJson());
+                    Pump(() => !(bool)Get(Get(frm, "_userState"), "CanControl"), "control back");
+                });
+            });
+        }
+
+        // ---------- job 5: whiteboard ----------
+
+        [Fact]
+        public void Whiteboard_TheCoursewarePageIsPushedOntoTheWhiteboardAndEnlarged()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware shown");
+                    Call(frm, "pnlWhiteBoard_MouseDoubleClick", Get(frm, "pnlWhiteBoard"), new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    student.WaitFor(CODE.EnlargeWhiteBoard);
+                    Assert.Same(Get(frm, "pnlWhiteBoard"), Get(Get(frm, "_userState"), "MainPanel"));
+                    Call(frm, "btnPushBoard_Click", null, EventArgs.Empty);
+                    student.WaitFor(CODE.PushCoursewareImageToWhiteBoard);
+                }
+            });
+        }
+
+        // ---------- job 6: courseware ----------
+
+        [Fact]
+        public void Courseware_TheTeachersPagesReachTheStudentAndALateJoinerAsksForTheCurrentPage()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware downloaded on entry");
+                using (RelayPeer late = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "student");
+                    Call(frm, "btnNextImage_Click", null, EventArgs.Empty);
+                    Call(frm, "btnNextImage_Click", null, EventArgs.Empty);
+                    late.WaitFor(CODE.SwitchCoursewareImage);
+                    Assert.Equal(2, (int)late.WaitFor(CODE.SwitchCoursewareImage)["CoursewareImageIndex"]);
+                    late.Send(MyId(frm), new JSONPacket { Code = CODE.EnquireCoursewareImage, Nickname = "李明" }.GetJson());
+                    Assert.Equal(2, (int)late.WaitFor(CODE.SwitchCoursewareImage)["CoursewareImageIndex"]);
+                }
+            });
+        }
+
+        [Fact]
+        public void Courseware_ALateStudentJoinsOnTheTeachersPage()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                RunForm(false, teacher.Room, frm =>
+                {
+                    teacher.Peer.WaitFor(CODE.EnquireOperator);
+                    Pump(() => ((Dictionary<int, CoursewareImage>)Get(Get(frm, "_userState"), "CoursewareImageList"))?.Count > 0, "courseware downloaded");
+                    teacher.Peer.Send(teacher.Peer.LastFrom, new JSONAdministrator
+                    {
+                        Code = CODE.AnswerOperator, Nickname = "王老师", Operator = CODE.EnlargeTeacherDeskVideo, CanPPT = true,
+                        CoursewareId = 800, CoursewareImageIndex = 2, SpeakStudentList = new List<int>()
+                    }.GetJson());
+                    Pump(() => (int)Get(Get(frm, "_userState"), "SynchronousCoursewareImageIndex") == 2, "late joiner on page 3");
+                });
+            });
+        }
+
+        // ---------- job 7: courseware video ----------
+
+        [Fact]
+        public void Video_TheTeacherPlaysACoursewareVideoAndItsControlsReachTheStudent()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList"))?.Count > 0, "videos downloaded");
+                    CoursewareVideo video = ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList")).Values.First();
+                    Call(frm, "SetPlayVideo", video.CourseVideoId);
+                    Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
+                    Pump(() => (bool)typeof(FrmMidClassroom).GetField("isPlaying", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "playing");
+                    Call(frm, "btnPlay_Click", null, EventArgs.Empty);
+                    Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
+                    Call(frm, "btnStop_Click", null, EventArgs.Empty);
+                    Assert.Equal((int)JCPLAYERCODE.StopVideo, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
+                }
+            });
+        }
+
+        // ---------- job 8: questions ----------
+
+        [Fact]
+        public void Questions_AllAnswersInShowTheResultsAndTheRankingIsPublished()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                    typeof(FrmMidClassroom).GetField("_questionTimer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new Timer());
+                    bool shown = false;
+                    WhenOpen<UI.Teacher.FrmQuestionResult>(result =>
+                    {
+                        shown = true;
+                        Call(result, "lbPublish_Click", null, EventArgs.Empty);
+                        result.Close();
+                    });
+                    student.Send(MyId(frm), new JSONAnswer
+                    {
+                        Code = CODE.AnswerQuestionComplete, Nickname = "李明", Countdown = 12, QuestionRemarks = "",
+                        Question = new Question { Type = QuestionType.Choice, Answer = 1 }
+                    }.GetJson());
+                    JObject ranking = student.WaitFor(CODE.PublishResult);
+                    Assert.True(shown);
+                    Assert.Equal(201, (int)ranking["AnswerList"][0]["LessonId"]);
+                }
+            });
+        }
+
+        // ---------- job 9: screenshot ----------
+
+        [Fact]
+        public void Photo_TheScreenshotIsSavedAndListedInTheStrip()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                string folder = Path.Combine(Application.StartupPath, "PhotographImage");
+                int before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.png", SearchOption.AllDirectories).Length : 0;
+                Call(frm, "btnVideoCut_Click", null, EventArgs.Empty);
+                string[] files = Directory.GetFiles(folder, "*.png", SearchOption.AllDirectories);
+                Assert.Equal(before + 1, files.Length);
+                string newest = files.OrderBy(File.GetLastWriteTimeUtc).Last();
+                Assert.Contains(Path.GetFileName(newest), ((List<string>)Get(Get(frm, "_userState"), "BrowseImageList")).Select(Path.GetFileName));
+                File.Delete(newest);
+            });
+        }
+
+        // ---------- job 10: video quality and patrol ----------
+
+        [Fact]
+        public void Patrol_StepsToTheNextStudentAndStops()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                {
+                    Pump(() => NotActive(frm).Count == 1, "two students");
+                    Call(frm, "lbPatrol_Click", null, EventArgs.Empty);
+                    Assert.True(((Timer)Get(frm, "TimerPatrol")).Enabled);
+                    Call(frm, "TimerPatrol_Tick", null, EventArgs.Empty);
+                    b.WaitFor(CODE.EnlargeStudentDeskBitRate);
+                    a.WaitFor(CODE.NarrowStudentDeskBitRate);
+                    Call(frm, "lbStopPatrol_Click", null, EventArgs.Empty);
+                    Assert.False(((Timer)Get(frm, "TimerPatrol")).Enabled);
+                }
+            });
+        }
+
+        [Fact]
+        public void Quality_AStudentRestartsWithTheTeachersNewVideoSet()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                RunForm(false, teacher.Room, frm =>
+                {
+                    teacher.Peer.WaitFor(CODE.EnquireOperator);
+                    teacher.Peer.SendAll(new JSONVideoSet { Code = CODE.SwitchVideoSet, Nickname = "王老师", VideoQuality = VideoQuality.VeryHighFluent }.GetJson());
+                    Pump(() => ((ConfigUtility.ConfigData)Get(frm, "_configData")).VideoQuality == VideoQuality.VeryHighFluent, "new video set");
+                    Assert.Equal(ConfigUtility.GetVideoSetByQuality(VideoQuality.VeryHighFluent).HeadResolution, ((ConfigUtility.ConfigData)Get(frm, "_configData")).HeadResolution);
+                });
+            });
+        }
+
+        // ---------- job 11: class over and help ----------
+
+        [Fact]
+        public void ClassOver_TheTeachersClassOverClosesTheStudentsClassroom()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                RunForm(false, teacher.Room, frm =>
+                {
+                    teacher.Peer.WaitFor(CODE.EnquireOperator);
+                    teacher.Peer.SendAll(new JSONClassOverRemind { Code = CODE.ClassOverRemind, Nickname = "王老师", Message = "距离下课时间还有5分钟,请注意做课堂总结" }.GetJson());
+                    teacher.Peer.SendAll(new JSONPacket { Code = CODE.ClassOver, Nickname = "王老师" }.GetJson());
+                    Application.ThreadException += (o, ev) => Console.WriteLine("DBGEX " + ev.Exception);
+                    DateTime t0 = DateTime.Now; try { Pump(() => DateTime.Now > t0.AddSeconds(6), "x"); } catch { }
+                    Console.WriteLine("DBG " + frm.Enabled + " " + frm.Visible + " " + frm.IsDisposed + " " + frm.DialogResult + " " + string.Join("|", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + ":" + f.Visible)));
+                    Pump(() => frm.IsDisposed || !frm.Visible, "class over closes the classroom");
+                    Assert.Equal(DialogResult.No, frm.DialogResult);
+                });
+            });
+        }
+
+        [Fact]
+        public void ClassOver_AStudentLeavingIsSeenLeavingAndHelpShowsItsText()
+        {
+            RunRoom(true, (frm, room) =>
+            {
+                RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明");
+                Pump(() => HeadNames(frm).Contains("李明"), "member list");
+                student.Dispose();
+                Pump(() => !HeadNames(frm).Contains("李明"), "student left");
+                Assert.Null(Get(frm, "_activeStudentUser"));
+                Call(frm, "lbHelp_Click", null, EventArgs.Empty);
+                Form help = (Form)Get(frm, "_frmHelp");
+                string expected = new MyWebService().GetHelpTxt(0).HelpTxt;
+                Pump(() => AllText(help).Contains(expected.Substring(0, 4)), "help text");
+                help.Close();
+            });
+        }
+
+        // ---------- harness ----------
+
+        private sealed class TeacherPeer
+        {
+            public int Room;
+            public RelayPeer Peer;
+        }
+
+        /// <summary>
+        /// With teacher: the form is the teacher's in a fresh room. Without: a relay peer is the teacher of a fresh
+        /// room and studentSide runs (it opens the student's form with RunForm).
+        /// </summary>
+        private static void RunRoom(bool teacher, Action<FrmMidClassroom, int> body, Action<TeacherPeer> studentSide = null)
+        {
+            int room = System.Threading.Interlocked.Increment(ref _nextRoom);
+            if (teacher)
+            {
+                RunForm(true, room, frm => body(frm, room));
+                return;
+            }
+            using (RelayPeer peer = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                studentSide(new TeacherPeer { Room = room, Peer = peer });
+            }
+        }
+
+        /// <summary>As FrmCourse / FrmMyCourse start the classroom: new FrmMidClassroom, Login, shown.</summary>
+        private static void RunForm(bool teacher, int room, Action<FrmMidClassroom> body)
+        {
+            ShellUi.RunSta(() =>
+            {
+                Program.ApplySettings();
+                PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
+                Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
+                course.TeacherCourseId = 100;
+                course.LessonsId = 201;
+                course.RoomId = room;
+                course.Name = "初二数学提高班";
+                course.StartTime = DateTime.Now;
+                course.EndTime = DateTime.Now.AddHours(2);
+                ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(VideoQuality.High);
+                string camera = ZalreVia.EnumerateCameras().First();
+                data.HeadCameras = camera;
+                data.DeskCameras = camera;
+                data.HeadCamerasAvailable = true;
+                data.DeskCamerasAvailable = true;
+                data.VideoQuality = VideoQuality.High;
+                Timer boxes = CloseNotices();
+                FrmMidClassroom frm = new FrmMidClassroom();
+                try
+                {
+                    frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
+                    frm.Show();
+                    Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+                    body(frm);
+                }
+                finally
+                {
+                    if (!frm.IsDisposed)
+                    {
+                        frm.Close();
+                    }
+                    Pump(() => true, "closed");
+                    boxes.Stop();
+                }
+            });
+        }
+
+        /// <summary>Closes the timed notices ("提示") the jobs show, so that a test does not wait out their seconds.</summary>
+        private static Timer CloseNotices()
+        {
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Text == "提示").ToList())
+                {
+                    open.Close();
+                }
+            };
+            if (Environment.GetEnvironmentVariable("NOCLOSE") == null) timer.Start();
+            return timer;
+        }
+
+        private static void WhenOpen<T>(Action<T> action) where T : Form
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (open != null)
+                {
+                    timer.Stop();
+                    action(open);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>The bit rate the SDK stand-in holds for the local teacher head stream.</summary>
+        private static int HeadBitRate()
+        {
+            object all = typeof(ANYCHATAPI.AnyChatCoreSDK).GetField("_localStreamInfo", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Dictionary<int, int> info = ((Dictionary<int, Dictionary<int, int>>)all)[PubUtility.TEACHER_HEAD];
+            return info[(int)ANYCHATAPI.AnyChatCoreSDK.TYPE_STREAMINFO.VIDEO_STREAMINFO_VIDEO_BITRATE];
+        }
+
+        private static int MyId(FrmMidClassroom frm)
+        {
+            return (int)Get(Get(frm, "_localUser"), "AnyChatId");
+        }
+
+        private static List<object> NotActive(FrmMidClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
+        }
+
+        private static List<object> Displayed(FrmMidClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_displayRemoteUserList")).Cast<object>().ToList();
+        }
+
+        private static List<string> HeadNames(FrmMidClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>()
+                .Select(h => ((Label)Get(h, "Nickname")).Text).ToList();
+        }
+
+        private static string AllText(Control control)
+        {
+            return control.Text + string.Concat(control.Controls.Cast<Control>().Select(AllText));
+        }
+    }
+}
