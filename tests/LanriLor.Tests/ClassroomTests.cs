@@ -163,6 +163,13 @@ namespace LanriLor.Tests
         [Fact]
         public void Hands_ASeventhRaisedHandIsRefused()
         {
+            // eight students of their own (the member list loads each one's head image from the service)
+            Program.ApplySettings();
+            string tag = "cls" + Environment.TickCount;
+            int[] ids = Enumerable.Range(0, 8).Select(i => new MyWebService().Register(0, new RegisterInfo
+            {
+                Code = tag + "_" + i, Password = "123456", Name = "学生" + i, UserType = UserType.Student
+            }).Id).ToArray();
             RunRoom(true, VideoQuality.High, (frm, room) =>
             {
                 List<RelayPeer> students = new List<RelayPeer>();
@@ -170,7 +177,7 @@ namespace LanriLor.Tests
                 {
                     for (int i = 0; i < 8; i++)
                     {
-                        students.Add(RelayPeer.Join(room, 100 + i, UserType.Student, "学生" + i));
+                        students.Add(RelayPeer.Join(room, ids[i], UserType.Student, "学生" + i));
                     }
                     Pump(() => NotActive(frm).Count == 7, "seven waiting students");
                     int teacher = students[0].AnyChatIdOfTeacher(frm);
@@ -267,11 +274,17 @@ namespace LanriLor.Tests
             {
                 using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 {
-                    Pump(() => ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList"))?.Count > 0, "videos downloaded");
+                    Pump(() => ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList"))?.Count > 0
+                        && Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware and videos downloaded");
                     CoursewareVideo video = ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList")).Values.First();
                     Assert.True(File.Exists(video.LocalPath), video.LocalPath);
-                    Call(frm, "SetPlayVideo", video.CourseVideoId);
+                    // 选择课件: FrmSelectLecture's 播放 (Yes) on the video; the player stand-in plays it on the teacher's side
+                    WhenOpen<FrmSelectLecture>(select => Call(select, "btnPlayVideo_Click", null, EventArgs.Empty));
+                    Call(frm, "btnChooseCourseware_Click", null, EventArgs.Empty);
                     Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
+                    Pump(() => ((Label)Get(frm, "lbduration")).Text.Contains("04"), "the video's duration from the player");
+                    Call(frm, "btnPlay_Click", null, EventArgs.Empty);
+                    Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.StopVideo, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                 }

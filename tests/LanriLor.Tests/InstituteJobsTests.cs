@@ -155,8 +155,8 @@ namespace LanriLor.Tests
 
                     // 图片 → 拍照 opens the camera window; a photo is saved in its folder
                     Button operate = ShellUi.Field<Button>(page, "btnOperator");
-                    string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OffLineResources");
-                    string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+                    string folder = null;
+                    string[] before = null;
                     Assert.Equal("拍照", operate.Text);
                     driver.On<GallaVex.Photograph>(f =>
                     {
@@ -168,6 +168,8 @@ namespace LanriLor.Tests
                                 return;
                             }
                             wait.Stop();
+                            folder = ShellUi.Field<Label>(f, "lbPathText").Text;
+                            before = Directory.GetFiles(folder);
                             ShellUi.Invoke(f, "btnPhotograph_Click");
                             f.Close();
                         };

@@ -23,6 +23,7 @@ namespace LanriLor.Tests
     [Collection("AnyChat relay")]
     public class MidClassroomTests
     {
+        private static readonly List<string> _notices = new List<string>();
         private static int _nextRoom = 760000 + (Environment.TickCount & 0xffff) * 10;
 
         private const int TeacherId = 1;
@@ -111,9 +112,10 @@ namespace LanriLor.Tests
                 List<RelayPeer> students = new List<RelayPeer>();
                 try
                 {
+                    // the seeded users 2..6 and one more
                     for (int i = 0; i < 6; i++)
                     {
-                        students.Add(RelayPeer.Join(room, 100 + i, UserType.Student, "学生" + i));
+                        students.Add(RelayPeer.Join(room, i < 5 ? 2 + i : 100, UserType.Student, "学生" + i));
                     }
                     Pump(() => NotActive(frm).Count == 5, "five waiting students");
                     RelayPeer last = students[5];
@@ -124,7 +126,10 @@ namespace LanriLor.Tests
                     Assert.Same(user, Displayed(frm)[0]);
                     Assert.Equal("举手", ((Label)Get(user, "RaiseHands")).Text);
                     Call(frm, "remoteOpenSpeakClick", Get(user, "OpenSpeak"), EventArgs.Empty);
-                    Assert.Equal(last.AnyChatId, (int)students[0].WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"]);
+                    // (the active student was given speech on entry: skip that packet)
+                    while ((int)students[0].WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"] != last.AnyChatId)
+                    {
+                    }
                 }
                 finally
                 {
@@ -142,6 +147,13 @@ namespace LanriLor.Tests
                 {
                     teacher.Peer.WaitFor(CODE.EnquireOperator);
                     int student = teacher.Peer.LastFrom;
+                    Pump(() => ((Dictionary<int, CoursewareImage>)Get(Get(frm, "_userState"), "CoursewareImageList"))?.Count > 0, "courseware downloaded");
+                    teacher.Peer.Send(student, new JSONAdministrator
+                    {
+                        Code = CODE.AnswerOperator, Nickname = "王老师", Operator = CODE.EnlargeTeacherDeskVideo, CanPPT = true,
+                        CoursewareId = 800, CoursewareImageIndex = 0, SpeakStudentList = new List<int>()
+                    }.GetJson());
+                    Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "the teacher's page");
                     Button apply = (Button)Get(frm, "btnApplyHost");
                     Call(frm, "btnApplyHost_Click", apply, EventArgs.Empty);
                     teacher.Peer.WaitFor(CODE.ApplyHost);
@@ -227,10 +239,13 @@ namespace LanriLor.Tests
                 using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 {
                     Pump(() => ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList"))?.Count > 0, "videos downloaded");
-                    CoursewareVideo video = ((Dictionary<int, CoursewareVideo>)Get(Get(frm, "_userState"), "CoursewareVideoList")).Values.First();
-                    Call(frm, "SetPlayVideo", video.CourseVideoId);
-                    Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
-                    Pump(() => (bool)typeof(FrmMidClassroom).GetField("isPlaying", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "playing");
+                    Pump(() => Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware shown");
+                    // 选择课件: the dialog's play button picks the first video
+                    WhenOpen<FrmSelectLecture>(dialog => Call(dialog, "btnPlayVideo_Click", null, EventArgs.Empty));
+                    Call(frm, "btnChooseCourseware_Click", null, EventArgs.Empty);
+                    int chosen = (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"];
+                    Assert.Equal(chosen, ((CoursewareVideo)Get(Get(frm, "_userState"), "SynchronousVideo")).CourseVideoId);
+                    Pump(() => typeof(FrmMidClassroom).GetField("_startPlay", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) != null, "the player");
                     Call(frm, "btnPlay_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
@@ -292,7 +307,8 @@ namespace LanriLor.Tests
         [Fact]
         public void Patrol_StepsToTheNextStudentAndStops()
         {
-            RunRoom(true, (frm, room) =>
+            int room = System.Threading.Interlocked.Increment(ref _nextRoom);
+            RunForm(true, room, frm =>
             {
                 using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
                 using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
@@ -306,7 +322,7 @@ namespace LanriLor.Tests
                     Call(frm, "lbStopPatrol_Click", null, EventArgs.Empty);
                     Assert.False(((Timer)Get(frm, "TimerPatrol")).Enabled);
                 }
-            });
+            }, NewTeacherStay());
         }
 
         [Fact]
@@ -335,10 +351,8 @@ namespace LanriLor.Tests
                 {
                     teacher.Peer.WaitFor(CODE.EnquireOperator);
                     teacher.Peer.SendAll(new JSONClassOverRemind { Code = CODE.ClassOverRemind, Nickname = "王老师", Message = "距离下课时间还有5分钟,请注意做课堂总结" }.GetJson());
+                    Pump(() => _notices.Any(n => n.Contains("5分钟")), "the reminder");
                     teacher.Peer.SendAll(new JSONPacket { Code = CODE.ClassOver, Nickname = "王老师" }.GetJson());
-                    Application.ThreadException += (o, ev) => Console.WriteLine("DBGEX " + ev.Exception);
-                    DateTime t0 = DateTime.Now; try { Pump(() => DateTime.Now > t0.AddSeconds(6), "x"); } catch { }
-                    Console.WriteLine("DBG " + frm.Enabled + " " + frm.Visible + " " + frm.IsDisposed + " " + frm.DialogResult + " " + string.Join("|", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text + ":" + f.Visible)));
                     Pump(() => frm.IsDisposed || !frm.Visible, "class over closes the classroom");
                     Assert.Equal(DialogResult.No, frm.DialogResult);
                 });
@@ -365,6 +379,32 @@ namespace LanriLor.Tests
 
         // ---------- harness ----------
 
+        /// <summary>Posts to the message loop of the thread that made it.</summary>
+        private sealed class ThreadContext : System.Threading.SynchronizationContext
+        {
+            private readonly Control _control = new Control();
+
+            public ThreadContext()
+            {
+                _control.CreateControl();
+            }
+
+            public override void Post(System.Threading.SendOrPostCallback d, object state)
+            {
+                _control.BeginInvoke(d, state);
+            }
+
+            public override void Send(System.Threading.SendOrPostCallback d, object state)
+            {
+                _control.Invoke(d, state);
+            }
+
+            public override System.Threading.SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
+        }
+
         private sealed class TeacherPeer
         {
             public int Room;
@@ -390,16 +430,20 @@ namespace LanriLor.Tests
         }
 
         /// <summary>As FrmCourse / FrmMyCourse start the classroom: new FrmMidClassroom, Login, shown.</summary>
-        private static void RunForm(bool teacher, int room, Action<FrmMidClassroom> body)
+        private static void RunForm(bool teacher, int room, Action<FrmMidClassroom> body, int userOnRoomId = 0)
         {
             ShellUi.RunSta(() =>
             {
+                // as under Application.Run: the form's BackgroundWorker reports back on this thread (Mono's
+                // WindowsFormsSynchronizationContext posts to the first UI thread of the process, gone in a test run)
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
                 Program.ApplySettings();
                 PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
                 Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
                 course.TeacherCourseId = 100;
                 course.LessonsId = 201;
                 course.RoomId = room;
+                course.UserOnRoomId = userOnRoomId;
                 course.Name = "初二数学提高班";
                 course.StartTime = DateTime.Now;
                 course.EndTime = DateTime.Now.AddHours(2);
@@ -431,18 +475,40 @@ namespace LanriLor.Tests
             });
         }
 
+        /// <summary>
+        /// The stay record FrmCourse gets from TeacherGetCourseRoomId, for the paid patrol request: a new teacher with a
+        /// lesson of his own (new records; the form's LeaveRoom closes the stay).
+        /// </summary>
+        private static int NewTeacherStay()
+        {
+            MyWebService ws = new MyWebService();
+            string code = "m" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            Assert.True(WebUtility.Register(0, new RegisterInfo { Code = code, Password = "123456", Name = "周老师", Sex = "男", Tel = "13700000000", UserType = UserType.Teacher }));
+            int teacherId = ws.Login(0, code, "123456").User.UserId;
+            int courseId = ws.AddTempTeacherCourse(0, teacherId).Id;
+            ws.AddTeacherCourse(0, new WebReference.TeacherCourse { TeacherCourseId = courseId, Name = "巡场", Content = "巡场", GradeId = 31, CourseId = 4 }, new StudentRegisterInfo[0], new Courseware[0]);
+            ws.UpdateLessons(0, teacherId, new RegisterInfo[0], new[] { new TeacherCourseInfo { TeacherCourseId = courseId } },
+                new[] { new LessonsInfo { TeacherCourseId = courseId, StartTime = DateTime.Now.AddMinutes(5), Minutes = 90, IsAllStudent = true } });
+            int lessonsId = ws.GetCourseListByTeacherId(0, teacherId).StartCourseLessonsList.Single().LessonsId;
+            TeacherCourseRoomResult stay = ws.TeacherGetCourseRoomId(0, new UserOnRoomInfo { LessonsId = lessonsId, UserId = teacherId, OnRoomType = OnRoomType.Administrator, VideoQuality = VideoQuality.High });
+            Assert.True(stay.IsSuccess, stay.ErrorPrompt);
+            return stay.UserOnRoomId;
+        }
+
         /// <summary>Closes the timed notices ("提示") the jobs show, so that a test does not wait out their seconds.</summary>
         private static Timer CloseNotices()
         {
             Timer timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Text == "提示").ToList())
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Text == "提示" || f.GetType().Name.Contains("MessageBox")).ToList())
                 {
+                    _notices.Add(AllText(open));
+                    Console.WriteLine("NOTICE " + open.GetType().Name + " " + AllText(open) + " " + open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(open));
                     open.Close();
                 }
             };
-            if (Environment.GetEnvironmentVariable("NOCLOSE") == null) timer.Start();
+            timer.Start();
             return timer;
         }
 

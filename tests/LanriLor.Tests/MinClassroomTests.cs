@@ -201,6 +201,7 @@ namespace LanriLor.Tests
                         JObject answer = late.WaitFor(CODE.AnswerOperator);
                         Assert.Equal((int)CODE.PlayVideo, (int)answer["Operator"]);
                         Assert.Equal(video.CourseVideoId, (int)answer["CoursewareVideoId"]);
+                        Assert.Equal(JTokenType.Array, answer["SpeakStudentList"].Type);
                     }
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.StopVideo, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
@@ -223,11 +224,13 @@ namespace LanriLor.Tests
                     teacher.Send(teacher.LastFrom, new JSONSynchronousVideo
                     {
                         Code = CODE.AnswerOperator, Nickname = "王老师", Operator = CODE.PlayVideo, CoursewareVideoId = video.CourseVideoId,
-                        Position = 0, IsPause = 1, Vol = 50
+                        Position = 0, IsPause = 1, Vol = 50, SpeakStudentList = new List<int>()
                     }.GetJson());
                     Pump(() => (bool)Get(Get(frm, "_userState"), "CanResponse"), "answer handled");
                     Assert.Same(video, Get(Get(frm, "_userState"), "SynchronousVideo"));
                     Assert.Same(Get(frm, "pnlPPT"), Get(Get(frm, "_userState"), "MainPanel"));
+                    // and sees the teacher's cameras in the side panels
+                    Assert.True((bool)Get(Get(frm, "_teacherAndStudentUser"), "TeacherStartHeadVideo"));
                 });
             }
         }
@@ -255,6 +258,8 @@ namespace LanriLor.Tests
                     {
                         shown = true;
                         Call(result, "lbPublish_Click", null, EventArgs.Empty);
+                        // its .xlsx export runs on a thread of its own
+                        Pump(() => !((System.Threading.Thread)Get(result, "_thread")).IsAlive, "excel export");
                         result.Close();
                     });
                     student.Send(Local(frm), new JSONAnswer
@@ -353,6 +358,17 @@ namespace LanriLor.Tests
         {
             ShellUi.RunSta(() =>
             {
+                // The program has one UI thread; each test has a thread of its own. Mono posts every
+                // WindowsFormsSynchronizationContext's work to one static control made on the first such thread, so
+                // it is made anew on this one, else the form's BackgroundWorker (video start) never reports back.
+                FieldInfo invoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
+                if (invoke != null)
+                {
+                    Control control = new Control();
+                    control.CreateControl();
+                    invoke.SetValue(null, control);
+                }
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 Program.ApplySettings();
                 PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
                 Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();

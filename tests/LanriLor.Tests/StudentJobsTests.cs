@@ -87,9 +87,9 @@ namespace LanriLor.Tests
                     FrmMain main = OpenStudentMain();
                     Lessons[] lessons = new MyWebService().GetCourseTimeByStudentId(0, PubUtility.USER.UserId).LessonsList;
                     DateTime today = DateTime.Today;
-                    if (today.Day > 1)
+                    if (today.Day > 7)
                     {
-                        // the service gives the whole month, the days before today too
+                        // the service gives the whole month, the days before today too (the seed has a lesson 7 days ago)
                         Assert.Contains(lessons, l => l.StartTime < today);
                     }
 
@@ -151,10 +151,30 @@ namespace LanriLor.Tests
         /// <summary>Answers the next open-file dialog: the path typed into the file name box, then Open.</summary>
         public static void PickFile(ShellModalDriver driver, string path)
         {
+            // typed again until the dialog closes: a reused dialog may still be setting itself up when first answered
             On(driver, "CommonDialog+DialogForm", f =>
             {
-                Controls(f).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                Click(f, "Open");
+                bool closed = false;
+                EventHandler hidden = (s, e) => closed |= !f.Visible;
+                f.VisibleChanged += hidden;
+                Timer retry = new Timer { Interval = 200 };
+                retry.Tick += (s, e) =>
+                {
+                    if (closed)
+                    {
+                        f.VisibleChanged -= hidden;
+                        retry.Dispose();
+                        return;
+                    }
+                    ComboBox fileName = Controls(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    Button open = Controls(f).OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+                    if (fileName != null && open != null)
+                    {
+                        fileName.Text = path;
+                        open.PerformClick();
+                    }
+                };
+                retry.Start();
             });
         }
 

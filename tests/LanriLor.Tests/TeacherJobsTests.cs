@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using LanriLor.UI.Common;
 using LanriLor.UI.Teacher;
 using LanriLor.Utility;
@@ -96,6 +97,12 @@ namespace LanriLor.Tests
                         Assert.Equal("江苏省", ShellUi.Field<Button>(again, "btnProvinces").Text);
                         Assert.Equal("姑苏区", ShellUi.Field<Button>(again, "btnDistrict").Text);
                         Assert.Equal("13712345678", ShellUi.Field<TextBox>(again, "tbTel").Text);
+
+                        // saved again untouched: nothing is lost (the sex is sent only when clicked)
+                        ShellUi.Field<TextBox>(again, "tbPassword").Text = "123456";
+                        ShellUi.Invoke(again, "btnSave_Click");
+                        var resaved = new MyWebService().Login(0, code, "123456").User;
+                        Assert.Equal(new object[] { 30201, "13712345678", "女" }, new object[] { resaved.DistrictId, resaved.Tel, resaved.Sex });
                         Assert.Equal(2, driver.MessageBoxTexts.Count);
                     }
                     finally
@@ -129,19 +136,25 @@ namespace LanriLor.Tests
                         ShellUi.Field<TextBox>(add, "tbName").Text = name;
                         ShellUi.Field<TextBox>(add, "tbContent").Text = "名单与课件";
 
-                        PickFile(ShellUi.Field<OpenFileDialog>(add, "openExcel"), roster);
-                        ShellUi.Invoke(add, "btnImportStudent_Click");
+                        using (PickFile(ShellUi.Field<OpenFileDialog>(add, "openExcel"), roster))
+                        {
+                            ShellUi.Invoke(add, "btnImportStudent_Click");
+                        }
                         Panel students = ShellUi.Field<Panel>(add, "plStudentList");
                         Assert.Contains(students.Controls.OfType<TextBox>(), t => t.Visible && t.Text == _rosterTel);
 
-                        PickFile(ShellUi.Field<OpenFileDialog>(add, "openCourseware"), slides);
-                        ShellUi.Invoke(add, "btnUpload_Click");
+                        ForgetCachedCoursewareAfter(ms.GetUploadFileId(0).UploadTempFile.UploadTempFileId);
+                        using (PickFile(ShellUi.Field<OpenFileDialog>(add, "openCourseware"), slides))
+                        {
+                            ShellUi.Invoke(add, "btnUpload_Click");
+                        }
                         object upload = ShellUi.Field<object>(add, "_coursewareUpload");
                         Stopwatch watch = Stopwatch.StartNew();
                         while ((bool)upload.GetType().GetProperty("IsUploading").GetValue(upload) && watch.Elapsed.TotalSeconds < 60)
                         {
                             Application.DoEvents();
                         }
+                        Assert.True(driver.MessageBoxTexts.Count == 0, string.Join(" | ", driver.MessageBoxTexts));
                         TextBox content = ShellUi.Field<Panel>(add, "plCoursewareList").Controls.OfType<TextBox>().Single(t => t.Visible && t.Text == string.Empty);
                         content.Text = "第一页";
                         ShellUi.Invoke(add, "btnSave_Click");
@@ -340,8 +353,10 @@ namespace LanriLor.Tests
                             // 下载作业: every student's file, named without its time stamp
                             FolderBrowserDialog folderDialog = ShellUi.Field<FolderBrowserDialog>(page, "folderBrowserDialog");
                             folderDialog.SelectedPath = folder;
-                            Answer(folderDialog, () => ShellUi.Field<Button>(folderDialog, "okButton").PerformClick());
-                            ShellUi.Invoke(page, "btnDownload_Click");
+                            using (Answer(folderDialog, () => ShellUi.Field<Button>(folderDialog, "okButton").PerformClick()))
+                            {
+                                ShellUi.Invoke(page, "btnDownload_Click");
+                            }
                             Assert.Equal(new[] { "作业已下载！" }, driver.MessageBoxTexts.ToArray());
                             Assert.Equal(new[] { "张华.png", "李明.png" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n).ToArray());
 
@@ -354,8 +369,10 @@ namespace LanriLor.Tests
                             for (int i = 0; i < rows.Count; i++)
                             {
                                 rows.Position = i;
-                                PickFile(ShellUi.Field<OpenFileDialog>(correct, "openFile"), NewImage(Color.Red));
-                                ShellUi.Invoke(correct, "btnOpen_Click");
+                                using (PickFile(ShellUi.Field<OpenFileDialog>(correct, "openFile"), NewImage(Color.Red)))
+                                {
+                                    ShellUi.Invoke(correct, "btnOpen_Click");
+                                }
                             }
                             ShellUi.Invoke(correct, "btnYes_Click");
                             Assert.Equal("作业批改成功！", driver.MessageBoxTexts.Last());
@@ -550,26 +567,36 @@ namespace LanriLor.Tests
                 .Invoke(page, new object[] { pbTime, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
-        /// <summary>Runs answer on the UI thread once the dialog's window is shown (Mono's dialogs are not in OpenForms).</summary>
-        private static void Answer(CommonDialog dialog, Action answer)
+        /// <summary>
+        /// Runs answer on the UI thread while the dialog's window is shown, again until it closes (a busy dialog may miss
+        /// the first click). Mono's dialogs are not in OpenForms, so ShellModalDriver does not see them.
+        /// </summary>
+        private static IDisposable Answer(CommonDialog dialog, Action answer)
         {
-            Timer timer = new Timer { Interval = 100 };
+            Timer timer = new Timer { Interval = 300 };
+            bool shown = false;
+            Stopwatch watch = Stopwatch.StartNew();
             timer.Tick += (sender, e) =>
             {
                 Form form = ShellUi.Field<Form>(dialog, "form");
                 if (form != null && form.Visible)
                 {
+                    shown = true;
+                    answer();
+                }
+                else if (shown || watch.Elapsed.TotalSeconds > 30)
+                {
                     timer.Dispose();
-                    form.BeginInvoke(answer);
                 }
             };
             timer.Start();
+            return timer;
         }
 
-        /// <summary>Answers the next showing of an open-file dialog as a user does: the path typed as file name, then Open.</summary>
-        private static void PickFile(FileDialog dialog, string path)
+        /// <summary>Answers the showings of an open-file dialog (until disposed) as a user does: the path typed as file name, then Open.</summary>
+        private static IDisposable PickFile(FileDialog dialog, string path)
         {
-            Answer(dialog, () =>
+            return Answer(dialog, () =>
             {
                 ShellUi.Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
                 ShellUi.Field<Button>(dialog, "openSaveButton").PerformClick();
@@ -586,6 +613,31 @@ namespace LanriLor.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return condition();
+        }
+
+        /// <summary>
+        /// Drops from the program's local courseware cache (Courseware.xml, CoursewareImage) the ids above this one: the
+        /// service has not given them yet, so they are left from runs against another freshly seeded service, and the
+        /// upload would stop on them (an existing page file or index entry).
+        /// </summary>
+        private static void ForgetCachedCoursewareAfter(int id)
+        {
+            string pages = Path.Combine(Application.StartupPath, "CoursewareImage");
+            foreach (string page in Directory.Exists(pages) ? Directory.GetFiles(pages) : new string[0])
+            {
+                int pageId;
+                if (int.TryParse(Path.GetFileName(page).Split('_')[0], out pageId) && pageId > id)
+                {
+                    File.Delete(page);
+                }
+            }
+            string index = Path.Combine(Application.StartupPath, "Courseware.xml");
+            if (File.Exists(index))
+            {
+                XDocument document = XDocument.Load(index);
+                document.Root.Elements("Courseware").Where(e => (int)e.Element("Id") > id).Remove();
+                document.Save(index);
+            }
         }
 
         /// <summary>A one-sheet .xlsx roster with these headings and one student.</summary>

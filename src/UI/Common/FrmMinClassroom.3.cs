@@ -94,6 +94,7 @@ namespace LanriLor.UI.Common
                 case CODE.PlayVideo:
                     JSONSynchronousVideo jsonSynchronousVideo = JsonConvert.DeserializeAnonymousType(jsonString, new JSONSynchronousVideo());
                     SwitchLocation(lbPPT, pnlPPT);
+                    StartTeacherVideo(false, false);
                     _userState.SynchronousOperator = jsonAdministrator.Operator;
                     // The indexer throws if CoursewareVideoId is not a key of CoursewareVideoList,
                     // and nothing here catches it.
