@@ -65,6 +65,8 @@ namespace LanriLor.WebReference
         public string HeadImagePath { get; set; }
         public int WebSiteId { get; set; }
         public decimal SurplusCoinMoney { get; set; }
+        public string Sex { get; set; }
+        public string Tel { get; set; }
     }
 
     [Serializable, XmlType(Namespace = "http://tempuri.org/")]

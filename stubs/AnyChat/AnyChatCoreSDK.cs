@@ -809,7 +809,8 @@ namespace ANYCHATAPI
             {
                 window.BeginInvoke((MethodInvoker)delegate
                 {
-                    if (window.IsDisposed)
+                    // nothing reaches the window once Release has run (a leave queued before it is dropped)
+                    if (window.IsDisposed || _hWnd == IntPtr.Zero)
                     {
                         return;
                     }

@@ -118,7 +118,7 @@ namespace LanriLor.Stubs.WebService
             return Read(version, s =>
             {
                 UserRow teacher = NeedUser(s, teacherId, Role.Teacher);
-                return new MultHomeworkResult { HomeworkList = s.Homeworks.Where(h => h.TeacherId == teacher.UserId).OrderByDescending(h => h.SubmitTime).Select(h => ToHomework(s, h)).ToArray() };
+                return new MultHomeworkResult { HomeworkList = s.Homeworks.Where(h => h.TeacherId == teacher.UserId).OrderByDescending(h => h.SubmitTime).Select(h => ToHomework(s, h, h.InstituteId)).ToArray() };
             });
         }
 
@@ -128,7 +128,7 @@ namespace LanriLor.Stubs.WebService
             return Read(version, s =>
             {
                 UserRow institute = NeedUser(s, instituteId, Role.Institute);
-                return new MultHomeworkResult { HomeworkList = s.Homeworks.Where(h => h.InstituteId == institute.UserId).OrderByDescending(h => h.SubmitTime).Select(h => ToHomework(s, h)).ToArray() };
+                return new MultHomeworkResult { HomeworkList = s.Homeworks.Where(h => h.InstituteId == institute.UserId).OrderByDescending(h => h.SubmitTime).Select(h => ToHomework(s, h, h.TeacherId)).ToArray() };
             });
         }
 
@@ -253,13 +253,14 @@ namespace LanriLor.Stubs.WebService
             return Service.WriteFile("homework/" + homeworkId + "/" + kind + "/" + DateTime.Now.ToString("HHmmss") + Path.GetFileName(file), File.ReadAllBytes(file));
         }
 
-        private static Homework ToHomework(State s, HomeworkRow h)
+        /// <summary>CounselingName is the other side of the homework: the institute in the teacher's list, the teacher in the institute's.</summary>
+        private static Homework ToHomework(State s, HomeworkRow h, int counselingId)
         {
-            UserRow institute = s.User(h.InstituteId);
+            UserRow counseling = s.User(counselingId);
             return new Homework
             {
                 HomeworkId = h.HomeworkId, CourseId = h.CourseId, Name = h.Name, SubmitTime = h.SubmitTime,
-                CounselingName = institute == null ? string.Empty : institute.Name
+                CounselingName = counseling == null ? string.Empty : counseling.Name
             };
         }
     }

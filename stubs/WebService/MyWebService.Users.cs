@@ -273,7 +273,7 @@ namespace LanriLor.Stubs.WebService
             return new User
             {
                 UserId = u.UserId, Name = u.Name, HeadImagePath = u.HeadImagePath ?? s.DefaultHeadImagePath,
-                WebSiteId = u.WebSiteId, SurplusCoinMoney = u.SurplusCoinMoney
+                WebSiteId = u.WebSiteId, SurplusCoinMoney = u.SurplusCoinMoney, Sex = u.Sex, Tel = u.Tel
             };
         }
 

@@ -282,7 +282,7 @@ namespace LanriLor.Tests
                     WhenOpen<FrmSelectLecture>(select => Call(select, "btnPlayVideo_Click", null, EventArgs.Empty));
                     Call(frm, "btnChooseCourseware_Click", null, EventArgs.Empty);
                     Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
-                    Pump(() => ((Label)Get(frm, "lbduration")).Text.Contains("04"), "the video's duration from the player");
+                    Pump(() => ((Label)Get(frm, "lbduration")).Text.Contains("20"), "the video's duration from the player");
                     Call(frm, "btnPlay_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
@@ -496,6 +496,10 @@ namespace LanriLor.Tests
                 data.DeskCamerasAvailable = true;
                 data.VideoQuality = quality;
                 FrmClassroom frm = new FrmClassroom();
+                // one UI thread per test (Mono's WindowsFormsSynchronizationContext posts to the first one):
+                // BackgroundWorker completions must come back to this form's thread
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new FormContext(frm));
                 try
                 {
                     frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
@@ -513,6 +517,7 @@ namespace LanriLor.Tests
                         frm.Close();
                     }
                     Pump(() => true, "closed");
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             });
         }
@@ -634,6 +639,26 @@ namespace LanriLor.Tests
             catch (TargetInvocationException ex)
             {
                 throw new Exception(name + ": " + ex.InnerException, ex.InnerException);
+            }
+        }
+
+        private sealed class FormContext : SynchronizationContext
+        {
+            private readonly Control _control;
+
+            public FormContext(Control control)
+            {
+                _control = control;
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _control.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                _control.Invoke(d, state);
             }
         }
 

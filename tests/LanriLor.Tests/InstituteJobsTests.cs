@@ -142,6 +142,11 @@ namespace LanriLor.Tests
                     FrmMain main = OpenInstituteMain();
                     ShellUi.Invoke(main, "btnSubmitHomework_Click");
                     FrmSubmitHomework page = Page<FrmSubmitHomework>(main);
+                    // the grid's columns as the constructor sets them, kept once the grid is shown
+                    DataGridView grid = ShellUi.Field<DataGridView>(page, "dgUpload");
+                    Assert.True(grid.IsHandleCreated);
+                    Assert.Equal(new[] { "学生姓名", "作业路径" }, grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray());
+                    Assert.True(grid.Columns["FilePath"].ReadOnly);
                     AddHomework(driver, page, NewFile("a.jpg"));
                     AddHomework(driver, page, NewFile("b.jpg"));
                     BindingList<Model.Homework> list = ShellUi.Field<BindingList<Model.Homework>>(page, "_homeworkList");

@@ -127,6 +127,9 @@ namespace LanriLor.Tests
                     FrmManageStudent page = Page<FrmManageStudent>(main);
                     DataGridView grid = ShellUi.Field<DataGridView>(page, "dgStudent");
                     Assert.Contains("李明", GridColumn(grid, "Name"));
+                    // registered students come with their phone number and sex
+                    int seeded = Array.IndexOf(GridColumn(grid, "Name"), "李明");
+                    Assert.Equal(new[] { "13800000002", "男" }, new[] { GridColumn(grid, "Tel")[seeded], GridColumn(grid, "Sex")[seeded] });
 
                     string name = "新生" + DateTime.Now.Ticks % 10000;
                     ShellUi.Invoke(page, "btnAdd_Click");
@@ -168,7 +171,11 @@ namespace LanriLor.Tests
                     ShellUi.Invoke(main, "btnHomeworkResult_Click");
                     FrmHomeworkResult page = Page<FrmHomeworkResult>(main);
                     DataGridView homework = ShellUi.Field<DataGridView>(page, "dgHomework");
-                    ShellUi.Field<BindingSource>(page, "bsHomework").Position = GridColumn(homework, "Name").ToList().IndexOf(homeworkName);
+                    int row = GridColumn(homework, "Name").ToList().IndexOf(homeworkName);
+                    // the institute sees the counselling teacher, under the page's own header
+                    Assert.Equal("王老师", GridColumn(homework, "CounselingName")[row]);
+                    Assert.Equal("辅导老师", homework.Columns["CounselingName"].HeaderText);
+                    ShellUi.Field<BindingSource>(page, "bsHomework").Position = row;
                     ShellUi.Invoke(page, "btnResult_Click");
                     Assert.Empty(driver.MessageBoxTexts);
                     DataGridView result = ShellUi.Field<DataGridView>(page, "dgResult");

@@ -48,6 +48,22 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Enter_ASecondLoginOfTheSameStudentClosesItsClassroom()
+        {
+            RunRoom(false, (frm, room) => { }, teacher =>
+            {
+                using (RelayPeer first = RelayPeer.Join(teacher.Room, StudentId, UserType.Student, "李明"))
+                {
+                    RunForm(false, teacher.Room, frm =>
+                    {
+                        Pump(() => frm.IsDisposed || !frm.Visible, "the second login closes");
+                        Assert.Contains(_notices, n => n.Contains("您已经在另一部电脑登录"));
+                    }, waitEntered: false);
+                }
+            });
+        }
+
         // ---------- job 2: video and layout ----------
 
         [Fact]
@@ -66,9 +82,12 @@ namespace LanriLor.Tests
                     // the student asks for the teacher's head at high bit rate and lets go again: the teacher still
                     // shows it enlarged, so it stays high
                     int me = MyId(frm);
+                    List<int> requests = (List<int>)Get(Get(frm, "_userState"), "RequestHeadHighBitRateList");
                     student.Send(me, new JSONBitRate { Code = CODE.SwitchBitRate, Nickname = "李明", RemoteAnyChatId = student.AnyChatId, VideoType = VideoType.TeacherHead, HeightBitRate = true }.GetJson());
+                    Pump(() => requests.Contains(student.AnyChatId), "high bit-rate request");
                     student.Send(me, new JSONBitRate { Code = CODE.SwitchBitRate, Nickname = "李明", RemoteAnyChatId = student.AnyChatId, VideoType = VideoType.TeacherHead, HeightBitRate = false }.GetJson());
-                    Pump(() => ((List<int>)Get(Get(frm, "_userState"), "RequestHeadHighBitRateList")).Count == 0 && Application.OpenForms.Count > 0, "bit-rate requests");
+                    Pump(() => requests.Count == 0, "request let go");
+                    Assert.Equal(ZalreVia.videoInfo.HighBitRate, high);
                     Assert.Equal(high, HeadBitRate());
                     // the enlarged panel goes full screen (1422x800) and back
                     Call(frm, "pnlLocalHead_MouseDoubleClick", head, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
@@ -379,32 +398,6 @@ namespace LanriLor.Tests
 
         // ---------- harness ----------
 
-        /// <summary>Posts to the message loop of the thread that made it.</summary>
-        private sealed class ThreadContext : System.Threading.SynchronizationContext
-        {
-            private readonly Control _control = new Control();
-
-            public ThreadContext()
-            {
-                _control.CreateControl();
-            }
-
-            public override void Post(System.Threading.SendOrPostCallback d, object state)
-            {
-                _control.BeginInvoke(d, state);
-            }
-
-            public override void Send(System.Threading.SendOrPostCallback d, object state)
-            {
-                _control.Invoke(d, state);
-            }
-
-            public override System.Threading.SynchronizationContext CreateCopy()
-            {
-                return this;
-            }
-        }
-
         private sealed class TeacherPeer
         {
             public int Room;
@@ -430,13 +423,17 @@ namespace LanriLor.Tests
         }
 
         /// <summary>As FrmCourse / FrmMyCourse start the classroom: new FrmMidClassroom, Login, shown.</summary>
-        private static void RunForm(bool teacher, int room, Action<FrmMidClassroom> body, int userOnRoomId = 0)
+        private static void RunForm(bool teacher, int room, Action<FrmMidClassroom> body, int userOnRoomId = 0, bool waitEntered = true)
         {
             ShellUi.RunSta(() =>
             {
-                // as under Application.Run: the form's BackgroundWorker reports back on this thread (Mono's
-                // WindowsFormsSynchronizationContext posts to the first UI thread of the process, gone in a test run)
-                System.Threading.SynchronizationContext.SetSynchronizationContext(new ThreadContext());
+                // as under Application.Run, the form's BackgroundWorker reports back on this thread: Mono's
+                // WindowsFormsSynchronizationContext posts through one static control, made on the first UI thread of
+                // the process (an earlier test's, gone by now), so it is made again here
+                Control poster = new Control();
+                poster.CreateControl();
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, poster);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 Program.ApplySettings();
                 PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
                 Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
@@ -460,7 +457,10 @@ namespace LanriLor.Tests
                 {
                     frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
                     frm.Show();
-                    Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+                    if (waitEntered)
+                    {
+                        Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+                    }
                     body(frm);
                 }
                 finally
@@ -504,7 +504,6 @@ namespace LanriLor.Tests
                 foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Text == "提示" || f.GetType().Name.Contains("MessageBox")).ToList())
                 {
                     _notices.Add(AllText(open));
-                    Console.WriteLine("NOTICE " + open.GetType().Name + " " + AllText(open) + " " + open.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(open));
                     open.Close();
                 }
             };

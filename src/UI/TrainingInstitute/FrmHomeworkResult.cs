@@ -54,7 +54,7 @@ namespace LanriLor.UI.TrainingInstitute
                 _homeworkList.Add(homework);
             }
             InstituteControls.BindGrid(dgHomework, bsHomework, _homeworkList,
-                "HomeworkId=", "CourseId=", "Name=作业名称", "SubmitTime=作业时间", "CounselingName=辅导机构");
+                "HomeworkId=", "CourseId=", "Name=作业名称", "SubmitTime=作业时间", "CounselingName=辅导老师");
             InstituteControls.BindGrid(dgResult, bsResult, _studentHomeworkList,
                 "StudentId=", "SubmitFilePath=", "StudentName=学生姓名", "CorrectFilePath=批改结果");
 

@@ -9,7 +9,7 @@ using LanriLor.WebReference;
 namespace LanriLor.UI.TrainingInstitute
 {
     /// <summary>
-    /// 学生管理页：机构的学生名册。已有学生只显示姓名；新学生（手动添加或从 Excel 导入）填手机号、
+    /// 学生管理页：机构的学生名册。已有学生只读显示手机号、姓名、性别；新学生（手动添加或从 Excel 导入）填手机号、
     /// 姓名、性别。保存经 SetTrainingStudent 提交整份名册（StudentId 为 0 的按手机号找到或注册）。
     /// </summary>
     public class FrmManageStudent : Form
@@ -78,6 +78,8 @@ namespace LanriLor.UI.TrainingInstitute
                 StudentRegisterInfo info = new StudentRegisterInfo();
                 info.StudentId = user.UserId;
                 info.Name = user.Name;
+                info.Sex = user.Sex;
+                info.Tel = user.Tel;
                 _studentList.Add(info);
             }
         }

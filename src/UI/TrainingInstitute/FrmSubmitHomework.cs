@@ -54,7 +54,16 @@ namespace LanriLor.UI.TrainingInstitute {
 
             _homeworkList = new BindingList<Homework>();
             this.bsUpload.DataSource = _homeworkList;
+            this.dgUpload.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.dgUpload_DataBindingComplete);
             this.dgUpload.DataSource = this.bsUpload;
+            this.lbHomeworkType.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Mono makes the bound columns anew when the grid's handle is created, so they are set after every binding.
+        /// </summary>
+        private void dgUpload_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
+        {
             // The type column is hidden because Check() requires every row to share one type.
             this.dgUpload.Columns["HomeworkType"].Visible = false;
 
@@ -62,8 +71,6 @@ namespace LanriLor.UI.TrainingInstitute {
             this.dgUpload.Columns["FilePath"].HeaderText = "作业路径";
             // The path comes only from the file dialog; the student name column stays editable.
             this.dgUpload.Columns["FilePath"].ReadOnly = true;
-
-            this.lbHomeworkType.SelectedIndex = 0;
         }
 
         #region 获取讲师列表
