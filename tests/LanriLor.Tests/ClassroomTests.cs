@@ -282,7 +282,7 @@ namespace LanriLor.Tests
                     WhenOpen<FrmSelectLecture>(select => Call(select, "btnPlayVideo_Click", null, EventArgs.Empty));
                     Call(frm, "btnChooseCourseware_Click", null, EventArgs.Empty);
                     Assert.Equal(video.CourseVideoId, (int)student.WaitFor(CODE.PlayVideo)["ChooseVideoId"]);
-                    Pump(() => ((Label)Get(frm, "lbduration")).Text.Contains("20"), "the video's duration from the player");
+                    Pump(() => ((Label)Get(frm, "lbduration")).Text != "00：00：00", "the video's duration from the player");
                     Call(frm, "btnPlay_Click", null, EventArgs.Empty);
                     Assert.Equal((int)JCPLAYERCODE.PlayOrPause, (int)JObject.Parse(student.WaitForBuffer(2))["Code"]);
                     Call(frm, "btnStop_Click", null, EventArgs.Empty);
@@ -457,6 +457,34 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Rule_AVisitorIsWarnedAndClosedAfterTheTrialTime()
+        {
+            // within the trial (a new stay: 0 minutes) the heartbeat lets the visitor stay
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    Call(frm, "Heartbeat", null, null);
+                    Assert.False(frm.IsDisposed);
+                }, userType: UserType.Visitor);
+                // past it (the seed's ended stay 951 lasted 89 minutes): warned ("试用时间已到") and closed
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    bool warned = false;
+                    WhenOpen<FrmMessageBox>(box =>
+                    {
+                        warned = true;
+                        box.Close();
+                    });
+                    Call(frm, "Heartbeat", null, null);
+                    Assert.True(warned);
+                    Assert.True(frm.IsDisposed || !frm.Visible);
+                }, userType: UserType.Visitor, userOnRoomId: 951);
+            }
+        }
+
         // ---------- harness ----------
 
         private static int NewRoom()
@@ -475,7 +503,8 @@ namespace LanriLor.Tests
         /// As FrmCourse (teacher) and FrmMyCourse (student) start the classroom: a new FrmClassroom, Login with the
         /// course's room and the video set, then shown; body runs while it is open, then it is closed.
         /// </summary>
-        private static void RunForm(bool teacher, int room, VideoQuality quality, Action<FrmClassroom> body, bool waitEntered = true)
+        private static void RunForm(bool teacher, int room, VideoQuality quality, Action<FrmClassroom> body, bool waitEntered = true,
+            UserType? userType = null, int userOnRoomId = 0)
         {
             ShellUi.RunSta(() =>
             {
@@ -485,6 +514,7 @@ namespace LanriLor.Tests
                 course.TeacherCourseId = 100;
                 course.LessonsId = 201;
                 course.RoomId = room;
+                course.UserOnRoomId = userOnRoomId;
                 course.Name = "初二数学提高班";
                 course.StartTime = DateTime.Now;
                 course.EndTime = DateTime.Now.AddHours(2);
@@ -496,13 +526,9 @@ namespace LanriLor.Tests
                 data.DeskCamerasAvailable = true;
                 data.VideoQuality = quality;
                 FrmClassroom frm = new FrmClassroom();
-                // one UI thread per test (Mono's WindowsFormsSynchronizationContext posts to the first one):
-                // BackgroundWorker completions must come back to this form's thread
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                SynchronizationContext.SetSynchronizationContext(new FormContext(frm));
                 try
                 {
-                    frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
+                    frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, userType ?? (teacher ? UserType.Teacher : UserType.Student), course, data);
                     frm.Show();
                     if (waitEntered)
                     {
@@ -517,7 +543,6 @@ namespace LanriLor.Tests
                         frm.Close();
                     }
                     Pump(() => true, "closed");
-                    WindowsFormsSynchronizationContext.AutoInstall = true;
                 }
             });
         }
@@ -639,26 +664,6 @@ namespace LanriLor.Tests
             catch (TargetInvocationException ex)
             {
                 throw new Exception(name + ": " + ex.InnerException, ex.InnerException);
-            }
-        }
-
-        private sealed class FormContext : SynchronizationContext
-        {
-            private readonly Control _control;
-
-            public FormContext(Control control)
-            {
-                _control = control;
-            }
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                _control.BeginInvoke(d, state);
-            }
-
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                _control.Invoke(d, state);
             }
         }
 

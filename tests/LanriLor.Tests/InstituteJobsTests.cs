@@ -19,11 +19,7 @@ namespace LanriLor.Tests
     {
         private static FrmMain OpenInstituteMain()
         {
-            Program.ApplySettings();
-            Program.SetLoginUser(ShellUi.Login("institute", "123456").GetLoginResult());
-            FrmMain main = new FrmMain();
-            main.Show();
-            return main;
+            return ShellUi.OpenMain<FrmMain>("institute");
         }
 
         private static T Page<T>(FrmMain main) where T : Form

@@ -18,17 +18,14 @@ namespace LanriLor.Tests
         /// <summary>Logs the seeded institute in and opens its main window (shown, so embedded pages load).</summary>
         private static FrmMain OpenInstituteMain()
         {
-            Program.ApplySettings();
-            Program.SetLoginUser(ShellUi.Login("institute", "123456").GetLoginResult());
+            FrmMain main = ShellUi.OpenMain<FrmMain>("institute");
             Assert.True(PubUtility.IS_TRAININGINSTITUTE);
-            FrmMain main = new FrmMain();
-            main.Show();
             return main;
         }
 
         private static T Page<T>(FrmMain main) where T : Form
         {
-            return ShellUi.Field<Panel>(main, "plForm").Controls.OfType<T>().SingleOrDefault();
+            return ShellUi.Page<T>(main);
         }
 
         private static string[] GridColumn(DataGridView grid, string column)

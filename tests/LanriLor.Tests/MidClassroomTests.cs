@@ -12,6 +12,7 @@ using LanriLor.WebReference;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static LanriLor.Tests.ClassroomTests;
+using static LanriLor.Tests.RoomUi;
 
 namespace LanriLor.Tests
 {
@@ -427,30 +428,8 @@ namespace LanriLor.Tests
         {
             ShellUi.RunSta(() =>
             {
-                // as under Application.Run, the form's BackgroundWorker reports back on this thread: Mono's
-                // WindowsFormsSynchronizationContext posts through one static control, made on the first UI thread of
-                // the process (an earlier test's, gone by now), so it is made again here
-                Control poster = new Control();
-                poster.CreateControl();
-                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, poster);
-                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                Program.ApplySettings();
-                PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
-                Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
-                course.TeacherCourseId = 100;
-                course.LessonsId = 201;
-                course.RoomId = room;
-                course.UserOnRoomId = userOnRoomId;
-                course.Name = "初二数学提高班";
-                course.StartTime = DateTime.Now;
-                course.EndTime = DateTime.Now.AddHours(2);
-                ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(VideoQuality.High);
-                string camera = ZalreVia.EnumerateCameras().First();
-                data.HeadCameras = camera;
-                data.DeskCameras = camera;
-                data.HeadCamerasAvailable = true;
-                data.DeskCamerasAvailable = true;
-                data.VideoQuality = VideoQuality.High;
+                Model.TeacherCourse course = Course(teacher, room, userOnRoomId);
+                ConfigUtility.ConfigData data = VideoSet(VideoQuality.High);
                 Timer boxes = CloseNotices();
                 FrmMidClassroom frm = new FrmMidClassroom();
                 try
@@ -501,7 +480,7 @@ namespace LanriLor.Tests
             Timer timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Text == "提示" || f.GetType().Name.Contains("MessageBox")).ToList())
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && (f.Text == "提示" || f.GetType().Name.Contains("MessageBox"))).ToList())
                 {
                     _notices.Add(AllText(open));
                     open.Close();
@@ -509,21 +488,6 @@ namespace LanriLor.Tests
             };
             timer.Start();
             return timer;
-        }
-
-        private static void WhenOpen<T>(Action<T> action) where T : Form
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (open != null)
-                {
-                    timer.Stop();
-                    action(open);
-                }
-            };
-            timer.Start();
         }
 
         /// <summary>The bit rate the SDK stand-in holds for the local teacher head stream.</summary>
@@ -553,11 +517,6 @@ namespace LanriLor.Tests
         {
             return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>()
                 .Select(h => ((Label)Get(h, "Nickname")).Text).ToList();
-        }
-
-        private static string AllText(Control control)
-        {
-            return control.Text + string.Concat(control.Controls.Cast<Control>().Select(AllText));
         }
     }
 }

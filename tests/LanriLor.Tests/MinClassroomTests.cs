@@ -12,6 +12,7 @@ using LanriLor.WebReference;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static LanriLor.Tests.ClassroomTests;
+using static LanriLor.Tests.RoomUi;
 
 namespace LanriLor.Tests
 {
@@ -358,34 +359,8 @@ namespace LanriLor.Tests
         {
             ShellUi.RunSta(() =>
             {
-                // The program has one UI thread; each test has a thread of its own. Mono posts every
-                // WindowsFormsSynchronizationContext's work to one static control made on the first such thread, so
-                // it is made anew on this one, else the form's BackgroundWorker (video start) never reports back.
-                FieldInfo invoke = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic);
-                if (invoke != null)
-                {
-                    Control control = new Control();
-                    control.CreateControl();
-                    invoke.SetValue(null, control);
-                }
-                System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                Program.ApplySettings();
-                PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
-                Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
-                course.TeacherCourseId = 100;
-                course.LessonsId = 201;
-                course.RoomId = room;
-                course.UserOnRoomId = userOnRoomId;
-                course.Name = "初二数学提高班";
-                course.StartTime = DateTime.Now;
-                course.EndTime = DateTime.Now.AddHours(2);
-                ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(quality);
-                string camera = ZalreVia.EnumerateCameras().First();
-                data.HeadCameras = camera;
-                data.DeskCameras = camera;
-                data.HeadCamerasAvailable = true;
-                data.DeskCamerasAvailable = true;
-                data.VideoQuality = quality;
+                Model.TeacherCourse course = Course(teacher, room, userOnRoomId);
+                ConfigUtility.ConfigData data = VideoSet(quality);
                 FrmMinClassroom frm = new FrmMinClassroom();
                 try
                 {
@@ -431,22 +406,6 @@ namespace LanriLor.Tests
         {
             FieldInfo field = typeof(Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
             return field == null ? control.Visible : (bool)field.GetValue(control);
-        }
-
-        /// <summary>Once a form of type T (that also meets the condition) opens, runs action on it.</summary>
-        private static void WhenOpen<T>(Action<T> action, Func<T, bool> which = null) where T : Form
-        {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
-                if (open != null)
-                {
-                    timer.Stop();
-                    action(open);
-                }
-            };
-            timer.Start();
         }
     }
 }

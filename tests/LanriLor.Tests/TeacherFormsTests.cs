@@ -22,17 +22,14 @@ namespace LanriLor.Tests
         /// <summary>Logs the seeded teacher in and opens the main window (shown, so embedded pages load).</summary>
         private static FrmMain OpenTeacherMain()
         {
-            Program.ApplySettings();
-            Program.SetLoginUser(ShellUi.Login("teacher", "123456").GetLoginResult());
+            FrmMain main = ShellUi.OpenMain<FrmMain>("teacher");
             Assert.True(PubUtility.IS_TEACHER);
-            FrmMain main = new FrmMain();
-            main.Show();
             return main;
         }
 
         private static T Page<T>(FrmMain main) where T : Form
         {
-            return ShellUi.Field<Panel>(main, "plForm").Controls.OfType<T>().SingleOrDefault();
+            return ShellUi.Page<T>(main);
         }
 
         /// <summary>Raises a control's Click the way a mouse click does (through its event wiring).</summary>

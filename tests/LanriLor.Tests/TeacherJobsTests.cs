@@ -521,17 +521,14 @@ namespace LanriLor.Tests
         /// <summary>Logs in through FrmLogin's code and opens the main window (shown, so embedded pages load).</summary>
         private static FrmMain OpenMain(string code)
         {
-            Program.ApplySettings();
-            Program.SetLoginUser(ShellUi.Login(code, "123456").GetLoginResult());
+            FrmMain main = ShellUi.OpenMain<FrmMain>(code);
             Assert.True(PubUtility.IS_TEACHER);
-            FrmMain main = new FrmMain();
-            main.Show();
             return main;
         }
 
         private static T Page<T>(FrmMain main) where T : Form
         {
-            return ShellUi.Field<Panel>(main, "plForm").Controls.OfType<T>().SingleOrDefault();
+            return ShellUi.Page<T>(main);
         }
 
         private static List<CourseControl> Rows(FrmMain main)

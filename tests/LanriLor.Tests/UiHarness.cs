@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LanriLor.UI.Common;
+
+namespace LanriLor.Tests
+{
+    /// <summary>
+    /// Helpers for driving forms: an STA thread per test, private members, a login through FrmLogin's code.
+    /// </summary>
+    internal static class ShellUi
+    {
+        /// <summary>
+        /// Runs body on a new STA thread made the program's UI thread (all tests share one process); the forms it leaves
+        /// open are closed at the end, and a hung thread is stopped so that it shows nothing during later tests.
+        /// </summary>
+        public static void RunSta(Action body)
+        {
+            Exception error = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    UseThisThreadForUi();
+                    body();
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                finally
+                {
+                    CloseOwnForms();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            if (!thread.Join(TimeSpan.FromSeconds(90)))
+            {
+                thread.Abort();
+                thread.Join(TimeSpan.FromSeconds(10));
+                throw new TimeoutException("the test's UI thread did not finish");
+            }
+            if (error != null)
+            {
+                throw new Exception(error.Message, error);
+            }
+        }
+
+        /// <summary>Sets the calling thread up as Application.Run's thread would be on a user's machine.</summary>
+        public static void UseThisThreadForUi()
+        {
+            // Mono's file dialogs fall back to the Desktop folder; where there is none they show a box and never open
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify));
+            // BackgroundWorkers report back to this thread: Mono's WindowsFormsSynchronizationContext posts through one
+            // static control, made on the first UI thread of the process (an earlier test's, gone by now)
+            Control poster = new Control();
+            poster.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, poster);
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        /// <summary>Closes the forms made on this thread that are still open (Application.OpenForms is the whole process's).</summary>
+        private static void CloseOwnForms()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+            {
+                try
+                {
+                    form.Dispose();
+                }
+                catch (Exception)
+                {
+                    // a form whose own clean-up fails is gone all the same
+                }
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return (T)field.GetValue(owner);
+                }
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>Calls a private event handler (sender null, EventArgs.Empty).</summary>
+        public static void Invoke(object owner, string handler)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                MethodInfo method = type.GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null,
+                    new[] { typeof(object), typeof(EventArgs) }, null);
+                if (method != null)
+                {
+                    method.Invoke(owner, new object[] { null, EventArgs.Empty });
+                    return;
+                }
+            }
+            throw new MissingMethodException(owner.GetType().Name, handler);
+        }
+
+        public static void Click(Form form, string button)
+        {
+            Field<Button>(form, button).PerformClick();
+        }
+
+        /// <summary>Logs the user in through FrmLogin's code and opens the main window of its kind (shown, so embedded pages load).</summary>
+        public static TMain OpenMain<TMain>(string code) where TMain : Form, new()
+        {
+            Program.ApplySettings();
+            Program.SetLoginUser(Login(code, "123456").GetLoginResult());
+            TMain main = new TMain();
+            main.Show();
+            return main;
+        }
+
+        /// <summary>The page of type T the main window shows in its plForm panel (null when none).</summary>
+        public static T Page<T>(Form main) where T : Form
+        {
+            return Field<Panel>(main, "plForm").Controls.OfType<T>().SingleOrDefault();
+        }
+
+        /// <summary>Fills FrmLogin and presses its login button (server prompts go to the open ShellModalDriver).</summary>
+        public static FrmLogin Login(string code, string password)
+        {
+            FrmLogin frm = new FrmLogin();
+            Field<TextBox>(frm, "tbCode").Text = code;
+            Field<TextBox>(frm, "tbPassword").Text = password;
+            Invoke(frm, "btnYes_Click");
+            return frm;
+        }
+
+        /// <summary>Runs body with no Config.ini (the program's path), restoring the file afterwards.</summary>
+        public static void WithoutConfigFile(Action body)
+        {
+            string path = Application.StartupPath + "\\Config.ini";
+            string backup = File.Exists(path) ? File.ReadAllText(path) : null;
+            File.Delete(path);
+            try
+            {
+                body();
+            }
+            finally
+            {
+                File.Delete(path);
+                if (backup != null)
+                {
+                    File.WriteAllText(path, backup);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers modal windows while the test's UI thread sits in ShowDialog / MessageBox.Show: each visible form is
+    /// offered to the next expected step (run after the tick returns); message boxes nobody expects are recorded and closed.
+    /// </summary>
+    internal sealed class ShellModalDriver : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer();
+        private readonly List<KeyValuePair<Type, Action<Form>>> _steps = new List<KeyValuePair<Type, Action<Form>>>();
+        private readonly HashSet<Form> _handled = new HashSet<Form>();
+        public readonly List<string> MessageBoxTexts = new List<string>();
+        public Exception Error;
+
+        public ShellModalDriver()
+        {
+            this._timer.Interval = 100;
+            this._timer.Tick += this.Tick;
+            this._timer.Start();
+        }
+
+        public void On<T>(Action<T> action) where T : Form
+        {
+            this._steps.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => action((T)f)));
+        }
+
+        private void Tick(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                // forms of other threads (an earlier test's leftovers) are not this test's
+                if (!form.Visible || form.InvokeRequired || this._handled.Contains(form))
+                {
+                    continue;
+                }
+                if (this._steps.Count > 0 && this._steps[0].Key.IsInstanceOfType(form))
+                {
+                    Action<Form> action = this._steps[0].Value;
+                    this._steps.RemoveAt(0);
+                    this._handled.Add(form);
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            action(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            this.Error = ex;
+                            form.Close();
+                        }
+                    }));
+                    return;
+                }
+                FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (text != null)
+                {
+                    this._handled.Add(form);
+                    this.MessageBoxTexts.Add((string)text.GetValue(form));
+                    form.Close();
+                    return;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            this._timer.Stop();
+            this._timer.Dispose();
+            if (this.Error != null)
+            {
+                throw new Exception(this.Error.Message, this.Error);
+            }
+        }
+    }
+
+    /// <summary>Helpers of the job tests: answering the dialogs Mono's WinForms shows with forms of its own, as a user does.</summary>
+    internal static class JobsUi
+    {
+        /// <summary>Clicks the button (text "OK", "Yes", "No", ...) of the next message box.</summary>
+        public static void AnswerMessageBox(ShellModalDriver driver, string button)
+        {
+            On(driver, "MessageBox+MessageBoxForm", f => Click(f, button));
+        }
+
+        /// <summary>Answers the next open-file dialog: the path typed into the file name box, then Open.</summary>
+        public static void PickFile(ShellModalDriver driver, string path)
+        {
+            // typed again until the dialog closes: a reused dialog may still be setting itself up when first answered
+            On(driver, "CommonDialog+DialogForm", f =>
+            {
+                bool closed = false;
+                EventHandler hidden = (s, e) => closed |= !f.Visible;
+                f.VisibleChanged += hidden;
+                System.Windows.Forms.Timer retry = new System.Windows.Forms.Timer { Interval = 200 };
+                retry.Tick += (s, e) =>
+                {
+                    if (closed)
+                    {
+                        f.VisibleChanged -= hidden;
+                        retry.Dispose();
+                        return;
+                    }
+                    ComboBox fileName = Controls(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    Button open = Controls(f).OfType<Button>().FirstOrDefault(b => b.Text == "Open");
+                    if (fileName != null && open != null)
+                    {
+                        fileName.Text = path;
+                        open.PerformClick();
+                    }
+                };
+                retry.Start();
+            });
+        }
+
+        /// <summary>
+        /// A step for forms of a System.Windows.Forms-internal type only (not the pages shown meanwhile). A file dialog
+        /// reuses its form, so the form is answered again the next time it is shown.
+        /// </summary>
+        private static void On(ShellModalDriver driver, string formType, Action<Form> action)
+        {
+            Type type = typeof(Form).Assembly.GetType("System.Windows.Forms." + formType, true);
+            HashSet<Form> handled = ShellUi.Field<HashSet<Form>>(driver, "_handled");
+            ShellUi.Field<List<KeyValuePair<Type, Action<Form>>>>(driver, "_steps").Add(new KeyValuePair<Type, Action<Form>>(type, f =>
+            {
+                handled.Remove(f);
+                action(f);
+            }));
+        }
+
+        private static void Click(Form form, string text)
+        {
+            Controls(form).OfType<Button>().First(b => b.Text.Replace("&", string.Empty) == text).PerformClick();
+        }
+
+        private static IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
+    }
+}
+
+namespace LanriLor.Tests
+{
+    using LanriLor.Entity;
+    using LanriLor.Model;
+    using LanriLor.Utility;
+    using LanriLor.WebReference;
+
+    /// <summary>
+    /// Helpers of the classroom tests (FrmClassroom, FrmMidClassroom, FrmMinClassroom): the course and video set the
+    /// course pages hand to the classroom's Login, and the dialogs the classroom opens.
+    /// </summary>
+    internal static class RoomUi
+    {
+        /// <summary>Makes the seeded teacher (id 1) or student1 (id 2) the user and gives today's lesson of course 100 in the room.</summary>
+        public static Model.TeacherCourse Course(bool teacher, int room, int userOnRoomId = 0)
+        {
+            Program.ApplySettings();
+            PubUtility.USER = new UserInfo { UserId = teacher ? 1 : 2, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
+            Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
+            course.TeacherCourseId = 100;
+            course.LessonsId = 201;
+            course.RoomId = room;
+            course.UserOnRoomId = userOnRoomId;
+            course.Name = "初二数学提高班";
+            course.StartTime = DateTime.Now;
+            course.EndTime = DateTime.Now.AddHours(2);
+            return course;
+        }
+
+        /// <summary>The video set of the quality, with the first camera for head and desk.</summary>
+        public static ConfigUtility.ConfigData VideoSet(VideoQuality quality)
+        {
+            ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(quality);
+            string camera = ZalreVia.EnumerateCameras().First();
+            data.HeadCameras = camera;
+            data.DeskCameras = camera;
+            data.HeadCamerasAvailable = true;
+            data.DeskCamerasAvailable = true;
+            data.VideoQuality = quality;
+            return data;
+        }
+
+        /// <summary>Once a form of type T (of this test's thread, meeting the condition) opens, runs action on it.</summary>
+        public static void WhenOpen<T>(Action<T> action, Func<T, bool> which = null) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && !f.InvokeRequired && (which == null || which(f)));
+                if (open != null)
+                {
+                    timer.Stop();
+                    action(open);
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>The texts of the control and all controls inside it.</summary>
+        public static string AllText(Control control)
+        {
+            return control.Text + string.Concat(control.Controls.Cast<Control>().Select(AllText));
+        }
+    }
+}
