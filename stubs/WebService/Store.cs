@@ -47,8 +47,8 @@ namespace LanriLor.Stubs.WebService
         /// <summary>
         /// The seed's timetable is written for its BaseDay: every lesson moves by whole days to today, so the seeded
         /// "today" lessons are always today; a lesson marked StartsNow starts at the current time (rounded down to
-        /// 5 minutes), so it can be entered whenever the server starts (before 06:00, where the teacher's timetable
-        /// grid begins, it shows cut at the grid's left edge).
+        /// 5 minutes), so it can be entered whenever the server starts; one starting before 06:00, where the teacher's
+        /// timetable grid begins, lasts until 07:00 and shows cut at the grid's left edge.
         /// </summary>
         public static void ShiftSeedLessons(State state, DateTime now)
         {
@@ -59,6 +59,10 @@ namespace LanriLor.Stubs.WebService
                 if (lesson.StartsNow)
                 {
                     lesson.StartTime = now.Date.AddMinutes((int)now.TimeOfDay.TotalMinutes / 5 * 5);
+                    // an early start still reaches the grid (06:00 on): the lesson runs to 07:00 at least
+                    DateTime gridEnd = now.Date.AddHours(7);
+                    if (lesson.StartTime.AddMinutes(lesson.Minutes) < gridEnd)
+                        lesson.Minutes = (int)(gridEnd - lesson.StartTime).TotalMinutes;
                     lesson.StartsNow = false;
                 }
             }

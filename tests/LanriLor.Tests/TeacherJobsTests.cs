@@ -678,15 +678,7 @@ namespace LanriLor.Tests
 
         private string NewImage(Color color)
         {
-            string file = Path.Combine(Path.GetTempPath(), "lanrilor-" + Guid.NewGuid().ToString("N") + ".png");
-            using (Bitmap bitmap = new Bitmap(64, 48))
-            {
-                using (Graphics g = Graphics.FromImage(bitmap))
-                {
-                    g.Clear(color);
-                }
-                bitmap.Save(file, ImageFormat.Png);
-            }
+            string file = ShellUi.NewPng(color, 64, 48);
             _files.Add(file);
             return file;
         }

@@ -5,7 +5,11 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using LanriLor.Entity;
+using LanriLor.Model;
 using LanriLor.UI.Common;
+using LanriLor.Utility;
+using LanriLor.WebReference;
 
 namespace LanriLor.Tests
 {
@@ -139,6 +143,21 @@ namespace LanriLor.Tests
             Field<TextBox>(frm, "tbPassword").Text = password;
             Invoke(frm, "btnYes_Click");
             return frm;
+        }
+
+        /// <summary>A new PNG file of one colour in the temp folder (the caller deletes it).</summary>
+        public static string NewPng(System.Drawing.Color color, int width, int height)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "lanrilor-" + Guid.NewGuid().ToString("N") + ".png");
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height))
+            {
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    g.Clear(color);
+                }
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return file;
         }
 
         /// <summary>Runs body with no Config.ini (the program's path), restoring the file afterwards.</summary>
@@ -300,14 +319,6 @@ namespace LanriLor.Tests
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
         }
     }
-}
-
-namespace LanriLor.Tests
-{
-    using LanriLor.Entity;
-    using LanriLor.Model;
-    using LanriLor.Utility;
-    using LanriLor.WebReference;
 
     /// <summary>
     /// Helpers of the classroom tests (FrmClassroom, FrmMidClassroom, FrmMinClassroom): the course and video set the

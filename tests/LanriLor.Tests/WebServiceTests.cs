@@ -426,15 +426,7 @@ namespace LanriLor.Tests
 
         private string NewImage(Color color)
         {
-            string file = Path.Combine(Path.GetTempPath(), "lanrilor-" + Guid.NewGuid().ToString("N") + ".png");
-            using (Bitmap bitmap = new Bitmap(8, 8))
-            {
-                using (Graphics g = Graphics.FromImage(bitmap))
-                {
-                    g.Clear(color);
-                }
-                bitmap.Save(file, ImageFormat.Png);
-            }
+            string file = ShellUi.NewPng(color, 8, 8);
             _files.Add(file);
             return file;
         }
