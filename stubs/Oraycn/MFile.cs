@@ -56,6 +56,11 @@ namespace Oraycn.MFile
         private Size _size;
         private byte[] _row;
         private byte[] _frame;
+        private int _fps;
+        private Stopwatch _clock;
+        private double _recordedMs;
+        private long _framesWritten;
+        private double _lastFrameMs;
 
         public SilenceVideoFileMaker()
         {
@@ -165,6 +170,11 @@ namespace Oraycn.MFile
                 _path = LocalPath(path);
                 _videoPath = separateVideo ? _path + ".video" + Path.GetExtension(_path) : _path;
                 _size = new Size(width, height);
+                _fps = Math.Max(1, fps);
+                _clock = null;
+                _recordedMs = 0;
+                _framesWritten = 0;
+                _lastFrameMs = 0;
                 _row = new byte[width * 3];
                 _frame = new byte[width * 3 * height];
                 string directory = Path.GetDirectoryName(Path.GetFullPath(_path));
@@ -211,7 +221,7 @@ namespace Oraycn.MFile
 
         internal static void RunFfmpeg(string arguments)
         {
-            ProcessStartInfo info = new ProcessStartInfo("ffmpeg", "-hide_banner -loglevel error -y " + arguments);
+            ProcessStartInfo info = new ProcessStartInfo("ffmpeg", "-nostdin -hide_banner -loglevel error -y " + arguments);
             info.UseShellExecute = false;
             info.RedirectStandardError = true;
             info.CreateNoWindow = true;
@@ -252,7 +262,24 @@ namespace Oraycn.MFile
                 {
                     source.UnlockBits(data);
                 }
-                _video.Write(_frame, 0, _frame.Length);
+                // ffmpeg numbers the frames at _fps, but the capturer delivers them as fast as it can
+                // copy the screen: each frame is repeated until the file's time reaches the time
+                // recorded. A gap of more than a second is a pause (no frames arrive) and counts as one frame.
+                if (_clock == null)
+                {
+                    _clock = Stopwatch.StartNew();
+                }
+                else
+                {
+                    double now = _clock.Elapsed.TotalMilliseconds;
+                    _recordedMs += now - _lastFrameMs > 1000.0 ? 1000.0 / _fps : now - _lastFrameMs;
+                    _lastFrameMs = now;
+                }
+                long due = Math.Max(_framesWritten + 1, (long)Math.Round(_recordedMs * _fps / 1000.0) + 1);
+                for (; _framesWritten < due; _framesWritten++)
+                {
+                    _video.Write(_frame, 0, _frame.Length);
+                }
             }
             finally
             {

@@ -15,6 +15,7 @@ using LanriLor.Utility;
 using LanriLor.WebReference;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static LanriLor.Tests.RoomUi;
 
 namespace LanriLor.Tests
 {
@@ -28,7 +29,6 @@ namespace LanriLor.Tests
     public class ClassroomTests
     {
         private static int _nextRoom = 700000 + (Environment.TickCount & 0xffff) * 10;
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
 
         private const int TeacherId = 1;
         private const int StudentId = 2;
@@ -148,7 +148,7 @@ namespace LanriLor.Tests
                     Assert.False((bool)Get(user, "IsRaiseHands"));
 
                     // the active student asks for control (操作): the teacher answers the 询问框 with OK, the student becomes manager
-                    WhenOpen<Form>(box => box.DialogResult = DialogResult.OK, "询问框");
+                    WhenOpen<Form>(box => box.DialogResult = DialogResult.OK, f => f.Text == "询问框");
                     active.Send(active.AnyChatIdOfTeacher(frm), new JSONPacket { Code = CODE.ApplyHost, Nickname = "李明" }.GetJson());
                     active.WaitFor(CODE.GetControl);
                     Assert.False((bool)Get(Get(frm, "_userState"), "CanControl"));
@@ -508,23 +508,8 @@ namespace LanriLor.Tests
         {
             ShellUi.RunSta(() =>
             {
-                Program.ApplySettings();
-                PubUtility.USER = new UserInfo { UserId = teacher ? TeacherId : StudentId, Name = teacher ? "王老师" : "李明", Code = teacher ? "teacher" : "student1" };
-                Model.TeacherCourse course = teacher ? new Model.TeacherCourse() : new StudentCourse();
-                course.TeacherCourseId = 100;
-                course.LessonsId = 201;
-                course.RoomId = room;
-                course.UserOnRoomId = userOnRoomId;
-                course.Name = "初二数学提高班";
-                course.StartTime = DateTime.Now;
-                course.EndTime = DateTime.Now.AddHours(2);
-                ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(quality);
-                string camera = ZalreVia.EnumerateCameras().First();
-                data.HeadCameras = camera;
-                data.DeskCameras = camera;
-                data.HeadCamerasAvailable = true;
-                data.DeskCamerasAvailable = true;
-                data.VideoQuality = quality;
+                Model.TeacherCourse course = Course(teacher, room, userOnRoomId);
+                ConfigUtility.ConfigData data = VideoSet(quality);
                 FrmClassroom frm = new FrmClassroom();
                 try
                 {
@@ -556,7 +541,7 @@ namespace LanriLor.Tests
             {
                 foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (open is FrmMessageBox)
+                    if (open is FrmMessageBox && !open.InvokeRequired)
                     {
                         prompted = true;
                         open.DialogResult = DialogResult.Yes;
@@ -573,22 +558,6 @@ namespace LanriLor.Tests
             return prompted;
         }
 
-        /// <summary>Once a form of type T opens (a modal dialog of the job), runs action on it.</summary>
-        private static void WhenOpen<T>(Action<T> action, string title = null) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                T open = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
-                if (open != null)
-                {
-                    timer.Stop();
-                    action(open);
-                }
-            };
-            timer.Start();
-        }
-
         private static List<object> NotActive(FrmClassroom frm)
         {
             return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
@@ -598,73 +567,6 @@ namespace LanriLor.Tests
         {
             return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>()
                 .Select(h => ((Label)Get(h, "Nickname")).Text).ToList();
-        }
-
-        private static string AllText(Control control)
-        {
-            StringBuilder text = new StringBuilder(control.Text);
-            foreach (Control child in control.Controls)
-            {
-                text.Append(AllText(child));
-            }
-            return text.ToString();
-        }
-
-        /// <summary>Runs the message loop until the condition holds.</summary>
-        internal static void Pump(Func<bool> done, string what)
-        {
-            DateTime end = DateTime.Now + Wait;
-            while (true)
-            {
-                Application.DoEvents();
-                if (done())
-                {
-                    return;
-                }
-                if (DateTime.Now > end)
-                {
-                    throw new TimeoutException("waited for: " + what);
-                }
-                Thread.Sleep(20);
-            }
-        }
-
-        internal static object Get(object owner, string name)
-        {
-            for (Type type = owner.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return field.GetValue(owner);
-                }
-                PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (property != null)
-                {
-                    return property.GetValue(owner);
-                }
-            }
-            throw new MissingMemberException(owner.GetType().Name, name);
-        }
-
-        private static void Set(object owner, string name, object value)
-        {
-            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
-        }
-
-        /// <summary>Calls the form's own method (a handler or a step of a job) by name.</summary>
-        internal static object Call(object owner, string name, params object[] args)
-        {
-            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
-            try
-            {
-                return method.Invoke(owner, args);
-            }
-            catch (TargetInvocationException ex)
-            {
-                throw new Exception(name + ": " + ex.InnerException, ex.InnerException);
-            }
         }
 
         /// <summary>

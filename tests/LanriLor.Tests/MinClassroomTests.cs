@@ -396,11 +396,6 @@ namespace LanriLor.Tests
             return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
         }
 
-        private static void Set(object owner, string name, object value)
-        {
-            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
-        }
-
         /// <summary>Mono's Control.Visible also asks the parents; this is the control's own flag.</summary>
         private static bool Shown(Control control)
         {

@@ -371,6 +371,67 @@ namespace LanriLor.Tests
             timer.Start();
         }
 
+        /// <summary>How long a test waits for one step of a job.</summary>
+        public static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
+
+        /// <summary>Runs the message loop until the condition holds.</summary>
+        public static void Pump(Func<bool> done, string what)
+        {
+            DateTime end = DateTime.Now + Wait;
+            while (true)
+            {
+                Application.DoEvents();
+                if (done())
+                {
+                    return;
+                }
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("waited for: " + what);
+                }
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>A private field or property of the owner (or of its base types).</summary>
+        public static object Get(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return field.GetValue(owner);
+                }
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (property != null)
+                {
+                    return property.GetValue(owner);
+                }
+            }
+            throw new MissingMemberException(owner.GetType().Name, name);
+        }
+
+        public static void Set(object owner, string name, object value)
+        {
+            owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(owner, value);
+        }
+
+        /// <summary>Calls the form's own method (a handler or a step of a job) by name.</summary>
+        public static object Call(object owner, string name, params object[] args)
+        {
+            MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length);
+            try
+            {
+                return method.Invoke(owner, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw new Exception(name + ": " + ex.InnerException, ex.InnerException);
+            }
+        }
+
         /// <summary>The texts of the control and all controls inside it.</summary>
         public static string AllText(Control control)
         {

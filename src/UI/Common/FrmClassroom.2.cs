@@ -814,6 +814,7 @@ namespace LanriLor.UI.Common
                 case CODE.PlayVideo:
                     JSONSynchronousVideo videoData = JsonConvert.DeserializeAnonymousType<JSONSynchronousVideo>(jsonString, new JSONSynchronousVideo());
                     this.SwitchLocation(this.lbPPT, this.pnlPPT);
+                    this.StartTeacherVideo(false, false);
                     this._userState.SynchronousOperator = header.Operator;
                     // CoursewareVideoList is indexed by the courseware video id. The id must
                     // already be present locally.

@@ -760,6 +760,7 @@ namespace LanriLor.UI.Common
                     {
                         JSONSynchronousVideo package = JsonConvert.DeserializeAnonymousType(jsonString, new JSONSynchronousVideo());
                         SwitchLocation(lbPPT, pnlPPT);
+                        StartTeacherVideo(false, false);
                         _userState.SynchronousOperator = header.Operator;
                         _userState.SynchronousVideo = _userState.CoursewareVideoList[package.CoursewareVideoId];
                         
