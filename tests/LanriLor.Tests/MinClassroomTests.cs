@@ -326,6 +326,23 @@ namespace LanriLor.Tests
         // ---------- job 11: class over ----------
 
         [Fact]
+        public void ClassOver_FiveMinutesBeforeTheEndTheTeacherRemindsTheStudents()
+        {
+            int room = NewRoom();
+            using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+            {
+                RunForm(true, room, VideoQuality.High, frm =>
+                {
+                    student.WaitFor(CODE.SwitchVideoSet);
+                    // the 30-second check, 5 minutes and a few seconds before the end (its own notice closes after 5 s)
+                    ((Model.TeacherCourse)Get(frm, "_teacherCourse")).EndTime = DateTime.Now.AddMinutes(5.2);
+                    Call(frm, "ClassOverRemind", null, null);
+                    Assert.Contains("5分钟", (string)student.WaitFor(CODE.ClassOverRemind)["Message"]);
+                });
+            }
+        }
+
+        [Fact]
         public void ClassOver_TheTeachersClassOverClosesTheStudentsClassroom()
         {
             int room = NewRoom();
