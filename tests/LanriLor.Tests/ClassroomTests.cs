@@ -216,6 +216,34 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Whiteboard_TheToolbarDrawsInTheChosenColourMarksAndErases()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                // the toolbar the form put on its whiteboard (CustomToolbar.InitToolbar), clicked as a user does
+                OMCS.Passive.WhiteBoard.WhiteBoardConnector board = (OMCS.Passive.WhiteBoard.WhiteBoardConnector)Get(frm, "whiteBoardConnector1");
+                System.Collections.IList views = (System.Collections.IList)Get(board, "_views");
+                Func<string, Control> tool = name => (Control)typeof(CustomToolbar).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                Mouse(tool("PbFreeBrush"), "OnMouseClick", 5, 5);
+                Mouse(tool("pnlBGColor").Controls.Cast<Control>().Single(c => (int)c.Tag == 7), "OnMouseClick", 5, 5);
+                Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), (System.Drawing.Color)Get(board, "_lineColor"));
+                Mouse(board.Canvas, "OnMouseDown", 100, 100);
+                Mouse(board.Canvas, "OnMouseMove", 150, 130);
+                Mouse(board.Canvas, "OnMouseUp", 200, 120);
+                Assert.Equal(1, views.Count);
+                // 打分: the cross is put where the teacher clicks; the eraser takes it away again
+                Mouse(tool("pbYesOrNo"), "OnMouseClick", 5, 5);
+                Mouse(tool("pbSelectTwo"), "OnMouseClick", 5, 5);
+                Mouse(board.Canvas, "OnMouseDown", 400, 300);
+                Mouse(board.Canvas, "OnMouseUp", 400, 300);
+                Assert.Equal(2, views.Count);
+                Mouse(tool("PbEraser"), "OnMouseClick", 5, 5);
+                Mouse(board.Canvas, "OnMouseClick", 402, 302);
+                Assert.Equal(1, views.Count);
+            });
+        }
+
         // ---------- job 6: courseware ----------
 
         [Fact]
@@ -262,6 +290,59 @@ namespace LanriLor.Tests
                     teacher.SendAll(new JSONPPT { Code = CODE.SwitchCoursewareImage, Nickname = "王老师", CanPPT = true, CoursewareId = 800, CoursewareImageIndex = 1 }.GetJson());
                     Pump(() => (int)Get(Get(frm, "_userState"), "SynchronousCoursewareImageIndex") == 1, "page 2");
                 });
+            }
+        }
+
+        [Fact]
+        public void Courseware_TheTeacherDeletesOneInFrmSelectLectureAndItIsGoneOnBothSides()
+        {
+            // a courseware of its own on course 100, uploaded as UtilLectureFile uploads one (the seed's stays)
+            Program.ApplySettings();
+            MyWebService ws = new MyWebService();
+            UploadTempFile upload = ws.GetUploadFileId(0).UploadTempFile;
+            int id = upload.UploadTempFileId;
+            string page = ShellUi.NewPng(System.Drawing.Color.Green, 320, 240);
+            Assert.True(ws.UploadFile(0, upload.CreateTime.ToString("yyyy-MM-dd") + " " + id, "删除用_001.jpg", File.ReadAllBytes(page)).IsSuccess);
+            File.Delete(page);
+            Assert.True(ws.AddCourseware(0, 100, new Courseware { CoursewareId = id, UploadTime = upload.CreateTime, Name = "删除用", Content = "删除用", PageCount = 1 }).IsSuccess);
+            try
+            {
+                // the student: the teacher's RefreshCourseware takes the deleted one from its list
+                int room = NewRoom();
+                using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+                {
+                    RunForm(false, room, VideoQuality.High, frm =>
+                    {
+                        Pump(() => Coursewares(frm).ContainsKey(id), "courseware downloaded");
+                        teacher.SendAll(new JSONRefreshCourseware { Code = CODE.RefreshCourseware, Nickname = "王老师", ChooseCoursewareId = 800, DeleteCoursewareIdList = new List<int> { id } }.GetJson());
+                        Pump(() => !Coursewares(frm).ContainsKey(id), "deleted courseware gone");
+                    });
+                }
+                // the teacher: 选择课件, 删除课件 (confirmed), then 打开 on another one
+                RunRoom(true, VideoQuality.High, (frm, room2) =>
+                {
+                    using (RelayPeer student = RelayPeer.Join(room2, StudentId, UserType.Student, "李明"))
+                    using (ShellModalDriver driver = new ShellModalDriver())
+                    {
+                        Pump(() => Coursewares(frm).ContainsKey(id) && Get(Get(frm, "_userState"), "SynchronousCoursewareImage") != null, "courseware downloaded");
+                        WhenOpen<FrmSelectLecture>(select =>
+                        {
+                            ListBox list = (ListBox)Get(select, "lbxCourseware");
+                            list.SelectedItem = list.Items.Cast<ComboBoxItem>().Single(i => i.Value == id);
+                            JobsUi.AnswerMessageBox(driver, "OK");
+                            Call(select, "btnDeleteCourseware_Click", null, EventArgs.Empty);
+                            Call(select, "btnOpenCourseware_Click", null, EventArgs.Empty);
+                        });
+                        Call(frm, "btnChooseCourseware_Click", null, EventArgs.Empty);
+                        Assert.Equal(id, (int)student.WaitFor(CODE.RefreshCourseware)["DeleteCoursewareIdList"].Single());
+                        Assert.False(Coursewares(frm).ContainsKey(id));
+                        Assert.DoesNotContain(ws.GetCoursewareListByTeacherCourseId(0, 100).CoursewareList, c => c.CoursewareId == id);
+                    }
+                });
+            }
+            finally
+            {
+                ws.DeleteCourseware(0, id);
             }
         }
 
@@ -361,6 +442,27 @@ namespace LanriLor.Tests
                     Assert.Equal(ConfigUtility.GetVideoSetByQuality(VideoQuality.VeryHighFluent).HeadResolution, ((ConfigUtility.ConfigData)Get(frm, "_configData")).HeadResolution);
                 });
             }
+        }
+
+        [Fact]
+        public void Patrol_StepsToTheNextStudentAndStops()
+        {
+            int room = NewRoom();
+            RunForm(true, room, VideoQuality.High, frm =>
+            {
+                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                {
+                    Pump(() => NotActive(frm).Count == 1, "two students");
+                    Call(frm, "lbPatrol_Click", null, EventArgs.Empty);
+                    Assert.True(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
+                    Call(frm, "TimerPatrol_Tick", null, EventArgs.Empty);
+                    b.WaitFor(CODE.EnlargeStudentDeskBitRate);
+                    a.WaitFor(CODE.NarrowStudentDeskBitRate);
+                    Call(frm, "lbStopPatrol_Click", null, EventArgs.Empty);
+                    Assert.False(((System.Windows.Forms.Timer)Get(frm, "TimerPatrol")).Enabled);
+                }
+            }, userOnRoomId: NewTeacherStay());
         }
 
         // ---------- job 11: class over ----------
@@ -556,6 +658,17 @@ namespace LanriLor.Tests
             Pump(() => !thread.IsAlive, "heartbeat");
             closer.Stop();
             return prompted;
+        }
+
+        /// <summary>Raises a mouse event of the control (OnMouseDown, OnMouseClick, ...) with the left button at x, y.</summary>
+        private static void Mouse(Control control, string on, int x, int y)
+        {
+            typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        private static Dictionary<int, CoursewareImage> Coursewares(FrmClassroom frm)
+        {
+            return (Dictionary<int, CoursewareImage>)Get(Get(frm, "_userState"), "CoursewareImageList") ?? new Dictionary<int, CoursewareImage>();
         }
 
         private static List<object> NotActive(FrmClassroom frm)

@@ -454,26 +454,6 @@ namespace LanriLor.Tests
             });
         }
 
-        /// <summary>
-        /// The stay record FrmCourse gets from TeacherGetCourseRoomId, for the paid patrol request: a new teacher with a
-        /// lesson of his own (new records; the form's LeaveRoom closes the stay).
-        /// </summary>
-        private static int NewTeacherStay()
-        {
-            MyWebService ws = new MyWebService();
-            string code = "m" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            Assert.True(WebUtility.Register(0, new RegisterInfo { Code = code, Password = "123456", Name = "周老师", Sex = "男", Tel = "13700000000", UserType = UserType.Teacher }));
-            int teacherId = ws.Login(0, code, "123456").User.UserId;
-            int courseId = ws.AddTempTeacherCourse(0, teacherId).Id;
-            ws.AddTeacherCourse(0, new WebReference.TeacherCourse { TeacherCourseId = courseId, Name = "巡场", Content = "巡场", GradeId = 31, CourseId = 4 }, new StudentRegisterInfo[0], new Courseware[0]);
-            ws.UpdateLessons(0, teacherId, new RegisterInfo[0], new[] { new TeacherCourseInfo { TeacherCourseId = courseId } },
-                new[] { new LessonsInfo { TeacherCourseId = courseId, StartTime = DateTime.Now.AddMinutes(5), Minutes = 90, IsAllStudent = true } });
-            int lessonsId = ws.GetCourseListByTeacherId(0, teacherId).StartCourseLessonsList.Single().LessonsId;
-            TeacherCourseRoomResult stay = ws.TeacherGetCourseRoomId(0, new UserOnRoomInfo { LessonsId = lessonsId, UserId = teacherId, OnRoomType = OnRoomType.Administrator, VideoQuality = VideoQuality.High });
-            Assert.True(stay.IsSuccess, stay.ErrorPrompt);
-            return stay.UserOnRoomId;
-        }
-
         /// <summary>Closes the timed notices ("提示") the jobs show, so that a test does not wait out their seconds.</summary>
         private static Timer CloseNotices()
         {
