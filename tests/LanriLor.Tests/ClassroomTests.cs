@@ -388,6 +388,8 @@ namespace LanriLor.Tests
                     {
                         shown = true;
                         Call(result, "lbPublish_Click", null, EventArgs.Empty);
+                        // its .xlsx export runs on a thread of its own
+                        Pump(() => !((System.Threading.Thread)Get(result, "_thread")).IsAlive, "excel export");
                         result.Close();
                     });
                     // the student's FrmChooseAnswer sends its answer when the time is up
