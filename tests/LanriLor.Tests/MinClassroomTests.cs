@@ -258,9 +258,9 @@ namespace LanriLor.Tests
                     WhenOpen<UI.Teacher.FrmQuestionResult>(result =>
                     {
                         shown = true;
-                        Call(result, "lbPublish_Click", null, EventArgs.Empty);
-                        // its .xlsx export runs on a thread of its own
+                        // its .xlsx export runs on a thread of its own, over the answer list that publishing clears
                         Pump(() => !((System.Threading.Thread)Get(result, "_thread")).IsAlive, "excel export");
+                        Call(result, "lbPublish_Click", null, EventArgs.Empty);
                         result.Close();
                     });
                     student.Send(Local(frm), new JSONAnswer
