@@ -83,6 +83,40 @@ namespace LanriLor.Utility
             }
         }
 
+        /// <summary>
+        /// user32's FindWindow, managed (there is no user32 off Windows): the handle of an open form of this process whose
+        /// title is lpWindowName (lpClassName is not compared), else IntPtr.Zero.
+        /// </summary>
+        public static IntPtr FindWindow(string lpClassName, string lpWindowName)
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.Text == lpWindowName)
+                {
+                    return form.Handle;
+                }
+            }
+            return IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// user32's PostMessage, managed: WM_CLOSE (0x10) closes the form of hWnd on its own thread, as a posted message
+        /// would. Returns 0 when hWnd is no form of this process.
+        /// </summary>
+        public static int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
+        {
+            Form form = Control.FromHandle(hWnd) as Form;
+            if (form == null)
+            {
+                return 0;
+            }
+            if (msg == 0x0010)
+            {
+                form.BeginInvoke((MethodInvoker)form.Close);
+            }
+            return 1;
+        }
+
 
         /// <summary>
         /// Role a user takes in a room. The values start at 0 with Administrator.

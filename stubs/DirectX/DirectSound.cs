@@ -73,10 +73,7 @@ namespace Microsoft.DirectX.DirectSound
             {
                 throw new ArgumentException("No sound device with this driver GUID.", "driverGuid");
             }
-            this.DriverGuid = driverGuid;
         }
-
-        public Guid DriverGuid { get; private set; }
 
         /// <summary>The window the device belongs to; kept only.</summary>
         public void SetCooperativeLevel(Control owner, CooperativeLevel level)

@@ -1,28 +1,7 @@
-// Stand-in for the ESBasic namespaces that the program's files import without using any type from them
-// (using ESBasic.Network / .Security / .Threading / .Sockets). A namespace is only seen from another assembly
-// when it holds a type, so each holds one marker type of its own.
-namespace ESBasic.Network
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
+// Stand-in for the ESBasic namespace that the program's files import without using any type from it
+// (using ESBasic.Security). A namespace is only seen from another assembly when it holds a type, so it holds one
+// marker type.
 namespace ESBasic.Security
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace ESBasic.Threading
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace ESBasic.Sockets
 {
     internal static class NamespaceMarker
     {

@@ -13,26 +13,20 @@ namespace LumiSoft.Media.Wave
 
     public class WavInDevice
     {
-        internal WavInDevice(int index, string name)
+        internal WavInDevice(string name)
         {
-            this.Index = index;
             this.Name = name;
         }
-
-        public int Index { get; private set; }
 
         public string Name { get; private set; }
     }
 
     public class WavOutDevice
     {
-        internal WavOutDevice(int index, string name)
+        internal WavOutDevice(string name)
         {
-            this.Index = index;
             this.Name = name;
         }
-
-        public int Index { get; private set; }
 
         public string Name { get; private set; }
     }
@@ -66,7 +60,7 @@ namespace LumiSoft.Media.Wave
         /// <summary>The input devices: the one virtual microphone.</summary>
         public static WavInDevice[] Devices
         {
-            get { return new WavInDevice[] { new WavInDevice(0, "Virtual Microphone") }; }
+            get { return new WavInDevice[] { new WavInDevice("Virtual Microphone") }; }
         }
 
         /// <summary>Raised on a capture thread for each full buffer.</summary>
@@ -171,26 +165,15 @@ namespace LumiSoft.Media.Wave
             {
                 throw new ArgumentNullException("device");
             }
-            this.SamplesPerSecond = samplesPerSecond;
-            this.BitsPerSample = bitsPerSample;
-            this.Channels = channels;
         }
 
         /// <summary>The output devices: the one virtual speaker.</summary>
         public static WavOutDevice[] Devices
         {
-            get { return new WavOutDevice[] { new WavOutDevice(0, "Virtual Speaker") }; }
+            get { return new WavOutDevice[] { new WavOutDevice("Virtual Speaker") }; }
         }
 
-        public int SamplesPerSecond { get; private set; }
-
-        public int BitsPerSample { get; private set; }
-
-        public int Channels { get; private set; }
-
-        /// <summary>How many bytes have been given to Play (the virtual speaker has no sound to make).</summary>
-        public long BytesPlayed { get; private set; }
-
+        /// <summary>Takes the buffer (the virtual speaker has no sound to make).</summary>
         public void Play(byte[] buffer, int offset, int count)
         {
             if (buffer == null)
@@ -201,7 +184,6 @@ namespace LumiSoft.Media.Wave
             {
                 throw new ArgumentOutOfRangeException("count");
             }
-            this.BytesPlayed += count;
         }
 
         public void Dispose()

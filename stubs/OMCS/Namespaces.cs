@@ -1,5 +1,5 @@
 // Stand-in for the OMCS namespaces that the program's files import without using any type from them
-// (using OMCS / OMCS.Passport / OMCS.Packets / OMCS.Utility / OMCS.Engine.Paint). A namespace is only seen from
+// (using OMCS / OMCS.Passport / OMCS.Engine.Paint). A namespace is only seen from
 // another assembly when it holds a type, so each holds one marker type of its own.
 namespace OMCS
 {
@@ -9,20 +9,6 @@ namespace OMCS
 }
 
 namespace OMCS.Passport
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace OMCS.Packets
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace OMCS.Utility
 {
     internal static class NamespaceMarker
     {

@@ -11,13 +11,10 @@ namespace OMCS.Tools
     /// <summary>A camera as listed by Camera.GetCameras.</summary>
     public class CameraInformation
     {
-        public CameraInformation(int index, string name)
+        public CameraInformation(string name)
         {
-            this.Index = index;
             this.Name = name;
         }
-
-        public int Index { get; private set; }
 
         public string Name { get; private set; }
 
@@ -46,13 +43,10 @@ namespace OMCS.Tools
     /// <summary>A microphone as listed by SoundDevice.GetMicrophones.</summary>
     public class MicrophoneInformation
     {
-        public MicrophoneInformation(int index, string name)
+        public MicrophoneInformation(string name)
         {
-            this.Index = index;
             this.Name = name;
         }
-
-        public int Index { get; private set; }
 
         public string Name { get; private set; }
 
@@ -69,7 +63,7 @@ namespace OMCS.Tools
         /// <summary>The cameras present: the one virtual camera.</summary>
         public static IList<CameraInformation> GetCameras()
         {
-            return new List<CameraInformation> { new CameraInformation(0, VirtualCameraName) };
+            return new List<CameraInformation> { new CameraInformation(VirtualCameraName) };
         }
 
         /// <summary>
@@ -99,7 +93,7 @@ namespace OMCS.Tools
         /// <summary>The microphones present: the one virtual microphone.</summary>
         public static IList<MicrophoneInformation> GetMicrophones()
         {
-            return new List<MicrophoneInformation> { new MicrophoneInformation(0, VirtualMicrophoneName) };
+            return new List<MicrophoneInformation> { new MicrophoneInformation(VirtualMicrophoneName) };
         }
 
         /// <summary>True: the virtual sound card is always there.</summary>

@@ -125,10 +125,8 @@ namespace OMCS.Passive.WhiteBoard
         /// <summary>Joins the whiteboard of roomId; ConnectEnded(Succeed) follows on a pool thread.</summary>
         public void BeginConnect(string roomId)
         {
-            this.RoomId = roomId;
             ThreadPool.QueueUserWorkItem(delegate
             {
-                this.Connected = true;
                 CbGeneric<ConnectResult> handler = this.ConnectEnded;
                 if (handler != null)
                 {
@@ -140,14 +138,7 @@ namespace OMCS.Passive.WhiteBoard
         /// <summary>Leaves the whiteboard; what is drawn stays on the canvas.</summary>
         public void Disconnect()
         {
-            this.Connected = false;
         }
-
-        /// <summary>The room joined by the last BeginConnect.</summary>
-        public string RoomId { get; private set; }
-
-        /// <summary>True between BeginConnect's end and Disconnect.</summary>
-        public bool Connected { get; private set; }
 
         /// <summary>The tool that mouse input on the canvas uses from now on.</summary>
         public void SetCurrentViewType(ViewType viewType)

@@ -109,11 +109,6 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public int Count
-        {
-            get { return _sheets.Count; }
-        }
-
         /// <summary>The sheet at a 1-based index, as a Worksheet.</summary>
         public object get_Item(object Index)
         {

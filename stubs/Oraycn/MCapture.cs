@@ -463,19 +463,3 @@ namespace Oraycn.MCapture
         }
     }
 }
-
-// Imported (unused) by classroom files. A namespace is only seen from another assembly when it holds a type,
-// so each holds one marker type of its own.
-namespace Oraycn.MCapture.Recorder
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
-namespace Oraycn.Base.DataAccess
-{
-    internal static class NamespaceMarker
-    {
-    }
-}

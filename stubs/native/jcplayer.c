@@ -188,13 +188,6 @@ void update_vol(int vol)
     pthread_mutex_unlock(&lock);
 }
 
-void video_pause(void)
-{
-    pthread_mutex_lock(&lock);
-    paused = !paused;
-    pthread_mutex_unlock(&lock);
-}
-
 void video_stop(void)
 {
     pthread_mutex_lock(&lock);

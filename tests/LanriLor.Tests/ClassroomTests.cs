@@ -197,6 +197,81 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Hands_AnApplicationWithdrawnBeforeTheTeacherAnswersClosesTheQuestionBox()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    int teacher = student.AnyChatIdOfTeacher(frm);
+                    Func<bool> asking = () => Application.OpenForms.Cast<Form>().Any(f => !f.InvokeRequired && f.Text == "询问框");
+                    bool asked = false;
+                    // the teacher's 询问框 is modal: the student withdraws while it is open
+                    System.Windows.Forms.Timer withdraw = new System.Windows.Forms.Timer { Interval = 100 };
+                    withdraw.Tick += (s, e) =>
+                    {
+                        if (asking())
+                        {
+                            withdraw.Stop();
+                            asked = true;
+                            student.Send(teacher, new JSONPacket { Code = CODE.CancelHost, Nickname = "李明" }.GetJson());
+                        }
+                    };
+                    withdraw.Start();
+                    student.Send(teacher, new JSONPacket { Code = CODE.ApplyHost, Nickname = "李明" }.GetJson());
+                    // the box closes unanswered, as cancelled: the teacher keeps control and tells the student so
+                    student.WaitFor(CODE.CancelHost);
+                    withdraw.Dispose();
+                    Assert.True(asked);
+                    Assert.False(asking());
+                    Assert.False((bool)Get(Get(frm, "_activeStudentUser"), "IsOperator"));
+                }
+            });
+        }
+
+        // ---------- shared pointer ----------
+
+        [Fact]
+        public void Pointer_TheTeachersSharedPointerIsShownScaledOnTheStudentsCoursewarePanel()
+        {
+            byte[] packet = null;
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                {
+                    Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                    Panel ppt = (Panel)Get(frm, "pnlPPT");
+                    Call(frm, "pnlPPT_MouseDoubleClick", ppt, new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
+                    Call(frm, "btnSharingMouse_Click", null, EventArgs.Empty);
+                    Assert.Empty(student.WaitForBufferData(-1));
+                    // x, y and the panel's size; (the display's own pointer may move over the panel first: skip that packet)
+                    packet = FrmClassroom.intToBytes(ppt.Width / 2, ppt.Height / 2).Concat(FrmClassroom.intToBytes(ppt.Width, ppt.Height)).ToArray();
+                    Mouse(ppt, "OnMouseMove", ppt.Width / 2, ppt.Height / 2);
+                    while (!student.WaitForBufferData(1).SequenceEqual(packet))
+                    {
+                    }
+                }
+            });
+            // the student's courseware panel shows the pointer at the same place of its own size; the toggle hides it
+            int room2 = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room2, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room2, VideoQuality.High, frm =>
+                {
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    Panel ppt = (Panel)Get(frm, "pnlPPT");
+                    teacher.SendBuffer(teacher.LastFrom, packet, 1);
+                    Func<PictureBox> pointer = () => ppt.Controls.OfType<PictureBox>().FirstOrDefault(p => p.Visible);
+                    Pump(() => pointer() != null, "pointer shown");
+                    Assert.Equal(new System.Drawing.Point(ppt.Width / 2 + 3, ppt.Height / 2 + 3), pointer().Location);
+                    teacher.SendBuffer(teacher.LastFrom, new byte[0], -1);
+                    Pump(() => pointer() == null, "pointer hidden");
+                });
+            }
+        }
+
         // ---------- job 5: whiteboard ----------
 
         [Fact]
@@ -636,32 +711,6 @@ namespace LanriLor.Tests
             });
         }
 
-        /// <summary>Runs the form's heartbeat once and says whether it asked "continue?" (the box is closed again).</summary>
-        private static bool HeartbeatPrompts(FrmClassroom frm)
-        {
-            bool prompted = false;
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (open is FrmMessageBox && !open.InvokeRequired)
-                    {
-                        prompted = true;
-                        open.DialogResult = DialogResult.Yes;
-                        open.Close();
-                    }
-                }
-            };
-            closer.Start();
-            MethodInfo heartbeat = typeof(FrmClassroom).GetMethod("Heartbeat", BindingFlags.Instance | BindingFlags.NonPublic);
-            Thread thread = new Thread(() => heartbeat.Invoke(frm, new object[] { null, null })) { IsBackground = true };
-            thread.Start();
-            Pump(() => !thread.IsAlive, "heartbeat");
-            closer.Stop();
-            return prompted;
-        }
-
         /// <summary>Raises a mouse event of the control (OnMouseDown, OnMouseClick, ...) with the left button at x, y.</summary>
         private static void Mouse(Control control, string on, int x, int y)
         {
@@ -690,13 +739,13 @@ namespace LanriLor.Tests
         /// </summary>
         internal sealed class RelayPeer : IDisposable
         {
-            private const byte OpLogin = 1, OpEnterRoom = 2, OpText = 5;
+            private const byte OpLogin = 1, OpEnterRoom = 2, OpText = 5, OpBufferEx = 7;
             private const byte OpLoginResult = 101, OpTextFrom = 105, OpBufferExFrom = 107;
 
             private readonly TcpClient _tcp;
             private readonly NetworkStream _stream;
             private readonly BlockingCollection<JObject> _texts = new BlockingCollection<JObject>();
-            private readonly BlockingCollection<Tuple<int, string>> _buffers = new BlockingCollection<Tuple<int, string>>();
+            private readonly BlockingCollection<Tuple<int, byte[]>> _buffers = new BlockingCollection<Tuple<int, byte[]>>();
             private readonly ManualResetEventSlim _loggedIn = new ManualResetEventSlim();
             private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 
@@ -752,14 +801,24 @@ namespace LanriLor.Tests
                 throw new TimeoutException("peer " + AnyChatId + " waited for " + string.Join(",", codes));
             }
 
+            public void SendBuffer(int to, byte[] data, int wParam)
+            {
+                Write(OpBufferEx, w => { w.Write(to); w.Write(data.Length); w.Write(data); w.Write(wParam); w.Write(-1); w.Write(0); w.Write(0); });
+            }
+
             /// <summary>Waits for a TransBufferEx buffer with the given wParam; answers its text.</summary>
             public string WaitForBuffer(int wParam)
+            {
+                return Encoding.UTF8.GetString(WaitForBufferData(wParam));
+            }
+
+            public byte[] WaitForBufferData(int wParam)
             {
                 DateTime end = DateTime.Now + Wait;
                 while (DateTime.Now < end)
                 {
                     Application.DoEvents();
-                    Tuple<int, string> buffer;
+                    Tuple<int, byte[]> buffer;
                     if (_buffers.TryTake(out buffer, 20) && buffer.Item1 == wParam)
                     {
                         return buffer.Item2;
@@ -817,7 +876,7 @@ namespace LanriLor.Tests
                                         f.ReadInt32();
                                         byte[] data = f.ReadBytes(f.ReadInt32());
                                         int wParam = f.ReadInt32();
-                                        _buffers.Add(Tuple.Create(wParam, Encoding.UTF8.GetString(data)));
+                                        _buffers.Add(Tuple.Create(wParam, data));
                                         break;
                                     }
                             }

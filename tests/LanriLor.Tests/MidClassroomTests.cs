@@ -125,7 +125,7 @@ namespace LanriLor.Tests
         // ---------- job 4: raise hands and control ----------
 
         [Fact]
-        public void Hands_AStudentBehindTheFourTilesWhoRaisesAHandComesToTheFrontAndIsGrantedSpeech()
+        public void Hands_AnApplicantComesToTheFrontAndIsGrantedSpeechWhileARaisedHandBehindTheTilesStaysBehind()
         {
             RunRoom(true, (frm, room) =>
             {
@@ -141,10 +141,16 @@ namespace LanriLor.Tests
                     RelayPeer last = students[5];
                     object user = NotActive(frm).First(u => (int)Get(u, "AnyChatId") == last.AnyChatId);
                     Assert.DoesNotContain(user, Displayed(frm));
-                    last.Send(MyId(frm), new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "学生5" }.GetJson());
-                    Pump(() => (bool)Get(user, "IsRaiseHands"), "hand raised");
+                    last.Send(MyId(frm), new JSONPacket { Code = CODE.ApplyHost, Nickname = "学生5" }.GetJson());
+                    Pump(() => (bool)Get(user, "IsOperator"), "operator");
                     Assert.Same(user, Displayed(frm)[0]);
-                    Assert.Equal("举手", ((Label)Get(user, "RaiseHands")).Text);
+                    // the student pushed behind the tiles raises a hand: not an operator, so it stays behind
+                    object behind = NotActive(frm).Single(u => !Displayed(frm).Contains(u));
+                    RelayPeer behindPeer = students.Single(s => s.AnyChatId == (int)Get(behind, "AnyChatId"));
+                    behindPeer.Send(MyId(frm), new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "举手的学生" }.GetJson());
+                    Pump(() => (bool)Get(behind, "IsRaiseHands"), "hand raised");
+                    Assert.DoesNotContain(behind, Displayed(frm));
+                    Assert.Equal("举手", ((Label)Get(behind, "RaiseHands")).Text);
                     Call(frm, "remoteOpenSpeakClick", Get(user, "OpenSpeak"), EventArgs.Empty);
                     // (the active student was given speech on entry: skip that packet)
                     while ((int)students[0].WaitFor(CODE.StartStudentSpeak)["RemoteAnyChatId"] != last.AnyChatId)

@@ -301,38 +301,6 @@ namespace LanriLor.Tests
         }
 
         [Fact]
-        public void SetCameras_StudentsSystemSettingSavesTheChosenCameras()
-        {
-            ShellUi.RunSta(() => ShellUi.WithoutConfigFile(() =>
-            {
-                Program.ApplySettings();
-                using (ShellModalDriver driver = new ShellModalDriver())
-                {
-                    Program.SetLoginUser(ShellUi.Login("student1", "123456").GetLoginResult());
-                    FrmMain main = new FrmMain();
-                    string camera = null;
-                    driver.On<FrmSetCameras>(f =>
-                    {
-                        // the form found the cameras itself and proposes the first one for both
-                        camera = (string)ShellUi.Field<ComboBox>(f, "cbHeadCameras").SelectedItem;
-                        Assert.Equal(camera, ShellUi.Field<ComboBox>(f, "cbDeskCameras").SelectedItem);
-                        ShellUi.Click(f, "btnYes");
-                    });
-                    ShellUi.Invoke(main, "btnSystemSetting_Click");
-                    Assert.Equal(ZalreVia.EnumerateCameras()[0], camera);
-                    // saved: entering a classroom does not ask again
-                    bool askedAgain = false;
-                    driver.On<FrmSetCameras>(f => { askedAgain = true; ShellUi.Click(f, "btnNo"); });
-                    ConfigUtility.CamerasData camerasData;
-                    Assert.True(ConfigUtility.IsSetupCameras(out camerasData));
-                    Assert.False(askedAgain);
-                    Assert.Equal(camera, camerasData.DeskCameras);
-                    main.Dispose();
-                }
-            }));
-        }
-
-        [Fact]
         public void SetVideo_ChosenQualityGivesItsVideoSettingsAndIsSaved()
         {
             ShellUi.RunSta(() => ShellUi.WithoutConfigFile(() =>

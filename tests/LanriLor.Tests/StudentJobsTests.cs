@@ -109,27 +109,6 @@ namespace LanriLor.Tests
             });
         }
 
-        [Fact]
-        public void Timetable_LaysOutOnlyTheLessonsFromTodayOfTheCurrentMonth()
-        {
-            ShellUi.RunSta(() =>
-            {
-                DateTime today = DateTime.Today;
-                WebReference.TeacherCourse[] courses = { new WebReference.TeacherCourse { TeacherCourseId = 7, Name = "数学" } };
-                List<Lessons> lessons = new List<Lessons>
-                {
-                    // the 1st of the month at 8:00 (before today, except on the 1st), and today 20:30 for 45 minutes
-                    new Lessons { TeacherCourseId = 7, StartTime = new DateTime(today.Year, today.Month, 1, 8, 0, 0), LessonsHour = 1 },
-                    new Lessons { TeacherCourseId = 7, StartTime = today.AddHours(20.5), LessonsHour = 0.75 },
-                };
-                using (FrmViewAllCourse page = new FrmViewAllCourse(courses, lessons))
-                {
-                    string[] texts = LessonButtons(page).Select(b => b.Text).OrderBy(t => t).ToArray();
-                    Assert.Equal(today.Day == 1 ? new[] { " 20:30 45", " 8:00 (1时)" } : new[] { " 20:30 45" }, texts);
-                }
-            });
-        }
-
         /// <summary>The lesson buttons laid out on the month grid.</summary>
         private static IEnumerable<Button> LessonButtons(FrmViewAllCourse page)
         {

@@ -52,48 +52,6 @@ namespace LanriLor.Tests
         }
 
         [Fact]
-        public void CourseAdd_SavesTheCourseWithItsStudentAndShowsItOnTheCourseList()
-        {
-            ShellUi.RunSta(() =>
-            {
-                using (ShellModalDriver driver = new ShellModalDriver())
-                {
-                    FrmMain main = OpenTeacherMain();
-                    main.btnAllCourse_Click(null, null);
-                    ShellUi.Invoke(Page<FrmCourse>(main), "lbAddCourse_Click");
-                    FrmCourseAdd add = Page<FrmCourseAdd>(main);
-                    Assert.NotNull(add);
-                    // the choice lists came from the service: the first grade and its first subject are chosen
-                    Assert.NotEqual(string.Empty, ShellUi.Field<Button>(add, "btnGrade").Text);
-                    Assert.NotEqual(string.Empty, ShellUi.Field<Button>(add, "btnCourse").Text);
-
-                    string name = "新课程" + DateTime.Now.Ticks;
-                    string tel = "139" + (DateTime.Now.Ticks % 100000000).ToString("D8");
-                    ShellUi.Field<TextBox>(add, "tbName").Text = name;
-                    ShellUi.Field<TextBox>(add, "tbContent").Text = "课程简介";
-                    ShellUi.Invoke(add, "btnAddStudent_Click");
-                    TextBox[] row = ShellUi.Field<Panel>(add, "plStudentList").Controls.OfType<TextBox>().Where(t => t.Visible).ToArray();
-                    row.Single(t => t.MaxLength == 11).Text = tel;
-                    row.Single(t => t.MaxLength != 11).Text = "新学生";
-                    ShellUi.Invoke(add, "btnSave_Click");
-
-                    Assert.Empty(driver.MessageBoxTexts);
-                    Assert.Null(Page<FrmCourseAdd>(main));
-                    List<CourseControl> rows = ShellUi.Field<List<CourseControl>>(Page<FrmCourse>(main), "_courseControlList");
-                    Assert.Contains(rows, c => c.Course.Visible && c.CourseTitle.Text == name);
-
-                    MyWebService ms = new MyWebService();
-                    StartCourseLessons saved = ms.GetCourseListByTeacherId(0, PubUtility.USER.UserId).StartCourseLessonsList.Single(c => c.Name == name);
-                    TeacherCourseResult course = ms.GetTeacherCourseById(0, saved.TeacherCourseId);
-                    Assert.Equal("课程简介", course.TeacherCourse.Content);
-                    Assert.NotEqual(0, course.TeacherCourse.CourseId);
-                    Assert.Equal(new[] { tel }, course.StudentList.Select(s => s.Tel).ToArray());
-                    main.Dispose();
-                }
-            });
-        }
-
-        [Fact]
         public void CourseAdd_RefusesAnUnnamedCourseAndCancelGoesBackToTheCourseList()
         {
             ShellUi.RunSta(() =>

@@ -14,6 +14,12 @@ using Xunit;
 
 namespace LanriLor.Tests
 {
+    /// <summary>The classroom tests: forms that enter rooms of the AnyChat relay stand-in run one at a time.</summary>
+    [CollectionDefinition("AnyChat relay", DisableParallelization = true)]
+    public class AnyChatRelayCollection
+    {
+    }
+
     /// <summary>
     /// Helpers for driving forms: an STA thread per test, private members, a login through FrmLogin's code.
     /// </summary>

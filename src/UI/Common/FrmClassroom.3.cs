@@ -51,7 +51,7 @@ namespace LanriLor.UI.Common
             }
         }
         /// <summary>
-        /// Tells one peer which courseware is shown, always at the first page.
+        /// Tells one peer which courseware is shown, at the current page.
         /// </summary>
         private void EnquireCoursewareImage(int fromAnyChatId)
         {

@@ -354,12 +354,6 @@ namespace LanriLor.UI.Common
         #endregion
 
         #region 系统函数
-        [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Auto)]
-        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
-
-        [DllImport("user32.dll", EntryPoint = "PostMessage", CharSet = CharSet.Auto)]
-        private static extern int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
-
         [DllImport("kernel32.dll", EntryPoint = "SetThreadExecutionState")]
         private static extern uint SetThreadExecutionState(ExecutionFlag flags);
         #endregion

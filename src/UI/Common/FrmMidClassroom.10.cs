@@ -140,8 +140,8 @@ namespace LanriLor.UI.Common
                 else
                 {
                     // Takes a box from the recovery pool when fewer than len boxes are on screen.
-                    // The box is placed at INTERVAL * i, so with INTERVAL 145 the boxes sit at
-                    // left 0, 145, 290 and 435.
+                    // The box is placed at INTERVAL * i, so with INTERVAL 211 the boxes sit at
+                    // left 0, 211, 422 and 633.
                     img = _recovery.BrowseImageList[0];
                     _recovery.BrowseImageList.Remove(img);
                     img.Visible = true;

@@ -58,7 +58,7 @@ namespace LanriLor.UI.Common
                 }
             }
 
-            bool isMoveToFront = !remoteUser.IsRaiseHands && !remoteUser.IsOperator;
+            bool isMoveToFront = !remoteUser.IsRaiseHands && remoteUser.IsOperator;
 
             remoteUser.IsRaiseHands = true;
             remoteUser.RaiseHands.Text = "举手";

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ANYCHATAPI;
 using LanriLor.Model;
 using LanriLor.Utility;
+using static LanriLor.Utility.PubUtility;
 using LanriLor.WebReference;
 using Newtonsoft.Json;
 

@@ -208,12 +208,6 @@ namespace LanriLor.UI.Common
         private BackgroundWorker StopVideoBcakWork;
         private Label label3;
 
-        [DllImport("user32.dll", EntryPoint = "FindWindow", CharSet = CharSet.Auto)]
-        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
-
-        [DllImport("user32.dll", EntryPoint = "PostMessage", CharSet = CharSet.Auto)]
-        private static extern int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
-
         [DllImport("kernel32.dll", EntryPoint = "SetThreadExecutionState")]
         private static extern uint SetThreadExecutionState(ExecutionFlag flags);
 

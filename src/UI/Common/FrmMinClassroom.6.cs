@@ -8,6 +8,7 @@ using System.Linq;
 using ANYCHATAPI;
 using System.Threading;
 using LanriLor.Utility;
+using static LanriLor.Utility.PubUtility;
 using LanriLor.WebReference;
 using LanriLor.Model;
 using Newtonsoft.Json;

@@ -223,13 +223,6 @@ namespace LanriLor.UI.Common {
         private Label lbDownPrompt;
 
 
-        #region 窗口消息
-        [DllImport("user32.dll", EntryPoint ="FindWindow",CharSet =CharSet.Auto)]
-        private static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
-        [DllImport("user32.dll", EntryPoint = "PostMessage", CharSet = CharSet.Auto)]
-        private static extern int PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
-        #endregion
-
         #region 防止息屏，锁屏
         [DllImport("kernel32.dll")]
         private static extern uint SetThreadExecutionState(ExecutionFlag flags);
