@@ -3,7 +3,7 @@
 // (CoreConfig.AnyChatNotifyMessage) reach the window given to InitSDK as messages to its WndProc, on that window's UI
 // thread; text and TransBuffer/TransBufferEx data reach the callbacks set with the Set...CallBack functions, on the SDK's
 // receive thread. Devices and rendering are plain: one virtual camera, no audio; each opened video stream (local or a
-// remote user's) delivers a generated frame naming its user and stream to the video-data callback (SetCallBack type 19)
+// remote user's) delivers a plain frame coloured by its user and stream to the video-data callback (SetCallBack type 19)
 // twice a second.
 using System;
 using System.Collections.Generic;
@@ -77,8 +77,6 @@ namespace ANYCHATAPI
             public int StreamIndex;
             public int Width = 320;
             public int Height = 240;
-            public string DeviceName = VirtualCameraName;
-            public int Frames;
         }
 
         #endregion
@@ -99,7 +97,6 @@ namespace ANYCHATAPI
         private static readonly Dictionary<int, string> _options = new Dictionary<int, string>();
         private static readonly Dictionary<string, VideoStream> _streams = new Dictionary<string, VideoStream>();
         private static readonly Dictionary<int, Dictionary<int, int>> _localStreamInfo = new Dictionary<int, Dictionary<int, int>>();
-        private static readonly Dictionary<int, string> _localStreamNames = new Dictionary<int, string>();
         private static readonly Dictionary<int, bool> _speaking = new Dictionary<int, bool>();
         private static System.Threading.Timer _videoTimer;
         private static int _taskId;
@@ -265,7 +262,6 @@ namespace ANYCHATAPI
                 _bufferExCallBack = null;
                 _videoCallBack = null;
                 _localStreamInfo.Clear();
-                _localStreamNames.Clear();
             }
             return GV_ERR_SUCCESS;
         }
@@ -427,10 +423,6 @@ namespace ANYCHATAPI
             {
                 return GV_ERR_INVALIDPARAM;
             }
-            lock (_lock)
-            {
-                _localStreamNames[streamIndex] = infoValue;
-            }
             return GV_ERR_SUCCESS;
         }
 
@@ -492,11 +484,6 @@ namespace ANYCHATAPI
                     {
                         stream.Height = value;
                     }
-                }
-                string deviceName;
-                if (id == -1 && _localStreamNames.TryGetValue(streamIndex, out deviceName) && !string.IsNullOrEmpty(deviceName))
-                {
-                    stream.DeviceName = deviceName;
                 }
                 _streams[key] = stream;
                 if (_videoTimer == null)
@@ -872,15 +859,12 @@ namespace ANYCHATAPI
             VideoDataEx2_CallBack callBack;
             int userValue;
             int selfId;
-            Dictionary<int, string> names;
             lock (_lock)
             {
                 streams = new List<VideoStream>(_streams.Values);
                 callBack = _videoCallBack;
                 userValue = _videoUserValue;
                 selfId = _selfId;
-                names = new Dictionary<int, string>(_roomUsers);
-                names[selfId] = _selfName;
             }
             if (callBack == null)
             {
@@ -889,12 +873,8 @@ namespace ANYCHATAPI
             foreach (VideoStream stream in streams)
             {
                 int userId = stream.UserId == -1 ? selfId : stream.UserId;
-                string name;
-                names.TryGetValue(userId, out name);
-                stream.Frames++;
-                string text = "user " + userId + " stream " + stream.StreamIndex + "\n" + name + "\n" + stream.DeviceName + " #" + stream.Frames;
                 BITMAPINFOHEADER header;
-                byte[] dib = MakeFrame(stream.Width, stream.Height, text, out header);
+                byte[] dib = MakeFrame(stream.Width, stream.Height, userId, stream.StreamIndex, out header);
                 try
                 {
                     WithNativeCopy(dib, (p, n) => callBack(userId, stream.StreamIndex, p, n, header, userValue));
@@ -907,9 +887,10 @@ namespace ANYCHATAPI
         }
 
         /// <summary>
-        /// A 24-bit bottom-up DIB of a test picture showing the text.
+        /// A 24-bit bottom-up DIB of a plain picture whose colour tells the user and the stream apart.
+        /// It draws no text: this runs on a timer thread, and Mono's text drawing is unsafe beside the UI thread's.
         /// </summary>
-        private static byte[] MakeFrame(int width, int height, string text, out BITMAPINFOHEADER header)
+        private static byte[] MakeFrame(int width, int height, int userId, int streamIndex, out BITMAPINFOHEADER header)
         {
             int stride = (width * 3 + 3) & ~3;
             byte[] dib = new byte[stride * height];
@@ -917,11 +898,8 @@ namespace ANYCHATAPI
             {
                 using (Graphics g = Graphics.FromImage(bitmap))
                 {
-                    g.Clear(Color.FromArgb(40, 60, 90));
-                    using (Font font = new Font(FontFamily.GenericSansSerif, Math.Max(8, height / 16)))
-                    {
-                        g.DrawString(text, font, Brushes.White, 8, 8);
-                    }
+                    int user = userId & 0xFFFF;
+                    g.Clear(Color.FromArgb(40 + user * 47 % 160, 60 + (streamIndex & 0xFF) * 90 % 160, 90 + user * 23 % 160));
                 }
                 BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
                 try

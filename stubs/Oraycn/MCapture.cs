@@ -239,7 +239,7 @@ namespace Oraycn.MCapture
         }
     }
 
-    /// <summary>The virtual camera: a moving test pattern naming the camera, the size and the frame number.</summary>
+    /// <summary>The virtual camera: a moving test pattern. It draws no text: Mono's text drawing is unsafe off the UI thread.</summary>
     internal sealed class VirtualCameraCapturer : CaptureLoop, ICameraCapturer
     {
         private readonly Size _size;
@@ -284,12 +284,6 @@ namespace Oraycn.MCapture
                 using (Brush bar = new SolidBrush(Color.FromArgb(160, 255, 200, 40)))
                 {
                     g.FillRectangle(bar, x, 0, barWidth, size.Height);
-                }
-                float fontSize = Math.Max(8f, size.Height / 20f);
-                using (Font font = new Font(FontFamily.GenericSansSerif, fontSize))
-                {
-                    string text = OMCS.Tools.Camera.VirtualCameraName + "\n" + size.Width + " x " + size.Height + "\nframe " + index + "\n" + DateTime.Now.ToString("HH:mm:ss.f");
-                    g.DrawString(text, font, Brushes.White, fontSize, fontSize);
                 }
             }
             return frame;
