@@ -7,8 +7,6 @@
 // twice a second.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
@@ -887,33 +885,20 @@ namespace ANYCHATAPI
         }
 
         /// <summary>
-        /// A 24-bit bottom-up DIB of a plain picture whose colour tells the user and the stream apart.
-        /// It draws no text: this runs on a timer thread, and Mono's text drawing is unsafe beside the UI thread's.
+        /// A 24-bit DIB of one colour that tells the user and the stream apart. It draws no text (nor anything through
+        /// GDI+): this runs on a timer thread, and Mono's text drawing is unsafe beside the UI thread's.
         /// </summary>
         private static byte[] MakeFrame(int width, int height, int userId, int streamIndex, out BITMAPINFOHEADER header)
         {
             int stride = (width * 3 + 3) & ~3;
             byte[] dib = new byte[stride * height];
-            using (Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
+            int user = userId & 0xFFFF;
+            byte[] bgr = { (byte)(90 + user * 23 % 160), (byte)(60 + (streamIndex & 0xFF) * 90 % 160), (byte)(40 + user * 47 % 160) };
+            for (int y = 0; y < height; y++)
             {
-                using (Graphics g = Graphics.FromImage(bitmap))
+                for (int x = 0; x < width * 3; x++)
                 {
-                    int user = userId & 0xFFFF;
-                    g.Clear(Color.FromArgb(40 + user * 47 % 160, 60 + (streamIndex & 0xFF) * 90 % 160, 90 + user * 23 % 160));
-                }
-                BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
-                try
-                {
-                    byte[] row = new byte[stride];
-                    for (int y = 0; y < height; y++)
-                    {
-                        Marshal.Copy(data.Scan0 + y * data.Stride, row, 0, Math.Min(stride, Math.Abs(data.Stride)));
-                        Buffer.BlockCopy(row, 0, dib, (height - 1 - y) * stride, stride);
-                    }
-                }
-                finally
-                {
-                    bitmap.UnlockBits(data);
+                    dib[y * stride + x] = bgr[x % 3];
                 }
             }
             header = new BITMAPINFOHEADER
