@@ -447,6 +447,7 @@ namespace LanriLor.Tests
                     if (waitEntered)
                     {
                         Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+                        Pump(() => Get(Get(frm, "_userState"), "CoursewareImageList") != null && Get(Get(frm, "_userState"), "CoursewareVideoList") != null, "downloads ended");
                     }
                     body(frm);
                 }
