@@ -446,8 +446,7 @@ namespace LanriLor.Tests
                     frm.Show();
                     if (waitEntered)
                     {
-                        Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
-                        Pump(() => Get(Get(frm, "_userState"), "CoursewareImageList") != null && Get(Get(frm, "_userState"), "CoursewareVideoList") != null, "downloads ended");
+                        PumpEntered(frm);
                     }
                     body(frm);
                 }

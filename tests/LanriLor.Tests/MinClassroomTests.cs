@@ -383,8 +383,7 @@ namespace LanriLor.Tests
                 {
                     frm.Login(PubUtility.USER.UserId, PubUtility.USER.Name, teacher ? UserType.Teacher : UserType.Student, course, data);
                     frm.Show();
-                    Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
-                    Pump(() => Get(Get(frm, "_userState"), "CoursewareImageList") != null && Get(Get(frm, "_userState"), "CoursewareVideoList") != null, "downloads ended");
+                    PumpEntered(frm);
                     body(frm);
                 }
                 finally

@@ -420,6 +420,16 @@ namespace LanriLor.Tests
             }
         }
 
+        /// <summary>
+        /// Pumps until the classroom form has entered its room and its courseware and video downloads have ended, so that
+        /// no download ends on a form the test has closed.
+        /// </summary>
+        public static void PumpEntered(Form frm)
+        {
+            Pump(() => Get(Get(frm, "_userState"), "LoginType").ToString() == "Normal", "entered the room");
+            Pump(() => Get(Get(frm, "_userState"), "CoursewareImageList") != null && Get(Get(frm, "_userState"), "CoursewareVideoList") != null, "downloads ended");
+        }
+
         /// <summary>A private field or property of the owner (or of its base types).</summary>
         public static object Get(object owner, string name)
         {
