@@ -740,13 +740,14 @@ namespace LanriLor.Tests
         internal sealed class RelayPeer : IDisposable
         {
             private const byte OpLogin = 1, OpEnterRoom = 2, OpText = 5, OpBufferEx = 7;
-            private const byte OpLoginResult = 101, OpTextFrom = 105, OpBufferExFrom = 107;
+            private const byte OpLoginResult = 101, OpEnterResult = 102, OpTextFrom = 105, OpBufferExFrom = 107;
 
             private readonly TcpClient _tcp;
             private readonly NetworkStream _stream;
             private readonly BlockingCollection<JObject> _texts = new BlockingCollection<JObject>();
             private readonly BlockingCollection<Tuple<int, byte[]>> _buffers = new BlockingCollection<Tuple<int, byte[]>>();
             private readonly ManualResetEventSlim _loggedIn = new ManualResetEventSlim();
+            private readonly ManualResetEventSlim _entered = new ManualResetEventSlim();
             private readonly Dictionary<int, string> _names = new Dictionary<int, string>();
 
             public int AnyChatId { get; private set; }
@@ -766,6 +767,8 @@ namespace LanriLor.Tests
                 peer.Write(OpLogin, w => { w.Write(string.Format("0,{0},{1},{2},True,True", userId, (int)type, nickname)); w.Write(""); });
                 Assert.True(peer._loggedIn.Wait(Wait), "peer login");
                 peer.Write(OpEnterRoom, w => { w.Write(room); w.Write(""); });
+                // entered before the next peer joins: the room (and a form in it) sees peers in the order they joined
+                Assert.True(peer._entered.Wait(Wait), "peer entered");
                 return peer;
             }
 
@@ -861,6 +864,9 @@ namespace LanriLor.Tests
                                 case OpLoginResult:
                                     AnyChatId = f.ReadInt32();
                                     _loggedIn.Set();
+                                    break;
+                                case OpEnterResult:
+                                    _entered.Set();
                                     break;
                                 case OpTextFrom:
                                     {
