@@ -37,14 +37,17 @@ namespace LanriLor.AnyChat
         /// alive, for example in a field, for as long as native code may call it. Otherwise the
         /// garbage collector can collect it.
         /// </summary>
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void FrameCallBack(IntPtr data, int Width, int Height);
         [DllImport(JCPlayerDll, EntryPoint = "set_frame_callback", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SetFrameCallback(IntPtr ptr);
 
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void VideoDuartionCallBack(int duartion, int volume);
         [DllImport(JCPlayerDll, EntryPoint = "set_video_duartion_callback", CallingConvention = CallingConvention.Cdecl)]
         public static extern void SetVideoDuartionCallback(IntPtr ptr);
 
+        [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void GetVideoPositionCallback(int CurrentClock);
         [DllImport(JCPlayerDll, EntryPoint = "get_video_position_callback", CallingConvention = CallingConvention.Cdecl)]
         public static extern void SetgetVideoPositionCallback(IntPtr ptr);
