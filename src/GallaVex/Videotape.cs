@@ -21,6 +21,8 @@ namespace GallaVex
 
 		private bool isParsing = false;
 
+		private readonly object recordLock = new object();
+
 		private System.Windows.Forms.Timer timer;
 
 		private int seconds;
@@ -139,27 +141,33 @@ namespace GallaVex
 
 		private void cameraCapturer_ImageCaptured(Bitmap img)
 		{
-			if (this.isRecording && !this.isParsing)
+			lock (this.recordLock)
 			{
-				// AutoDisposeVideoFrame is set, so the maker disposes each frame it is given. The
-				// preview therefore gets its own clone and can keep showing it after the encoder
-				// releases the original.
-				this.DisplayVideo((Bitmap)img.Clone());
-				this.videoFileMaker.AddVideoFrame(img);
-				this.videoCount++;
-			}
-			else
-			{
-				this.DisplayVideo(img);
+				if (this.isRecording && !this.isParsing)
+				{
+					// AutoDisposeVideoFrame is set, so the maker disposes each frame it is given. The
+					// preview therefore gets its own clone and can keep showing it after the encoder
+					// releases the original.
+					this.DisplayVideo((Bitmap)img.Clone());
+					this.videoFileMaker.AddVideoFrame(img);
+					this.videoCount++;
+				}
+				else
+				{
+					this.DisplayVideo(img);
+				}
 			}
 		}
 
 		private void microphoneCapturer_AudioCaptured(byte[] audioData)
 		{
-			if (this.isRecording && !this.isParsing)
+			lock (this.recordLock)
 			{
-				this.videoFileMaker.AddAudioFrame(audioData);
-				this.audioCount++;
+				if (this.isRecording && !this.isParsing)
+				{
+					this.videoFileMaker.AddAudioFrame(audioData);
+					this.audioCount++;
+				}
 			}
 		}
 
@@ -290,6 +298,11 @@ namespace GallaVex
 
 		private void labelResolutionClick(object sender, EventArgs e)
 		{
+			if (this.isRecording)
+			{
+				this.plResolutionPullDown.Visible = false;
+				return;
+			}
 			Label label = (Label)sender;
 			Size size = (Size)label.Tag;
 			this.lbResolutionChoose.Text = label.Text;
@@ -470,6 +483,11 @@ namespace GallaVex
 
 		private void labelCameraClick(object sender, EventArgs e)
 		{
+			if (this.isRecording)
+			{
+				this.plVideoPullDown.Visible = false;
+				return;
+			}
 			Label label = (Label)sender;
 			this.cameraIndex = (int)label.Tag;
 			this.lbCameraChoose.Text = label.Text;
@@ -529,7 +547,10 @@ namespace GallaVex
 			// Clear the flag before the maker is closed on a background thread. Capture callbacks
 			// check it and stop adding frames, so nothing is written to a maker being closed or
 			// set to null.
-			this.isRecording = false;
+			lock (this.recordLock)
+			{
+				this.isRecording = false;
+			}
 			this.lbTime.Text = "00:00:00";
 			try
 			{
