@@ -213,9 +213,9 @@ namespace LanriLor.UI.Common
             {
                 foreach (UserHeadImage item in _userHeadImageList)
                 {
-                    // Non-short-circuit & is used, so both comparisons always run. Clicking one's
+                    // Non-short-circuit & is used, so all comparisons always run. Clicking one's
                     // own head image does nothing in either branch.
-                    if (!(item.AnyChatId == user.AnyChatId) & !(user.AnyChatId == _localUser.AnyChatId))
+                    if (!(item.AnyChatId == user.AnyChatId) & !(user.AnyChatId == _localUser.AnyChatId) & !(item.AnyChatId == _localUser.AnyChatId))
                     {
                         JSONSRemote jsonsRemote = new JSONSRemote();
                         jsonsRemote.RemoteAnyChatId = _localUser.AnyChatId;
