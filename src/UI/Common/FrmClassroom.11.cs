@@ -69,12 +69,18 @@ namespace LanriLor.UI.Common
                 pos = 1000 * CurrentClock / VideoDuartion;
             }
 
-            // End of video is detected by the formatted position text matching the duration label,
-            // so a position that skips past the last second never matches.
-            if (currentclock == mainFrm.lbduration.Text)
+            // End of video is detected when the position reaches or passes the stored length.
+            if (VideoDuartion > 0 && CurrentClock >= VideoDuartion)
             {
 
-                mainFrm.pnlPPT.BackgroundImage = LanriLor.Properties.Resources.Video_NotPPT;
+                if (mainFrm.IsHandleCreated)
+                {
+                    MyDelegateUI img = new MyDelegateUI(delegate
+                    {
+                        mainFrm.pnlPPT.BackgroundImage = LanriLor.Properties.Resources.Video_NotPPT;
+                    });
+                    mainFrm.pnlPPT.Invoke(img);
+                }
                 // Callbacks are cleared before VideoStop so the player calls no delegate during or
                 // after shutdown.
                 LanriLor.AnyChat.JCPlayer.SetFrameCallback(IntPtr.Zero);
