@@ -78,6 +78,7 @@ namespace LanriLor.UI.Common
                 {
                     _userState.CoursewareImageList.Add(result.CoursewareImage.CoursewareId, result.CoursewareImage);
                     _userState.CanPPT = true;
+                    btnChooseCourseware.Visible = _userState.CanControl || !_userState.IsSynchronous;
 
                     //主讲老师点击上传课件后，立刻打开并展示课件
                     if (!_userState.IsSynchronous && _userState.CoursewareImageList.Count == 1)
@@ -426,19 +427,18 @@ namespace LanriLor.UI.Common
         /// </summary>
         private void StopStudentSpeak(string jsonString)
         {
-            // Users without response rights return before the packet is read, so they do not reset
-            // their own button either.
-            if (!_userState.CanResponse)
-            {
-                return;
-            }
-
+            // Users without response rights still reset their own button, but return before
+            // handling audio for other students.
             JSONSRemote jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, new JSONSRemote());
             if (jsonPacket.RemoteAnyChatId == _localUser.AnyChatId)
             {
                 btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 233);
                 btnApplySpeak.BackgroundImage = Resources.Video_RaiseHands;
                 btnApplySpeak.Text = "申请发言";
+                return;
+            }
+            if (!_userState.CanResponse)
+            {
                 return;
             }
 
