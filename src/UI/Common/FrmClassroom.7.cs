@@ -152,7 +152,10 @@ namespace LanriLor.UI.Common
 
                 using (var response = webRequest.GetResponse())
                 {
-                    img = Image.FromStream(response.GetResponseStream());
+                    var memory = new System.IO.MemoryStream();
+                    response.GetResponseStream().CopyTo(memory);
+                    memory.Position = 0;
+                    img = Image.FromStream(memory);
                 }
                 return true;
             }
@@ -519,7 +522,10 @@ namespace LanriLor.UI.Common
             _activeStudentUser.Operator.ForeColor = Color.White;
             _activeStudentUser.Operator.BackColor = Color.FromArgb(0, 160, 233);
             // These handlers are attached every time a student is demoted to the bottom row;
-            // nothing shown here detaches them, so repeated swaps can add them again.
+            // any earlier attachment is removed first, so each handler is attached once.
+            _activeStudentUser.Operator.MouseClick -= Operator_MouseClick;
+            _activeStudentUser.Operator.MouseEnter -= Operator_MouseEnter;
+            _activeStudentUser.Operator.MouseLeave -= Operator_MouseLeave;
             _activeStudentUser.Operator.MouseClick += Operator_MouseClick;
             _activeStudentUser.Operator.MouseEnter += Operator_MouseEnter;
             _activeStudentUser.Operator.MouseLeave += Operator_MouseLeave;
