@@ -838,7 +838,7 @@ namespace LanriLor.UI.Common
         private void ApplyHost(int fromAnyChatId)
         {
             // A request from the student who is already active is ignored.
-            if (_activeStudentUser.AnyChatId == fromAnyChatId)
+            if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId)
             {
                 return;
             }
@@ -872,6 +872,11 @@ namespace LanriLor.UI.Common
                     remoteUserHost = remoteUser;
                     break;
                 }
+            }
+
+            if (remoteUserHost == null)
+            {
+                return;
             }
 
             // Computed before IsOperator is set, because afterwards it would always be false. Only
