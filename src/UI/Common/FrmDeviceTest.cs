@@ -204,9 +204,9 @@ namespace LanriLor.UI.Common
                 
                 _list.Clear();
                 _list = Camera.GetCameraCapability(cbCamera.SelectedIndex);
-                // Uses the second capability's size, so the selected camera must report at least
-                // two capabilities.
-                CreateCameraCapturer(cbCamera.SelectedIndex, _list[1].VideoSize);
+                // Uses the second capability's size, or the first when the camera reports only
+                // one capability.
+                CreateCameraCapturer(cbCamera.SelectedIndex, _list[_list.Count > 1 ? 1 : 0].VideoSize);
             }
             // Starts the slider at 20 and the label at 80, matching the inverted scale used for
             // playback volume.
@@ -259,7 +259,7 @@ namespace LanriLor.UI.Common
                 }
                 _list.Clear();
                 _list = Camera.GetCameraCapability(cbCamera.SelectedIndex);
-                CreateCameraCapturer(cbCamera.SelectedIndex, _list[1].VideoSize);
+                CreateCameraCapturer(cbCamera.SelectedIndex, _list[_list.Count > 1 ? 1 : 0].VideoSize);
             }
         }
 
@@ -624,7 +624,7 @@ namespace LanriLor.UI.Common
             {
                 double[] time = new double[audioData.Length / 2];
                 int j = 0;
-                for (int i = 0; i < time.Length; i += 2)
+                for (int i = 0; i + 1 < audioData.Length; i += 2)
                 {
                     time[j] = BitConverter.ToInt16(audioData, i);
                     j++;
