@@ -520,7 +520,7 @@ namespace LanriLor.UI.Common
                     studentCourse.StartTime = startCourseLessons.CurrentDateTime;
                     studentCourse.EndTime = startCourseLessons.EndTime;
                     studentCourse.Sequence = startCourseLessons.CurrentSequence;
-                    studentCourse.IsOpen = startCourseLessons.IsStop;
+                    studentCourse.IsOpen = startCourseLessons.IsOpen;
                     studentCourse.IsWebSite = false;
                     studentCourse.Accepttype = startCourseLessons.AcceptType;
                     this._studentCourseList.Add(studentCourse);
