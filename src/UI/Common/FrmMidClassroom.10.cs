@@ -229,7 +229,12 @@ namespace LanriLor.UI.Common
                 return;
             }
 
+            if (_delectPicList != null)
+            {
+                _delectPicList.Clear();
+            }
             GetBrowseImageList(folderBrowserDialog.SelectedPath);
+            checkSelected();
         }
 
         private void btnPriorOneImage_Click(object sender, EventArgs e)
@@ -561,10 +566,10 @@ namespace LanriLor.UI.Common
 
         private void btnscreencap_Click(object sender, EventArgs e)
         {
-            // While OPEN_FLAG is false, a capture window is already open. Instead of opening
+            // While OPEN_FLAG is false and a capture window exists, it is already open. Instead of opening
             // another one, the existing window is restored and brought to the front by setting
             // TopMost on and then straight off.
-            if (!(Utility.PubUtility.OPEN_FLAG))
+            if (!(Utility.PubUtility.OPEN_FLAG) && _screencap != null)
             {
                 _screencap.WindowState = FormWindowState.Normal;
                 _screencap.TopMost = true;
