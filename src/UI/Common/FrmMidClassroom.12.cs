@@ -93,11 +93,17 @@ namespace LanriLor.UI.Common
             // Progress is scaled to 0..1000 rather than percent: 90 s into a 360 s video gives
             // 1000 * 90 / 360 = 250.
             pos = 1000 * CurrentClock / VideoDuartion;
-            // End of playback is detected by matching the formatted clock with the duration label
-            // text, so both must use the same "{0:D2}:{1:D2}:{2:D2}" format.
-            if (currentclock == mainFrm.lbduration.Text)
+            // End of video is detected when the position reaches or passes the stored length.
+            if (VideoDuartion > 0 && CurrentClock >= VideoDuartion)
             {
-                mainFrm.pnlPPT.BackgroundImage = Resources.Video_NotPPT;
+                if (mainFrm.IsHandleCreated)
+                {
+                    MyDelegateUI endDel = delegate ()
+                    {
+                        mainFrm.pnlPPT.BackgroundImage = Resources.Video_NotPPT;
+                    };
+                    mainFrm.pnlPPT.Invoke(endDel);
+                }
                 // Callbacks are cleared before stopping so the player no longer calls back into
                 // the form once the video has ended.
                 JCPlayer.SetFrameCallback(IntPtr.Zero);
