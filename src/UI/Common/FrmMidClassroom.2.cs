@@ -26,7 +26,7 @@ namespace LanriLor.UI.Common
     {
         private void ApplyRaiseHands(int fromAnyChatId)
         {
-            if (_activeStudentUser.AnyChatId == fromAnyChatId)
+            if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId)
             {
                 return;
             }
@@ -56,6 +56,10 @@ namespace LanriLor.UI.Common
                     remoteUser = user;
                     break;
                 }
+            }
+            if (remoteUser == null)
+            {
+                return;
             }
 
             bool isMoveToFront = !remoteUser.IsRaiseHands && remoteUser.IsOperator;
@@ -599,7 +603,7 @@ namespace LanriLor.UI.Common
 
                 package.CanPPT = (_userState.SynchronousCoursewareImage != null);
                 package.SpeakStudentList = GetSpeakStudentList();
-                if (_userState.CanPPT)
+                if (package.CanPPT)
                 {
                     package.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
                     package.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
@@ -629,7 +633,7 @@ namespace LanriLor.UI.Common
 
                 package.CanPPT = (_userState.SynchronousCoursewareImage != null);
                 package.SpeakStudentList = GetSpeakStudentList();
-                if (_userState.CanPPT)
+                if (package.CanPPT)
                 {
                     package.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
                     package.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
@@ -769,7 +773,7 @@ namespace LanriLor.UI.Common
                         {
                             if (!System.IO.File.Exists(_userState.SynchronousVideo.StuLocalPath))
                             {
-                               return;
+                               break;
                             }
 
                             btnNextPPT.Visible = false;
@@ -806,6 +810,10 @@ namespace LanriLor.UI.Common
             }
 
             //设置发言
+            if (header.SpeakStudentList == null)
+            {
+                header.SpeakStudentList = new List<int>();
+            }
             if (header.SpeakStudentList.Contains(_localUser.AnyChatId))
             {
                 header.SpeakStudentList.Remove(_localUser.AnyChatId);
