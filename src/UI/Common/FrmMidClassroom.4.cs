@@ -637,6 +637,7 @@ namespace LanriLor.UI.Common
             int pnlHeadImageLeft = 0;
 
             UserHeadImage headImage = GetUserHeadImage();
+            headImage.AnyChatId = _localUser.AnyChatId;
             headImage.PnlHead = new Panel();
             headImage.PnlHead.Size = new Size(201, 60);
             headImage.PnlHead.Top = pnlHeadImageTop;
@@ -777,7 +778,7 @@ namespace LanriLor.UI.Common
             // With 3 rows already present it lands at top 180.
             int pnlHeadImageTop = _userHeadImageList.Count * 60;
 
-            UserHeadImage userHead = GetUserHeadImage();
+            UserHeadImage userHead = new UserHeadImage();
             UserHeadControl control;
             // A pooled row is reused when there is one, which avoids creating new controls each
             // time someone joins.
