@@ -80,6 +80,7 @@ namespace LanriLor.UI.Common
                     // Dictionary.Add throws if this courseware id is already present.
                     this._userState.CoursewareImageList.Add(result.CoursewareImage.CoursewareId, result.CoursewareImage);
                     this._userState.CanPPT = true;
+                    this.btnChooseCourseware.Visible = this._userState.CanControl || !this._userState.IsSynchronous;
                     // Plays directly only when not synchronous and this is the first courseware
                     // added. Later additions, or synchronous mode, leave the current slide alone.
                     if(!((this._userState.IsSynchronous)||(this._userState.CoursewareImageList.Count>1)))//非同步下，第一个课件插入时直接播放
@@ -380,9 +381,8 @@ namespace LanriLor.UI.Common
 
         private void StopStudentSpeak(string jsonString)
         {
-            // The whole handler, including the local button reset, runs only when this side can
-            // respond.
-            if (this._userState.CanResponse)
+            // The local button reset always runs; ending another student's audio runs only when
+            // this side can respond.
             {
                 JSONSRemote anonymousTypeObject = new JSONSRemote();
                 anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
@@ -392,7 +392,7 @@ namespace LanriLor.UI.Common
                     this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidRaiseHands;
                     this.btnApplySpeak.Text = "申请发言";
                 }
-                else if (this._teacherAndStudentUser.SpeakStudentList.Contains(anonymousTypeObject.RemoteAnyChatId))
+                else if (this._userState.CanResponse && this._teacherAndStudentUser.SpeakStudentList.Contains(anonymousTypeObject.RemoteAnyChatId))
                 {
                     ZalreVia.EndAudio(anonymousTypeObject.RemoteAnyChatId);
                     this._teacherAndStudentUser.SpeakStudentList.Remove(anonymousTypeObject.RemoteAnyChatId);
