@@ -120,7 +120,7 @@ namespace LanriLor.UI.Common
                     break;
                 case CODE.ApplyHost: //学生申请主讲
                     ApplyHost(fromAnyChatId);
-                    if (_activeStudentUser.AnyChatId == fromAnyChatId)
+                    if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId)
                     {
                         var result = MessageBox.Show(recmsg.Nickname + "申请主讲，是否要交出控制权？", @"询问框",
                             MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -220,7 +220,7 @@ namespace LanriLor.UI.Common
                         PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str4, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                         ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value);
+                        if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
                         if (value.Panel.Height < STANDARDHEIGHT)
                         {
                             value.Panel.BackgroundImage = Properties.Resources.Video_Lose;
@@ -269,7 +269,7 @@ namespace LanriLor.UI.Common
                         PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str2, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                         ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value);
+                        if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
                         if (value.Panel.Height < STANDARDHEIGHT)
                         {
                             value.Panel.BackgroundImage = Properties.Resources.Video_Lose;
