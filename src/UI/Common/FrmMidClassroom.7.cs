@@ -190,7 +190,12 @@ namespace LanriLor.UI.Common
                 else
                     getImageWebRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 using (WebResponse webResponse = getImageWebRequest.GetResponse())
-                    img = Image.FromStream(webResponse.GetResponseStream());
+                {
+                    System.IO.MemoryStream memory = new System.IO.MemoryStream();
+                    webResponse.GetResponseStream().CopyTo(memory);
+                    memory.Position = 0;
+                    img = Image.FromStream(memory);
+                }
                 return true;
             }
             catch (Exception ex)
@@ -529,6 +534,9 @@ namespace LanriLor.UI.Common
             _activeStudentUser.OpenSpeak.Image = Resources.Video_NoSelecte;
             _activeStudentUser.Operator.ForeColor = Color.White;
             _activeStudentUser.Operator.BackColor = Color.FromArgb(0, 160, 233);
+            _activeStudentUser.Operator.MouseClick -= new MouseEventHandler(Operator_MouseClick);
+            _activeStudentUser.Operator.MouseEnter -= new EventHandler(Operator_MouseEnter);
+            _activeStudentUser.Operator.MouseLeave -= new EventHandler(Operator_MouseLeave);
             _activeStudentUser.Operator.MouseClick += new MouseEventHandler(Operator_MouseClick);
             _activeStudentUser.Operator.MouseEnter += new EventHandler(Operator_MouseEnter);
             _activeStudentUser.Operator.MouseLeave += new EventHandler(Operator_MouseLeave);
