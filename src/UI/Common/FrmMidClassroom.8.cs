@@ -532,8 +532,7 @@ namespace LanriLor.UI.Common
 			string text2 = this.folderBrowserDialog.SelectedPath;
 			try
 			{
-				// If creating the folder fails, the error is shown and the save below still runs
-				// against the same path.
+				// If creating the folder fails, the error is shown and nothing is saved.
 				if (this._userState.MainPanel == this.pnlWhiteBoard || this._userState.MainPanel == this.pnlPPT)
 				{
 					text2 += "\\PublicImage";
@@ -572,6 +571,7 @@ namespace LanriLor.UI.Common
 			catch (Exception ex)
 			{
 				MessageBox.Show("Error:" + ex.Message);
+				return;
 			}
 			// The timestamp has millisecond resolution, for example "2024-01-05-093012045.png".
 			// Two captures within the same millisecond map to the same path, and flag is then
