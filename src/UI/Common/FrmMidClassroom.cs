@@ -622,7 +622,7 @@ namespace LanriLor.UI.Common
         /// </summary>
         private void ApplyHost(int fromAnyChatId)
         {
-            if (_activeStudentUser.AnyChatId == fromAnyChatId)
+            if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId)
             {
                 return;
             }
@@ -655,10 +655,13 @@ namespace LanriLor.UI.Common
                     break;
                 }
             }
+            if (remoteUser2 == null)
+            {
+                return;
+            }
             // The flag is taken before IsOperator is set, so a student who already holds a front
-            // slot for raising hands or operating is not moved a second time. The sender is
-            // expected to be in _notActiveRemoteUserList; the lookup result is used without a null
-            // check.
+            // slot for raising hands or operating is not moved a second time. A sender not found
+            // in _notActiveRemoteUserList is ignored.
             bool flag = !remoteUser2.IsRaiseHands && !remoteUser2.IsOperator;
             remoteUser2.IsOperator = true;
             remoteUser2.Operator.Text = "操作";
