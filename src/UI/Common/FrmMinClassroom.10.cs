@@ -146,7 +146,7 @@ namespace LanriLor.UI.Common
                     {
                         // Every other student is told to stop sending audio and the local side
                         // stops receiving from them, which leaves only the chosen student audible.
-                        if (childUser.AnyChatId != _localUser.AnyChatId)
+                        if (userhead.AnyChatId != _localUser.AnyChatId)
                         {
                             //关闭音频
                             JSONSRemote json = new JSONSRemote();
