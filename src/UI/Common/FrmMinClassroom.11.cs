@@ -36,12 +36,15 @@ namespace LanriLor.UI.Common
             // Scales the position to the 0..1000 range of the position bar. The multiplication
             // runs before the integer division, so 30 of 120 seconds gives 250.
             pos = (int)(1000 * CurrentClock / VideoDuartion);
-            // Reaching the text shown as the duration counts as the end of playback. The callbacks
-            // are cleared before VideoStop so the player stops reporting into this form.
-            if (currentclock == mainFrm.lbduration.Text)
+            // End of video is detected when the position reaches or passes the stored length. The
+            // callbacks are cleared before VideoStop so the player stops reporting into this form.
+            if (VideoDuartion > 0 && CurrentClock >= VideoDuartion)
             {
                 //窗口处于非视讯状态
-                mainFrm.pnlPPT.BackgroundImage = LanriLor.Properties.Resources.Video_NotPPT;
+                if (mainFrm.IsHandleCreated)
+                {
+                    mainFrm.pnlPPT.Invoke(new MethodInvoker(delegate { mainFrm.pnlPPT.BackgroundImage = LanriLor.Properties.Resources.Video_NotPPT; }));
+                }
                 LanriLor.AnyChat.JCPlayer.SetFrameCallback(System.IntPtr.Zero);
                 LanriLor.AnyChat.JCPlayer.SetVideoDuartionCallback(System.IntPtr.Zero);
                 LanriLor.AnyChat.JCPlayer.SetgetVideoPositionCallback(System.IntPtr.Zero);
