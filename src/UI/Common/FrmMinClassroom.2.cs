@@ -103,6 +103,10 @@ namespace LanriLor.UI.Common
                 }
             }
 
+            if (remoteUser == null)
+            {
+                return;
+            }
             // isMove is worked out before IsRaiseHands is set. It is true only for a student who
             // is an operator and was not already raising a hand, so a repeated request from the
             // same student does not move the tile again.
@@ -655,7 +659,7 @@ namespace LanriLor.UI.Common
                 remoteVideo.RemoteAnyChatId = _activeStudentUser.AnyChatId;
                 remoteVideo.CanPPT = _userState.SynchronousCoursewareImage != null;
                 remoteVideo.SpeakStudentList = GetSpeakStudentList();
-                if (_userState.CanPPT)
+                if (remoteVideo.CanPPT)
                 {
                     remoteVideo.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
                     remoteVideo.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
@@ -687,7 +691,7 @@ namespace LanriLor.UI.Common
             administrator.Operator = _userState.SynchronousOperator;
             administrator.CanPPT = _userState.SynchronousCoursewareImage != null;
             administrator.SpeakStudentList = GetSpeakStudentList();
-            if (_userState.CanPPT)
+            if (administrator.CanPPT)
             {
                 administrator.CoursewareId = _userState.SynchronousCoursewareImage.CoursewareId;
                 administrator.CoursewareImageIndex = _userState.SynchronousCoursewareImageIndex;
