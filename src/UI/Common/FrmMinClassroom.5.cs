@@ -594,11 +594,11 @@ namespace LanriLor.UI.Common
 
         private void StopStudentSpeak(string jsonString)
         {
-            // Only the managing side acts on a stop message, so on other clients even their own
-            // button is not reset here.
-            if (_userState.CanResponse)//自己管理,才能关闭音频
+            // Only the managing side closes other users' audio; any client resets its own
+            // button.
+            JSONSRemote sRemote = JsonConvert.DeserializeAnonymousType(jsonString, new JSONSRemote());
+            if (_userState.CanResponse || sRemote.RemoteAnyChatId == _localUser.AnyChatId)//自己管理,才能关闭音频
             {
-                JSONSRemote sRemote = JsonConvert.DeserializeAnonymousType(jsonString, new JSONSRemote());
                 if (sRemote.RemoteAnyChatId == _localUser.AnyChatId)
                 {
                     btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 233);
