@@ -135,7 +135,7 @@ namespace LanriLor.UI.Common
                     break;
                 case CODE.ApplyHost:    // 申请主讲
                     ApplyHost(fromAnyChatId);
-                    if (_activeStudentUser.AnyChatId != fromAnyChatId)
+                    if (_activeStudentUser == null || _activeStudentUser.AnyChatId != fromAnyChatId)
                     {
                         break;
                     }
@@ -233,6 +233,10 @@ namespace LanriLor.UI.Common
 						string strWindowContent = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                         ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent = new SystemSetting.PanelInfo();
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(strWindowContent, out pnlWindowContent);
+                        if (pnlWindowContent == null)
+                        {
+                            break;
+                        }
                         if (pnlWindowContent.Panel.Height < STANDARDHEIGHT)
                         {
                             pnlWindowContent.Panel.BackgroundImage = Properties.Resources.Video_Lose;
@@ -281,6 +285,10 @@ namespace LanriLor.UI.Common
 						string strWindowContent = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                         ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent = new SystemSetting.PanelInfo();
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(strWindowContent, out pnlWindowContent);
+                        if (pnlWindowContent == null)
+                        {
+                            break;
+                        }
                         if (pnlWindowContent.Panel.Height < STANDARDHEIGHT)
                         {
                             pnlWindowContent.Panel.BackgroundImage = Properties.Resources.Video_Lose;
