@@ -141,7 +141,10 @@ namespace LanriLor.UI.Common
                 using (System.Net.WebResponse wResp = wReq.GetResponse())
                 {
                     //把图片流转换为Bitmap      
-                    img = Image.FromStream(wResp.GetResponseStream());
+                    System.IO.MemoryStream memory = new System.IO.MemoryStream();
+                    wResp.GetResponseStream().CopyTo(memory);
+                    memory.Position = 0;
+                    img = Image.FromStream(memory);
                 }
                 return true;
             }
@@ -224,21 +227,21 @@ namespace LanriLor.UI.Common
                 return;
 
             int targetIndex = _displayRemoteUserList.IndexOf(lastRemoteUser);
-            // The user is removed and reinserted at the same index. Add is used when the removal
-            // left it past the end.
-            _displayRemoteUserList.Remove(lastRemoteUser);
+            // The user is removed and reinserted at the last user's index, directly behind it.
+            // Add is used when that index is past the end.
+            _displayRemoteUserList.Remove(moveUser);
             if (targetIndex == _displayRemoteUserList.Count)
-                _displayRemoteUserList.Add(lastRemoteUser);
+                _displayRemoteUserList.Add(moveUser);
             else
-                _displayRemoteUserList.Insert(targetIndex, lastRemoteUser);
+                _displayRemoteUserList.Insert(targetIndex, moveUser);
 
             /** 将被动切换窗口移到第一个非显示队列中 */
-            targetIndex = _notActiveRemoteUserList.IndexOf(lastRemoteUser);
-            _notActiveRemoteUserList.Remove(lastRemoteUser);
+            _notActiveRemoteUserList.Remove(moveUser);
+            targetIndex = _notActiveRemoteUserList.IndexOf(lastRemoteUser) + 1;
             if (targetIndex == _notActiveRemoteUserList.Count)
-                _notActiveRemoteUserList.Add(lastRemoteUser);
+                _notActiveRemoteUserList.Add(moveUser);
             else
-                _notActiveRemoteUserList.Insert(targetIndex, lastRemoteUser);
+                _notActiveRemoteUserList.Insert(targetIndex, moveUser);
 
             // Tiles from the moved user's old index onward are repositioned.
             MoveDisplayRemoteVideo(sourceIndex);
@@ -454,8 +457,11 @@ namespace LanriLor.UI.Common
             _activeStudentUser.Operator.ForeColor = Color.White;
             _activeStudentUser.Operator.BackColor = Color.FromArgb(0, 160, 233);
 
-            // Operator handlers are added each time a user is demoted to a tile, so a user swapped
-            // out repeatedly gains an extra subscription on each swap.
+            // Operator handlers are removed and re-added each time a user is demoted to a tile, so
+            // a user swapped out repeatedly keeps a single subscription.
+            _activeStudentUser.Operator.MouseClick -= new System.Windows.Forms.MouseEventHandler(this.Operator_MouseClick);
+            _activeStudentUser.Operator.MouseEnter -= new System.EventHandler(this.Operator_MouseEnter);
+            _activeStudentUser.Operator.MouseLeave -= new System.EventHandler(this.Operator_MouseLeave);
             _activeStudentUser.Operator.MouseClick += new System.Windows.Forms.MouseEventHandler(this.Operator_MouseClick);
             _activeStudentUser.Operator.MouseEnter += new System.EventHandler(this.Operator_MouseEnter);
             _activeStudentUser.Operator.MouseLeave += new System.EventHandler(this.Operator_MouseLeave);
