@@ -243,6 +243,7 @@ namespace LanriLor.UI.Common
             {
                 // On the student side the enlarged remote-head panel can be toggled in any of
                 // these three shared states.
+                if (_userState.IsSynchronous)
                 switch (_userState.SynchronousOperator)
                 {
                     case CODE.EnlargeStudentHeadVideo:
@@ -570,9 +571,9 @@ namespace LanriLor.UI.Common
             }
             catch (Exception ex)
             {
-                // If folder creation fails, a message is shown and the save still goes ahead with
-                // the same path.
+                // If folder creation fails, a message is shown and nothing is saved.
                 MessageBox.Show("Error:" + ex.Message);
+                return;
             }
             // The name holds the date and the time down to milliseconds, so captures taken in
             // different milliseconds never collide.
