@@ -645,7 +645,7 @@ namespace LanriLor.UI.Common {
         private void ApplyHost(int fromAnyChatId) {
 
             // A request from the student who is already presenting is ignored.
-            if (_activeStudentUser.AnyChatId == fromAnyChatId) {
+            if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId) {
                 return;
             }
             // Counts displayed students who are raising a hand or operating. When all four display
@@ -669,6 +669,10 @@ namespace LanriLor.UI.Common {
                     remoteUser = item;
                     break;
                 }
+            }
+
+            if (remoteUser == null) {
+                return;
             }
 
             // This is computed before IsOperator is set, because afterwards the flags can no
