@@ -65,6 +65,8 @@ namespace LanriLor.UI.Student
         /// </summary>
         private void DisplayNoCouse() {
 
+            if (this.lbNoCourse != null) this.lbNoCourse.Dispose();
+            if (this.btnSetCourse != null) this.btnSetCourse.Dispose();
             this.lbNoCourse = new Label();
             this.lbNoCourse.AutoSize = false;
             this.lbNoCourse.Height = 186;
@@ -196,6 +198,7 @@ namespace LanriLor.UI.Student
                     stuControl.CourseSource.Text = "公开课";
                     stuControl.CourseSource.Left = 411;
                     stuControl.UnconfirmedTips.Click -= new EventHandler(UtilCourseList.CourseOperation_Click);
+                    stuControl.EnterClassroom.Click -= new EventHandler(EnterClassroom_Click);
                     stuControl.EnterClassroom.Click += new EventHandler(EnterClassroom_Click);
                 }
                 else {
