@@ -122,6 +122,8 @@ namespace LanriLor.UI.Teacher
             public bool AlreadyRead;
 
             public bool IsUploadImage;
+
+            public string HeadImagePath;
         }
 
 
@@ -314,9 +316,9 @@ namespace LanriLor.UI.Teacher
 
             // The portrait file is re-read on save, so it must still exist at the path picked
             // earlier.
-            if (this._baseData.IsUploadImage && !System.IO.File.Exists(this.openFileDialog.FileName))
+            if (this._baseData.IsUploadImage && !System.IO.File.Exists(this._baseData.HeadImagePath))
             {
-                MessageBox.Show(this.openFileDialog.FileName + " 文件不存在！");
+                MessageBox.Show(this._baseData.HeadImagePath + " 文件不存在！");
                 return false;
             }
 
@@ -379,7 +381,7 @@ namespace LanriLor.UI.Teacher
             if (this._baseData.IsUploadImage)
             {
                 string path;
-                if (!LanriLor.Utility.WebUtility.UploadImage(LanriLor.Utility.PubUtility.USER.UserId, this.openFileDialog.FileName, out path))
+                if (!LanriLor.Utility.WebUtility.UploadImage(LanriLor.Utility.PubUtility.USER.UserId, this._baseData.HeadImagePath, out path))
                 {
                     return false;
                 }
@@ -770,6 +772,7 @@ namespace LanriLor.UI.Teacher
             // 以前已经读取过老师的详细信息
             if (this._baseData.AlreadyRead)
             {
+                this._baseData.IsUploadImage = false;
                 this.plBaseData.Parent = this.tabControl1.TabPages[0];
                 this.plDetailData.Parent = this;
                 this.btnUploadHead.Visible = true;
@@ -947,6 +950,7 @@ namespace LanriLor.UI.Teacher
 
             this.pbHeadImage1.Load(this.openFileDialog.FileName);
 
+            this._baseData.HeadImagePath = this.openFileDialog.FileName;
             this._baseData.IsUploadImage = true;
         }
 
@@ -1100,7 +1104,7 @@ namespace LanriLor.UI.Teacher
                         append = false;
                         foreach (int tmpCourseId in gradeCourse.CourseIdList)
                         {
-                            if (!courseControl.GradeCourse.CourseIdList.Contains(tmpCourseId))
+                            if (!courseControl.GradeCourse.CourseIdList.Contains(tmpCourseId) || courseControl.GradeCourse.CourseIdList.Count != gradeCourse.CourseIdList.Count)
                             {
                                 courseControl.GradeCourse = gradeCourse;
                                 this.SetPersonalLabelControl(courseControl, gradeCourseName);
