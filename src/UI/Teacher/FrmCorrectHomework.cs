@@ -149,7 +149,7 @@ namespace LanriLor.UI.Teacher
                     // Files are named after the student, so students with the same name and file
                     // extension would get the same upload name.
                     string fileName = homework.StudentName + Path.GetExtension(homework.FilePath);
-                    var fs = new FileStream(homework.FilePath, FileMode.Open);
+                    var fs = new FileStream(homework.FilePath, FileMode.Open, FileAccess.Read);
                     var fileBuff = new byte[fs.Length];
                     fs.Read(fileBuff, 0, fileBuff.Length);
                     fs.Close();
@@ -186,9 +186,8 @@ namespace LanriLor.UI.Teacher
         {
             if (!Check()) return;
 
-            // This type is taken from the list box at submit time and may differ from the type
-            // stored on the rows, which Check compared only with each other.
-            _webRequest.HomeworkType = lbHomeworkType.SelectedIndex == 0 ? HomeworkType.Picture : HomeworkType.Video;
+            // This type is taken from the rows, which Check has confirmed all share one type.
+            _webRequest.HomeworkType = _homeworkList[0].HomeworkType;
 
             var frmWebRequest = new FrmWebRequest();
             frmWebRequest.SetEven(UploadHomework, CancelWebRequest);
