@@ -856,6 +856,14 @@ namespace LanriLor.UI.Common
             this._frmCounselingCourse.SetChooseCourse(chooseItemList);
             this._frmCounselingCourse.Parent = this.plForm;
         }
+
+        public void SetCounselingCourseCancel()
+        {
+            this._frmCounselingCourseSet.Close();
+            this._frmCounselingCourseSet.Dispose();
+            this._frmCounselingCourseSet = null;
+            this._frmCounselingCourse.Parent = this.plForm;
+        }
        
         /// <summary>
         /// The counseling view is detached, but its instance is kept. SetCounselingCourseComplete

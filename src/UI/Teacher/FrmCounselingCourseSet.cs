@@ -129,6 +129,11 @@ namespace LanriLor.UI.Teacher
             _frmMain.SetCounselingCourseComplete(chooseItemList);
         }
 
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            _frmMain.SetCounselingCourseCancel();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -171,12 +176,14 @@ namespace LanriLor.UI.Teacher
             this.btnCancel.TabIndex = 2;
             this.btnCancel.Text = "取消";
             this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // 
             // FrmCounselingCourseSet
             // 
             this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(771, 468);
+            this.CancelButton = this.btnCancel;
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnYes);
             this.Controls.Add(this.clbCourse);
