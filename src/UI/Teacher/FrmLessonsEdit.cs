@@ -355,9 +355,13 @@ namespace LanriLor.UI.Teacher
             }
             foreach (StudentLessons sl in webStudentLessonsList)
             {
-                // Each student row must refer to a lesson marked as not for all students, or this
-                // lookup throws.
-                TimeSlotControl timeSlot = tmpLessonsList[sl.LessonsId];
+                // Each student row is matched to a lesson marked as not for all students. Rows of
+                // lessons that were skipped above are ignored.
+                TimeSlotControl timeSlot;
+                if (!tmpLessonsList.TryGetValue(sl.LessonsId, out timeSlot))
+                {
+                    continue;
+                }
                 timeSlot.StudentIdList.Add(sl.StudentId);
             }
             // Text and tooltip are redrawn once the student lists are filled, since the tooltip
@@ -1196,6 +1200,7 @@ namespace LanriLor.UI.Teacher
                 timeSlotControl = _recoveryList[0];
                 // A reused control must not keep the student list of the slot it last showed.
                 timeSlotControl.StudentIdList = null;
+                timeSlotControl.IsStop = false;
                 _recoveryList.Remove(timeSlotControl);
             }
             else
@@ -1635,7 +1640,7 @@ namespace LanriLor.UI.Teacher
                     MessageBox.Show("时段空间不足，无法新增上课时段！");
                     return;
                 }
-                if (button.Left > left && iNextLeft == 0)
+                if (button.Left > left && (iNextLeft == 0 || button.Left < iNextLeft))
                 {
                     iNextLeft = button.Left;
                 }
