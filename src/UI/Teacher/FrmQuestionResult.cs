@@ -267,6 +267,7 @@ namespace LanriLor.UI.Teacher
 		private void lbClose_Click(object sender, EventArgs e)
 		{
 			// The list is cleared only after any publish message has been built from it.
+			this._thread.Join();
 			this._listAnswer.Clear();
 			base.Close();
 		}
@@ -279,6 +280,7 @@ namespace LanriLor.UI.Teacher
 			jSONPublishResult.AnswerList = this._listAnswer;
 			jSONPublishResult.RightAnswer = this._rightAnswer;
 			ZalreVia.SendTextMessageToAll(jSONPublishResult.GetJson());
+			this._thread.Join();
 			this._listAnswer.Clear();
 			base.Close();
 		}
@@ -337,8 +339,8 @@ namespace LanriLor.UI.Teacher
 					style.Font.Name = "宋体";
 					style.Font.Size = 11;
 					int num3 = cells.MaxRow;
-					// Rows are added only when the list has more students than the sheet. Then the
-					// names in column 0 are rewritten in list order.
+					// Rows are added only when the list has more students than the sheet. Then
+					// names not yet in column 0 are appended below the existing ones.
 					if (cells.MaxRow - 1 >= this._listAnswer.Count)
 					{
 						num3 = cells.MaxRow;
@@ -346,13 +348,28 @@ namespace LanriLor.UI.Teacher
 					else
 					{
 						int count = this._listAnswer.Count - cells.MaxRow + 1;
+						int lastExistingRow = cells.MaxRow;
+						int lastRow = lastExistingRow;
 						cells.InsertRows(cells.MaxRow + 2, count);
 						num3 = this._listAnswer.Count + 1;
 						for (int i = 1; i < num3; i++)
 						{
-							cells[i + 1, 0].PutValue(this._listAnswer[i - 1].Nickname);
-							cells[i + 1, 0].SetStyle(style);
+							bool found = false;
+							for (int r = 2; r <= lastExistingRow; r++)
+							{
+								if (cells[r, 0].StringValue.Trim() == this._listAnswer[i - 1].Nickname)
+								{
+									found = true;
+								}
+							}
+							if (!found)
+							{
+								lastRow++;
+								cells[lastRow, 0].PutValue(this._listAnswer[i - 1].Nickname);
+								cells[lastRow, 0].SetStyle(style);
+							}
 						}
+						num3 = Math.Max(num3, lastRow);
 					}
 					// Each call adds one column on the right for this question. The header row is
 					// then renumbered 1..MaxColumn.
