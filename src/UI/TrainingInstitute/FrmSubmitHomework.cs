@@ -251,7 +251,7 @@ namespace LanriLor.UI.TrainingInstitute {
             List<string> filePathList = new List<string>();
             foreach (Homework homework in _homeworkList)
             {
-                string studentName = homework.StudentName.Trim().ToLower();
+                string studentName = (homework.StudentName ?? string.Empty).Trim().ToLower();
                 if (filePathList.Contains(studentName))
                 {
                     MessageBox.Show("学生姓名不能重复！");
@@ -303,9 +303,9 @@ namespace LanriLor.UI.TrainingInstitute {
 
                     // The stored name is the student name plus the original extension, for example
                     // "Li" and "a.MP4" give "Li.MP4".
-                    string fileName = homework.StudentName.Trim() + Path.GetExtension(homework. FilePath);
+                    string fileName = (homework.StudentName ?? string.Empty).Trim() + Path.GetExtension(homework. FilePath);
                     Result updateFileResult;
-                    FileStream fs = new FileStream(homework.FilePath, FileMode.Open);
+                    FileStream fs = new FileStream(homework.FilePath, FileMode.Open, FileAccess.Read);
                     // The whole file is read into memory for one call, so its size is limited by
                     // the int array length and by available memory.
                     byte[] buffer = new byte[fs.Length];
@@ -338,7 +338,7 @@ namespace LanriLor.UI.TrainingInstitute {
         }
         /// <summary>
         /// Copies the selections into _webRequest only after validation, because the upload
-        /// callback reads them from there. The type comes from the selector, not from the rows.
+        /// callback reads them from there. The type comes from the rows, not from the selector.
         /// </summary>
         private void btnYes_Click(object sender, EventArgs e)
         {
@@ -353,7 +353,7 @@ namespace LanriLor.UI.TrainingInstitute {
             ComboBoxItem teacherItem = (ComboBoxItem)this.lbTeacher.SelectedItem;
             this._webRequest.TeacherId = teacherItem.Value;
 
-            this._webRequest.HomeworkType = ((this.lbHomeworkType.SelectedIndex == 0) ? HomeworkType.Image : HomeworkType.Video);
+            this._webRequest.HomeworkType = this._homeworkList[0].HomeworkType;
             this._webRequest.HomeworkName = this.tbHomeworkName.Text.Trim();
             Common.FrmWebRequest frm = new Common.FrmWebRequest();
             frm.SetEven(new Common.FrmWebRequest.WebRequestEven(UploadHomework), new Common.FrmWebRequest.CancelEven(CancelWebRequest));
@@ -372,6 +372,8 @@ namespace LanriLor.UI.TrainingInstitute {
             // After a successful upload the rows and teachers are cleared; group, course and
             // homework name stay as they are.
             this._homeworkList.Clear();
+            this.btnDelete.Enabled = false;
+            this.btnStudent.Enabled = false;
             this.lbTeacher.Items.Clear();
             MessageBox.Show("作业提交成功！");
         }
