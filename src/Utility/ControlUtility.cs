@@ -154,10 +154,10 @@ namespace LanriLor.Utility
         }
 
         /// <summary>
-        /// Counts how many leading characters of plasterText fit in cutLength bytes. Any char above
-        /// 0xFF counts as 2 bytes, all others as 1. Example: with a limit of 5, the text "ab中文"
-        /// gives 1+1+2 = 4 bytes after three characters; the next char would make 6, so the result
-        /// is 3.
+        /// Counts how many leading characters of plasterText fit in cutLength bytes. Each char is
+        /// counted with GetByteLength, as the limit itself is. Example: with a limit of 5 and two
+        /// bytes a Chinese char, the text "ab中文" gives 1+1+2 = 4 bytes after three characters;
+        /// the next char would make 6, so the result is 3.
         /// </summary>
         private static int GetCutLength(string plasterText, int cutLength)
         {
@@ -165,26 +165,16 @@ namespace LanriLor.Utility
             int iCount = 0;
             foreach (char item in plasterText)
             {
-                if (item > 0xFF)
+                int itemLength = GetByteLength(item.ToString());
+                if (iTotal + itemLength > cutLength)
                 {
-                    if (iTotal + 2 > cutLength)
-                    {
-                        return iCount;
-                    }
-                    iTotal += 2;
+                    return iCount;
                 }
-                else
-                {
-                    if (iTotal + 1 > cutLength)
-                    {
-                        return iCount;
-                    }
-                    iTotal += 1;
-                }
+                iTotal += itemLength;
 
                 iCount += 1;
             }
-            return 0;
+            return iCount;
         }
 
         /// <summary>
