@@ -18,6 +18,8 @@ namespace LanriLor.Utility
             // The log of the length rounded down; only a power-of-two length is fully transformed,
             // for example 1024 gives m = 10.
             int m = (int)(Math.Log(pointCount) / Math.Log(2.0));
+            if (pointCount > 0)
+                pointCount = 1 << m;
 
             int count = pointCount / 2;
             // 变换系数第二角标
