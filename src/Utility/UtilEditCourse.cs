@@ -1046,6 +1046,7 @@ namespace LanriLor.Utility
                 coursewareControl.Name.Text = item.Name;
                 coursewareControl.Content.Text = item.Content;
                 coursewareControl.UploadTime.Text = item.UploadTime.ToString("yyyy-MM-dd HH:mm");
+                coursewareControl.PageCount = item.PageCount;
                 _courseware.ControlList.Add(coursewareControl);
                 // For example, the second item gives top 41, a divider at 40, and text boxes at
                 // 50.
