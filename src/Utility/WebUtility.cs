@@ -475,7 +475,7 @@ namespace LanriLor.Utility
             System.Net.WebRequest webRequest = System.Net.WebRequest.Create(PubUtility.website+url);
             using (WebResponse webResponse = webRequest.GetResponse())
             {
-                return Image.FromStream(webResponse.GetResponseStream());
+                return Image.FromStream(ReadToMemory(webResponse.GetResponseStream()));
             }
 
         }
@@ -495,7 +495,7 @@ namespace LanriLor.Utility
                 System.Net.WebRequest webRequest = System.Net.WebRequest.Create(PubUtility.website + url);
                 using (WebResponse webResponse = webRequest.GetResponse())
                 {
-                    img = Image.FromStream(webResponse.GetResponseStream());
+                    img = Image.FromStream(ReadToMemory(webResponse.GetResponseStream()));
                     return true;
                 }
 
@@ -505,6 +505,20 @@ namespace LanriLor.Utility
                 MessageBox.Show(e.Message);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Copies the stream into a MemoryStream that stays open for the image's lifetime.
+        /// </summary>
+        private static MemoryStream ReadToMemory(Stream source)
+        {
+            MemoryStream memoryStream = new MemoryStream();
+            byte[] buffer = new byte[8192];
+            int count;
+            while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
+                memoryStream.Write(buffer, 0, count);
+            memoryStream.Position = 0;
+            return memoryStream;
         }
 
         #endregion
@@ -556,7 +570,7 @@ namespace LanriLor.Utility
                 LanriLor.WebReference.UploadTimeFileResult result = webService.GetUploadFileId(0);
                 // The whole file is loaded into one array sized by the stream length, so memory
                 // use grows with the image size.
-                FileStream fileStream = new FileStream(filePath, FileMode.Open);
+                FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
                 byte[] imageBytes = new byte[fileStream.Length];
                 fileStream.Read(imageBytes, 0, imageBytes.Length);
                 fileStream.Close();
