@@ -253,7 +253,7 @@ namespace LanriLor.UI.Common
                     // Every participant other than the chosen one is told to stop audio and is
                     // muted locally, and their private chat button is hidden. Nothing happens when
                     // the chosen user is the local user.
-                    if (!(userHeadImage.AnyChatId == btnTag.AnyChatId) && !(btnTag.AnyChatId == _localUser.AnyChatId))
+                    if (!(userHeadImage.AnyChatId == btnTag.AnyChatId) && !(btnTag.AnyChatId == _localUser.AnyChatId) && !(userHeadImage.AnyChatId == _localUser.AnyChatId))
                     {
                         JSONSRemote jsonPacket = new JSONSRemote();
                         jsonPacket.RemoteAnyChatId = _localUser.AnyChatId;
