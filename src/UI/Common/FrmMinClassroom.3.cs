@@ -102,13 +102,12 @@ namespace LanriLor.UI.Common
                     isPlaying = true;
                     if (pnlPPT == _userState.MainPanel)
                     {
-                        //如果视频不存在，则直接return
+                        //如果视频不存在，则直接break
                         if (!File.Exists(_userState.SynchronousVideo.StuLocalPath))
                         {
-                            // Returning here skips the local video refresh, the speaker audio loop
-                            // and the CanResponse flag below, so a missing video file leaves the
-                            // student unable to respond until a later signal arrives.
-                            return;
+                            // Breaking here skips only the playback below; the local video refresh,
+                            // the speaker audio loop and the CanResponse flag after the switch still run.
+                            break;
                         }
 
                         //否则继续播放视频
@@ -143,6 +142,10 @@ namespace LanriLor.UI.Common
                 RefreshLocalVideoPos(VideoType.StudentDesk);
             }
             //播放/停止当前客户端的音频
+            if (jsonAdministrator.SpeakStudentList == null)
+            {
+                jsonAdministrator.SpeakStudentList = new List<int>();
+            }
             if (jsonAdministrator.SpeakStudentList.Contains(_localUser.AnyChatId))
             {
                 jsonAdministrator.SpeakStudentList.Remove(_localUser.AnyChatId);
