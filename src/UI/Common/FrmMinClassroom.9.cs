@@ -35,7 +35,12 @@ namespace LanriLor.UI.Common
               {
                   return;
               }
+              if (_delectPicList != null)
+              {
+                  _delectPicList.Clear();
+              }
               GetBrowseImageList(folderBrowserDialog.SelectedPath);
+              checkSelected();
         }
 
         /// <summary>
@@ -379,10 +384,10 @@ namespace LanriLor.UI.Common
 
         private void btnscreencap_Click(object sender, EventArgs e)
         {
-            // OPEN_FLAG false means a Screencap window already exists; it is restored and raised
-            // instead of creating a second one. Setting TopMost to true and then false brings it
-            // to the front without leaving it pinned on top.
-            if (PubUtility.OPEN_FLAG == false)
+            // OPEN_FLAG false with a Screencap window present means it already exists; it is
+            // restored and raised instead of creating a second one. Setting TopMost to true and
+            // then false brings it to the front without leaving it pinned on top.
+            if (PubUtility.OPEN_FLAG == false && _screencap != null)
             {
                 _screencap.WindowState = FormWindowState.Normal;
                 _screencap.TopMost = true;
