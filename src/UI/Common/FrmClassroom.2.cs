@@ -28,7 +28,7 @@ namespace LanriLor.UI.Common
         /// </summary>
         private void ApplyRaiseHands(int fromAnyChatId)
         {
-            if (this._activeStudentUser.AnyChatId != fromAnyChatId)
+            if (this._activeStudentUser == null || this._activeStudentUser.AnyChatId != fromAnyChatId)
             {
                 // This counts displayed students who are either raising a hand or are operators.
                 // Six such students is the limit, and the requester is then sent RaiseHandsFail
@@ -63,6 +63,10 @@ namespace LanriLor.UI.Common
                             user2 = user3;
                             break;
                         }
+                    }
+                    if (user2 == null)
+                    {
+                        return;
                     }
                     // This must be read before IsRaiseHands is set on the next line. It is true
                     // only for an operator who had not yet raised a hand, so a repeated raise does
@@ -641,7 +645,7 @@ namespace LanriLor.UI.Common
                 j.RemoteAnyChatId = this._activeStudentUser.AnyChatId;
                 j.CanPPT = this._userState.SynchronousCoursewareImage != null;
                 j.SpeakStudentList = this.GetSpeakStudentList();
-                if (this._userState.CanPPT)
+                if (j.CanPPT)
                 {
                     j.CoursewareId = this._userState.SynchronousCoursewareImage.CoursewareId;
                     j.CoursewareImageIndex = this._userState.SynchronousCoursewareImageIndex;
@@ -671,7 +675,7 @@ namespace LanriLor.UI.Common
                 j.Operator = this._userState.SynchronousOperator;
                 j.CanPPT = this._userState.SynchronousCoursewareImage != null;
                 j.SpeakStudentList = this.GetSpeakStudentList();
-                if (this._userState.CanPPT)
+                if (j.CanPPT)
                 {
                     j.CoursewareId = this._userState.SynchronousCoursewareImage.CoursewareId;
                     j.CoursewareImageIndex = this._userState.SynchronousCoursewareImageIndex;
@@ -821,13 +825,13 @@ namespace LanriLor.UI.Common
                     this._userState.SynchronousVideo = this._userState.CoursewareVideoList[videoData.CoursewareVideoId];
                     isPlaying = true;
                     // Playback is set up only when the slide panel is the main panel and the local
-                    // file exists. Otherwise the method returns early, leaving speakers and
-                    // CanResponse unset.
+                    // file exists. Otherwise playback is skipped, but speakers and CanResponse are
+                    // still set below.
                     if (pnlPPT == this._userState.MainPanel)
                     {
                         if (!File.Exists(this._userState.SynchronousVideo.StuLocalPath))
                         {
-                            return;
+                            break;
                         }
                         btnNextPPT.Visible = false;
                         btnPriorPPT.Visible = false;
@@ -857,6 +861,10 @@ namespace LanriLor.UI.Common
                 {
                     this.pnlLocalDesk.BackgroundImage = Resources.Video_Lose;
                 }
+            }
+            if (header.SpeakStudentList == null)
+            {
+                header.SpeakStudentList = new List<int>();
             }
             // The local user is removed from the speaker list so that its own audio is never
             // played back.
