@@ -655,6 +655,7 @@ namespace LanriLor.UI.Common
             int leftPosition = 0;
             //自己的头像
             UserHeadImage selfHeadImage = GetUserHeadImage();
+            selfHeadImage.AnyChatId = _localUser.AnyChatId;
             selfHeadImage.PnlHead = new Panel();
             selfHeadImage.PnlHead.Size = new Size(262, 60);
             selfHeadImage.PnlHead.Top = topPosition;
