@@ -152,7 +152,7 @@ namespace LanriLor.UI.Common
                 case CODE.ApplyHost:                //申请主讲
                     {
                         ApplyHost(fromAnyChatId);
-                        if (_activeStudentUser.AnyChatId == fromAnyChatId)
+                        if (_activeStudentUser != null && _activeStudentUser.AnyChatId == fromAnyChatId)
                         {
                             DialogResult result = MessageBox.Show(packet.Nickname + "申请主讲，是否要交出控制权？",
                                 "询问框", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
@@ -277,10 +277,13 @@ namespace LanriLor.UI.Common
                             var studentDeskKey = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                             ANYCHATAPI.SystemSetting.PanelInfo panelInfo = new ANYCHATAPI.SystemSetting.PanelInfo();
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentDeskKey, out panelInfo);
-                            if (panelInfo.Panel.Height < STANDARDHEIGHT) //小视频
-                                panelInfo.Panel.BackgroundImage = Properties.Resources.Video_Lose;
-                            else
-                                panelInfo.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                            if (panelInfo != null)
+                            {
+                                if (panelInfo.Panel.Height < STANDARDHEIGHT) //小视频
+                                    panelInfo.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                else
+                                    panelInfo.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                            }
                         }
                         else
                         {
@@ -316,10 +319,13 @@ namespace LanriLor.UI.Common
                             var studentHeadKey = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                             ANYCHATAPI.SystemSetting.PanelInfo panelInfo = new ANYCHATAPI.SystemSetting.PanelInfo();
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentHeadKey, out panelInfo);
-                            if (panelInfo.Panel.Height < STANDARDHEIGHT) //小视频
-                                panelInfo.Panel.BackgroundImage = Properties.Resources.Video_Lose;
-                            else
-                                panelInfo.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                            if (panelInfo != null)
+                            {
+                                if (panelInfo.Panel.Height < STANDARDHEIGHT) //小视频
+                                    panelInfo.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                else
+                                    panelInfo.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                            }
                         }
                         else
                         {
