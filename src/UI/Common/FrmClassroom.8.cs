@@ -498,9 +498,9 @@ namespace LanriLor.UI.Common
             }
             catch (Exception ex)
             {
-                // A failure to create the folder is only reported; the save below still runs
-                // against the same path and can throw.
+                // A failure to create the folder is reported and the screenshot is not saved.
                 MessageBox.Show("Error:" + ex.Message);
+                return;
             }
             // The name carries the time down to milliseconds, for example 2-digit month, day,
             // hour, minute, second and three-digit fraction, so two saves in the same millisecond
