@@ -73,7 +73,12 @@ namespace LanriLor.UI.Common
             {
                 return;
             }
+            if (this._delectPicList != null)
+            {
+                this._delectPicList.Clear();
+            }
             GetBrowseImageList(this.folderBrowserDialog.SelectedPath);
+            this.checkSelected();
         }
 
         private void btnPriorOneImage_Click(object sender, EventArgs e)
@@ -369,10 +374,10 @@ namespace LanriLor.UI.Common
 
         private void btnscreencap_Click(object sender, EventArgs e)
         {
-            // OPEN_FLAG false means a recorder already exists, so it is restored and brought to
-            // the front instead of opening a second one; toggling TopMost raises it without
-            // leaving it pinned on top.
-            if (!LanriLor.Utility.PubUtility.OPEN_FLAG)
+            // While OPEN_FLAG is false and a recorder exists, it is already open, so it is restored
+            // and brought to the front instead of opening a second one; toggling TopMost raises it
+            // without leaving it pinned on top.
+            if (!LanriLor.Utility.PubUtility.OPEN_FLAG && _screencap != null)
             {
                 _screencap.WindowState = FormWindowState.Normal;
                 _screencap.TopMost = true;
