@@ -152,6 +152,8 @@ namespace LanriLor.UI.Teacher
         {
             // New controls are created on each call, so every time the list becomes empty, new
             // instances are built.
+            if (this.lbNoCourse != null) this.lbNoCourse.Dispose();
+            if (this.btnSetCourse != null) this.btnSetCourse.Dispose();
             this.lbNoCourse = new Label();
             this.lbNoCourse.AutoSize = false;
             this.lbNoCourse.Height = 176;
