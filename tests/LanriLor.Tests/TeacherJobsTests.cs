@@ -113,6 +113,47 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Profile_PickedPortraitIsSavedAfterACertificateIsUploaded()
+        {
+            string portrait = NewImage(Color.Red);
+            string certificate = NewImage(Color.Blue);
+            ShellUi.RunSta(() =>
+            {
+                using (ShellModalDriver driver = new ShellModalDriver())
+                {
+                    string code = NewTeacher();
+                    FrmMain main = OpenMain(code);
+                    try
+                    {
+                        UI.Teacher.FrmBaseData page = Page<UI.Teacher.FrmBaseData>(main);
+                        EnterPassword(driver, page);
+                        OpenFileDialog dialog = ShellUi.Field<OpenFileDialog>(page, "openFileDialog");
+                        using (PickFile(dialog, portrait))
+                        {
+                            ShellUi.Invoke(page, "btnUploadHead_Click");
+                        }
+                        using (PickFile(dialog, certificate))
+                        {
+                            ShellUi.Invoke(page, "btnUploadCertificates_Click");
+                        }
+                        ShellUi.Field<Panel>(page, "plCertificatesList").Controls.OfType<TextBox>().Single().Text = "教师资格证";
+                        ShellUi.Field<TextBox>(page, "tbPassword").Text = "123456";
+                        ShellUi.Invoke(page, "btnSave_Click");
+                        Assert.Empty(driver.MessageBoxTexts);
+
+                        // the stored head image is the portrait, not the certificate
+                        string head = new MyWebService().Login(0, code, "123456").User.HeadImagePath;
+                        Assert.Equal(Color.Red.ToArgb(), ((Bitmap)WebUtility.GetImageFromWeb(head)).GetPixel(1, 1).ToArgb());
+                    }
+                    finally
+                    {
+                        main.Dispose();
+                    }
+                }
+            });
+        }
+
         // ---- job 2: all courses ----
 
         [Fact]
@@ -235,14 +276,17 @@ namespace LanriLor.Tests
                         // one too close before it is refused
                         ClickRuler(page, pbTime, 4 * 84 - 35, top + 5);
                         Assert.Equal(new[] { "时段空间不足，无法新增上课时段！" }, driver.MessageBoxTexts.ToArray());
+                        // 8:00, then 7:15: the last one ends by the nearer 8:00, not an hour on
+                        ClickRuler(page, pbTime, 2 * 84, top + 5);
+                        ClickRuler(page, pbTime, 84 + 21, top + 5);
 
                         ShellUi.Invoke(page, "btnSave_Click");
                         Assert.Equal("保存成功！", driver.MessageBoxTexts.Last());
-                        Lessons lesson = ms.GetCourseTimeByTeacherId(0, teacherId).LessonsList.Single();
-                        Assert.Equal(courseId, lesson.TeacherCourseId);
-                        Assert.Equal(day.AddHours(10), lesson.StartTime);
-                        Assert.Equal(60, lesson.LessonsMinutes);
-                        Assert.True(lesson.IsAllStudent);
+                        Lessons[] lessons = ms.GetCourseTimeByTeacherId(0, teacherId).LessonsList.OrderBy(l => l.StartTime).ToArray();
+                        Assert.Equal(new[] { day.AddHours(7.25), day.AddHours(8), day.AddHours(10) }, lessons.Select(l => l.StartTime).ToArray());
+                        Assert.Equal(new[] { 30, 60, 60 }, lessons.Select(l => l.LessonsMinutes).ToArray());
+                        Assert.All(lessons, l => Assert.Equal(courseId, l.TeacherCourseId));
+                        Assert.All(lessons, l => Assert.True(l.IsAllStudent));
                     }
                     finally
                     {
@@ -300,6 +344,12 @@ namespace LanriLor.Tests
                         ShellUi.Invoke(main, "btnCounselingCourse_Click");
                         FrmCounselingCourse page = Page<FrmCounselingCourse>(main);
                         Assert.Empty(ShellUi.Field<ListBox>(page, "lbCourse").Items);
+
+                        // 取消 gives the same page back
+                        ShellUi.Invoke(page, "btnSetup_Click");
+                        ShellUi.Click(Page<FrmCounselingCourseSet>(main), "btnCancel");
+                        Assert.Null(Page<FrmCounselingCourseSet>(main));
+                        Assert.Same(page, Page<FrmCounselingCourse>(main));
 
                         ShellUi.Invoke(page, "btnSetup_Click");
                         FrmCounselingCourseSet set = Page<FrmCounselingCourseSet>(main);
