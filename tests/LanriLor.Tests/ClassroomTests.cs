@@ -33,6 +33,7 @@ namespace LanriLor.Tests
         private const int TeacherId = 1;
         private const int StudentId = 2;
         private const int Student2Id = 3;
+        private const int VisitorId = 5;
 
         // ---------- job 1: enter ----------
 
@@ -227,6 +228,103 @@ namespace LanriLor.Tests
                     Assert.True(asked);
                     Assert.False(asking());
                     Assert.False((bool)Get(Get(frm, "_activeStudentUser"), "IsOperator"));
+                }
+            });
+        }
+
+        [Fact]
+        public void Speech_AStudentTheTeacherHasNotAnsweredYetSeesItsOwnSpeechStartAndEnd()
+        {
+            int room = NewRoom();
+            using (RelayPeer teacher = RelayPeer.Join(room, TeacherId, UserType.Teacher, "王老师"))
+            {
+                RunForm(false, room, VideoQuality.High, frm =>
+                {
+                    // the teacher never answers the student's EnquireOperator: the student may not respond yet
+                    teacher.WaitFor(CODE.EnquireOperator);
+                    int own = (int)Get(Get(frm, "_localUser"), "AnyChatId");
+                    Assert.False((bool)Get(Get(frm, "_userState"), "CanResponse"));
+                    // the teacher grants the student speech and ends it again: the student's own 申请发言 button follows
+                    Button apply = (Button)Get(frm, "btnApplySpeak");
+                    teacher.SendAll(new JSONSRemote { Code = CODE.StartStudentSpeak, Nickname = "王老师", RemoteAnyChatId = own }.GetJson());
+                    Pump(() => apply.Text == "发言中...", "speaking");
+                    teacher.SendAll(new JSONSRemote { Code = CODE.StopStudentSpeak, Nickname = "王老师", RemoteAnyChatId = own }.GetJson());
+                    // a chat sent after the stop shows that the stop has been handled
+                    teacher.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "王老师", Message = "发言结束" }.GetJson());
+                    Pump(() => ((Control)Get(frm, "tbChatBox")).Text.Contains("王老师: 发言结束"), "chat after the stop");
+                    Assert.Equal("申请发言", apply.Text);
+                });
+            }
+        }
+
+        [Fact]
+        public void Hands_HostAndHandRequestsFromAVisitorNotInTheStripAreIgnored()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                List<Exception> errors = RecordTextErrors();
+                Control box = (Control)Get(frm, "tbChatBox");
+                using (RelayPeer visitor = RelayPeer.Join(room, VisitorId, UserType.Visitor, "访客"))
+                {
+                    // a visitor only counts: it is neither the active student nor in the strip
+                    Pump(() => ((Label)Get(frm, "lbVisitorCount")).Text == "游客 1", "visitor counted");
+                    Assert.Empty(NotActive(frm));
+                    int teacher = visitor.AnyChatIdOfTeacher(frm);
+                    // (a) no student in the room yet; the visitor's chat after them shows they have been handled
+                    Assert.Null(Get(frm, "_activeStudentUser"));
+                    visitor.Send(teacher, new JSONPacket { Code = CODE.ApplyHost, Nickname = "访客" }.GetJson());
+                    visitor.Send(teacher, new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "访客" }.GetJson());
+                    visitor.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "访客", Message = "一" }.GetJson());
+                    Pump(() => box.Text.Contains("访客: 一"), "visitor's first chat");
+                    NoErrors(errors);
+                    using (RelayPeer student = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                    {
+                        // (b) with an active student
+                        Pump(() => Get(frm, "_activeStudentUser") != null, "active student");
+                        visitor.Send(teacher, new JSONPacket { Code = CODE.ApplyHost, Nickname = "访客" }.GetJson());
+                        visitor.Send(teacher, new JSONPacket { Code = CODE.ApplyRaiseHands, Nickname = "访客" }.GetJson());
+                        visitor.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "访客", Message = "二" }.GetJson());
+                        Pump(() => box.Text.Contains("访客: 二"), "visitor's second chat");
+                        // the classroom goes on: the student's chat arrives, nobody was made operator
+                        student.SendAll(new JSONChat { Code = CODE.Chat, Nickname = "李明", Message = "老师好" }.GetJson());
+                        Pump(() => box.Text.Contains("李明: 老师好"), "student's chat");
+                        NoErrors(errors);
+                        Assert.Empty(NotActive(frm));
+                        Assert.False((bool)Get(Get(frm, "_activeStudentUser"), "IsOperator"));
+                    }
+                }
+            });
+        }
+
+        // ---------- private voice ----------
+
+        [Fact]
+        public void PrivateVoice_TheChosenStudentIsHeardTheOtherIsStoppedAndTheOwnMicToggleStays()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) =>
+            {
+                using (RelayPeer a = RelayPeer.Join(room, StudentId, UserType.Student, "李明"))
+                using (RelayPeer b = RelayPeer.Join(room, Student2Id, UserType.Student, "张华"))
+                {
+                    Pump(() => Heads(frm).Count == 3 && NotActive(frm).Count == 1, "both students listed");
+                    int teacher = a.AnyChatIdOfTeacher(frm);
+                    List<object> heads = Heads(frm);
+                    Button own = (Button)Get(heads[0], "PrivateVioce");
+                    string ownText = own.Text;
+                    Assert.True(Shown(own), "the teacher's mic toggle");
+                    object rowA = heads.Single(h => (int)Get(h, "AnyChatId") == a.AnyChatId);
+                    object rowB = heads.Single(h => (int)Get(h, "AnyChatId") == b.AnyChatId);
+                    // 语音私聊 shows the students' 私聊 buttons; 私聊 on 李明 keeps him audible and stops 张华
+                    Call(frm, "btnPrivateVoice_Click", Get(frm, "btnPrivateVoice"), EventArgs.Empty);
+                    Button privateA = (Button)Get(rowA, "PrivateVioce");
+                    Assert.True(Shown(privateA));
+                    Call(frm, "PrivateVioce_Click", privateA, EventArgs.Empty);
+                    Assert.Equal(teacher, (int)b.WaitFor(CODE.StopUserAudio)["RemoteAnyChatId"]);
+                    Assert.Equal("私聊中", privateA.Text);
+                    Assert.False(Shown((Button)Get(rowB, "PrivateVioce")));
+                    // the teacher's own row is left alone: no stop to the teacher, the mic toggle stays as it was
+                    Assert.True(Shown(own), "the teacher's own mic toggle stays");
+                    Assert.Equal(ownText, own.Text);
                 }
             });
         }
@@ -725,6 +823,48 @@ namespace LanriLor.Tests
         private static List<object> NotActive(FrmClassroom frm)
         {
             return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
+        }
+
+        /// <summary>
+        /// Records the exceptions the form's handler of received text packets throws (handed on unchanged). The AnyChat
+        /// layer runs the handler through BeginInvoke, and Mono keeps an exception of a BeginInvoke'd call in its
+        /// IAsyncResult, which nobody ends: without this, a packet that breaks the handler would go unseen.
+        /// </summary>
+        private static List<Exception> RecordTextErrors()
+        {
+            List<Exception> errors = new List<Exception>();
+            ANYCHATAPI.SystemSetting.TextReceiveHandler received = ANYCHATAPI.SystemSetting.Text_OnReceive;
+            Assert.NotNull(received);
+            ANYCHATAPI.SystemSetting.Text_OnReceive = (from, to, message, isSecret) =>
+            {
+                try
+                {
+                    received(from, to, message, isSecret);
+                }
+                catch (Exception ex)
+                {
+                    errors.Add(ex);
+                    throw;
+                }
+            };
+            return errors;
+        }
+
+        private static void NoErrors(List<Exception> errors)
+        {
+            Assert.True(errors.Count == 0, "the packet handler threw: " + string.Join("\n", errors));
+        }
+
+        private static List<object> Heads(FrmClassroom frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>().ToList();
+        }
+
+        /// <summary>Mono's Control.Visible also asks the parents; this is the control's own flag.</summary>
+        private static bool Shown(Control control)
+        {
+            FieldInfo field = typeof(Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
+            return field == null ? control.Visible : (bool)field.GetValue(control);
         }
 
         private static List<string> HeadNames(FrmClassroom frm)

@@ -69,6 +69,9 @@ namespace LanriLor.Tests
                     Button privateVoice = (Button)Get(frm, "btnPrivateVoice");
                     Call(frm, "btnPrivateVoice_Click", privateVoice, EventArgs.Empty);
                     Assert.True(Shown((Button)Get(Heads(frm)[1], "PrivateVioce")));
+                    // 私聊 on the student leaves the teacher's own row alone
+                    Call(frm, "PrivateVioce_Click", Get(Heads(frm)[1], "PrivateVioce"), EventArgs.Empty);
+                    Assert.True(Shown(own), "the teacher's own mic toggle stays while talking privately");
                     Call(frm, "btnPrivateVoice_Click", privateVoice, EventArgs.Empty);
                     Assert.Equal(Local(frm), (int)student.WaitFor(CODE.StartUserAudio)["RemoteAnyChatId"]);
                     Assert.Equal(ownText, own.Text);
