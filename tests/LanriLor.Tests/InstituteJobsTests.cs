@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using LanriLor.UI.TrainingInstitute;
 using LanriLor.Utility;
 using LanriLor.WebReference;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace LanriLor.Tests
@@ -113,9 +114,13 @@ namespace LanriLor.Tests
                     ShellUi.Invoke(page, "btnYes_Click");
                     Select(students, "张华");
                     ShellUi.Invoke(page, "btnStudent_Click");
+                    // the rows added as pictures stay pictures when the selector is switched to video
+                    ShellUi.Field<ListBox>(page, "lbHomeworkType").SelectedIndex = 1;
                     ShellUi.Invoke(page, "btnYes_Click");
                     Assert.Equal(new[] { "学生姓名不能重复！", "作业提交成功！" }, driver.MessageBoxTexts.ToArray());
                     Assert.Empty(ShellUi.Field<BindingList<Model.Homework>>(page, "_homeworkList"));
+                    Assert.False(ShellUi.Field<Button>(page, "btnDelete").Enabled);
+                    Assert.False(ShellUi.Field<Button>(page, "btnStudent").Enabled);
 
                     MyWebService service = new MyWebService();
                     Homework homework = service.GetHomeworkListByInstituteId(0, PubUtility.USER.UserId).HomeworkList.Single(h => h.Name == homeworkName);
@@ -123,6 +128,9 @@ namespace LanriLor.Tests
                     StudentHomework[] submitted = service.GetStudentHomeworkListByHomeworkId(0, homework.HomeworkId).StudentHomeworkList;
                     Assert.EndsWith("李明.jpg", submitted.Single(s => s.StudentName == "李明").SubmitFilePath);
                     Assert.EndsWith("张华.png", submitted.Single(s => s.StudentName == "张华").SubmitFilePath);
+                    string state = Path.Combine(Environment.GetEnvironmentVariable("LANRILOR_DATA") ?? Path.Combine(Path.GetTempPath(), "lanrilor-data"), "state.json");
+                    string storedType = (string)JObject.Parse(File.ReadAllText(state))["Homeworks"].Single(h => (int)h["HomeworkId"] == homework.HomeworkId)["HomeworkType"];
+                    Assert.Equal(HomeworkType.Picture, (HomeworkType)Enum.Parse(typeof(HomeworkType), storedType));
                     main.Dispose();
                 }
             });

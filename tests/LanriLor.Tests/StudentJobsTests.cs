@@ -78,6 +78,28 @@ namespace LanriLor.Tests
         }
 
         [Fact]
+        public void MyCourse_NoCoursesShowsOneBuyButtonAfterARefresh()
+        {
+            ShellUi.RunSta(() =>
+            {
+                using (ShellModalDriver driver = new ShellModalDriver())
+                {
+                    Program.ApplySettings();
+                    string code = "s" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                    Assert.True(WebUtility.Register(0, new RegisterInfo { Code = code, Password = "123456", Name = "新学生", UserType = UserType.Student }));
+                    Program.SetLoginUser(ShellUi.Login(code, "123456").GetLoginResult());
+                    FrmMain main = new FrmMain();
+                    ShellUi.Invoke(main, "btnAllCourse_Click");
+                    ShellUi.Invoke(main, "btnAllCourse_Click");
+                    FrmMyCourse page = ShellUi.Field<Panel>(main, "plForm").Controls.OfType<FrmMyCourse>().Single();
+                    Assert.Single(ShellUi.Field<Panel>(page, "pnlCourseList").Controls.OfType<Button>(), b => b.Text == "购买课程");
+                    Assert.Empty(driver.MessageBoxTexts);
+                    main.Dispose();
+                }
+            });
+        }
+
+        [Fact]
         public void Timetable_OpensWithALessonEarlierThisMonthAndShowsTheLessonsFromToday()
         {
             ShellUi.RunSta(() =>

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using LanriLor.Utility;
 using LanriLor.WebReference;
@@ -77,6 +78,15 @@ namespace LanriLor.Tests
 
                 box.AppendText("b");
                 Assert.Equal("中文a", box.Text);
+
+                // a paste (Ctrl+V) keeps as much of the pasted text as fits
+                box.Text = string.Empty;
+                MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+                keyDown.Invoke(box, new object[] { new KeyEventArgs(Keys.Control | Keys.V) });
+                box.SelectedText = "中文ab";
+                Assert.Equal("中文a", box.Text);
+                // the next key ends the paste; the mark is shared by every limited box of the program
+                keyDown.Invoke(box, new object[] { new KeyEventArgs(Keys.End) });
             }
         }
     }
