@@ -94,7 +94,7 @@ namespace LanriLor.UI.Teacher
 			}
 			// Rows start 5 px from the top and step 33 px, so the third row sits at Top 71.
 			// pnlRanking scrolls once rows pass its 244 px height.
-			int num = 5;
+			int rowTop = 5;
 			foreach (JSONAnswer current in jsonlist)
 			{
 				FrmQuestionResult.AnswerRecordRanking answerRecordRanking = new FrmQuestionResult.AnswerRecordRanking();
@@ -105,7 +105,7 @@ namespace LanriLor.UI.Teacher
 				answerRecordRanking.lbRanking.ForeColor = Color.FromArgb(211, 211, 212);
 				// The rank is the 1-based position in the list, not a value carried by the answer.
 				answerRecordRanking.lbRanking.Text = (jsonlist.IndexOf(current) + 1).ToString();
-				answerRecordRanking.lbRanking.Top = num;
+				answerRecordRanking.lbRanking.Top = rowTop;
 				answerRecordRanking.lbRanking.Left = 36;
 				answerRecordRanking.lbRanking.Parent = this.pnlRanking;
 				answerRecordRanking.lbName = new Label();
@@ -114,7 +114,7 @@ namespace LanriLor.UI.Teacher
 				answerRecordRanking.lbName.BackColor = Color.Transparent;
 				answerRecordRanking.lbName.ForeColor = Color.FromArgb(211, 211, 212);
 				answerRecordRanking.lbName.Text = current.Nickname;
-				answerRecordRanking.lbName.Top = num;
+				answerRecordRanking.lbName.Top = rowTop;
 				answerRecordRanking.lbName.Left = 150;
 				answerRecordRanking.lbName.Parent = this.pnlRanking;
 				answerRecordRanking.lbTime = new Label();
@@ -134,7 +134,7 @@ namespace LanriLor.UI.Teacher
 					answerRecordRanking.lbTime.Text = current.Countdown.ToString();
 					answerRecordRanking.lbTime.Left = 307;
 				}
-				answerRecordRanking.lbTime.Top = num;
+				answerRecordRanking.lbTime.Top = rowTop;
 				answerRecordRanking.lbTime.Parent = this.pnlRanking;
 				answerRecordRanking.lbStatus = new Label();
 				answerRecordRanking.lbStatus.AutoSize = true;
@@ -150,7 +150,7 @@ namespace LanriLor.UI.Teacher
 					answerRecordRanking.lbStatus.Text = "已答题";
 					answerRecordRanking.lbStatus.ForeColor = Color.FromArgb(0, 163, 254);
 				}
-				answerRecordRanking.lbStatus.Top = num;
+				answerRecordRanking.lbStatus.Top = rowTop;
 				answerRecordRanking.lbStatus.Left = 460;
 				answerRecordRanking.lbStatus.Parent = this.pnlRanking;
 				answerRecordRanking.lbAnswer = new Label();
@@ -233,9 +233,9 @@ namespace LanriLor.UI.Teacher
 						answerRecordRanking.lbAnswer.ForeColor = Color.FromArgb(206, 0, 0);
 					}
 				}
-				answerRecordRanking.lbAnswer.Top = num;
+				answerRecordRanking.lbAnswer.Top = rowTop;
 				answerRecordRanking.lbAnswer.Parent = this.pnlRanking;
-				num += 33;
+				rowTop += 33;
 			}
 		}
 
@@ -289,31 +289,31 @@ namespace LanriLor.UI.Teacher
 		{
 			// These hold the remarks and lesson id of the last answer in the list. An empty list
 			// keeps the lesson id at -1, which never matches a stored id.
-			string text = "";
-			int num = -1;
-			int num2 = -1;
+			string questionRemarks = "";
+			int lessonId = -1;
+			int storedLessonId = -1;
 			DateTime now = DateTime.Now;
 			string pathName = Application.StartupPath + "\\Config.ini";
 			IniFile iniFile = new IniFile(pathName);
 			foreach (JSONAnswer current in this._listAnswer)
 			{
-				text = current.QuestionRemarks;
-				num = current.LessonId;
+				questionRemarks = current.QuestionRemarks;
+				lessonId = current.LessonId;
 			}
 			// When Config.ini holds a lesson id, its stored timestamp, in the format
 			// yyyyMMdd_HHmm, is parsed. ParseExact throws if that key is missing or has a
 			// different format.
-			int.TryParse(iniFile.GetString("ExportExcel", "LessonId", "-1"), out num2);
-			if (num2 != -1)
+			int.TryParse(iniFile.GetString("ExportExcel", "LessonId", "-1"), out storedLessonId);
+			if (storedLessonId != -1)
 			{
-				string @string = iniFile.GetString("ExportExcel", "DateTime", string.Empty);
-				now = DateTime.ParseExact(@string, "yyyyMMdd_HHmm", CultureInfo.CurrentCulture);
+				string storedDateTime = iniFile.GetString("ExportExcel", "DateTime", string.Empty);
+				now = DateTime.ParseExact(storedDateTime, "yyyyMMdd_HHmm", CultureInfo.CurrentCulture);
 			}
 			string fileName;
 			// The stored timestamp is reused only when the current lesson id matches the stored
 			// one. Every question of that lesson then appends to the same workbook; otherwise the
 			// current minute names a new file.
-			if (num == num2 && num2 != -1)
+			if (lessonId == storedLessonId && storedLessonId != -1)
 			{
 				fileName = Application.StartupPath + "//Question/学生答题数据统计_" + now.ToString("yyyyMMdd_HHmm") + ".xlsx";
 			}
@@ -338,12 +338,12 @@ namespace LanriLor.UI.Teacher
 					style.HorizontalAlignment = TextAlignmentType.Center;
 					style.Font.Name = "宋体";
 					style.Font.Size = 11;
-					int num3 = cells.MaxRow;
+					int rowCount = cells.MaxRow;
 					// Rows are added only when the list has more students than the sheet. Then
 					// names not yet in column 0 are appended below the existing ones.
 					if (cells.MaxRow - 1 >= this._listAnswer.Count)
 					{
-						num3 = cells.MaxRow;
+						rowCount = cells.MaxRow;
 					}
 					else
 					{
@@ -351,8 +351,8 @@ namespace LanriLor.UI.Teacher
 						int lastExistingRow = cells.MaxRow;
 						int lastRow = lastExistingRow;
 						cells.InsertRows(cells.MaxRow + 2, count);
-						num3 = this._listAnswer.Count + 1;
-						for (int i = 1; i < num3; i++)
+						rowCount = this._listAnswer.Count + 1;
+						for (int i = 1; i < rowCount; i++)
 						{
 							bool found = false;
 							for (int r = 2; r <= lastExistingRow; r++)
@@ -369,7 +369,7 @@ namespace LanriLor.UI.Teacher
 								cells[lastRow, 0].SetStyle(style);
 							}
 						}
-						num3 = Math.Max(num3, lastRow);
+						rowCount = Math.Max(rowCount, lastRow);
 					}
 					// Each call adds one column on the right for this question. The header row is
 					// then renumbered 1..MaxColumn.
@@ -379,7 +379,7 @@ namespace LanriLor.UI.Teacher
 						cells[0, j].PutValue(j);
 						cells[0, j].SetStyle(style);
 					}
-					for (int k = 0; k < num3; k++)
+					for (int k = 0; k < rowCount; k++)
 					{
 						for (int l = 0; l < this._listAnswer.Count; l++)
 						{
@@ -404,7 +404,7 @@ namespace LanriLor.UI.Teacher
 						// The remarks go into row 1 of the new column.
 						if (k == 1)
 						{
-							cells[1, cells.MaxColumn].PutValue(text);
+							cells[1, cells.MaxColumn].PutValue(questionRemarks);
 							cells[1, cells.MaxColumn].SetStyle(style);
 						}
 						cells[k + 1, cells.MaxColumn].SetStyle(style);
@@ -452,14 +452,14 @@ namespace LanriLor.UI.Teacher
 				}
 				for (int n = 1; n < count2; n++)
 				{
-					for (int num4 = 0; num4 < cells2.MaxColumn + 1; num4++)
+					for (int column = 0; column < cells2.MaxColumn + 1; column++)
 					{
 						if (n == 1)
 						{
 							cells2[1, 0].PutValue("备注");
 							cells2[1, 0].SetStyle(style2);
 						}
-						if (num4 == 0)
+						if (column == 0)
 						{
 							cells2[1 + n, 0].PutValue(this._listAnswer[n - 1].Nickname);
 						}
@@ -467,32 +467,32 @@ namespace LanriLor.UI.Teacher
 						{
 							if (n == 1)
 							{
-								cells2[1, num4].PutValue(text);
-								cells2[1, num4].SetStyle(style2);
+								cells2[1, column].PutValue(questionRemarks);
+								cells2[1, column].SetStyle(style2);
 							}
 							if (this._listAnswer[n - 1].Countdown == -1)
 							{
-								cells2[1 + n, num4].PutValue("未答题");
+								cells2[1 + n, column].PutValue("未答题");
 							}
 							else if (this._listAnswer[n - 1].Question.Answer == this._rightAnswer)
 							{
-								cells2[1 + n, num4].PutValue("正确");
+								cells2[1 + n, column].PutValue("正确");
 							}
 							else
 							{
-								cells2[1 + n, num4].PutValue("错误");
+								cells2[1 + n, column].PutValue("错误");
 							}
 						}
-						cells2[n + 1, num4].SetStyle(style2);
+						cells2[n + 1, column].SetStyle(style2);
 					}
 				}
 				worksheet2.AutoFitColumns();
 				workbook2.Save(fileName);
 				GC.Collect();
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
-				MessageBox.Show("生成excel出错：" + ex2.Message);
+				MessageBox.Show("生成excel出错：" + ex.Message);
 			}
 		}
 
