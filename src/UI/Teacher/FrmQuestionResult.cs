@@ -341,11 +341,7 @@ namespace LanriLor.UI.Teacher
 					int rowCount = cells.MaxRow;
 					// Rows are added only when the list has more students than the sheet. Then
 					// names not yet in column 0 are appended below the existing ones.
-					if (cells.MaxRow - 1 >= this._listAnswer.Count)
-					{
-						rowCount = cells.MaxRow;
-					}
-					else
+					if (cells.MaxRow - 1 < this._listAnswer.Count)
 					{
 						int count = this._listAnswer.Count - cells.MaxRow + 1;
 						int lastExistingRow = cells.MaxRow;
