@@ -209,15 +209,15 @@ namespace LanriLor.UI.Common
                     PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str, "提示", 0, 0, 3000);
                     break;
                 case CODE.LimitLogin:
-                    string str6 = "标清模式下只允许一个学生在线！";
+                    string limitLoginMessage = "标清模式下只允许一个学生在线！";
                     Close();
-                    PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str6, "提示", 0, 0, 3000);
+                    PubUtility.MessageBoxTimeoutA(IntPtr.Zero, limitLoginMessage, "提示", 0, 0, 3000);
                     break;
                 case CODE.DeskCameraLose: //学生桌面视频丢失
                     if (_userState.Administrative)
                     {
-                        string str4 = recmsg.Nickname + "的桌面摄像头已丢失！";
-                        PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str4, "提示", 0, 0, 3000);
+                        string message = recmsg.Nickname + "的桌面摄像头已丢失！";
+                        PubUtility.MessageBoxTimeoutA(IntPtr.Zero, message, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                         ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
                         if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
@@ -232,32 +232,32 @@ namespace LanriLor.UI.Common
                     }
                     else
                     {
-                        string str10 = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
-                        string str11 = fromAnyChatId + "-" + PubUtility.TEACHER_DESK;
-                        ANYCHATAPI.SystemSetting.PanelInfo value3 = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(str10, out value3);
-                        if (value3 != null)
+                        string studentDeskKey = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
+                        string teacherDeskKey = fromAnyChatId + "-" + PubUtility.TEACHER_DESK;
+                        ANYCHATAPI.SystemSetting.PanelInfo studentDeskPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentDeskKey, out studentDeskPanel);
+                        if (studentDeskPanel != null)
                         {
-                            if (value3.Panel.Height < STANDARDHEIGHT)
+                            if (studentDeskPanel.Panel.Height < STANDARDHEIGHT)
                             {
-                                value3.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                studentDeskPanel.Panel.BackgroundImage = Properties.Resources.Video_Lose;
                             }
                             else
                             {
-                                value3.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                                studentDeskPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
-                        var value4 = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(str11, out value4);
-                        if (value4 != null)
+                        var teacherDeskPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherDeskKey, out teacherDeskPanel);
+                        if (teacherDeskPanel != null)
                         {
-                            if (value4.Panel.Height < STANDARDHEIGHT)
+                            if (teacherDeskPanel.Panel.Height < STANDARDHEIGHT)
                             {
-                                value4.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                teacherDeskPanel.Panel.BackgroundImage = Properties.Resources.Video_Lose;
                             }
                             else
                             {
-                                value4.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                                teacherDeskPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
                     }
@@ -265,8 +265,8 @@ namespace LanriLor.UI.Common
                 case CODE.HeadCameraLose: //学生头像视频丢失
                     if (_userState.Administrative)
                     {
-                        string str2 = recmsg.Nickname + "的头像摄像头已丢失！";
-                        PubUtility.MessageBoxTimeoutA(IntPtr.Zero, str2, "提示", 0, 0, 3000);
+                        string message = recmsg.Nickname + "的头像摄像头已丢失！";
+                        PubUtility.MessageBoxTimeoutA(IntPtr.Zero, message, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                         ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
                         if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
@@ -281,32 +281,32 @@ namespace LanriLor.UI.Common
                     }
                     else
                     {
-                        string str18 = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
-                        string str19 = fromAnyChatId + "-" + PubUtility.TEACHER_HEAD;
-                        ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(str18, out value);
-                        if (value != null)
+                        string studentHeadKey = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
+                        string teacherHeadKey = fromAnyChatId + "-" + PubUtility.TEACHER_HEAD;
+                        ANYCHATAPI.SystemSetting.PanelInfo studentHeadPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentHeadKey, out studentHeadPanel);
+                        if (studentHeadPanel != null)
                         {
-                            if (value.Panel.Height < STANDARDHEIGHT)
+                            if (studentHeadPanel.Panel.Height < STANDARDHEIGHT)
                             {
-                                value.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                studentHeadPanel.Panel.BackgroundImage = Properties.Resources.Video_Lose;
                             }
                             else
                             {
-                                value.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                                studentHeadPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
-                        var value5 = new ANYCHATAPI.SystemSetting.PanelInfo();
-                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(str19, out value5);
-                        if (value5 != null)
+                        var teacherHeadPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherHeadKey, out teacherHeadPanel);
+                        if (teacherHeadPanel != null)
                         {
-                            if (value5.Panel.Height < STANDARDHEIGHT)
+                            if (teacherHeadPanel.Panel.Height < STANDARDHEIGHT)
                             {
-                                value5.Panel.BackgroundImage = Properties.Resources.Video_Lose;
+                                teacherHeadPanel.Panel.BackgroundImage = Properties.Resources.Video_Lose;
                             }
                             else
                             {
-                                value5.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
+                                teacherHeadPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
                     }
@@ -660,8 +660,8 @@ namespace LanriLor.UI.Common
             }
             if (mainLabel == lbLocalDesk)
             {
-                Point point1 = mainLabel.Location;
-                Point point2 = mainPanel.Location;
+                Point oldLabelLocation = mainLabel.Location;
+                Point oldPanelLocation = mainPanel.Location;
                 Size size = mainPanel.Size;
                 mainLabel.Location = newLabel.Location;
                 mainLabel.Parent = newLabel.Parent;
@@ -670,9 +670,9 @@ namespace LanriLor.UI.Common
                 mainPanel.Parent = newPanel.Parent;
                 mainPanel.Size = newPanel.Size;
 
-                newLabel.Location = point1;
+                newLabel.Location = oldLabelLocation;
                 newLabel.Parent = this;
-                newPanel.Location = point2;
+                newPanel.Location = oldPanelLocation;
                 newPanel.Parent = this;
                 newPanel.Size = size;
 
@@ -703,16 +703,16 @@ namespace LanriLor.UI.Common
                     newPanel.Parent = this;
                     newPanel.Size = mainPanel.Size;
 
-                    Point point1 = _controlSourceLayoutList[mainLabel].Point;
-                    Point point2 = _controlSourceLayoutList[mainPanel].Point;
+                    Point studentHeadLocation = _controlSourceLayoutList[mainLabel].Point;
+                    Point studentHeadVideoLocation = _controlSourceLayoutList[mainPanel].Point;
                     Size size = _controlSourceLayoutList[mainPanel].Size;
-                    Control parent = _controlSourceLayoutList[mainPanel].Parent;
+                    Control parentControl = _controlSourceLayoutList[mainPanel].Parent;
 
-                    mainLabel.Location = point1;
-                    mainLabel.Parent = parent;
+                    mainLabel.Location = studentHeadLocation;
+                    mainLabel.Parent = parentControl;
 
-                    mainPanel.Location = point2;
-                    mainPanel.Parent = parent;
+                    mainPanel.Location = studentHeadVideoLocation;
+                    mainPanel.Parent = parentControl;
                     mainPanel.Size = size;
 
                     if (mainLabel == lbWhiteBoard)
@@ -729,9 +729,9 @@ namespace LanriLor.UI.Common
                 }
                 else
                 {
-                    Point point1 = newLabel.Location;
-                    Point point2 = newPanel.Location;
-                    Control parent = newLabel.Parent;
+                    Point oldLabelLocation = newLabel.Location;
+                    Point oldPanelLocation = newPanel.Location;
+                    Control oldLabelParent = newLabel.Parent;
 
                     newLabel.Location = mainLabel.Location;
                     newLabel.Parent = this;
@@ -739,22 +739,22 @@ namespace LanriLor.UI.Common
                     newPanel.Parent = this;
                     newPanel.Size = mainPanel.Size;
 
-                    Point point3 = _controlSourceLayoutList[mainLabel].Point;
-                    Point point4 = _controlSourceLayoutList[mainPanel].Point;
+                    Point studentHeadLocation = _controlSourceLayoutList[mainLabel].Point;
+                    Point studentHeadVideoLocation = _controlSourceLayoutList[mainPanel].Point;
                     Size size = _controlSourceLayoutList[mainPanel].Size;
-                    Control parent1 = _controlSourceLayoutList[mainLabel].Parent;
+                    Control parentControl = _controlSourceLayoutList[mainLabel].Parent;
 
-                    mainLabel.Location = point3;
-                    mainLabel.Parent = parent1;
+                    mainLabel.Location = studentHeadLocation;
+                    mainLabel.Parent = parentControl;
 
-                    mainPanel.Location = point4;
-                    mainPanel.Parent = parent1;
+                    mainPanel.Location = studentHeadVideoLocation;
+                    mainPanel.Parent = parentControl;
                     mainPanel.Size = size;
 
-                    lbLocalDesk.Location = point1;
-                    lbLocalDesk.Parent = parent;
-                    pnlLocalDesk.Location = point2;
-                    pnlLocalDesk.Parent = parent;
+                    lbLocalDesk.Location = oldLabelLocation;
+                    lbLocalDesk.Parent = oldLabelParent;
+                    pnlLocalDesk.Location = oldPanelLocation;
+                    pnlLocalDesk.Parent = oldLabelParent;
 
                     if (newLabel == lbWhiteBoard)
                     {
