@@ -771,16 +771,16 @@ namespace LanriLor.UI.Common
                     newPanel.Parent = this;
                     newPanel.Size = pnl.Size;
                     
-                    Point point1 = _controlSourceLayoutList[lb].Point;
-                    Point point2 = _controlSourceLayoutList[pnl].Point;
+                    Point sourceLabelPoint = _controlSourceLayoutList[lb].Point;
+                    Point sourcePanelPoint = _controlSourceLayoutList[pnl].Point;
                     Size size = _controlSourceLayoutList[pnl].Size;
-                    Control con1 = _controlSourceLayoutList[lb].Parent;
+                    Control sourceParent = _controlSourceLayoutList[lb].Parent;
 
-                    lb.Location = point1;
-                    lb.Parent = con1;
+                    lb.Location = sourceLabelPoint;
+                    lb.Parent = sourceParent;
 
-                    pnl.Location = point2;
-                    pnl.Parent = con1;
+                    pnl.Location = sourcePanelPoint;
+                    pnl.Parent = sourceParent;
                     pnl.Size = size;
 
                     lbLocalDesk.Location = newLabelPoint;
