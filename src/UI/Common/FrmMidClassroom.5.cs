@@ -348,20 +348,20 @@ namespace LanriLor.UI.Common
             // decides whether to show them again.
             this.lbDownPrompt.Visible = false;
             this.btnChooseCourseware.Visible = false;
-            JSONDownload anonymousTypeObject = new JSONDownload();
+            JSONDownload jsonPacket = new JSONDownload();
             // The message body carries the courseware id; its images are fetched asynchronously
             // and finish in DownloadSingleCoursewareEnd.
-            anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
-            new UtilLectureFile().GetCoursewareAndImageById(anonymousTypeObject.CoursewareId, null, new UtilLectureFile.DownloadSingleCoursewareEnd(this.DownloadSingleCoursewareEnd));
+            jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
+            new UtilLectureFile().GetCoursewareAndImageById(jsonPacket.CoursewareId, null, new UtilLectureFile.DownloadSingleCoursewareEnd(this.DownloadSingleCoursewareEnd));
         }
 
         private void StartStudentSpeak(string jsonString)
         {
-            JSONSRemote anonymousTypeObject = new JSONSRemote();
-            anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
+            JSONSRemote jsonPacket = new JSONSRemote();
+            jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
             // A message naming the local user only changes the local button. Any other id, on a
             // side that can respond, opens that student's audio once.
-            if (anonymousTypeObject.RemoteAnyChatId == this._localUser.AnyChatId)
+            if (jsonPacket.RemoteAnyChatId == this._localUser.AnyChatId)
             {
                 this.btnApplySpeak.ForeColor = Color.FromArgb(0x95, 0x95, 0x95);
                 this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidCancelRaiseHands;
@@ -371,10 +371,10 @@ namespace LanriLor.UI.Common
             {
                 // The SpeakStudentList guard stops a repeated request from starting the same audio
                 // twice.
-                if (!this._teacherAndStudentUser.SpeakStudentList.Contains(anonymousTypeObject.RemoteAnyChatId))
+                if (!this._teacherAndStudentUser.SpeakStudentList.Contains(jsonPacket.RemoteAnyChatId))
                 {
-                    ZalreVia.StartAudio(anonymousTypeObject.RemoteAnyChatId);
-                    this._teacherAndStudentUser.SpeakStudentList.Add(anonymousTypeObject.RemoteAnyChatId);
+                    ZalreVia.StartAudio(jsonPacket.RemoteAnyChatId);
+                    this._teacherAndStudentUser.SpeakStudentList.Add(jsonPacket.RemoteAnyChatId);
                 }
             }
         }
@@ -384,18 +384,18 @@ namespace LanriLor.UI.Common
             // The local button reset always runs; ending another student's audio runs only when
             // this side can respond.
             {
-                JSONSRemote anonymousTypeObject = new JSONSRemote();
-                anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
-                if (anonymousTypeObject.RemoteAnyChatId == this._localUser.AnyChatId)
+                JSONSRemote jsonPacket = new JSONSRemote();
+                jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
+                if (jsonPacket.RemoteAnyChatId == this._localUser.AnyChatId)
                 {
                     this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 0xe9);
                     this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidRaiseHands;
                     this.btnApplySpeak.Text = "申请发言";
                 }
-                else if (this._userState.CanResponse && this._teacherAndStudentUser.SpeakStudentList.Contains(anonymousTypeObject.RemoteAnyChatId))
+                else if (this._userState.CanResponse && this._teacherAndStudentUser.SpeakStudentList.Contains(jsonPacket.RemoteAnyChatId))
                 {
-                    ZalreVia.EndAudio(anonymousTypeObject.RemoteAnyChatId);
-                    this._teacherAndStudentUser.SpeakStudentList.Remove(anonymousTypeObject.RemoteAnyChatId);
+                    ZalreVia.EndAudio(jsonPacket.RemoteAnyChatId);
+                    this._teacherAndStudentUser.SpeakStudentList.Remove(jsonPacket.RemoteAnyChatId);
                 }
             }
         }
@@ -404,8 +404,8 @@ namespace LanriLor.UI.Common
         {
             if (this._userState.CanResponse)
             {
-                JSONBitRate anonymousTypeObject = new JSONBitRate();
-                anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
+                JSONBitRate jsonPacket = new JSONBitRate();
+                jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
                 List<int> requestHeadHighBitRateList;
                 CODE code;
                 // The teacher side maps teacher video types onto its own head and desk lists. The
@@ -413,23 +413,23 @@ namespace LanriLor.UI.Common
                 // both roles.
                 if (this._userState.Administrative)
                 {
-                    requestHeadHighBitRateList = (anonymousTypeObject.VideoType == VideoType.TeacherHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
-                    code = (anonymousTypeObject.VideoType == VideoType.TeacherHead) ? CODE.EnlargeTeacherHeadVideo : CODE.EnlargeTeacherDeskVideo;
+                    requestHeadHighBitRateList = (jsonPacket.VideoType == VideoType.TeacherHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
+                    code = (jsonPacket.VideoType == VideoType.TeacherHead) ? CODE.EnlargeTeacherHeadVideo : CODE.EnlargeTeacherDeskVideo;
                 }
                 else
                 {
-                    requestHeadHighBitRateList = (anonymousTypeObject.VideoType == VideoType.StudentHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
-                    code = (anonymousTypeObject.VideoType == VideoType.StudentHead) ? CODE.EnlargeOwnHeadVideo : CODE.EnlargeOwnDeskVideo;
+                    requestHeadHighBitRateList = (jsonPacket.VideoType == VideoType.StudentHead) ? this._userState.RequestHeadHighBitRateList : this._userState.RequestDeskHighBitRateList;
+                    code = (jsonPacket.VideoType == VideoType.StudentHead) ? CODE.EnlargeOwnHeadVideo : CODE.EnlargeOwnDeskVideo;
                 }
-                if (anonymousTypeObject.HeightBitRate)
+                if (jsonPacket.HeightBitRate)
                 {
                     // A repeated request from the same id is ignored, so the count stays one per
                     // requester.
-                    if (requestHeadHighBitRateList.Contains(anonymousTypeObject.RemoteAnyChatId))
+                    if (requestHeadHighBitRateList.Contains(jsonPacket.RemoteAnyChatId))
                     {
                         return;
                     }
-                    requestHeadHighBitRateList.Add(anonymousTypeObject.RemoteAnyChatId);
+                    requestHeadHighBitRateList.Add(jsonPacket.RemoteAnyChatId);
                     // Others already hold this stream at high bit rate, so no switch is needed.
                     if (requestHeadHighBitRateList.Count > 1)
                     {
@@ -438,11 +438,11 @@ namespace LanriLor.UI.Common
                 }
                 else
                 {
-                    if (!requestHeadHighBitRateList.Contains(anonymousTypeObject.RemoteAnyChatId))
+                    if (!requestHeadHighBitRateList.Contains(jsonPacket.RemoteAnyChatId))
                     {
                         return;
                     }
-                    requestHeadHighBitRateList.Remove(anonymousTypeObject.RemoteAnyChatId);
+                    requestHeadHighBitRateList.Remove(jsonPacket.RemoteAnyChatId);
                     // Someone still needs high bit rate, so the stream is not lowered yet.
                     if (requestHeadHighBitRateList.Count > 0)
                     {
@@ -453,32 +453,32 @@ namespace LanriLor.UI.Common
                 // this stream.
                 if (this._userState.SynchronousOperator != code)
                 {
-                    ZalreVia.SwitchVideo(anonymousTypeObject.VideoType, anonymousTypeObject.HeightBitRate);
+                    ZalreVia.SwitchVideo(jsonPacket.VideoType, jsonPacket.HeightBitRate);
                 }
             }
         }
 
         private void SwitchVideoSet(string jsonString)
         {
-            JSONVideoSet anonymousTypeObject = new JSONVideoSet();
-            anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
+            JSONVideoSet jsonPacket = new JSONVideoSet();
+            jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
             // Nothing is reapplied when the quality is unchanged. Otherwise all resolution,
             // bit-rate and fps values are copied from the preset before local video restarts with
             // them.
-            if (anonymousTypeObject.VideoQuality != this._configData.VideoQuality)
+            if (jsonPacket.VideoQuality != this._configData.VideoQuality)
             {
-                LanriLor.Utility.ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(anonymousTypeObject.VideoQuality);
+                LanriLor.Utility.ConfigUtility.ConfigData data = ConfigUtility.GetVideoSetByQuality(jsonPacket.VideoQuality);
                 this._configData.HeadResolution = data.HeadResolution;
                 this._configData.DeskResolution = data.DeskResolution;
                 this._configData.HighBitrate = data.HighBitrate;
                 this._configData.LowBitrate = data.LowBitrate;
                 this._configData.HeadFps = data.HeadFps;
                 this._configData.DeskFps = data.DeskFps;
-                this._configData.VideoQuality = anonymousTypeObject.VideoQuality;
+                this._configData.VideoQuality = jsonPacket.VideoQuality;
                 // Local video is stopped before restarting, so the new configuration takes effect.
                 this.EndLocalVideo();
                 ZalreVia.StartLocalVideo(this.pnlLocalHead, this.pnlLocalDesk, this._configData, false, this._localUser.AnyChatId);
-                string videoQualityName = ConfigUtility.GetVideoQualityName(anonymousTypeObject.VideoQuality);
+                string videoQualityName = ConfigUtility.GetVideoQualityName(jsonPacket.VideoQuality);
                 // The notice closes by itself after 0x7d0 ms, which is 2000 ms.
                 PubUtility.MessageBoxTimeoutA(IntPtr.Zero, string.Format("{0}已经将视频切换为{1}模式", this.lbTeacherName.Text, videoQualityName), "提示", 0, 0, 0x7d0);
             }
@@ -486,13 +486,13 @@ namespace LanriLor.UI.Common
 
         private void DeleteCourseware(string jsonString)
         {
-            JSONDeleteCourseware anonymousTypeObject = new JSONDeleteCourseware();
-            anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
-            foreach (int num in anonymousTypeObject.DeleteCoursewareIdList)
+            JSONDeleteCourseware jsonPacket = new JSONDeleteCourseware();
+            jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
+            foreach (int coursewareId in jsonPacket.DeleteCoursewareIdList)
             {
-                if (this._userState.CoursewareImageList.ContainsKey(num))
+                if (this._userState.CoursewareImageList.ContainsKey(coursewareId))
                 {
-                    this._userState.CoursewareImageList.Remove(num);
+                    this._userState.CoursewareImageList.Remove(coursewareId);
                 }
             }
             // With every courseware gone, the slide panel falls back to the placeholder and the
@@ -533,13 +533,13 @@ namespace LanriLor.UI.Common
 
         private void RefreshCourseware(string jsonString)
         {
-            JSONRefreshCourseware anonymousTypeObject = new JSONRefreshCourseware();
-            anonymousTypeObject = JsonConvert.DeserializeAnonymousType(jsonString, anonymousTypeObject);
-            foreach (int num in anonymousTypeObject.DeleteCoursewareIdList)
+            JSONRefreshCourseware jsonPacket = new JSONRefreshCourseware();
+            jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
+            foreach (int coursewareId in jsonPacket.DeleteCoursewareIdList)
             {
-                if (this._userState.CoursewareImageList.ContainsKey(num))
+                if (this._userState.CoursewareImageList.ContainsKey(coursewareId))
                 {
-                    this._userState.CoursewareImageList.Remove(num);
+                    this._userState.CoursewareImageList.Remove(coursewareId);
                 }
             }
             if (this._userState.CoursewareImageList.Count == 0)
@@ -558,9 +558,9 @@ namespace LanriLor.UI.Common
             {
                 // The synchronised courseware is updated even when not synchronous, but it is only
                 // displayed in synchronous mode.
-                if (this._userState.CoursewareImageList.ContainsKey(anonymousTypeObject.ChooseCoursewareId))
+                if (this._userState.CoursewareImageList.ContainsKey(jsonPacket.ChooseCoursewareId))
                 {
-                    this._userState.SynchronousCoursewareImage = this._userState.CoursewareImageList[anonymousTypeObject.ChooseCoursewareId];
+                    this._userState.SynchronousCoursewareImage = this._userState.CoursewareImageList[jsonPacket.ChooseCoursewareId];
                     this._userState.SynchronousCoursewareImageIndex = 0;
                     if (this._userState.IsSynchronous)
                     {
