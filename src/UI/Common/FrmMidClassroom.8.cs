@@ -20,16 +20,16 @@ namespace LanriLor.UI.Common
 	{
 		private void SetPlayVideo(int videoId)
 		{
-            // num is passed by ref to TransBufferEx for each remote user, so it may carry a value
+            // taskId is passed by ref to TransBufferEx for each remote user, so it may carry a value
             // returned by the SDK from one call into the next.
-            int num = 1;
+            int taskId = 1;
             foreach (FrmMidClassroom.UserHeadImage current in this._userHeadImageList)
 			{
 				// The local user is skipped, so only remote participants get the empty buffer
 				// transfer before the play-video message.
 				if (current.AnyChatId != this._localUser.AnyChatId)
 				{
-					ANYCHATAPI.AnyChatCoreSDK.TransBufferEx(current.AnyChatId, null, 0, -1, -1, 0, ref num);
+					ANYCHATAPI.AnyChatCoreSDK.TransBufferEx(current.AnyChatId, null, 0, -1, -1, 0, ref taskId);
 				}
             }
             var jsonPlayVideo = new JSONPlayVideo()
@@ -421,7 +421,7 @@ namespace LanriLor.UI.Common
 
 		private Bitmap GetWhiteBoardImage()
 		{
-			bool flag = false;
+			bool hasContent = false;
 			Rectangle rect = default(Rectangle);
 			Point location = new Point(0, 0);
 			Size size;
@@ -454,16 +454,16 @@ namespace LanriLor.UI.Common
 						Color pixel = currentImage.GetPixel(i, j);
 						if (pixel.A != 255 || pixel.R != 255 || pixel.G != 255 || pixel.B != 255)
 						{
-							flag = true;
+							hasContent = true;
 							break;
 						}
 					}
-					if (flag)
+					if (hasContent)
 					{
 						break;
 					}
 				}
-				if (flag)
+				if (hasContent)
 				{
 					// Nothing disposes the captured bitmap in this method, so the caller owns it.
 					result = currentImage;
@@ -528,25 +528,25 @@ namespace LanriLor.UI.Common
 				return;
 			}
 			Bitmap bitmap = this.CopyFromScreen();
-			string text = null;
-			string text2 = this.folderBrowserDialog.SelectedPath;
+			string imageFilePath = null;
+			string saveDir = this.folderBrowserDialog.SelectedPath;
 			try
 			{
 				// If creating the folder fails, the error is shown and nothing is saved.
 				if (this._userState.MainPanel == this.pnlWhiteBoard || this._userState.MainPanel == this.pnlPPT)
 				{
-					text2 += "\\PublicImage";
-					if (!Directory.Exists(text2))
+					saveDir += "\\PublicImage";
+					if (!Directory.Exists(saveDir))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(saveDir);
 					}
 				}
 				else if (this._userState.MainPanel == this.pnlLocalDesk || this._userState.MainPanel == this.pnlLocalHead)
 				{
-					text2 += "\\LocalImage";
-					if (!Directory.Exists(text2))
+					saveDir += "\\LocalImage";
+					if (!Directory.Exists(saveDir))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(saveDir);
 					}
 				}
 				else
@@ -556,15 +556,15 @@ namespace LanriLor.UI.Common
 						// The student or teacher nickname becomes part of a folder name, so
 						// characters that are invalid in paths make CreateDirectory throw. That
 						// lands in the catch above.
-						text2 = text2 + "\\学生_" + this._activeStudentUser.Nickname;
+						saveDir = saveDir + "\\学生_" + this._activeStudentUser.Nickname;
 					}
 					else
 					{
-						text2 = text2 + "\\老师_" + this._teacherAndStudentUser.Teacher.Nickname;
+						saveDir = saveDir + "\\老师_" + this._teacherAndStudentUser.Teacher.Nickname;
 					}
-					if (!Directory.Exists(text2))
+					if (!Directory.Exists(saveDir))
 					{
-						Directory.CreateDirectory(text2);
+						Directory.CreateDirectory(saveDir);
 					}
 				}
 			}
@@ -574,23 +574,23 @@ namespace LanriLor.UI.Common
 				return;
 			}
 			// The timestamp has millisecond resolution, for example "2024-01-05-093012045.png".
-			// Two captures within the same millisecond map to the same path, and flag is then
+			// Two captures within the same millisecond map to the same path, and isExistFile is then
 			// true.
-			text = text2 + "\\" + DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
-			bool flag = File.Exists(text);
-			using (FileStream stream = File.Create(text)) bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+			imageFilePath = saveDir + "\\" + DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
+			bool isExistFile = File.Exists(imageFilePath);
+			using (FileStream stream = File.Create(imageFilePath)) bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
 			// 1 means a new file, which is prepended to the browse list. 2 means an existing file
 			// was overwritten, so only its visible thumbnail is refreshed. Case 0 is never chosen
 			// here.
-			int num = flag ? 2 : 1;
+			int saveKind = isExistFile ? 2 : 1;
 			this.btnImageBrowse_Click(this.btnImageBrowse, null);
-			switch (num)
+			switch (saveKind)
 			{
 			case 0:
 				this.GetBrowseImageList(this.folderBrowserDialog.SelectedPath);
 				break;
 			case 1:
-				this._userState.BrowseImageList.Insert(0, text);
+				this._userState.BrowseImageList.Insert(0, imageFilePath);
 				this._userState.BrowseImageIndex = 0;
 				// With fewer than four thumbnails shown, a spare PictureBox is taken from the
 				// recovery pool and inserted first. All boxes are then re-laid 211 px apart, for
@@ -605,8 +605,8 @@ namespace LanriLor.UI.Common
 					{
 						this._browseImageList[i].Left = 211 * i;
 					}
-					item.BackgroundImage = this.GetImageFile(text);
-					item.BackgroundImage.Tag = text;
+					item.BackgroundImage = this.GetImageFile(imageFilePath);
+					item.BackgroundImage.Tag = imageFilePath;
 				}
 				else
 				{
@@ -627,15 +627,15 @@ namespace LanriLor.UI.Common
 				break;
 			case 2:
 			{
-				string b = text.ToLower();
+				string lowerPath = imageFilePath.ToLower();
 				for (int k = 0; k < this._browseImageList.Count; k++)
 				{
 					// This assumes BrowseImageIndex + k is still within BrowseImageList. The
 					// comparison ignores case because Windows paths are not case-sensitive.
-					if (this._userState.BrowseImageList[this._userState.BrowseImageIndex + k].ToLower() == b)
+					if (this._userState.BrowseImageList[this._userState.BrowseImageIndex + k].ToLower() == lowerPath)
 					{
-						this._browseImageList[k].BackgroundImage = this.GetImageFile(b);
-						this._browseImageList[k].BackgroundImage.Tag = b;
+						this._browseImageList[k].BackgroundImage = this.GetImageFile(lowerPath);
+						this._browseImageList[k].BackgroundImage.Tag = lowerPath;
 						break;
 					}
 				}
