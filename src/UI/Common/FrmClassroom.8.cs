@@ -510,14 +510,14 @@ namespace LanriLor.UI.Common
             // exists and the new-or-replaced decision would be lost.
             bool isExistFile = File.Exists(fileName);
             using (FileStream stream = File.Create(fileName)) bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-            // The flag is 1 when the file is new and 2 when a screenshot of the same millisecond
+            // saveKind is 1 when the file is new and 2 when a screenshot of the same millisecond
             // name already existed; the case below decides whether the browse strip gains a new
             // entry or only refreshes the matching thumbnail.
-            int flag = isExistFile ? 2 : 1;
+            int saveKind = isExistFile ? 2 : 1;
             // The browse panel is opened before the thumbnails are touched so the strip controls
             // are shown while they are updated.
             btnImageBrowse_Click(btnImageBrowse, null);
-            switch (flag)
+            switch (saveKind)
             {
                 case 0:
                     GetBrowseImageList(folderBrowserDialog.SelectedPath);

@@ -580,13 +580,13 @@ namespace LanriLor.UI.Common
             imageFilePath = saveDir + "\\" + DateTime.Now.ToString("yyyy-MM-dd-HHmmssfff") + ".png";
             // Existence is checked before saving, so the check tells an overwrite apart from a new
             // file.
-            bool flag = File.Exists(imageFilePath);
+            bool isExistFile = File.Exists(imageFilePath);
             using (FileStream stream = File.Create(imageFilePath)) cutImage.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
             // A new file becomes 1 and is inserted at the front of the list. An overwritten file
             // becomes 2 and only its thumbnail is refreshed.
-            int num = flag ? 2 : 1;
+            int saveKind = isExistFile ? 2 : 1;
             btnImageBrowse_Click(btnImageBrowse, null);
-            switch (num)
+            switch (saveKind)
             {
                 case 0:
                     GetBrowseImageList(folderBrowserDialog.SelectedPath);
