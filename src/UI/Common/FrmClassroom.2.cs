@@ -33,15 +33,15 @@ namespace LanriLor.UI.Common
                 // This counts displayed students who are either raising a hand or are operators.
                 // Six such students is the limit, and the requester is then sent RaiseHandsFail
                 // instead.
-                int num = 0;
+                int raiseHandsCount = 0;
                 foreach (RemoteUser user in this._displayRemoteUserList)
                 {
                     if (user.IsRaiseHands || user.IsOperator)
                     {
-                        num++;
+                        raiseHandsCount++;
                     }
                 }
-                if (num == 6)
+                if (raiseHandsCount == 6)
                 {
                     JSONPacket j = new JSONPacket
                     {
@@ -55,29 +55,29 @@ namespace LanriLor.UI.Common
                     // The sender is searched for in the not-active list, not in the display list,
                     // because the not-active list holds every non-active student whether displayed
                     // or not.
-                    RemoteUser user2 = null;
-                    foreach (RemoteUser user3 in this._notActiveRemoteUserList)
+                    RemoteUser requester = null;
+                    foreach (RemoteUser user in this._notActiveRemoteUserList)
                     {
-                        if (user3.AnyChatId == fromAnyChatId)
+                        if (user.AnyChatId == fromAnyChatId)
                         {
-                            user2 = user3;
+                            requester = user;
                             break;
                         }
                     }
-                    if (user2 == null)
+                    if (requester == null)
                     {
                         return;
                     }
                     // This must be read before IsRaiseHands is set on the next line. It is true
                     // only for an operator who had not yet raised a hand, so a repeated raise does
                     // not move the student again.
-                    bool isOperator = !user2.IsRaiseHands && user2.IsOperator;
-                    user2.IsRaiseHands = true;
-                    user2.RaiseHands.Text = "举手";
-                    user2.RaiseHands.Visible = true;
+                    bool isOperator = !requester.IsRaiseHands && requester.IsOperator;
+                    requester.IsRaiseHands = true;
+                    requester.RaiseHands.Text = "举手";
+                    requester.RaiseHands.Visible = true;
                     if (isOperator)
                     {
-                        this.MoveToFrontLocation(user2);
+                        this.MoveToFrontLocation(requester);
                     }
                 }
             }
@@ -98,7 +98,7 @@ namespace LanriLor.UI.Common
                 // where the old first displayed student sat in the not-active list. For example,
                 // with that student at index 2, the moved student ends up at index 2 and the
                 // others shift down one place.
-                int num = this._notActiveRemoteUserList.IndexOf(this._displayRemoteUserList[0]);
+                int firstDisplayedIndex = this._notActiveRemoteUserList.IndexOf(this._displayRemoteUserList[0]);
                 if (this._displayRemoteUserList.Contains(moveUser))
                 {
                     this._displayRemoteUserList.Remove(moveUser);
@@ -125,7 +125,7 @@ namespace LanriLor.UI.Common
                 }
                 this._notActiveRemoteUserList.Remove(moveUser);
                 this._displayRemoteUserList.Insert(0, moveUser);
-                this._notActiveRemoteUserList.Insert(num, moveUser);
+                this._notActiveRemoteUserList.Insert(firstDisplayedIndex, moveUser);
                 // The head panels are repositioned starting at slot 0, and after that the display
                 // order is reapplied.
                 this.MoveDisplayRemoteVideo(0);
@@ -345,10 +345,10 @@ namespace LanriLor.UI.Common
                 {
                     if (sourceVideoState.StudentOnLine && (this._teacherAndStudentUser.Student != null))
                     {
-                        bool flag = this.NeedsRefresh(this._pnlRemoteHead, this._teacherAndStudentUser.Student.AnyChatId, sourceVideoState.RemoteHeadPoint, sourceVideoState.RemoteHeadSize, sourceVideoState.StudentAnyChatId);
+                        bool needsRefresh = this.NeedsRefresh(this._pnlRemoteHead, this._teacherAndStudentUser.Student.AnyChatId, sourceVideoState.RemoteHeadPoint, sourceVideoState.RemoteHeadSize, sourceVideoState.StudentAnyChatId);
                         // The student video is also compared by type. A head/desk switch restarts
                         // the video, so only an unchanged type is moved.
-                        if (flag && (this._teacherAndStudentUser.StudentVideoType == sourceVideoState.StudentVideoType))
+                        if (needsRefresh && (this._teacherAndStudentUser.StudentVideoType == sourceVideoState.StudentVideoType))
                         {
                             this.RefreshRemoteVideoPos(this._teacherAndStudentUser.Student, this._teacherAndStudentUser.StudentVideoType, this._pnlRemoteHead);
                         }
@@ -748,10 +748,10 @@ namespace LanriLor.UI.Common
             JSONAdministrator header = JsonConvert.DeserializeAnonymousType<JSONAdministrator>(jsonString, new JSONAdministrator());
             // This holds the id of a student whose audio StartTeacherAndStudentVideo has already
             // started, so that the speaker loop below skips it.
-            int item = 0;
+            int enlargedStudentId = 0;
             // This is cleared when the local desk video itself gets enlarged. StartOwnDeskVideo
             // already repositioned it, so the desk refresh below is skipped.
-            bool flag = true;
+            bool refreshLocalDesk = true;
             switch (header.Operator)
             {
                 case CODE.EnlargeTeacherHeadVideo:
@@ -777,24 +777,24 @@ namespace LanriLor.UI.Common
                     else
                     {
                         this.StartTeacherAndStudentVideo(remoteVideo, VideoType.StudentHead);
-                        item = remoteVideo.RemoteAnyChatId;
+                        enlargedStudentId = remoteVideo.RemoteAnyChatId;
                         this._userState.SynchronousOperator = CODE.EnlargeStudentHeadVideo;
                     }
                     break;
                 }
                 case CODE.EnlargeStudentDeskVideo:
                 {
-                    JSONSRemoteVideo remoteVideo2 = JsonConvert.DeserializeAnonymousType<JSONSRemoteVideo>(jsonString, new JSONSRemoteVideo());
-                    if (remoteVideo2.RemoteAnyChatId == this._localUser.AnyChatId)
+                    JSONSRemoteVideo remoteVideo = JsonConvert.DeserializeAnonymousType<JSONSRemoteVideo>(jsonString, new JSONSRemoteVideo());
+                    if (remoteVideo.RemoteAnyChatId == this._localUser.AnyChatId)
                     {
                         this.StartOwnDeskVideo();
-                        flag = false;
+                        refreshLocalDesk = false;
                         this._userState.SynchronousOperator = CODE.EnlargeOwnDeskVideo;
                     }
                     else
                     {
-                        this.StartTeacherAndStudentVideo(remoteVideo2, VideoType.StudentDesk);
-                        item = remoteVideo2.RemoteAnyChatId;
+                        this.StartTeacherAndStudentVideo(remoteVideo, VideoType.StudentDesk);
+                        enlargedStudentId = remoteVideo.RemoteAnyChatId;
                         this._userState.SynchronousOperator = CODE.EnlargeStudentDeskVideo;
                     }
                     break;
@@ -851,7 +851,7 @@ namespace LanriLor.UI.Common
                 case CODE.EnquireCoursewareImage:
                     break;
             }
-            if (flag)
+            if (refreshLocalDesk)
             {
                 if (this._configData.DeskCamerasAvailable)
                 {
@@ -872,11 +872,11 @@ namespace LanriLor.UI.Common
             {
                 header.SpeakStudentList.Remove(this._localUser.AnyChatId);
             }
-            foreach (int num2 in header.SpeakStudentList)
+            foreach (int speakerId in header.SpeakStudentList)
             {
-                if (num2 != item)
+                if (speakerId != enlargedStudentId)
                 {
-                    ZalreVia.StartAudio(num2);
+                    ZalreVia.StartAudio(speakerId);
                 }
             }
             // The stored list is used later to decide whose audio survives a change of enlarged
