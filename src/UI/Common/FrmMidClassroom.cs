@@ -333,12 +333,12 @@ namespace LanriLor.UI.Common
         /// </summary>
         private void CreateRemoteControl(RemoteUser remoteUser)
         {
-            // y1 is the row of the overlay buttons, y2 their width and y3 their height. Across the
-            // row, video sits at x 5, speech at 60 (5 + 50 + 5), operate at 115 and raise hands at
-            // 154 (115 + 34 + 5).
-            int y1 = 89;
-            int y2 = 50;
-            int y3 = 21;
+            // buttonTop is the row of the overlay buttons, buttonWidth their width and buttonHeight
+            // their height. Across the row, video sits at x 5, speech at 60 (5 + 50 + 5), operate
+            // at 115 and raise hands at 154 (115 + 34 + 5).
+            int buttonTop = 89;
+            int buttonWidth = 50;
+            int buttonHeight = 21;
             remoteUser.HeadVideo = new Panel();
             remoteUser.HeadVideo.Tag = remoteUser;
             remoteUser.HeadVideo.BackColor = Color.Black;
@@ -366,8 +366,8 @@ namespace LanriLor.UI.Common
             remoteUser.OpenVideo.Text = "视频";
             remoteUser.OpenVideo.ImageAlign = ContentAlignment.MiddleLeft;
             remoteUser.OpenVideo.TextAlign = ContentAlignment.MiddleRight;
-            remoteUser.OpenVideo.Location = new Point(5, y1);
-            remoteUser.OpenVideo.Size = new Size(y2, y3);
+            remoteUser.OpenVideo.Location = new Point(5, buttonTop);
+            remoteUser.OpenVideo.Size = new Size(buttonWidth, buttonHeight);
             remoteUser.OpenVideo.Parent = remoteUser.HeadVideo ;
             remoteUser.OpenVideo.BackColor = Color.FromArgb(0, 160, 233);
             remoteUser.OpenVideo.ForeColor = Color.White;
@@ -381,8 +381,8 @@ namespace LanriLor.UI.Common
             remoteUser.OpenSpeak.Text = "语音";
             remoteUser.OpenSpeak.ImageAlign = ContentAlignment.MiddleLeft;
             remoteUser.OpenSpeak.TextAlign = ContentAlignment.MiddleRight;
-            remoteUser.OpenSpeak.Location = new Point(60, y1);
-            remoteUser.OpenSpeak.Size = new Size(y2, y3);
+            remoteUser.OpenSpeak.Location = new Point(60, buttonTop);
+            remoteUser.OpenSpeak.Size = new Size(buttonWidth, buttonHeight);
             remoteUser.OpenSpeak.Parent = remoteUser.HeadVideo;
             remoteUser.OpenSpeak.BackColor = Color.FromArgb(0, 160, 233);
             remoteUser.OpenSpeak.ForeColor = Color.White;
@@ -392,8 +392,8 @@ namespace LanriLor.UI.Common
             remoteUser.Operator.AutoSize = false;
             remoteUser.Operator.Visible = false;
             remoteUser.Operator.TextAlign = ContentAlignment.MiddleCenter;
-            remoteUser.Operator.Location = new Point(85 + 30, y1);
-            remoteUser.Operator.Size = new Size(34, y3);
+            remoteUser.Operator.Location = new Point(85 + 30, buttonTop);
+            remoteUser.Operator.Size = new Size(34, buttonHeight);
             remoteUser.Operator.Text = "操作";
             remoteUser.Operator.BackColor = Color.FromArgb(0, 160, 233);
             remoteUser.Operator.ForeColor = Color.White;
@@ -406,8 +406,8 @@ namespace LanriLor.UI.Common
             remoteUser.RaiseHands.Tag = remoteUser;
             remoteUser.RaiseHands.AutoSize = false;
             remoteUser.RaiseHands.TextAlign = ContentAlignment.MiddleCenter;
-            remoteUser.RaiseHands.Location = new Point(120 + 34, y1);
-            remoteUser.RaiseHands.Size = new Size(34, y3);
+            remoteUser.RaiseHands.Location = new Point(120 + 34, buttonTop);
+            remoteUser.RaiseHands.Size = new Size(34, buttonHeight);
             remoteUser.RaiseHands.Click += new EventHandler(raiseHandsClick);
             remoteUser.RaiseHands.MouseEnter += new EventHandler(raiseHands_MouseEnter);
             remoteUser.RaiseHands.MouseLeave += new EventHandler(raiseHands_MouseLeave);
@@ -646,28 +646,28 @@ namespace LanriLor.UI.Common
                 return;
             }
 
-            RemoteUser remoteUser2 = null;
+            RemoteUser remoteUserHost = null;
             foreach (RemoteUser remoteUser in _notActiveRemoteUserList)
             {
                 if (remoteUser.AnyChatId == fromAnyChatId)
                 {
-                    remoteUser2 = remoteUser;
+                    remoteUserHost = remoteUser;
                     break;
                 }
             }
-            if (remoteUser2 == null)
+            if (remoteUserHost == null)
             {
                 return;
             }
-            // The flag is taken before IsOperator is set, so a student who already holds a front
+            // isMove is taken before IsOperator is set, so a student who already holds a front
             // slot for raising hands or operating is not moved a second time. A sender not found
             // in _notActiveRemoteUserList is ignored.
-            bool flag = !remoteUser2.IsRaiseHands && !remoteUser2.IsOperator;
-            remoteUser2.IsOperator = true;
-            remoteUser2.Operator.Text = "操作";
-            if (flag)
+            bool isMove = !remoteUserHost.IsRaiseHands && !remoteUserHost.IsOperator;
+            remoteUserHost.IsOperator = true;
+            remoteUserHost.Operator.Text = "操作";
+            if (isMove)
             {
-                MoveToFrontLocation(remoteUser2);
+                MoveToFrontLocation(remoteUserHost);
             }
         }
 
@@ -689,38 +689,38 @@ namespace LanriLor.UI.Common
                     return;
                 }
 
-                RemoteUser remoteUser2 = null;
+                RemoteUser remoteUserCancel = null;
                 foreach (RemoteUser remoteUser in _notActiveRemoteUserList)
                 {
                     if (remoteUser.AnyChatId == fromAnyChatId)
                     {
-                        remoteUser2 = remoteUser;
+                        remoteUserCancel = remoteUser;
                         break;
                     }
                 }
-                if (remoteUser2 == null)
+                if (remoteUserCancel == null)
                 {
                     return;
                 }
-                if (!remoteUser2.IsOperator)
+                if (!remoteUserCancel.IsOperator)
                 {
                     return;
                 }
-                remoteUser2.IsOperator = false;
-                remoteUser2.Operator.Text = string.Empty;
-                remoteUser2.Operator.Visible = false;
+                remoteUserCancel.IsOperator = false;
+                remoteUserCancel.Operator.Text = string.Empty;
+                remoteUserCancel.Operator.Visible = false;
 
-                if (remoteUser2.IsRaiseHands)
+                if (remoteUserCancel.IsRaiseHands)
                 {
                     return;
                 }
                 // Only a student shown in a visible slot is moved back; one already behind stays
                 // as is.
-                if (!_displayRemoteUserList.Contains(remoteUser2))
+                if (!_displayRemoteUserList.Contains(remoteUserCancel))
                 {
                     return;
                 }
-                MoveToBehindLocation(remoteUser2);
+                MoveToBehindLocation(remoteUserCancel);
             }
             else
             {
@@ -737,35 +737,35 @@ namespace LanriLor.UI.Common
         {
             if (_userState.Administrative)
             {
-                RemoteUser remoteUser2 = null;
+                RemoteUser remoteUserCancel = null;
                 foreach (RemoteUser remoteUser in _notActiveRemoteUserList)
                 {
                     if (remoteUser.AnyChatId == fromAnyChatId)
                     {
-                        remoteUser2 = remoteUser;
+                        remoteUserCancel = remoteUser;
                         break;
                     }
                 }
-                if (remoteUser2 == null)
+                if (remoteUserCancel == null)
                 {
                     return;
                 }
-                if (!remoteUser2.IsRaiseHands)
+                if (!remoteUserCancel.IsRaiseHands)
                 {
                     return;
                 }
-                remoteUser2.IsRaiseHands = false;
-                remoteUser2.RaiseHands.Text = string.Empty;
-                remoteUser2.RaiseHands.Visible = false;
-                if (remoteUser2.IsOperator)
+                remoteUserCancel.IsRaiseHands = false;
+                remoteUserCancel.RaiseHands.Text = string.Empty;
+                remoteUserCancel.RaiseHands.Visible = false;
+                if (remoteUserCancel.IsOperator)
                 {
                     return;
                 }
                 // raiseHandsClick is reused with null event args to lower the hand and move the
                 // student back, so that handler must not read its event args.
-                if (_displayRemoteUserList.Contains(remoteUser2))
+                if (_displayRemoteUserList.Contains(remoteUserCancel))
                 {
-                    raiseHandsClick(remoteUser2.RaiseHands, null);
+                    raiseHandsClick(remoteUserCancel.RaiseHands, null);
                 }
             }
             else
