@@ -117,8 +117,8 @@ namespace LanriLor.UI.Common
             //load
             if (_userState.BrowseImageList.Count < _browseImageList.Count)
             {
-                int num = _browseImageList.Count - _userState.BrowseImageList.Count;
-                for (int j = 0; j < num; j++)
+                int surplusCount = _browseImageList.Count - _userState.BrowseImageList.Count;
+                for (int j = 0; j < surplusCount; j++)
                 {
                     img = _browseImageList[_browseImageList.Count - 1];
                     img.Visible = false;
@@ -705,18 +705,18 @@ namespace LanriLor.UI.Common
 
             foreach (PictureBox box in _browseImageList)
             {
-                bool flag = true;
+                bool notSelected = true;
                 foreach (string filePath in _delectPicList)
                 {
                     if ((string)box.BackgroundImage.Tag == filePath)
                     {
                         box.Tag = true;
                         box.Image = Properties.Resources.Video_Selected;
-                        flag = false;
+                        notSelected = false;
                         break;
                     }
                 }
-                if (flag)
+                if (notSelected)
                 {
                     box.Tag = false;
                     box.Image = Properties.Resources.Video_NoSelecte;

@@ -972,8 +972,8 @@ namespace LanriLor.UI.Common
             //移除控件
             if (_userState.BrowseImageList.Count < _browseImageList.Count)
             {
-                int num = _browseImageList.Count - _userState.BrowseImageList.Count;
-                for (int i = 0; i < num; i++)
+                int surplusCount = _browseImageList.Count - _userState.BrowseImageList.Count;
+                for (int i = 0; i < surplusCount; i++)
                 {
                     System.Windows.Forms.PictureBox pictureBox = _browseImageList[_browseImageList.Count - 1];
                     pictureBox.Visible = false;
