@@ -747,9 +747,9 @@ namespace LanriLor.UI.Common
                 int selectCoursewareType;
                 // Whether the image courseware list was empty before the dialog is recorded, so a
                 // first import can enable PPT and auto-show the first item.
-                bool flag = _userState.CoursewareImageList.Count == 0;
+                bool isFirst = _userState.CoursewareImageList.Count == 0;
                 bool choosed = ChooseCourseware(out index, out deleteList, out selectCoursewareType);
-                if ((flag == true) && (_userState.CoursewareImageList.Count > 0))
+                if ((isFirst == true) && (_userState.CoursewareImageList.Count > 0))
                 {
                     _userState.CanPPT = true;
                 }
@@ -811,7 +811,7 @@ namespace LanriLor.UI.Common
                         {
                             SetCoursewareDeleteState(deleteList);
                         }
-                        if ((flag == true) && (_userState.CoursewareImageList.Count > 0))
+                        if ((isFirst == true) && (_userState.CoursewareImageList.Count > 0))
                         {
                             DisplayFirstCourseware();
                             SendCoursewareImageData();
@@ -860,12 +860,12 @@ namespace LanriLor.UI.Common
                 int index;
                 List<int> deleteList;
                 int selectCoursewareType;
-                bool flag1;
+                bool isFirst;
                 bool choosed;
-                flag1 = _userState.CoursewareImageList.Count == 0;
+                isFirst = _userState.CoursewareImageList.Count == 0;
                 choosed = ChooseCourseware(out index, out deleteList,
                         out selectCoursewareType);
-                if (flag1 == true && _userState.CoursewareImageList.Count > 0)
+                if (isFirst == true && _userState.CoursewareImageList.Count > 0)
                 {
                     _userState.CanPPT = true;
                 }
@@ -886,7 +886,7 @@ namespace LanriLor.UI.Common
                     }
                     else
                     {
-                        if (flag1 == true && _userState.CoursewareImageList.Count > 0)
+                        if (isFirst == true && _userState.CoursewareImageList.Count > 0)
                         {
                             _userState.OwnCoursewareImage = GetFirstCourseware();
                             _userState.OwnCoursewareImageIndex = 0;
