@@ -124,14 +124,14 @@ namespace LanriLor.UI.Common
                 // The first call passes a null buffer so only the device count comes back in
                 // videoCount. A non-zero return code or zero devices yields null, and callers
                 // treat null as "no cameras present".
-                Int32 videocount = AnyChatCoreSDK.EnumVideoCapture(null, ref videoCount);
-                if (((videocount != 0)) || (videoCount == 0))
+                Int32 ret = AnyChatCoreSDK.EnumVideoCapture(null, ref videoCount);
+                if (((ret != 0)) || (videoCount == 0))
                     return videoArray;
 
                 // The second call fills one native ANSI string pointer per device. Empty names
                 // leave a null slot in videoArray.
                 IntPtr[] buffer = new IntPtr[videoCount];
-                videocount = AnyChatCoreSDK.EnumVideoCapture(buffer, ref videoCount);
+                ret = AnyChatCoreSDK.EnumVideoCapture(buffer, ref videoCount);
                 videoArray = new String[videoCount];
                 for (int i = 0; i < videoCount; i++)
                 {

@@ -733,15 +733,15 @@ namespace LanriLor.UI.Common
                 _mousepic.Image = Properties.Resources.Common_PicMouse;
                 _mousepic.Parent = pnlPPT;
                 _mousepic.Location = new Point(e.X + 3, e.Y + 3);
-                byte[] xbyte = new byte[8];
-                xbyte = intToBytes(e.X, e.Y);
-                byte[] ybyte = new byte[8];
-                ybyte = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
+                byte[] pointBytes = new byte[8];
+                pointBytes = intToBytes(e.X, e.Y);
+                byte[] sizeBytes = new byte[8];
+                sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
                 // The 16-byte packet is pointer X, pointer Y, panel width, panel height. Sending
                 // the panel size lets a receiver scale the point to a window of a different size.
                 byte[] buf = new byte[16];
-                xbyte.CopyTo(buf, 0);
-                ybyte.CopyTo(buf, xbyte.Length);
+                pointBytes.CopyTo(buf, 0);
+                sizeBytes.CopyTo(buf, pointBytes.Length);
                 int result = 1;
                 for (int j = 0; j < _userHeadImageList.Count; j++)
                 {

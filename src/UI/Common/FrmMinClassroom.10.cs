@@ -33,20 +33,20 @@ namespace LanriLor.UI.Common
             // Returns null when the SDK call fails or reports no devices; otherwise one slot per
             // device, and a slot stays null if its name came back empty.
             string[] dsNames = null;
-            int num = -1;
+            int videoCount = -1;
             try
             {
-                // Two-call pattern: passing a null array asks only for the device count in num, so
-                // the pointer array can be sized before the second call fills it.
-                int ret = ANYCHATAPI.AnyChatCoreSDK.EnumVideoCapture(null, ref num);
-                if (ret != 0 || num == 0)
+                // Two-call pattern: passing a null array asks only for the device count in videoCount,
+                // so the pointer array can be sized before the second call fills it.
+                int ret = ANYCHATAPI.AnyChatCoreSDK.EnumVideoCapture(null, ref videoCount);
+                if (ret != 0 || videoCount == 0)
                 {
                     return dsNames;
                 }
-                IntPtr[] paraArr = new IntPtr[num];
-                ret = ANYCHATAPI.AnyChatCoreSDK.EnumVideoCapture(paraArr, ref num);
-                dsNames = new string[num];
-                for (int i = 0; i < num; i++)
+                IntPtr[] paraArr = new IntPtr[videoCount];
+                ret = ANYCHATAPI.AnyChatCoreSDK.EnumVideoCapture(paraArr, ref videoCount);
+                dsNames = new string[videoCount];
+                for (int i = 0; i < videoCount; i++)
                 {
                     IntPtr dsPtr = paraArr[i];
                     // Each entry points to an ANSI string, so it is copied into a managed string
@@ -61,7 +61,7 @@ namespace LanriLor.UI.Common
                 // been copied; the managed strings in dsNames do not depend on that memory.
                 if (paraArr != null)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < videoCount; i++)
                     {
                         Marshal.FreeHGlobal(paraArr[i]);
                         paraArr[i] = IntPtr.Zero;
@@ -826,17 +826,17 @@ namespace LanriLor.UI.Common
 
                 // Packet layout is 16 bytes: X and Y of the pointer, then the panel width and
                 // height, each as a 4-byte big-endian integer.
-                byte[] b = new byte[8];
-                b = intToBytes(e.X, e.Y);
+                byte[] pointBytes = new byte[8];
+                pointBytes = intToBytes(e.X, e.Y);
 
-                byte[] c = new byte[8];
+                byte[] sizeBytes = new byte[8];
 
-                c = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
+                sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
 
 
                 byte[] buffer = new byte[8 + 8];
-                b.CopyTo(buffer, 0);
-                c.CopyTo(buffer, b.Length);
+                pointBytes.CopyTo(buffer, 0);
+                sizeBytes.CopyTo(buffer, pointBytes.Length);
 
                 //发送给学生鼠标所在的坐标
                 int ret = 1;
