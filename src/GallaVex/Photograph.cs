@@ -48,8 +48,8 @@ namespace GallaVex
                 if (cameras.Count > 0)
                 {
                     List<string> names = new List<string>();
-                    int a = 0;
-                    int b = 0;
+                    int rowTop = 0;
+                    int cameraIndex = 0;
                     foreach (OMCS.Tools.CameraInformation x in cameras)
                     {
                         Label labelCamera = new Label();
@@ -57,7 +57,7 @@ namespace GallaVex
                         labelCamera.Left = 0;
                         // Rows are 30 px high and start 31 px apart, leaving a 1 px gap. The panel
                         // height grows with each row, so 3 cameras give a panel height of 93.
-                        labelCamera.Top = a;
+                        labelCamera.Top = rowTop;
                         labelCamera.TextAlign = ContentAlignment.MiddleLeft;
                         labelCamera.Visible = true;
                         labelCamera.Text = x.Name;
@@ -69,11 +69,11 @@ namespace GallaVex
                         labelCamera.Width = plCameraPullDown.Width - 32;
                         // The Tag holds the camera's position in cameras. labelCameraClick casts
                         // it back to int and uses it as the device index.
-                        labelCamera.Tag = b;
-                        a = a + 31;
-                        plCameraPullDown.Height = a;
+                        labelCamera.Tag = cameraIndex;
+                        rowTop = rowTop + 31;
+                        plCameraPullDown.Height = rowTop;
                         names.Add(x.Name);
-                        b++;
+                        cameraIndex++;
                     }
                     lbCameraChoose.Text = cameras[0].Name;
                     getResolution(0);

@@ -120,12 +120,12 @@ namespace GallaVex
 			this.timer.Tick += this.timer_Tick;
 			// The default save folder sits next to the executable and is created if it does not
 			// exist, so recording can start without choosing a path.
-			string text = AppDomain.CurrentDomain.BaseDirectory + "OffLineResources";
-			if (!Directory.Exists(text))
+			string saveFolder = AppDomain.CurrentDomain.BaseDirectory + "OffLineResources";
+			if (!Directory.Exists(saveFolder))
 			{
-				Directory.CreateDirectory(text);
+				Directory.CreateDirectory(saveFolder);
 			}
-			this.lbPathText.Text = text;
+			this.lbPathText.Text = saveFolder;
 		}
 
 		private void timer_Tick(object sender, EventArgs e)
@@ -218,7 +218,7 @@ namespace GallaVex
 			this.list = OMCS.Tools.Camera.GetCameraCapability(this.cameraIndex);
 			if (this.list.Count > 0)
 			{
-				int num = 0;
+				int rowTop = 0;
 				foreach (OMCS.Tools.CameraCapability cameraCapability in this.list)
 				{
 					Label label;
@@ -248,7 +248,7 @@ namespace GallaVex
 					}
 					label.Font = this.lbCameraChoose.Font;
 					label.Left = 0;
-					label.Top = num;
+					label.Top = rowTop;
 					label.TextAlign = ContentAlignment.MiddleLeft;
 					label.Visible = true;
 					label.Height = 30;
@@ -258,16 +258,16 @@ namespace GallaVex
 					label.Click += this.labelResolutionClick;
 					label.Width = this.plResolutionPullDown.Width - 32;
 					label.Tag = cameraCapability.VideoSize;
-					num += 31;
+					rowTop += 31;
 					// Rows are 31 px apart and the panel grows with each one up to 124 px, four
 					// rows. Beyond that, the panel's AutoScroll shows the rest.
-					if (num > 124)
+					if (rowTop > 124)
 					{
 						this.plResolutionPullDown.Height = 124;
 					}
 					else
 					{
-						this.plResolutionPullDown.Height = num;
+						this.plResolutionPullDown.Height = rowTop;
 					}
 				}
 				// After the list is rebuilt, the camera is always restarted at 640×480 and the
@@ -388,14 +388,14 @@ namespace GallaVex
 				if (this.cameras.Count > 0)
 				{
 					this.cameraExits = true;
-					int num = 0;
-					int num2 = 0;
+					int rowTop = 0;
+					int deviceIndex = 0;
 					foreach (OMCS.Tools.CameraInformation cameraInformation in this.cameras)
 					{
 						Label label = new Label();
 						label.Font = this.lbCameraChoose.Font;
 						label.Left = 0;
-						label.Top = num;
+						label.Top = rowTop;
 						label.TextAlign = ContentAlignment.MiddleLeft;
 						label.Visible = true;
 						label.Text = cameraInformation.Name;
@@ -405,12 +405,12 @@ namespace GallaVex
 						label.MouseLeave += this.labelMouseLeave;
 						label.Click += this.labelCameraClick;
 						label.Width = this.plVideoPullDown.Width - 32;
-						label.Tag = num2;
+						label.Tag = deviceIndex;
 						// Each row is 30 px tall with a 1 px gap. The panel height grows to fit
 						// all rows, and the Tag holds the device index used when a row is clicked.
-						num += 31;
-						this.plVideoPullDown.Height = num;
-						num2++;
+						rowTop += 31;
+						this.plVideoPullDown.Height = rowTop;
+						deviceIndex++;
 					}
 					this.lbCameraChoose.Text = this.cameras[0].Name;
 					this.getResolution(0);
@@ -424,14 +424,14 @@ namespace GallaVex
 				if (this.microphones.Count > 0)
 				{
 					this.MicrophoneExits = true;
-					int num = 0;
-					int num2 = 0;
+					int rowTop = 0;
+					int deviceIndex = 0;
 					foreach (OMCS.Tools.MicrophoneInformation microphoneInformation in this.microphones)
 					{
 						Label label = new Label();
 						label.Font = this.lbCameraChoose.Font;
 						label.Left = 0;
-						label.Top = num;
+						label.Top = rowTop;
 						label.TextAlign = ContentAlignment.MiddleLeft;
 						label.Visible = true;
 						label.Text = microphoneInformation.Name;
@@ -441,10 +441,10 @@ namespace GallaVex
 						label.MouseLeave += this.labelMouseLeave;
 						label.Click += this.labelMicrophoneClick;
 						label.Width = this.plMicrophonePullDown.Width - 32;
-						label.Tag = num2;
-						num += 31;
-						this.plMicrophonePullDown.Height = num;
-						num2++;
+						label.Tag = deviceIndex;
+						rowTop += 31;
+						this.plMicrophonePullDown.Height = rowTop;
+						deviceIndex++;
 					}
 					this.lbMicrophoneChoose.Text = this.microphones[0].Name;
 					this.microphoneChange(0);
@@ -735,10 +735,10 @@ namespace GallaVex
 				// 16:9. For example, width 1366 gives 1122 × 631, and the path labels are placed
 				// just under the preview.
 				int width = this.SW - 244;
-				int num = width * 9 / 16;
-				this.pbVideotape.Size = new Size(width, num);
-				this.lbPath.Location = new Point(72, num + 23);
-				this.lbPathText.Location = new Point(159, num + 12);
+				int previewHeight = width * 9 / 16;
+				this.pbVideotape.Size = new Size(width, previewHeight);
+				this.lbPath.Location = new Point(72, previewHeight + 23);
+				this.lbPathText.Location = new Point(159, previewHeight + 12);
 			}
 		}
 
