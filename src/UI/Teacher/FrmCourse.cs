@@ -848,8 +848,8 @@ namespace LanriLor.UI.Teacher
                 }
                 this._webRequest.TeacherCourseResult = trsult;
 
-                TeachingLanguage[] list1 = ms.GetTeachingLanguageList();
-                CourseNature[] list2 = ms.GetCoureNatureList();
+                TeachingLanguage[] teachingLanguages = ms.GetTeachingLanguageList();
+                CourseNature[] courseNatures = ms.GetCoureNatureList();
                 this._webRequest.GradeList = WebUtility.GetGradeList(ms);
 
                 int gradeId;
@@ -866,7 +866,7 @@ namespace LanriLor.UI.Teacher
                 this._webRequest.CourseList = WebUtility.GetCourseListByGradeId(ms, gradeId);
 
                 List<ComboBoxItem> teachingList, courseList;
-                WebUtility.ConvertTeachingLanguageAndCoureNatureToItem(list1, list2, out teachingList, out courseList);
+                WebUtility.ConvertTeachingLanguageAndCoureNatureToItem(teachingLanguages, courseNatures, out teachingList, out courseList);
 
                 this._webRequest.TeachingLanguageList = teachingList;
                 this._webRequest.CourseNatureList = courseList;
