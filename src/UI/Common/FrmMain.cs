@@ -554,18 +554,18 @@ namespace LanriLor.UI.Common
         {
             for (int i = 0; i < studentCourseList.Count - 1; i++) 
             {
-                int num = i;
+                int earliestIndex = i;
                 for (int j = i + 1; j < studentCourseList.Count; j++) 
                 {
-                    if (studentCourseList[j].StartTime < studentCourseList[num].StartTime) {
-                        num = j;
+                    if (studentCourseList[j].StartTime < studentCourseList[earliestIndex].StartTime) {
+                        earliestIndex = j;
                     }
                 }
-                if (i != num) 
+                if (i != earliestIndex) 
                 {
                     LanriLor.Model.StudentCourse value = studentCourseList[i];
-                    studentCourseList[i] = studentCourseList[num];
-                    studentCourseList[num] = value;
+                    studentCourseList[i] = studentCourseList[earliestIndex];
+                    studentCourseList[earliestIndex] = value;
                 }
             }
         }
