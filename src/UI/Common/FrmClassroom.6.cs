@@ -454,7 +454,7 @@ namespace LanriLor.UI.Common
             IntPtr ptrProcess = FindWindow(null, "询问框");
             if (ptrProcess != IntPtr.Zero)
             {
-                PostMessage(ptrProcess, 16, IntPtr.Zero, IntPtr.Zero);
+                PostMessage(ptrProcess, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
         }
 

@@ -381,7 +381,7 @@ namespace LanriLor.UI.Common
             IntPtr ptr = FindWindow(null, "询问框");
             if (ptr != IntPtr.Zero)
             {
-                PostMessage(ptr, 0x0010, IntPtr.Zero, IntPtr.Zero);
+                PostMessage(ptr, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
         }
 

@@ -398,9 +398,9 @@ namespace LanriLor.UI.Common
         private void KillMessageBox()
         {
             IntPtr ptr = FindWindow(null, "询问框");
-            if (ptr != (IntPtr)0)
+            if (ptr != IntPtr.Zero)
             {
-                PostMessage(ptr, 0x10, (IntPtr)0, (IntPtr)0);
+                PostMessage(ptr, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
             }
         }
 
