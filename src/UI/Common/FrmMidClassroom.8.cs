@@ -603,7 +603,7 @@ namespace LanriLor.UI.Common
 					this._browseImageList.Insert(0, item);
 					for (int i = 0; i < this._browseImageList.Count; i++)
 					{
-						this._browseImageList[i].Left = 211 * i;
+						this._browseImageList[i].Left = INTERVAL * i;
 					}
 					item.BackgroundImage = this.GetImageFile(imageFilePath);
 					item.BackgroundImage.Tag = imageFilePath;

@@ -606,7 +606,7 @@ namespace LanriLor.UI.Common
                         for (int i = 0; i < _browseImageList.Count; i++)
                         {
                             // Thumbnails sit 216 pixels apart. The fourth one starts at x = 648.
-                            _browseImageList[i].Left = 216 * i;
+                            _browseImageList[i].Left = INTERVAL * i;
                         }
                         pictureBox.BackgroundImage = GetImageFile(imageFilePath);
                         pictureBox.BackgroundImage.Tag = imageFilePath;
