@@ -530,7 +530,7 @@ namespace LanriLor.UI.Common
                     // With fewer than six thumbnails shown, a spare PictureBox is taken from the
                     // recovery pool and added at the front; the pool must hold at least one entry
                     // here.
-                    if (_browseImageList.Count < 6)
+                    if (_browseImageList.Count < DISPLAYIMAGE)
                     {
                         PictureBox pl = _recovery.BrowseImageList[0];
                         pl.Visible = true;
@@ -563,7 +563,7 @@ namespace LanriLor.UI.Common
                     btnPriorBatchImage.Visible = false;
                     // More than six images means part of the list is off screen, so the right-side
                     // paging buttons are enabled.
-                    if (_userState.BrowseImageList.Count > 6) SetImageButtonCanVisible(ButtonLocation.Right);
+                    if (_userState.BrowseImageList.Count > DISPLAYIMAGE) SetImageButtonCanVisible(ButtonLocation.Right);
                     break;
                 case 2:
                     string fileName_L = fileName.ToLower();

@@ -100,7 +100,7 @@ namespace LanriLor.UI.Common
 
             // After rotation the list order is the display order, so every box's Left is
             // recomputed from its list position at INTERVAL spacing.
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].Left = INTERVAL * i;
             }
@@ -131,10 +131,10 @@ namespace LanriLor.UI.Common
             // The slot leaving the left end takes the file just past the current six-item window,
             // BrowseImageIndex + 6, which must be read before the index is advanced below; with
             // index 3 it loads file 9.
-            pic.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + 6]);
-            pic.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + 6];
+            pic.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + DISPLAYIMAGE]);
+            pic.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + DISPLAYIMAGE];
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].Left = INTERVAL * i;
             }
@@ -142,7 +142,7 @@ namespace LanriLor.UI.Common
             _userState.BrowseImageIndex++;
             // When the window's last slot holds the final file, there is nothing further to scroll
             // to, so the forward buttons are hidden; with 10 files this happens at index 4.
-            if (_userState.BrowseImageIndex + 6 == _userState.BrowseImageList.Count)
+            if (_userState.BrowseImageIndex + DISPLAYIMAGE == _userState.BrowseImageList.Count)
             {
                 this.btnNextOneImage.Visible = false;
                 this.btnNextBatchImage.Visible = false;
@@ -164,12 +164,12 @@ namespace LanriLor.UI.Common
             }
             // Moves back a full page of six but clamps at zero, so from index 4 the window starts
             // at 0 rather than going negative.
-            int index = _userState.BrowseImageIndex - 6;
+            int index = _userState.BrowseImageIndex - DISPLAYIMAGE;
             if (index < 0)
             {
                 index = 0;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].BackgroundImage = GetImageFile(_userState.BrowseImageList[i + index]);
                 _browseImageList[i].BackgroundImage.Tag = _userState.BrowseImageList[i + index];
@@ -191,22 +191,22 @@ namespace LanriLor.UI.Common
             {
                 return;
             }
-            int index = _userState.BrowseImageIndex + 6;
+            int index = _userState.BrowseImageIndex + DISPLAYIMAGE;
             // Clamps so the window always ends exactly on the last file; with 10 files and index
             // 2, index 8 would overrun and becomes 4. This assumes the list holds at least six
             // files.
-            if (index + 6 > _userState.BrowseImageList.Count)
+            if (index + DISPLAYIMAGE > _userState.BrowseImageList.Count)
             {
-                index = _userState.BrowseImageList.Count - 6;
+                index = _userState.BrowseImageList.Count - DISPLAYIMAGE;
             }
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].BackgroundImage = GetImageFile(_userState.BrowseImageList[i + index]);
                 _browseImageList[i].BackgroundImage.Tag = _userState.BrowseImageList[i + index];
             }
             _userState.BrowseImageIndex = index;
             SetImageButtonCanVisible(ButtonLocation.Left);
-            if (_userState.BrowseImageIndex + 6 == _userState.BrowseImageList.Count)
+            if (_userState.BrowseImageIndex + DISPLAYIMAGE == _userState.BrowseImageList.Count)
             {
                 btnNextOneImage.Visible = false;
                 btnNextBatchImage.Visible = false;

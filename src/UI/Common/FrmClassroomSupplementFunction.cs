@@ -894,7 +894,7 @@ namespace LanriLor.UI.Common
             if (_userState.BrowseImageList == null)
             {
                 _userState.BrowseImageList = new List<string>();
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < DISPLAYIMAGE; i++)
                 {
                     PictureBox pb = new PictureBox();
                     pb.Height = MINHEIGHT;
@@ -980,7 +980,7 @@ namespace LanriLor.UI.Common
             }
             // At most six thumbnails are filled, matching the six pooled boxes. With 9 images
             // maxCount is 6, and with 3 it is 3.
-            int maxCount = _userState.BrowseImageList.Count > 6 ? 6 : _userState.BrowseImageList.Count;
+            int maxCount = _userState.BrowseImageList.Count > DISPLAYIMAGE ? DISPLAYIMAGE : _userState.BrowseImageList.Count;
             for (int i = 0; i < maxCount; i++)
             {
                 PictureBox pb;
@@ -1008,7 +1008,7 @@ namespace LanriLor.UI.Common
             _userState.BrowseImageIndex = 0;
             btnPriorOneImage.Visible = false;
             btnPriorBatchImage.Visible = false;
-            if(_userState.BrowseImageList.Count > 6)
+            if(_userState.BrowseImageList.Count > DISPLAYIMAGE)
             {
                 SetImageButtonCanVisible(ButtonLocation.Right);
             }
