@@ -37,7 +37,7 @@ namespace LanriLor.UI.Common
             {
                 _userState.BrowseImageList = new List<string>();
                 //加入PictureBox
-                for (i = 0; i < 4; i++)
+                for (i = 0; i < DISPLAYIMAGE; i++)
                 {
                     img = new PictureBox();
                     img.Height = MINHEIGHT;
@@ -130,7 +130,7 @@ namespace LanriLor.UI.Common
 
             // Only up to four boxes show at a time. With 6 images, len is 4 and BrowseImageIndex 0
             // shows images 0 to 3. With 2 images, len is 2 and only two boxes are filled.
-            int len = _userState.BrowseImageList.Count > 4 ? 4 : _userState.BrowseImageList.Count;
+            int len = _userState.BrowseImageList.Count > DISPLAYIMAGE ? DISPLAYIMAGE : _userState.BrowseImageList.Count;
             for (i = 0; i < len; i++)
             {
                 if (_browseImageList.Count > i)
@@ -159,7 +159,7 @@ namespace LanriLor.UI.Common
             //是否可见
             btnPriorOneImage.Visible = false;
             btnPriorBatchImage.Visible = false;
-            if (_userState.BrowseImageList.Count > 4)
+            if (_userState.BrowseImageList.Count > DISPLAYIMAGE)
             {
                 SetImageButtonCanVisible(ButtonLocation.Right);
             }
@@ -253,7 +253,7 @@ namespace LanriLor.UI.Common
             img.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex]);
             img.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex];
             //重置位置
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 // After reordering the list, every box is placed again by its list position, so
                 // the screen order matches list order.
@@ -290,10 +290,10 @@ namespace LanriLor.UI.Common
             _browseImageList.Remove(img);
             _browseImageList.Add(img);
 
-            img.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + 4]);
-            img.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + 4];
+            img.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + DISPLAYIMAGE]);
+            img.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + DISPLAYIMAGE];
             //重置位置
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].Left = INTERVAL * i;
             }
@@ -301,7 +301,7 @@ namespace LanriLor.UI.Common
             _userState.BrowseImageIndex++;
 
             //按钮是否可用
-            if (_userState.BrowseImageIndex + 4 == _userState.BrowseImageList.Count)
+            if (_userState.BrowseImageIndex + DISPLAYIMAGE == _userState.BrowseImageList.Count)
             {
                 btnNextOneImage.Visible = false;
                 btnNextBatchImage.Visible = false;
@@ -327,12 +327,12 @@ namespace LanriLor.UI.Common
             }
 
             //计算item编号
-            int index = _userState.BrowseImageIndex - 4;
+            int index = _userState.BrowseImageIndex - DISPLAYIMAGE;
             if (index < 0)
             {
                 index = 0;
             }
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].BackgroundImage = GetImageFile(_userState.BrowseImageList[i + index]);
                 _browseImageList[i].BackgroundImage.Tag = _userState.BrowseImageList[i + index];
@@ -362,14 +362,14 @@ namespace LanriLor.UI.Common
             }
 
             //计算item编号
-            int index = _userState.BrowseImageIndex + 4;
+            int index = _userState.BrowseImageIndex + DISPLAYIMAGE;
             // Moves forward a page, clamped so the last page is always full. With 6 images and
             // index 0, 0 + 4 + 4 > 6, so index becomes 6 - 4 = 2 and images 2 to 5 show.
-            if (index + 4 > _userState.BrowseImageList.Count)
-                index = _userState.BrowseImageList.Count - 4;
+            if (index + DISPLAYIMAGE > _userState.BrowseImageList.Count)
+                index = _userState.BrowseImageList.Count - DISPLAYIMAGE;
 
 
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < DISPLAYIMAGE; i++)
             {
                 _browseImageList[i].BackgroundImage = GetImageFile(_userState.BrowseImageList[i + index]);
                 _browseImageList[i].BackgroundImage.Tag = _userState.BrowseImageList[i + index];
@@ -379,7 +379,7 @@ namespace LanriLor.UI.Common
 
             SetImageButtonCanVisible(ButtonLocation.Left);
 
-            if (_userState.BrowseImageIndex + 4 == _userState.BrowseImageList.Count)
+            if (_userState.BrowseImageIndex + DISPLAYIMAGE == _userState.BrowseImageList.Count)
             {
                 btnNextOneImage.Visible = false;
                 btnNextBatchImage.Visible = false;

@@ -595,7 +595,7 @@ namespace LanriLor.UI.Common
 				// With fewer than four thumbnails shown, a spare PictureBox is taken from the
 				// recovery pool and inserted first. All boxes are then re-laid 211 px apart, for
 				// example box 2 at Left = 422.
-				if (this._browseImageList.Count < 4)
+				if (this._browseImageList.Count < DISPLAYIMAGE)
 				{
 					PictureBox item = this._recovery.BrowseImageList[0];
 					item.Visible = true;
@@ -620,7 +620,7 @@ namespace LanriLor.UI.Common
 				}
 				this.btnPriorOneImage.Visible = false;
 				this.btnPriorBatchImage.Visible = false;
-				if (this._userState.BrowseImageList.Count > 4)
+				if (this._userState.BrowseImageList.Count > DISPLAYIMAGE)
 				{
 					this.SetImageButtonCanVisible(FrmMidClassroom.ButtonLocation.Right);
 				}
