@@ -597,7 +597,7 @@ namespace LanriLor.UI.Common
                     _userState.BrowseImageIndex = 0;
                     // With fewer than four thumbnails shown, a spare PictureBox is moved from the
                     // recovery pool into the visible strip.
-                    if (_browseImageList.Count < 4)
+                    if (_browseImageList.Count < BROWSE_COUNT)
                     {
                         PictureBox pictureBox = _recovery.BrowseImageList[0];
                         pictureBox.Visible = true;
@@ -625,7 +625,7 @@ namespace LanriLor.UI.Common
                     btnPriorBatchImage.Visible = false;
                     // More than four images means some are off-strip, so the right scroll button
                     // is offered.
-                    if (_userState.BrowseImageList.Count > 4)
+                    if (_userState.BrowseImageList.Count > BROWSE_COUNT)
                     {
                         SetImageButtonCanVisible(ButtonLocation.Right);
                     }

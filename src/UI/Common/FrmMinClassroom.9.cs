@@ -99,14 +99,14 @@ namespace LanriLor.UI.Common
                 return; 
             }
             // This is the mirror of the prior step: the leftmost box moves to the end and loads
-            // the image just past the window. Index + 4 is the element after the four visible
-            // ones; for example, with index 2 it loads image 6 while images 3 to 6 become visible.
-            // The offset 4 matches BROWSE_COUNT only when that constant is 4.
+            // the image just past the window. Index + BROWSE_COUNT is the element after the four
+            // visible ones; for example, with index 2 it loads image 6 while images 3 to 6 become
+            // visible.
             PictureBox beSelectPictureBox = _browseImageList[0];//选中取消框
             _browseImageList.Remove(beSelectPictureBox);
             _browseImageList.Add(beSelectPictureBox);
-            beSelectPictureBox.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + 4]);
-            beSelectPictureBox.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + 4];
+            beSelectPictureBox.BackgroundImage = GetImageFile(_userState.BrowseImageList[_userState.BrowseImageIndex + BROWSE_COUNT]);
+            beSelectPictureBox.BackgroundImage.Tag = _userState.BrowseImageList[_userState.BrowseImageIndex + BROWSE_COUNT];
 
             for (int i = 0; i < BROWSE_COUNT; i++)
             {

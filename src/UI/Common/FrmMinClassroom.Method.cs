@@ -906,7 +906,7 @@ namespace LanriLor.UI.Common
             if (_userState.BrowseImageList == null)
             {
                 _userState.BrowseImageList = new List<string>();
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < BROWSE_COUNT; i++)
                 {
                     System.Windows.Forms.PictureBox pb = new System.Windows.Forms.PictureBox();
                     pb.Height = MINHEIGHT;
@@ -983,7 +983,7 @@ namespace LanriLor.UI.Common
             }
             // At most four images are shown at once. For example, seven images fill four boxes and
             // enable the next buttons.
-            int length = _userState.BrowseImageList.Count > 4 ? 4 : _userState.BrowseImageList.Count;
+            int length = _userState.BrowseImageList.Count > BROWSE_COUNT ? BROWSE_COUNT : _userState.BrowseImageList.Count;
             for (int i = 0; i < length; i++)
             {
                 System.Windows.Forms.PictureBox pictureBox;
@@ -1009,7 +1009,7 @@ namespace LanriLor.UI.Common
             _userState.BrowseImageIndex = 0;
             btnPriorOneImage.Visible = false;
             btnPriorBatchImage.Visible = false;
-            if (_userState.BrowseImageList.Count > 4)
+            if (_userState.BrowseImageList.Count > BROWSE_COUNT)
             {
                 SetImageButtonCanVisible(ButtonLocation.Right);
             }
