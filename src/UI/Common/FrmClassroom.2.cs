@@ -41,7 +41,7 @@ namespace LanriLor.UI.Common
                         raiseHandsCount++;
                     }
                 }
-                if (raiseHandsCount == 6)
+                if (raiseHandsCount == DISPLAYREMOTECOUNT)
                 {
                     JSONPacket j = new JSONPacket
                     {

@@ -360,7 +360,7 @@ namespace LanriLor.UI.Common
                     {
                         CreateRemoteControl(remoteUser);
                     }
-                    if (_displayRemoteUserList.Count < 6)
+                    if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                     {
                         SetRemoteBehindLocation(remoteUser, displayOrder);
                         StartRemoteVideo(remoteUser, VideoType.StudentHead, null, remoteUser.HeadVideo, false);
@@ -380,7 +380,7 @@ namespace LanriLor.UI.Common
                 }
                 _count.EnterRemoteUser++;
             }
-            if (_notActiveRemoteUserList.Count > 6)
+            if (_notActiveRemoteUserList.Count > DISPLAYREMOTECOUNT)
             {
                 btnNextOneVideo.Visible = true;
                 btnNextBatchVideo.Visible = true;
@@ -492,7 +492,7 @@ namespace LanriLor.UI.Common
                 {
                     CreateRemoteControl(remoteUser);
                 }
-                if (_displayRemoteUserList.Count < 6)
+                if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                 {
                     SetRemoteBehindLocation(remoteUser, _displayRemoteUserList.Count);
                     StartRemoteVideo(remoteUser, VideoType.StudentHead, null, remoteUser.HeadVideo, false);
@@ -511,7 +511,7 @@ namespace LanriLor.UI.Common
                         count++;
                     }
                 }
-                if (count < 6)
+                if (count < DISPLAYREMOTECOUNT)
                 {
                     btnNextOneVideo.Visible = true;
                     btnNextBatchVideo.Visible = true;
@@ -634,7 +634,7 @@ namespace LanriLor.UI.Common
             replenish.InsertIndex = 0;
             // With fewer than six students in total all of them are already visible, so nothing
             // can fill the gap; Count stays 0.
-            if (_notActiveRemoteUserList.Count < 6)
+            if (_notActiveRemoteUserList.Count < DISPLAYREMOTECOUNT)
             {
                 return replenish;
             }

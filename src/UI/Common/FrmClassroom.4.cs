@@ -33,7 +33,7 @@ namespace LanriLor.UI.Common
                 _notActiveRemoteUserList.Remove(leaveUser);
                 _count.EnterRemoteUser--;
                 //数量小于等于6时禁用视频按钮
-                if (_notActiveRemoteUserList.Count <= 6)
+                if (_notActiveRemoteUserList.Count <= DISPLAYREMOTECOUNT)
                 {
                     ProhibitVideoButton();
                 }
