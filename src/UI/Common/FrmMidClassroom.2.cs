@@ -39,7 +39,7 @@ namespace LanriLor.UI.Common
                     ++raiseHandsCount;
                 }
             }
-            if (raiseHandsCount == 4)
+            if (raiseHandsCount == DISPLAYREMOTECOUNT)
             {
                 JSONPacket package = new JSONPacket();
                 package.Code = CODE.RaiseHandsFail;

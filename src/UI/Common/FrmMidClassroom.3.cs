@@ -382,7 +382,7 @@ namespace LanriLor.UI.Common
 
                     // Only four small tiles are visible at once. Later users are created hidden
                     // and reached through the paging buttons.
-                    if (_displayRemoteUserList.Count < 4)
+                    if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                     {
                         SetRemoteBehindLocation(remoteUser, displayCount);
                         StartRemoteVideo(remoteUser, VideoType.StudentHead, null, remoteUser.HeadVideo, false);
@@ -404,7 +404,7 @@ namespace LanriLor.UI.Common
                 _count.EnterRemoteUser++;
             }
 
-            if (_notActiveRemoteUserList.Count > 4)
+            if (_notActiveRemoteUserList.Count > DISPLAYREMOTECOUNT)
             {
                 btnNextOneVideo.Visible = true;
                 btnNextBatchVideo.Visible = true;
@@ -515,7 +515,7 @@ namespace LanriLor.UI.Common
                     CreateRemoteControl(remoteUser);
                 }
 
-                if (_displayRemoteUserList.Count < 4)
+                if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                 {
                     SetRemoteBehindLocation(remoteUser, _displayRemoteUserList.Count);
                     StartRemoteVideo(remoteUser, VideoType.StudentHead, null, remoteUser.HeadVideo, false);
@@ -537,7 +537,7 @@ namespace LanriLor.UI.Common
                 }
                 // Counts raised hands among visible tiles only. The result controls whether the
                 // next-page buttons are shown.
-                if (count < 4)
+                if (count < DISPLAYREMOTECOUNT)
                 {
                     btnNextOneVideo.Visible = true;
                     btnNextBatchVideo.Visible = true;
@@ -655,7 +655,7 @@ namespace LanriLor.UI.Common
 
             // With fewer than four users in total, every user is already on screen, so there is
             // nothing to bring in.
-            if (_notActiveRemoteUserList.Count < 4)
+            if (_notActiveRemoteUserList.Count < DISPLAYREMOTECOUNT)
             {
                 return replenish;
             }

@@ -1048,7 +1048,7 @@ namespace LanriLor.UI.Common
                 _count.EnterRemoteUser--;
 
                 // At four or fewer inactive students, the video-switch buttons are disabled.
-                if (_notActiveRemoteUserList.Count <= 4)
+                if (_notActiveRemoteUserList.Count <= DISPLAYREMOTECOUNT)
                 {
                     ProhibitVideoButton();
                 }
