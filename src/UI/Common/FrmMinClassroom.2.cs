@@ -85,7 +85,7 @@ namespace LanriLor.UI.Common
                 }
             }
             //如果已经有4个学生在视频中（4个人的视频已经显示了），则拒绝之后申请的所有人。不再显示视频
-            if (displayCount == 4)
+            if (displayCount == DISPLAYREMOTECOUNT)
             {
                 JSONPacket packet = new JSONPacket();
                 packet.Code = CODE.RaiseHandsFail;

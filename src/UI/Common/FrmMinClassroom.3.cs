@@ -549,7 +549,7 @@ namespace LanriLor.UI.Common
 
                     // At most 4 thumbnails are shown; index counts only the shown ones, so they
                     // line up from left to right.
-                    if (_displayRemoteUserList.Count < 4)
+                    if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                     {
                         SetRemoteBehindLocation(remoteUser, index);          //设置后面的位置
                         StartRemoteVideo(remoteUser, VideoType.StudentHead, null, remoteUser.HeadVideo, false); //启动学生头像的视频
@@ -569,7 +569,7 @@ namespace LanriLor.UI.Common
                 }
                 _count.EnterRemoteUser++;
             }
-            if (_notActiveRemoteUserList.Count > 4)
+            if (_notActiveRemoteUserList.Count > DISPLAYREMOTECOUNT)
             {
                 btnNextOneVideo.Visible = true;
                 btnNextBatchVideo.Visible = true;
@@ -682,7 +682,7 @@ namespace LanriLor.UI.Common
                     CreateRemoteControl(remoteUser);
                 }
 
-                if (_displayRemoteUserList.Count < 4)
+                if (_displayRemoteUserList.Count < DISPLAYREMOTECOUNT)
                 {
                     // Uses the current count of shown thumbnails as the slot, so the new thumbnail
                     // goes to the first free position.
@@ -703,7 +703,7 @@ namespace LanriLor.UI.Common
                         RaiseHandsCount++;
                     }
                 }
-                if (RaiseHandsCount < 4)
+                if (RaiseHandsCount < DISPLAYREMOTECOUNT)
                 {
                     btnNextOneVideo.Visible = true;
                     btnNextBatchVideo.Visible = true;
@@ -819,7 +819,7 @@ namespace LanriLor.UI.Common
             replenish.InsertIndex = 0;
 
             //如果备用的用户集合里面不足4个，直接退出
-            if (_notActiveRemoteUserList.Count < 4)
+            if (_notActiveRemoteUserList.Count < DISPLAYREMOTECOUNT)
             {
                 return replenish;
             }

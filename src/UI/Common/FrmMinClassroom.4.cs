@@ -288,7 +288,7 @@ namespace LanriLor.UI.Common
 
                 // With four or fewer waiting students, everyone fits on screen and the paging
                 // buttons are disabled.
-                if (_notActiveRemoteUserList.Count <= 4)
+                if (_notActiveRemoteUserList.Count <= DISPLAYREMOTECOUNT)
                 {
                     ProhibitVideoButton();
                 }
