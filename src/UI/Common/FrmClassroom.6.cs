@@ -275,7 +275,7 @@ namespace LanriLor.UI.Common
                             string str = packet.Nickname + "的桌面摄像头已丢失！";
                             PubUtility.MessageBoxTimeoutA(new IntPtr(0), str, "提示", 0, 0, 3000);
                             var studentDeskKey = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentDeskKey, out panelInfo);
                             if (panelInfo != null)
                             {
@@ -289,7 +289,7 @@ namespace LanriLor.UI.Common
                         {
                             var studentDeskKey = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                             var teacherDeskKey = fromAnyChatId + "-" + PubUtility.TEACHER_DESK;
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo1 = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo1;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentDeskKey, out panelInfo1);
                             if (panelInfo1 != null)
                             {
@@ -298,7 +298,7 @@ namespace LanriLor.UI.Common
                                 else
                                     panelInfo1.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo2 = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo2;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherDeskKey, out panelInfo2);
                             if (panelInfo2 != null)
                             {
@@ -317,7 +317,7 @@ namespace LanriLor.UI.Common
                             string str = packet.Nickname + "的头像摄像头已丢失！";
                             PubUtility.MessageBoxTimeoutA(new IntPtr(0), str, "提示", 0, 0, 3000);
                             var studentHeadKey = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentHeadKey, out panelInfo);
                             if (panelInfo != null)
                             {
@@ -331,7 +331,7 @@ namespace LanriLor.UI.Common
                         {
                             var studentHeadKey = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                             var teacherHeadKey = fromAnyChatId + "-" + PubUtility.TEACHER_HEAD;
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo1 = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo1;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentHeadKey, out panelInfo1);
                             if (panelInfo1 != null)
                             {
@@ -340,7 +340,7 @@ namespace LanriLor.UI.Common
                                 else
                                     panelInfo1.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
-                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo2 = new ANYCHATAPI.SystemSetting.PanelInfo();
+                            ANYCHATAPI.SystemSetting.PanelInfo panelInfo2;
                             ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherHeadKey, out panelInfo2);
                             if (panelInfo2 != null)
                             {

@@ -219,7 +219,7 @@ namespace LanriLor.UI.Common
                         string message = recmsg.Nickname + "的桌面摄像头已丢失！";
                         PubUtility.MessageBoxTimeoutA(IntPtr.Zero, message, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
-                        ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo value;
                         if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
                         if (value.Panel.Height < STANDARDHEIGHT)
                         {
@@ -234,7 +234,7 @@ namespace LanriLor.UI.Common
                     {
                         string studentDeskKey = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                         string teacherDeskKey = fromAnyChatId + "-" + PubUtility.TEACHER_DESK;
-                        ANYCHATAPI.SystemSetting.PanelInfo studentDeskPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo studentDeskPanel;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentDeskKey, out studentDeskPanel);
                         if (studentDeskPanel != null)
                         {
@@ -247,7 +247,7 @@ namespace LanriLor.UI.Common
                                 studentDeskPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
-                        var teacherDeskPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo teacherDeskPanel;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherDeskKey, out teacherDeskPanel);
                         if (teacherDeskPanel != null)
                         {
@@ -268,7 +268,7 @@ namespace LanriLor.UI.Common
                         string message = recmsg.Nickname + "的头像摄像头已丢失！";
                         PubUtility.MessageBoxTimeoutA(IntPtr.Zero, message, "提示", 0, 0, 3000);
                         string key = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
-                        ANYCHATAPI.SystemSetting.PanelInfo value = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo value;
                         if (ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(key, out value) && value != null)
                         if (value.Panel.Height < STANDARDHEIGHT)
                         {
@@ -283,7 +283,7 @@ namespace LanriLor.UI.Common
                     {
                         string studentHeadKey = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                         string teacherHeadKey = fromAnyChatId + "-" + PubUtility.TEACHER_HEAD;
-                        ANYCHATAPI.SystemSetting.PanelInfo studentHeadPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo studentHeadPanel;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(studentHeadKey, out studentHeadPanel);
                         if (studentHeadPanel != null)
                         {
@@ -296,7 +296,7 @@ namespace LanriLor.UI.Common
                                 studentHeadPanel.Panel.BackgroundImage = Properties.Resources.Video_BigLose;
                             }
                         }
-                        var teacherHeadPanel = new ANYCHATAPI.SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo teacherHeadPanel;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(teacherHeadKey, out teacherHeadPanel);
                         if (teacherHeadPanel != null)
                         {

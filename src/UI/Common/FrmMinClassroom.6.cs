@@ -231,7 +231,7 @@ namespace LanriLor.UI.Common
 						string cstr = jsonPacket.Nickname + "的桌面摄像头已丢失！";
 						PubUtility.MessageBoxTimeoutA(new IntPtr(0), cstr, "提示", 0, 0, 3000);
 						string strWindowContent = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
-                        ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent = new SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(strWindowContent, out pnlWindowContent);
                         if (pnlWindowContent == null)
                         {
@@ -248,8 +248,8 @@ namespace LanriLor.UI.Common
 
                     string strTmp = fromAnyChatId + "-" + PubUtility.STUDENT_DESK;
                     string strTeacherTmp = fromAnyChatId + "-" + PubUtility.TEACHER_DESK;
-                    ANYCHATAPI.SystemSetting.PanelInfo pnl = new SystemSetting.PanelInfo();
-                    ANYCHATAPI.SystemSetting.PanelInfo pnlTeacher = new SystemSetting.PanelInfo();
+                    ANYCHATAPI.SystemSetting.PanelInfo pnl;
+                    ANYCHATAPI.SystemSetting.PanelInfo pnlTeacher;
                     ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(strTmp, out pnl);
                     if (pnl != null)
                     {
@@ -283,7 +283,7 @@ namespace LanriLor.UI.Common
 						PubUtility.MessageBoxTimeoutA(new IntPtr(0), cstr, "提示", 0, 0, 3000);
 
 						string strWindowContent = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
-                        ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent = new SystemSetting.PanelInfo();
+                        ANYCHATAPI.SystemSetting.PanelInfo pnlWindowContent;
                         ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(strWindowContent, out pnlWindowContent);
                         if (pnlWindowContent == null)
                         {
@@ -300,8 +300,8 @@ namespace LanriLor.UI.Common
 
                     string str = fromAnyChatId + "-" + PubUtility.STUDENT_HEAD;
                     string strTeacher = fromAnyChatId + "-" + PubUtility.TEACHER_HEAD;
-                    ANYCHATAPI.SystemSetting.PanelInfo pnls = new SystemSetting.PanelInfo();
-                    ANYCHATAPI.SystemSetting.PanelInfo pnlsTeacher = new SystemSetting.PanelInfo();
+                    ANYCHATAPI.SystemSetting.PanelInfo pnls;
+                    ANYCHATAPI.SystemSetting.PanelInfo pnlsTeacher;
                     ANYCHATAPI.SystemSetting.PanelSet.TryGetValue(str, out pnls);
                     if (pnls != null)
                     {
