@@ -209,7 +209,6 @@ namespace LanriLor.UI.Common
             // speak code.
             packet.Code = code;
             packet.RemoteAnyChatId = rmUser.AnyChatId;
-            packet.GetJson();
             ZalreVia.SendTextMessageToAll(packet.GetJson());
         }
 
@@ -943,7 +942,6 @@ namespace LanriLor.UI.Common
             packet.Code = CODE.DeleteCourseware;
             packet.Nickname = _localUser.Nickname;
             packet.DeleteCoursewareIdList = deleteCoursewareIdList;
-            packet.GetJson();
             ZalreVia.SendTextMessageToAll(packet.GetJson());
         }
 
@@ -959,7 +957,6 @@ namespace LanriLor.UI.Common
             packet.Nickname = _localUser.Nickname;
             packet.ChooseCoursewareId = coursewareId;
             packet.DeleteCoursewareIdList = deleteCoursewareIdList;
-            packet.GetJson();
             ZalreVia.SendTextMessageToAll(packet.GetJson());
         }
 
@@ -981,7 +978,6 @@ namespace LanriLor.UI.Common
             jsonPack.Code = LanriLor.Model.CODE.PlayVideo;
             jsonPack.Nickname = this._localUser.Nickname;
             jsonPack.ChooseVideoId = videoId;
-            jsonPack.GetJson();
             ZalreVia.SendTextMessageToAll(jsonPack.GetJson());
         }
     }

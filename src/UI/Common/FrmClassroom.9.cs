@@ -320,8 +320,6 @@ namespace LanriLor.UI.Common
             JSONPacket jp = new JSONPacket();
             jp.Code = CODE.ClassOver;
             jp.Nickname = _localUser.Nickname;
-             jp.GetJson();
-             
             // Students are told before the local recorder and timers are shut down, so they can
             // drop their video views.
             ZalreVia.SendTextMessageToAll(jp.GetJson());

@@ -388,7 +388,6 @@ namespace LanriLor.UI.Common
             jp.Code = CODE.Chat;
             jp.Nickname = _localUser.Nickname;
             jp.Message = tbInputBox.Text;
-            jp.GetJson();
             ZalreVia.SendTextMessageToAll(jp.GetJson());
             // The local echo is labelled as self and trimmed, while peers get the untrimmed text.
             string str = string.Format("{0}: {1}\r\n", "自己", tbInputBox.Text.Trim());

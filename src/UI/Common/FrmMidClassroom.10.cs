@@ -514,7 +514,6 @@ namespace LanriLor.UI.Common
             JSONPacket packet = new JSONPacket();
             packet.Code = CODE.ClassOver;
             packet.Nickname = _localUser.Nickname;
-            packet.GetJson();
             ZalreVia.SendTextMessageToAll(packet.GetJson());
 
 

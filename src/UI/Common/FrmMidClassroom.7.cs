@@ -249,7 +249,6 @@ namespace LanriLor.UI.Common
             jsonRemote.Nickname = _localUser.Nickname;
             jsonRemote.Code = code;
             jsonRemote.RemoteAnyChatId = remoteUser.AnyChatId;
-            jsonRemote.GetJson();
             // Broadcast the change so every client updates its speaker state for this student.
             ZalreVia.SendTextMessageToAll(jsonRemote.GetJson());
         }
@@ -946,7 +945,6 @@ namespace LanriLor.UI.Common
             jsonDeleteCourseware.Code = CODE.DeleteCourseware;
             jsonDeleteCourseware.Nickname = _localUser.Nickname;
             jsonDeleteCourseware.DeleteCoursewareIdList = deleteCoursewareIdList;
-            jsonDeleteCourseware.GetJson();
             // Broadcast so every client removes the same courseware ids.
             ZalreVia.SendTextMessageToAll(jsonDeleteCourseware.GetJson());
         }
@@ -963,7 +961,6 @@ namespace LanriLor.UI.Common
             jsonRefreshCourseware.Nickname = _localUser.Nickname;
             jsonRefreshCourseware.ChooseCoursewareId = coursewareId;
             jsonRefreshCourseware.DeleteCoursewareIdList = deleteCoursewareIdList;
-            jsonRefreshCourseware.GetJson();
             // One message carries both the chosen courseware and the deletions, so clients apply
             // them together.
             ZalreVia.SendTextMessageToAll(jsonRefreshCourseware.GetJson());

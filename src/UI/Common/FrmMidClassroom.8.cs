@@ -38,7 +38,6 @@ namespace LanriLor.UI.Common
                 Nickname = _localUser.Nickname,
                 ChooseVideoId = videoId
             };
-            jsonPlayVideo.GetJson();
             ZalreVia.SendTextMessageToAll(jsonPlayVideo.GetJson());
         }
 

@@ -521,8 +521,6 @@ namespace LanriLor.UI.Common
             // The message is sent untrimmed, but the local echo below uses the trimmed text.
             tempJob.Message = tbInputBox.Text;
 
-            tempJob.GetJson();
-
             ZalreVia.SendTextMessageToAll(tempJob.GetJson());
 
 

@@ -191,7 +191,6 @@ namespace LanriLor.UI.Common
             jSONSRemote.Nickname = _localUser.Nickname;
             jSONSRemote.Code = code;
             jSONSRemote.RemoteAnyChatId = remoteUser.AnyChatId;
-            jSONSRemote.GetJson();
             ZalreVia.SendTextMessageToAll(jSONSRemote.GetJson());
         }
         #endregion
@@ -910,7 +909,6 @@ namespace LanriLor.UI.Common
             jSON.Nickname = _localUser.Nickname;
             jSON.ChooseCoursewareId = coursewareId;
             jSON.DeleteCoursewareIdList = deleteCoursewareIdList;
-            jSON.GetJson();
             ZalreVia.SendTextMessageToAll(jSON.GetJson());
         }
         #endregion
@@ -930,7 +928,6 @@ namespace LanriLor.UI.Common
             jSON.Code = CODE.PlayVideo;
             jSON.Nickname = _localUser.Nickname;
             jSON.ChooseVideoId = videoId;
-            jSON.GetJson();
             ZalreVia.SendTextMessageToAll(jSON.GetJson());
         }
         #endregion
@@ -944,7 +941,6 @@ namespace LanriLor.UI.Common
             jSON.Code = CODE.DeleteCourseware;
             jSON.Nickname = _localUser.Nickname;
             jSON.DeleteCoursewareIdList = deleteCoursewareIdList;
-            jSON.GetJson();
             ZalreVia.SendTextMessageToAll(jSON.GetJson());
         }
         #endregion

@@ -333,8 +333,6 @@ namespace LanriLor.UI.Common
             JSONPacket json = new JSONPacket();
             json.Code = CODE.ClassOver;
             json.Nickname = _localUser.Nickname;
-            // The result is discarded; the packet is built again in the send below.
-            json.GetJson();
             ZalreVia.SendTextMessageToAll(json.GetJson());
 
             plScreencap_bg.Visible = false;

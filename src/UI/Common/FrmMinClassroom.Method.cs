@@ -356,7 +356,6 @@ namespace LanriLor.UI.Common
             chat.Code = CODE.Chat;
             chat.Nickname = _localUser.Nickname;
             chat.Message = tbInputBox.Text;
-            chat.GetJson();
             ZalreVia.SendTextMessageToAll(chat.GetJson());
 
             //在本地显示聊天
