@@ -751,15 +751,12 @@ namespace LanriLor.UI.Common
                 // cursor.
                 _mousepic.Location = new Point(e.X + 3, e.Y + 3);
                 //鼠标坐标值的byte数组
-                byte[] mouPointbyte = new byte[8];
-                // The 8 bytes allocated above are replaced by the array intToBytes returns. The
-                // 16-byte packet is laid out as pointer X, pointer Y, panel width, panel height.
+                // The 16-byte packet is laid out as pointer X, pointer Y, panel width, panel height.
                 // Sending the panel size with the point lets a receiver scale the position to its
                 // own panel size.
-                mouPointbyte = FrmClassroom.intToBytes(e.X, e.Y);
+                byte[] mouPointbyte = FrmClassroom.intToBytes(e.X, e.Y);
                 //窗口大小的byte数组
-                byte[] panelSizebyte = new byte[8];
-                panelSizebyte = FrmClassroom.intToBytes(this.pnlPPT.Size.Width, pnlPPT.Size.Height);
+                byte[] panelSizebyte = FrmClassroom.intToBytes(this.pnlPPT.Size.Width, pnlPPT.Size.Height);
                 //要传输的字节数组
                 byte[] tranByte = new byte[16];
                 //位置坐标数组放到byte数组里

@@ -733,10 +733,8 @@ namespace LanriLor.UI.Common
                 _mousepic.Image = Properties.Resources.Common_PicMouse;
                 _mousepic.Parent = pnlPPT;
                 _mousepic.Location = new Point(e.X + 3, e.Y + 3);
-                byte[] pointBytes = new byte[8];
-                pointBytes = intToBytes(e.X, e.Y);
-                byte[] sizeBytes = new byte[8];
-                sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
+                byte[] pointBytes = intToBytes(e.X, e.Y);
+                byte[] sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
                 // The 16-byte packet is pointer X, pointer Y, panel width, panel height. Sending
                 // the panel size lets a receiver scale the point to a window of a different size.
                 byte[] buf = new byte[16];

@@ -826,12 +826,9 @@ namespace LanriLor.UI.Common
 
                 // Packet layout is 16 bytes: X and Y of the pointer, then the panel width and
                 // height, each as a 4-byte big-endian integer.
-                byte[] pointBytes = new byte[8];
-                pointBytes = intToBytes(e.X, e.Y);
+                byte[] pointBytes = intToBytes(e.X, e.Y);
 
-                byte[] sizeBytes = new byte[8];
-
-                sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
+                byte[] sizeBytes = intToBytes(pnlPPT.Size.Width, pnlPPT.Size.Height);
 
 
                 byte[] buffer = new byte[8 + 8];
