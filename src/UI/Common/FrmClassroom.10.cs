@@ -773,7 +773,7 @@ namespace LanriLor.UI.Common
                         // The length argument must match tranByte's 16 bytes. Each remote user
                         // gets the packet once per mouse move, so the traffic grows with both move
                         // rate and class size.
-                        AnyChatCoreSDK.TransBufferEx(item.AnyChatId, tranByte, (uint)16, 1, -1, 0, ref returnValue);
+                        AnyChatCoreSDK.TransBufferEx(item.AnyChatId, tranByte, 16, 1, -1, 0, ref returnValue);
                     }
 
                 }
@@ -827,7 +827,7 @@ namespace LanriLor.UI.Common
                 {
                     // An empty buffer with length 0 goes to every remote user each time sharing is
                     // toggled on or off.
-                    AnyChatCoreSDK.TransBufferEx(item.AnyChatId, null, (uint)0, -1, -1, 0, ref executeRes);
+                    AnyChatCoreSDK.TransBufferEx(item.AnyChatId, null, 0, -1, -1, 0, ref executeRes);
                 }
 
             }
