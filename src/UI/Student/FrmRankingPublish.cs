@@ -281,8 +281,7 @@ namespace LanriLor.UI.Student
             // true/false, where 0 is × and 1 is √.
             if (_questionType == Model.QuestionType.Choice)
             {
-                int a = answer;
-                switch (a)
+                switch (answer)
                 {
                     case 0:
                         stu_anwser = "A";
@@ -306,8 +305,7 @@ namespace LanriLor.UI.Student
             }
             else
             {
-                int a = answer;
-                switch (a)
+                switch (answer)
                 {
                     case 0:
                         stu_anwser = "×";
