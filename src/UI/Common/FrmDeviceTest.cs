@@ -633,8 +633,7 @@ namespace LanriLor.UI.Common
                 double mixed = 0;
                 foreach (double d in result)
                 {
-                    double a = (double)d;
-                    mixed += a;
+                    mixed += d;
                 }
                 if (mixed < 0)
                 {
