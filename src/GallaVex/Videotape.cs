@@ -600,7 +600,7 @@ namespace GallaVex
 				// Each audio callback is counted as 20 ms, so the duration shown comes from audio
 				// chunks rather than from the timer. For example, 1500 chunks gives 1500 × 0.02 =
 				// 30 seconds. Chunks arriving while paused are not counted.
-				MessageBox.Show("录制完成！" + ((double)this.audioCount * 0.02).ToString() + "秒。");
+				MessageBox.Show("录制完成！" + (this.audioCount * 0.02).ToString() + "秒。");
 			}
 		}
 
