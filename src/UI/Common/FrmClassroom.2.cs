@@ -461,7 +461,7 @@ namespace LanriLor.UI.Common
             }
             this.RefreshVideoPos(sourceVideoState);
             this._userState.SynchronousOperator = CODE.EnlargeOwnHeadVideo;
-            this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 0xE9);
+            this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 233);
             this.btnApplySpeak.BackgroundImage = Resources.Video_RaiseHands;
             this.btnApplySpeak.Text = "申请发言";
         }
@@ -485,7 +485,7 @@ namespace LanriLor.UI.Common
             }
             this.RefreshVideoPos(sourceVideoState);
             this._userState.SynchronousOperator = CODE.EnlargeOwnDeskVideo;
-            this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 0xE9);
+            this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 233);
             this.btnApplySpeak.BackgroundImage = Resources.Video_RaiseHands;
             this.btnApplySpeak.Text = "申请发言";
         }
@@ -619,7 +619,7 @@ namespace LanriLor.UI.Common
         private void EnquireOperator(int fromAnyChatId, string nickname)
         {
             // In these two quality modes only one student may be online. A second student is
-            // rejected, and a notice shows for 0xbb8 = 3000 ms.
+            // rejected, and a notice shows for 3000 ms.
             if ((this._configData.VideoQuality == VideoQuality.FreeAdmission) || (this._configData.VideoQuality == VideoQuality.HighFreeAdmission))
             {
                 if (this._displayRemoteUserList.Count > 0)
@@ -630,7 +630,7 @@ namespace LanriLor.UI.Common
                     e.RemoteAnyChatId = fromAnyChatId;
                     ZalreVia.SendTextMessage(fromAnyChatId, e.GetJson());
                     string text = string.Format("标清模式下只允许一个学生在线，{0} 登录失败！", nickname);
-                    PubUtility.MessageBoxTimeoutA(IntPtr.Zero, text, "提示", 0, 0, 0xbb8);
+                    PubUtility.MessageBoxTimeoutA(IntPtr.Zero, text, "提示", 0, 0, 3000);
                     return;
                 }
             }
@@ -729,13 +729,13 @@ namespace LanriLor.UI.Common
             {
                 this.btnPriorPPT.Top = 340;
                 this.btnNextPPT.Top = 340;
-                this.btnNextPPT.Left = 0x4ce;
+                this.btnNextPPT.Left = 1230;
             }
             else
             {
-                this.btnPriorPPT.Top = 0x44;
-                this.btnNextPPT.Left = 0xd8;
-                this.btnNextPPT.Top = 0x44;
+                this.btnPriorPPT.Top = 68;
+                this.btnNextPPT.Left = 216;
+                this.btnNextPPT.Top = 68;
             }
         }
 
@@ -840,7 +840,7 @@ namespace LanriLor.UI.Common
                         new Thread(start) { Name = "studentEnterRoom" }.Start(jsonString);
                         // This waits 1000 ms after the player thread starts before seeking,
                         // setting volume and play state, so that the player has opened the file.
-                        Thread.Sleep(0x3e8);
+                        Thread.Sleep(1000);
                         JCPlayer.VideoSeekBar((int)videoData.Position);
                         JCPlayer.UpdateVol(videoData.Vol);
                         JCPlayer.PlayOrPause(videoData.IsPause);
