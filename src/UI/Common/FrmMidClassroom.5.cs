@@ -207,15 +207,15 @@ namespace LanriLor.UI.Common
         private void ShowChat()
         {
             this.tbChatBox.Left = 8;
-            this.tbChatBox.Top = 0x11e;
+            this.tbChatBox.Top = 286;
             this.tbChatBox.Parent = this.pnlRight;
             this.tbInputBox.Left = 8;
-            this.tbInputBox.Top = 0x27f;
+            this.tbInputBox.Top = 639;
             this.tbInputBox.Parent = this.pnlRight;
-            this.btnSendChat.Left = 0x9f;
-            this.btnSendChat.Top = 0x2c9;
+            this.btnSendChat.Left = 159;
+            this.btnSendChat.Top = 713;
             this.btnSendChat.Parent = this.pnlRight;
-            this.btnChat.ForeColor = Color.FromArgb(0, 160, 0xe9);
+            this.btnChat.ForeColor = Color.FromArgb(0, 160, 233);
             // panel1 acts as the selection marker under the active tab button.
             this.panel1.Left = this.btnChat.Left;
         }
@@ -225,7 +225,7 @@ namespace LanriLor.UI.Common
             this.tbChatBox.Parent = this.tabChat;
             this.tbInputBox.Parent = this.tabChat;
             this.btnSendChat.Parent = this.tabChat;
-            this.btnChat.ForeColor = Color.FromArgb(0x95, 0x95, 0x95);
+            this.btnChat.ForeColor = Color.FromArgb(149, 149, 149);
         }
 
         private void ShowMember()
@@ -233,22 +233,22 @@ namespace LanriLor.UI.Common
             // Like the chat controls, these members are borrowed from tabMember and returned by
             // HideMember.
             this.pnlUserHeadImage.Left = 8;
-            this.pnlUserHeadImage.Top = 0x11e;
+            this.pnlUserHeadImage.Top = 286;
             this.pnlUserHeadImage.Parent = this.pnlRight;
             //在班主任端和同学端显示不太一样
             this.btnPrivateVoice.Left = 8;
-            this.btnPrivateVoice.Top = 0x2b5;
+            this.btnPrivateVoice.Top = 693;
             this.btnPrivateVoice.Parent = this.pnlRight;
             this.btnPrivateVoice.BringToFront();
-            this.btnAnswerQuestion.Left = 0x75;
-            this.btnAnswerQuestion.Top = 0x2b5;
+            this.btnAnswerQuestion.Left = 117;
+            this.btnAnswerQuestion.Top = 693;
             this.btnAnswerQuestion.Parent = this.pnlRight;
             this.btnAnswerQuestion.BringToFront();
             this.btnControlMane.Left = 8;
-            this.btnControlMane.Top = 0x289;
+            this.btnControlMane.Top = 649;
             this.btnControlMane.Parent = this.pnlRight;
             this.btnControlMane.BringToFront();
-            this.btnMember.ForeColor = Color.FromArgb(0, 160, 0xe9);
+            this.btnMember.ForeColor = Color.FromArgb(0, 160, 233);
             this.panel1.Left = this.btnMember.Left;
             
             #region
@@ -270,7 +270,7 @@ namespace LanriLor.UI.Common
         private void HideMember()
         {
             this.pnlUserHeadImage.Parent = this.tabMember;
-            this.btnMember.ForeColor = Color.FromArgb(0x95, 0x95, 0x95);
+            this.btnMember.ForeColor = Color.FromArgb(149, 149, 149);
             //在班主任端和同学端显示不完全一样
             this.btnPrivateVoice.Parent = this.tabMember;
             this.btnControlMane.Parent = this.tabMember;
@@ -363,7 +363,7 @@ namespace LanriLor.UI.Common
             // side that can respond, opens that student's audio once.
             if (jsonPacket.RemoteAnyChatId == this._localUser.AnyChatId)
             {
-                this.btnApplySpeak.ForeColor = Color.FromArgb(0x95, 0x95, 0x95);
+                this.btnApplySpeak.ForeColor = Color.FromArgb(149, 149, 149);
                 this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidCancelRaiseHands;
                 this.btnApplySpeak.Text = "发言中...";
             }
@@ -388,7 +388,7 @@ namespace LanriLor.UI.Common
                 jsonPacket = JsonConvert.DeserializeAnonymousType(jsonString, jsonPacket);
                 if (jsonPacket.RemoteAnyChatId == this._localUser.AnyChatId)
                 {
-                    this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 0xe9);
+                    this.btnApplySpeak.ForeColor = Color.FromArgb(0, 160, 233);
                     this.btnApplySpeak.Image = global::LanriLor.Properties.Resources.Video_MidRaiseHands;
                     this.btnApplySpeak.Text = "申请发言";
                 }
@@ -479,8 +479,8 @@ namespace LanriLor.UI.Common
                 this.EndLocalVideo();
                 ZalreVia.StartLocalVideo(this.pnlLocalHead, this.pnlLocalDesk, this._configData, false, this._localUser.AnyChatId);
                 string videoQualityName = ConfigUtility.GetVideoQualityName(jsonPacket.VideoQuality);
-                // The notice closes by itself after 0x7d0 ms, which is 2000 ms.
-                PubUtility.MessageBoxTimeoutA(IntPtr.Zero, string.Format("{0}已经将视频切换为{1}模式", this.lbTeacherName.Text, videoQualityName), "提示", 0, 0, 0x7d0);
+                // The notice closes by itself after 2000 ms.
+                PubUtility.MessageBoxTimeoutA(IntPtr.Zero, string.Format("{0}已经将视频切换为{1}模式", this.lbTeacherName.Text, videoQualityName), "提示", 0, 0, 2000);
             }
         }
 
