@@ -855,17 +855,6 @@ namespace LanriLor.Tests
             Assert.True(errors.Count == 0, "the packet handler threw: " + string.Join("\n", errors));
         }
 
-        private static List<object> Heads(FrmClassroom frm)
-        {
-            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>().ToList();
-        }
-
-        /// <summary>Mono's Control.Visible also asks the parents; this is the control's own flag.</summary>
-        private static bool Shown(Control control)
-        {
-            FieldInfo field = typeof(Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
-            return field == null ? control.Visible : (bool)field.GetValue(control);
-        }
 
         private static List<string> HeadNames(FrmClassroom frm)
         {

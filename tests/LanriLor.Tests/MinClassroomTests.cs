@@ -406,21 +406,11 @@ namespace LanriLor.Tests
             return (int)Get(Get(frm, "_localUser"), "AnyChatId");
         }
 
-        private static List<object> Heads(FrmMinClassroom frm)
-        {
-            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>().ToList();
-        }
 
         private static List<object> NotActive(FrmMinClassroom frm)
         {
             return ((System.Collections.IEnumerable)Get(frm, "_notActiveRemoteUserList")).Cast<object>().ToList();
         }
 
-        /// <summary>Mono's Control.Visible also asks the parents; this is the control's own flag.</summary>
-        private static bool Shown(Control control)
-        {
-            FieldInfo field = typeof(Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
-            return field == null ? control.Visible : (bool)field.GetValue(control);
-        }
     }
 }

@@ -430,6 +430,19 @@ namespace LanriLor.Tests
             Pump(() => Get(Get(frm, "_userState"), "CoursewareImageList") != null && Get(Get(frm, "_userState"), "CoursewareVideoList") != null, "downloads ended");
         }
 
+        /// <summary>The classroom form's head-image rows (the own row first).</summary>
+        public static List<object> Heads(Form frm)
+        {
+            return ((System.Collections.IEnumerable)Get(frm, "_userHeadImageList")).Cast<object>().ToList();
+        }
+
+        /// <summary>Mono's Control.Visible also asks the parents; this is the control's own flag.</summary>
+        public static bool Shown(Control control)
+        {
+            FieldInfo field = typeof(Control).GetField("is_visible", BindingFlags.Instance | BindingFlags.NonPublic);
+            return field == null ? control.Visible : (bool)field.GetValue(control);
+        }
+
         /// <summary>A private field or property of the owner (or of its base types).</summary>
         public static object Get(object owner, string name)
         {
