@@ -510,13 +510,10 @@ namespace LanriLor.Utility
         /// <summary>
         /// Copies the stream into a MemoryStream that stays open for the image's lifetime.
         /// </summary>
-        private static MemoryStream ReadToMemory(Stream source)
+        public static MemoryStream ReadToMemory(Stream source)
         {
             MemoryStream memoryStream = new MemoryStream();
-            byte[] buffer = new byte[8192];
-            int count;
-            while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
-                memoryStream.Write(buffer, 0, count);
+            source.CopyTo(memoryStream);
             memoryStream.Position = 0;
             return memoryStream;
         }

@@ -152,10 +152,7 @@ namespace LanriLor.UI.Common
 
                 using (var response = webRequest.GetResponse())
                 {
-                    var memory = new System.IO.MemoryStream();
-                    response.GetResponseStream().CopyTo(memory);
-                    memory.Position = 0;
-                    img = Image.FromStream(memory);
+                    img = Image.FromStream(LanriLor.Utility.WebUtility.ReadToMemory(response.GetResponseStream()));
                 }
                 return true;
             }

@@ -190,12 +190,7 @@ namespace LanriLor.UI.Common
                 else
                     getImageWebRequest = System.Net.WebRequest.Create(PubUtility.website + user.HeadImagePath);
                 using (WebResponse webResponse = getImageWebRequest.GetResponse())
-                {
-                    System.IO.MemoryStream memory = new System.IO.MemoryStream();
-                    webResponse.GetResponseStream().CopyTo(memory);
-                    memory.Position = 0;
-                    img = Image.FromStream(memory);
-                }
+                    img = Image.FromStream(LanriLor.Utility.WebUtility.ReadToMemory(webResponse.GetResponseStream()));
                 return true;
             }
             catch (Exception ex)

@@ -141,10 +141,7 @@ namespace LanriLor.UI.Common
                 using (System.Net.WebResponse wResp = wReq.GetResponse())
                 {
                     //把图片流转换为Bitmap      
-                    System.IO.MemoryStream memory = new System.IO.MemoryStream();
-                    wResp.GetResponseStream().CopyTo(memory);
-                    memory.Position = 0;
-                    img = Image.FromStream(memory);
+                    img = Image.FromStream(LanriLor.Utility.WebUtility.ReadToMemory(wResp.GetResponseStream()));
                 }
                 return true;
             }
