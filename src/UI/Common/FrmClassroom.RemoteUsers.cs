@@ -835,12 +835,12 @@ namespace LanriLor.UI.Common
             }
             else
             {
-                // Thumbnails from the slot after the insert point are re-laid out before the new
-                // one is inserted at InsertIndex.
-                MoveDisplayRemoteVideo(replenish.InsertIndex + 1);
+                // The new thumbnail is inserted at InsertIndex, then all are re-laid out, so the
+                // ones from that slot on shift one slot right and the leaver's gap closes.
                 SetRemoteBehindLocation(replenish.User, replenish.InsertIndex);
                 StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo, false);
                 _displayRemoteUserList.Insert(replenish.InsertIndex, replenish.User);
+                MoveDisplayRemoteVideo(0);
                 if (replenish.Count == 1)
                 {
                     btnPriorOneVideo.Visible = false;

@@ -864,12 +864,12 @@ namespace LanriLor.UI.Common
             }
             else
             {
-                // Tiles from InsertIndex+1 onward are shifted one slot right before the new user
-                // takes slot InsertIndex.
-                MoveDisplayRemoteVideo(replenish.InsertIndex + 1);
+                // The new user takes slot InsertIndex, then every tile is laid out again, so the
+                // tiles from that slot on shift one slot right and the leaver's gap closes.
                 SetRemoteBehindLocation(replenish.User, replenish.InsertIndex);
                 StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo, false);
                 _displayRemoteUserList.Insert(replenish.InsertIndex, replenish.User);
+                MoveDisplayRemoteVideo(0);
                 if (replenish.Count == 1)
                 {
                     btnPriorOneVideo.Visible = false;

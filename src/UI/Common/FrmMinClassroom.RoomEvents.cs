@@ -32,7 +32,7 @@ namespace LanriLor.UI.Common
             }
 
             // A user added at the back is appended after all shown users. An insert goes at
-            // InsertIndex, and the later tiles shift one place right first.
+            // InsertIndex, and then all tiles are laid out again, the later ones one place right.
             if (replenish.IsBehind)
             {
                 //补充到前面
@@ -55,10 +55,10 @@ namespace LanriLor.UI.Common
             else
             {
                 //补充到后面
-                MoveDisplayRemoteVideo(replenish.InsertIndex + 1);
                 SetRemoteBehindLocation(replenish.User, replenish.InsertIndex);
                 StartRemoteVideo(replenish.User, VideoType.StudentHead, null, replenish.User.HeadVideo, false);
                 _displayRemoteUserList.Insert(replenish.InsertIndex, replenish.User);
+                MoveDisplayRemoteVideo(0);
 
                 if (replenish.Count == 1)
                 {
