@@ -101,6 +101,12 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Layout_AStudentLeavingAfterPagingBringsTheHiddenOneInFrontWithEachTileInItsOwnSlot()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) => Assert.Equal(Enumerable.Range(0, 6).Select(i => i * 211), LeaveAfterPaging(frm, room, 6)));
+        }
+
         // ---------- job 3: chat ----------
 
         [Fact]
@@ -164,13 +170,7 @@ namespace LanriLor.Tests
         [Fact]
         public void Hands_ASeventhRaisedHandIsRefused()
         {
-            // eight students of their own (the member list loads each one's head image from the service)
-            Program.ApplySettings();
-            string tag = "cls" + Environment.TickCount;
-            int[] ids = Enumerable.Range(0, 8).Select(i => new MyWebService().Register(0, new RegisterInfo
-            {
-                Code = tag + "_" + i, Password = "123456", Name = "学生" + i, UserType = UserType.Student
-            }).Id).ToArray();
+            int[] ids = NewStudents(8);
             RunRoom(true, VideoQuality.High, (frm, room) =>
             {
                 List<RelayPeer> students = new List<RelayPeer>();

@@ -99,6 +99,12 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Layout_AStudentLeavingAfterPagingBringsTheHiddenOneInFrontWithEachTileInItsOwnSlot()
+        {
+            RunRoom(true, (frm, room) => Assert.Equal(new[] { 0, 211, 422, 633 }, LeaveAfterPaging(frm, room, 4)));
+        }
+
         // ---------- job 3: chat ----------
 
         [Fact]

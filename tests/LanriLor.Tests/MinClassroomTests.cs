@@ -80,6 +80,12 @@ namespace LanriLor.Tests
             });
         }
 
+        [Fact]
+        public void Layout_AStudentLeavingAfterPagingBringsTheHiddenOneInFrontWithEachTileInItsOwnSlot()
+        {
+            RunRoom(true, VideoQuality.High, (frm, room) => Assert.Equal(new[] { 0, 216, 432, 648 }, LeaveAfterPaging(frm, room, 4)));
+        }
+
         // ---------- job 3: chat ----------
 
         [Fact]

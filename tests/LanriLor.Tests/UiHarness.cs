@@ -398,6 +398,44 @@ namespace LanriLor.Tests
             return stay.UserOnRoomId;
         }
 
+        /// <summary>Students of their own (the member list loads each one's head image from the service), named 学生0, 学生1, ...</summary>
+        public static int[] NewStudents(int count)
+        {
+            Program.ApplySettings();
+            string tag = "cls" + Environment.TickCount;
+            return Enumerable.Range(0, count).Select(i => new MyWebService().Register(0, new RegisterInfo
+            {
+                Code = tag + "_" + i, Password = "123456", Name = "学生" + i, UserType = UserType.Student
+            }).Id).ToArray();
+        }
+
+        /// <summary>
+        /// The teacher's form fills its strip of the given number of tiles with new students, one more hidden behind it,
+        /// and the first is the active student. The strip is paged one on, so the first waiting student is hidden in front,
+        /// and the second tile's student leaves: the hidden one comes back in front. Gives the tiles' lefts.
+        /// </summary>
+        public static List<int> LeaveAfterPaging(Form frm, int room, int tiles)
+        {
+            Func<string, List<object>> list = name => ((System.Collections.IEnumerable)Get(frm, name)).Cast<object>().ToList();
+            List<ClassroomTests.RelayPeer> students = NewStudents(tiles + 2).Select((id, i) => ClassroomTests.RelayPeer.Join(room, id, UserType.Student, "学生" + i)).ToList();
+            try
+            {
+                Pump(() => list("_notActiveRemoteUserList").Count == tiles + 1, "waiting students");
+                Call(frm, "btnNextOneVideo_Click", null, EventArgs.Empty);
+                object hidden = list("_notActiveRemoteUserList")[0];
+                Assert.DoesNotContain(hidden, list("_displayRemoteUserList"));
+                object leaver = list("_displayRemoteUserList")[1];
+                students.Single(s => s.AnyChatId == (int)Get(leaver, "AnyChatId")).Dispose();
+                Pump(() => !list("_notActiveRemoteUserList").Contains(leaver), "student left");
+                Assert.Same(hidden, list("_displayRemoteUserList")[0]);
+                return list("_displayRemoteUserList").Select(u => ((Control)Get(u, "HeadVideo")).Left).ToList();
+            }
+            finally
+            {
+                students.ForEach(s => s.Dispose());
+            }
+        }
+
         /// <summary>How long a test waits for one step of a job.</summary>
         public static readonly TimeSpan Wait = TimeSpan.FromSeconds(15);
 
